@@ -1,0 +1,7 @@
+namespace STOCKCHARTXLib {
+    using System.Runtime.InteropServices;
+    
+    
+    [ComVisible(false)]
+    public delegate void _DStockChartXEvents_OnLButtonUpEventHandler();
+}
