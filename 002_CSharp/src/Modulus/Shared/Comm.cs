@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Modulus.DataServer.Shared.DataRecords;
-using Modulus.DataServer.Shared.Crypto;
-using Modulus.DataServer.Shared.Math;
-using Modulus.DataServer.Shared.Net.Packets;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Math;
 using System.Security.Cryptography;
-using Modulus.DataServer.Shared.IO;
-using Modulus.DataServer.Shared.Crypto.Digests;
+using Org.BouncyCastle.Crypto.Digests;
 using MOMS.Comm.Common;
 
 namespace MOMS.Comm

@@ -28,4 +28,31 @@ namespace MOMS.Comm
 
         public const int ChangePWDRequest = 100;
     }
+
+    /// <summary>The message codes as enums: ID.Server = ServerCommCodes, ID.Client = ClientCommCodes.</summary>
+    public static class ID
+    {
+        public enum Server
+        {
+            ConnectAnswer_Phase1 = ServerCommCodes.ConnectAnswer_Phase1,
+            ConnectAnswer_Phase2 = ServerCommCodes.ConnectAnswer_Phase2,
+            ClientInfoAnswer = ServerCommCodes.ClientInfoAnswer,
+            PlaceOrderAnswer = ServerCommCodes.PlaceOrderAnswer,
+            GetOrdersAnswer = ServerCommCodes.GetOrdersAnswer,
+            OrderFilledNotification = ServerCommCodes.OrderFilledNotification,
+            HeartBeatAnswer = ServerCommCodes.HeartBeatAnswer,
+            ChangePWDAnswer = ServerCommCodes.ChangePWDAnswer
+        }
+
+        public enum Client
+        {
+            ConnectRequest_Phase1 = ClientCommCodes.ConnectRequest_Phase1,
+            ConnectRequest_Phase2 = ClientCommCodes.ConnectRequest_Phase2,
+            ClientInfoRequest = ClientCommCodes.ClientInfoRequest,
+            PlaceOrderRequest = ClientCommCodes.PlaceOrderRequest,
+            GetOrdersRequest = ClientCommCodes.GetOrdersRequest,
+            HeartBeatRequest = ClientCommCodes.HeartBeatRequest,
+            ChangePWDRequest = ClientCommCodes.ChangePWDRequest
+        }
+    }
 }

@@ -1,15 +1,14 @@
 using System;
 using System.Linq;
 using System.Text;
-using Modulus.DataServer.Shared.Crypto;
-using Modulus.DataServer.Shared.Math;
-using Modulus.DataServer.Shared.Security;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Security;
 using System.Globalization;
-using Modulus.DataServer.Shared.IO;
-using Modulus.DataServer.Shared.Crypto.Digests;
-using Modulus.DataServer.Shared.Crypto.engines;
-using Modulus.DataServer.Shared.Crypto.paddings;
-using Modulus.DataServer.Shared.Crypto.parameters;
+using Org.BouncyCastle.Crypto.Digests;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Paddings;
+using Org.BouncyCastle.Crypto.Parameters;
 
 namespace MOMS.Comm
 {
@@ -200,7 +199,7 @@ namespace MOMS.Comm
             aes.Init(true, new KeyParameter(key));
 
             byte[] result = new byte[aes.GetOutputSize(data.Length)];
-            byte[] buffer = aes.ProcessBytes(data);
+            byte[] buffer = aes.ProcessBytes(data) ?? new byte[0];
             Array.Copy(buffer, 0, result, 0, buffer.Length);
 
             int length = aes.DoFinal(result, buffer.Length);
@@ -220,15 +219,12 @@ namespace MOMS.Comm
             aes.Init(false, new KeyParameter(key));
 
             byte[] result = new byte[aes.GetOutputSize(data.Length)];
-            byte[] buffer = aes.ProcessBytes(data);
+            byte[] buffer = aes.ProcessBytes(data) ?? new byte[0];
             Array.Copy(buffer, 0, result, 0, buffer.Length);
 
             int length = aes.DoFinal(result, buffer.Length);
 
-            if (length > 0)
-            {
-                Array.Resize(ref result, buffer.Length + length);
-            }
+            Array.Resize(ref result, buffer.Length + length);
 
             return result;
         }

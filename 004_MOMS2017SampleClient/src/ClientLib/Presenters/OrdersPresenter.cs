@@ -7,8 +7,8 @@ using MOMS.Comm.Client;
 using MOMS.Comm.Common;
 using MOMS.Comm.Server;
 using Modulus.DataServer.Shared;
-using Modulus.DataServer.Shared.Crypto;
-using Modulus.DataServer.Shared.Math;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Math;
 using Modulus.DataServer.Shared.Protocols;
 using Modulus.DataServer.Shared.Serializers;
 using MOMS.SampleClient.Presenters;
@@ -132,7 +132,7 @@ namespace MOMS.OMS.Presenters
                 return;
             }
 
-            var bigResponse = new BigInteger(response.R);
+            var bigResponse = new BigInteger(response.Proof);
             var responseBack = Crypto.SRP_Auth.CalculateR(_digest, _mask, _key, _B);
 
             if (responseBack.CompareTo(bigResponse) != 0)

@@ -4,8 +4,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using Modulus.DataServer.Shared;
-using Modulus.DataServer.Shared.Crypto;
-using Modulus.DataServer.Shared.Math;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Math;
 using Modulus.DataServer.Shared.Protocols;
 using Modulus.DataServer.Shared.Serializers;
 using MOMS.ClientLib.Utils;
@@ -266,7 +266,7 @@ namespace MOMS.SampleClient.Presenters
                 return;
             }
 
-            var B = new BigInteger(answer.B);
+            var B = new BigInteger(answer.ServerB);
 
             hasErrors = B.CompareTo(BigInteger.Zero) == 0 ? true : false;
             if (hasErrors)
@@ -307,7 +307,7 @@ namespace MOMS.SampleClient.Presenters
             request2.ClientId = _clientId;
             request2.RequestId = Guid.NewGuid().ToString();
             request2.ClientType = (byte)0x1; //Trader
-            request2.M = _M.ToByteArray();
+            request2.SessionPayload = _M.ToByteArray();
 
             SendData(request2);
         }
@@ -323,10 +323,11 @@ namespace MOMS.SampleClient.Presenters
             {
                 _mainView.LogError("Error in ConnectAnswer_Phase2: {0}", answer.Error);
                 _mainView.HandleAuthenticationFailed();
+                CloseConnection();
                 return;
             }
 
-            var R = new BigInteger(answer.R);
+            var R = new BigInteger(answer.Proof);
             var calc_R = SRP_Auth.CalculateR(_digest, _A, _M, _K);
 
             hasErrors = calc_R.CompareTo(R) == 0 ? false : true;
@@ -334,17 +335,17 @@ namespace MOMS.SampleClient.Presenters
             {
                 _mainView.LogError("R not valid, Ignoring...");
                 _mainView.HandleAuthenticationFailed();
+                CloseConnection();
                 return;
             }
 
+            _cipherKey = Crypto.CreateCipherKey(_K, 24);
 
             _mainView.HandleAuthenticated();
 
             //then ask the client info
             var request = new ClientInfoRequest {ClientId = _clientId, RequestId = Guid.NewGuid().ToString()};
             SendData(request);
-
-            _cipherKey = Crypto.CreateCipherKey(_K, 24);
         }
 
         /// <summary>
@@ -447,13 +448,13 @@ namespace MOMS.SampleClient.Presenters
                 #region Phase 1 of Sequence Diagram
 
                 // Generate a random value 'a'
-                _a = new BigInteger(512, Crypto.R);
+                _a = new BigInteger(512, Crypto.RandomSource);
 
                 // Compute A = |g|^a (mod N)
-                _A = SRP_Auth.g.ModPow(_a, SRP_Auth.N);
+                _A = SRP_Auth.Generator.ModPow(_a, SRP_Auth.DefaultModulus);
 
                 var request = new ConnectRequest_Phase1();
-                request.A = _A.ToByteArray();
+                request.AuthBlob = _A.ToByteArray();
                 request.IsCompressionAble = false;
                 request.RequestId = Guid.NewGuid().ToString();
                 request.Username = _mainView.TraderId;
@@ -486,13 +487,13 @@ namespace MOMS.SampleClient.Presenters
                     #region Phase 1 of Sequence Diagram
 
                     // Generate a random value 'a'
-                    _a = new BigInteger(512, Crypto.R);
+                    _a = new BigInteger(512, Crypto.RandomSource);
 
                     // Compute A = |g|^a (mod N)
-                    _A = SRP_Auth.g.ModPow(_a, SRP_Auth.N);
+                    _A = SRP_Auth.Generator.ModPow(_a, SRP_Auth.DefaultModulus);
 
                     var request = new ConnectRequest_Phase1();
-                    request.A = _A.ToByteArray();
+                    request.AuthBlob = _A.ToByteArray();
                     request.IsCompressionAble = false;
                     request.RequestId = Guid.NewGuid().ToString();
                     request.Username = _mainView.TraderId;
