@@ -45,6 +45,8 @@ namespace Server
             var book = new OrderBook(users);
             var moms = new MomsServer(users, book);
             moms.Start(IPAddress.Loopback, port);
+            MarketDataFeed.Start(IPAddress.Loopback, int.Parse(ConfigurationManager.AppSettings["MarketDataPort"] ?? "9101"),
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MarketData", "data"));
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

@@ -129,7 +129,7 @@ public partial class BarAggregatorControl : UserControl
         for (var i = 0; i < seriesList.Count; i++)
         {
             if (seriesList[i].symbol != symbol || seriesList[i].source == null) continue;
-            if (seriesList[i].source.GetHandle() == chart.GetHandle())
+            if (seriesList[i].source.GetWindowHandle() == chart.GetWindowHandle())
             {
                 seriesList.RemoveAt(i);
                 i--;

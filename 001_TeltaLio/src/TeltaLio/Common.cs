@@ -9,8 +9,64 @@ using System.Web;
 using System.Runtime.Serialization.Json;
 using Encoding = System.Text.Encoding;
 
-public sealed class Placeholder
+/// <summary>
+/// Periodicity helpers of the chart and scan settings: combo items for an enum, and a HistoryPeriodicity as
+/// periodicity and interval.
+/// </summary>
+public static class Placeholder
 {
+    /// <summary>
+    /// The values of an enum with their display texts ("h15Minutes" shows as "15 Minutes").
+    /// </summary>
+    public static Dictionary<object, string> GetEnumItems(Type enumType)
+    {
+        Dictionary<object, string> items = new Dictionary<object, string>();
+        foreach (object value in Enum.GetValues(enumType))
+        {
+            string name = value.ToString();
+            if (name.Length > 1 && name[0] == 'h' && char.IsDigit(name[1]))
+            {
+                name = name.Substring(1);
+            }
+            items.Add(value, System.Text.RegularExpressions.Regex.Replace(name, "(?<=[0-9])(?=[A-Za-z])", " "));
+        }
+        return items;
+    }
+
+    public static M4.DataServer.Periodicity ToPeriod(M4.DataServer.HistoryPeriodicity periodicity)
+    {
+        switch (periodicity)
+        {
+            case M4.DataServer.HistoryPeriodicity.h1Hour:
+            case M4.DataServer.HistoryPeriodicity.h4Hours:
+                return M4.DataServer.Periodicity.Hourly;
+            case M4.DataServer.HistoryPeriodicity.h1Day:
+                return M4.DataServer.Periodicity.Daily;
+            case M4.DataServer.HistoryPeriodicity.h1Week:
+                return M4.DataServer.Periodicity.Weekly;
+            case M4.DataServer.HistoryPeriodicity.h1Month:
+                return M4.DataServer.Periodicity.Monthly;
+            default:
+                return M4.DataServer.Periodicity.Minutely;
+        }
+    }
+
+    public static int ToInterval(M4.DataServer.HistoryPeriodicity periodicity)
+    {
+        switch (periodicity)
+        {
+            case M4.DataServer.HistoryPeriodicity.h5Minutes:
+                return 5;
+            case M4.DataServer.HistoryPeriodicity.h15Minutes:
+                return 15;
+            case M4.DataServer.HistoryPeriodicity.h30Minutes:
+                return 30;
+            case M4.DataServer.HistoryPeriodicity.h4Hours:
+                return 4;
+            default:
+                return 1;
+        }
+    }
 }
 
 /// <summary>
