@@ -1,4 +1,5 @@
-// Stand-in back end of TeltaLio: starts the MOMS order server on 127.0.0.1 (the market-data feed and HTTP side join here).
+// Stand-in back end of TeltaLio: starts on 127.0.0.1 the MOMS order server, the market-data feed and the HTTP side
+// (the program's http_proxy endpoint for the HTTP APIs and the user-data service).
 using System;
 using System.Configuration;
 using System.IO;
@@ -45,8 +46,11 @@ namespace Server
             var book = new OrderBook(users);
             var moms = new MomsServer(users, book);
             moms.Start(IPAddress.Loopback, port);
-            MarketDataFeed.Start(IPAddress.Loopback, int.Parse(ConfigurationManager.AppSettings["MarketDataPort"] ?? "9101"),
-                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MarketData", "data"));
+            string barDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MarketData", "data");
+            var bars = new BarStore(barDirectory);
+            MarketDataFeed.Start(IPAddress.Loopback, int.Parse(ConfigurationManager.AppSettings["MarketDataPort"] ?? "9101"), bars);
+            HttpApi.Start(IPAddress.Loopback, int.Parse(ConfigurationManager.AppSettings["HttpPort"] ?? "9102"), book, users,
+                bars, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Http"));
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

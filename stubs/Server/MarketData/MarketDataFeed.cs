@@ -25,19 +25,19 @@ namespace Server
         private readonly List<FeedSession> sessions = new List<FeedSession>();
         private readonly TcpListener listener;
 
-        private MarketDataFeed(IPAddress address, int port, string dataDirectory)
+        private MarketDataFeed(IPAddress address, int port, BarStore store)
         {
-            store = new BarStore(dataDirectory);
+            this.store = store;
             listener = new TcpListener(address, port);
         }
 
         /// <summary>
-        /// Loads the bar files of dataDirectory and serves them on address:port (0: any free port) on background
+        /// Serves the bars of store on address:port (0: any free port) on background
         /// threads. Returns the port.
         /// </summary>
-        public static int Start(IPAddress address, int port, string dataDirectory)
+        internal static int Start(IPAddress address, int port, BarStore store)
         {
-            MarketDataFeed feed = new MarketDataFeed(address, port, dataDirectory);
+            MarketDataFeed feed = new MarketDataFeed(address, port, store);
             feed.listener.Start();
             new Thread(feed.AcceptLoop) { IsBackground = true, Name = "MarketDataFeed" }.Start();
             new Thread(feed.TickLoop) { IsBackground = true, Name = "MarketDataTicks" }.Start();
