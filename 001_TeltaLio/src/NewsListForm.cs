@@ -142,9 +142,9 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 	{
 		if ((newsListView.SelectedIndices != null) && (newsListView.SelectedIndices.Count > 0))
 		{
-			if ((shownNews[newsListView.SelectedIndices[0]].dml() == pendingReadId))
+			if ((shownNews[newsListView.SelectedIndices[0]].Id == pendingReadId))
 			{
-				shownNews[newsListView.SelectedIndices[0]].dmn(true);
+				shownNews[newsListView.SelectedIndices[0]].Read = true;
 				newsListView.Invalidate();
 			}
 		}
@@ -160,17 +160,17 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 		lock (newsListView)
 		{
-			var defaultParam = newsListView.dmq();
+			var defaultParam = newsListView.ColumnSettings;
 
 			defaultParam.Add(1, new M4.VirtualListViewEx.ColumnManagementInfo
 			{
-				dmr = true
+				Fill = true
 			});
 
 			defaultParam.Add(2, new M4.VirtualListViewEx.ColumnManagementInfo
 			{
-				dms = ColumnHeaderAutoResizeStyle.ColumnContent
-				, dmt = 110
+				AutoResize = ColumnHeaderAutoResizeStyle.ColumnContent
+				, MinWidth = 110
 			});
 		}
 
@@ -206,22 +206,22 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		var newsEventsFiltered = new List<M4.NewsEvent>();
 
 		if (e == ViewMode.Active)
-			newsEventsFiltered = allNews.Where(x => x.dug()).ToList();
+			newsEventsFiltered = allNews.Where(x => x.Active).ToList();
 
 		else if (e == ViewMode.Deleted)
-			newsEventsFiltered = allNews.Where(x => !x.dug()).ToList();
+			newsEventsFiltered = allNews.Where(x => !x.Active).ToList();
 
 		else if (e == ViewMode.Read)
-			newsEventsFiltered = allNews.Where(x => x.dul() && x.dug()).ToList();
+			newsEventsFiltered = allNews.Where(x => x.Read && x.Active).ToList();
 
 		else if (e == ViewMode.Unread)
-			newsEventsFiltered = allNews.Where(x => !x.dul() && x.dug()).ToList();
+			newsEventsFiltered = allNews.Where(x => !x.Read && x.Active).ToList();
 
 		else if (e == ViewMode.Flagged)
-			newsEventsFiltered = allNews.Where(x => x.dum() && x.dug()).ToList();
+			newsEventsFiltered = allNews.Where(x => x.Flagged && x.Active).ToList();
 
 		else if (e == ViewMode.Matches)
-			newsEventsFiltered = allNews.Where(x => x.duk()).ToList();
+			newsEventsFiltered = allNews.Where(x => x.Match).ToList();
 
 
 		try
@@ -251,7 +251,6 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 			var req = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(e);
 			req.Timeout = 2000;
 			req.UserAgent = StringTable.DecodeString(-1737367182);
-			req.Proxy = null;
 
 			using (var resp = (System.Net.HttpWebResponse)req.GetResponse()) {
 			using (var stream = resp.GetResponseStream()) {
@@ -261,21 +260,21 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 				foreach (var syndicationItem in syndicationFeed.Items) {
 					try {
 						var newsEvent = new M4.NewsEvent();
-						newsEvent.dmm(StripMarkup(syndicationItem.Title.Text));
-						newsEvent.dmn(StripMarkup(syndicationItem.Summary.Text));
-						newsEvent.dmo(syndicationItem.Links.Count>0 ? syndicationItem.Links[0].Uri.ToString() : string.Empty);
-						newsEvent.dml(syndicationItem.LastUpdatedTime.DateTime);
+						newsEvent.Title = StripMarkup(syndicationItem.Title.Text);
+						newsEvent.Summary = StripMarkup(syndicationItem.Summary.Text);
+						newsEvent.Link = syndicationItem.Links.Count>0 ? syndicationItem.Links[0].Uri.ToString() : string.Empty;
+						newsEvent.Date = syndicationItem.LastUpdatedTime.DateTime;
 
-						if (newsEvent.duf() == DateTime.MinValue)
-							newsEvent.dml(syndicationItem.PublishDate.DateTime);
+						if (newsEvent.Date == DateTime.MinValue)
+							newsEvent.Date = syndicationItem.PublishDate.DateTime;
 
-						newsEvent.dml(newsEvent.dmp());
+						newsEvent.Id = newsEvent.MakeId();
 
 						// Only items with a proper title, summary and a date within the last year are kept
 
-						if (newsEvent.dmm().Length > 5
-							&& newsEvent.dmn().Length > 10
-							&& newsEvent.duf() > DateTime.Now.AddYears(-1))
+						if (newsEvent.Title.Length > 5
+							&& newsEvent.Summary.Length > 10
+							&& newsEvent.Date > DateTime.Now.AddYears(-1))
 							newsEvents.Add(newsEvent);
 					}
 					catch
@@ -321,7 +320,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 			foreach (var newsEvent in newsEvents)
 			{
-				if (allNews.Find(x => x.dml() == newsEvent.dml()) != null)
+				if (allNews.Find(x => x.Id == newsEvent.Id) != null)
 					continue;
 
 				allNews.Add(newsEvent);
@@ -333,7 +332,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 		RemoveOlderThan(DateTime.Now.AddDays(-1 * this.historyDays));
 
-		allNews = allNews.OrderByDescending(x => x.duf()).ToList();
+		allNews = allNews.OrderByDescending(x => x.Date).ToList();
 
 		if (this.IsDisposed)
 			return;
@@ -383,8 +382,8 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		markReadTimer.Stop();
 		if (newsListView.SelectedIndices.Count > 0)
 		{
-			this.detailsLabel.Text = shownNews[newsListView.SelectedIndices[0]].dmn();
-			this.pendingReadId = shownNews[newsListView.SelectedIndices[0]].dml();
+			this.detailsLabel.Text = shownNews[newsListView.SelectedIndices[0]].Summary;
+			this.pendingReadId = shownNews[newsListView.SelectedIndices[0]].Id;
 			markReadTimer.Start();
 
 			refreshTimer.Stop();
@@ -407,7 +406,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		else if (x.KeyCode==Keys.Return)
 		{
 			for (int Count = 0; Count < newsListView.SelectedIndices.Count; Count++) {
-				OpenLink(shownNews[newsListView.SelectedIndices[Count]].dmo());
+				OpenLink(shownNews[newsListView.SelectedIndices[Count]].Link);
 			}
 			x.Handled = true;
 		}
@@ -448,31 +447,31 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		x.Item = new ListViewItem(string.Empty);
 
 		// If News is not read then set it to bold so the user knows to go and read it.
-		if (news.dul())
+		if (news.Read)
 			x.Item.Font = new System.Drawing.Font(StringTable.DecodeString(-1737401228), 9.75f, System.Drawing.FontStyle.Regular);
 		else
 			x.Item.Font = new System.Drawing.Font(StringTable.DecodeString(-1737401228), 9.75f, System.Drawing.FontStyle.Bold);
 
-		if (news.dug() == false)
+		if (news.Active == false)
 			x.Item.ImageIndex = 3;
-		else if (news.dum())
+		else if (news.Flagged)
 			x.Item.ImageIndex = 2;
-		else if (news.dul())
+		else if (news.Read)
 			x.Item.ImageIndex = 0;
 		else
 			x.Item.ImageIndex = 1;
 
-		x.Item.SubItems.Add(news.dmm());
-		x.Item.SubItems.Add(news.duf().Value.ToString(StringTable.DecodeString(-1737363755)));
+		x.Item.SubItems.Add(news.Title);
+		x.Item.SubItems.Add(news.Date.Value.ToString(StringTable.DecodeString(-1737363755)));
 
-		if (news.duk())
+		if (news.Match)
 			x.Item.BackColor = System.Drawing.Color.MistyRose;
 	}
 
 	private void NewsListView_DoubleClick(object e, EventArgs x)
 	{
 		if (this.newsListView.SelectedIndices.Count > 0)
-			OpenLink(this.shownNews[newsListView.SelectedIndices[0]].dmo());
+			OpenLink(this.shownNews[newsListView.SelectedIndices[0]].Link);
 	}
 
 	private void OpenLink(string link)
@@ -543,7 +542,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 	private void RemoveOlderThan(DateTime e)
 	{
 		for (int x = 0; x < allNews.Count; x++) {
-			if (allNews[x].duf() < e) {
+			if (allNews[x].Date < e) {
 				allNews.RemoveAt(x);
 				x--;
 			}
@@ -565,11 +564,11 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 	private int MarkMatches(String key)
 	{
 		foreach (M4.NewsEvent news in shownNews)
-			news.dmm(false);
+			news.Match = false;
 
-		var filtered = shownNews.Where(x => x.dmm().IndexOf(key) >= 0);
+		var filtered = shownNews.Where(x => x.Title.IndexOf(key) >= 0);
 		foreach (M4.NewsEvent news in filtered)
-			news.dmm(true);
+			news.Match = true;
 
 		newsListView.Invalidate();
 		return filtered.ToList().Count;
@@ -581,7 +580,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		{
 			M4.NewsEvent news = FindStored(shownNews[newsListView.SelectedIndices[Count]]);
 
-			news.dml(false);
+			news.Active = false;
 		}
 		if ((newsListView.SelectedIndices != null) && (newsListView.SelectedIndices.Count > 0))
 			this.newsListView.SelectedIndices.Clear();
@@ -604,7 +603,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		for (int Count = 0; Count < newsListView.SelectedIndices.Count; Count++)
 		{
 			M4.NewsEvent news = FindStored(shownNews[newsListView.SelectedIndices[Count]]);
-			news.dmo(!news.dum());
+			news.Flagged = !news.Flagged;
 		}
 		newsListView.Invalidate();
 	}
@@ -616,7 +615,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		{
 			M4.NewsEvent news = FindStored(shownNews[newsListView.SelectedIndices[Count]]);
 
-			news.dmn(false);
+			news.Read = false;
 		}
 
 		newsListView.Invalidate();
@@ -630,7 +629,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 	{
 		for (int Count = 0; Count < newsListView.SelectedIndices.Count; Count++)
 		{
-			OpenLink(this.shownNews[newsListView.SelectedIndices[Count]].dmo());
+			OpenLink(this.shownNews[newsListView.SelectedIndices[Count]].Link);
 		}
 	}
 
@@ -676,7 +675,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 			}
 
 			M4.NewsEvent news = FindStored(shownNews[newsListView.SelectedIndices[Count]]);
-			concatenatedLine = concatenatedLine + news.duf() + StringTable.DecodeString(-1737407581) + news.dmm() + StringTable.DecodeString(-1737397666) + news.dmo() + StringTable.DecodeString(-1737397666);
+			concatenatedLine = concatenatedLine + news.Date + StringTable.DecodeString(-1737407581) + news.Title + StringTable.DecodeString(-1737397666) + news.Link + StringTable.DecodeString(-1737397666);
 			if (newsListView.SelectedIndices.Count > 1)
 				concatenatedLine += StringTable.DecodeString(-1737363887);
 		}
@@ -715,7 +714,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		{
 			M4.NewsEvent news = FindStored(shownNews[newsListView.SelectedIndices[Count]]);
 
-			news.dml(true);
+			news.Active = true;
 		}
 		ApplyView(ViewMode.Deleted);
 	}
@@ -893,7 +892,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		newsListView.SmallImageList = smallImageList;
 		newsListView.TabIndex = 22;
 		newsListView.UseCompatibleStateImageBehavior = false;
-		newsListView.dmq(View.List);
+		newsListView.View = View.Details;
 		newsListView.VirtualMode = true;
 		newsListView.ItemSelectionChanged += NewsListView_ItemSelectionChanged;
 		newsListView.RetrieveVirtualItem += NewsListView_RetrieveVirtualItem;
@@ -1107,7 +1106,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 	private void ApplyColumnLayout()
 	{
-		newsListView.duo();
+		newsListView.ApplyColumnSettings();
 	}
 
 	private void EnableControls()

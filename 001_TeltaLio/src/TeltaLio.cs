@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using M4;
 using M4.DataServer;
 using TradeScriptLib;
 
@@ -141,7 +142,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         customColumn.ToolTipText = StringTable.DecodeString(-1737404217);
         ResultsGrid.Columns.Add(customColumn);
 
-        ApplyTheme(Host.Theme);
+        ApplyTheme(Host.CurrentStyle);
     }
 
     //UserControl overrides dispose to clean up the component list.
@@ -963,7 +964,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
     public void RefreshWindowTitles(string name)
     {
-        foreach (Nevron.UI.WinForm.Controls.NUIDocument document in Host.DockManager.DocumentManager.Documents)
+        foreach (Nevron.UI.WinForm.Controls.NUIDocument document in Host.dockManager.DocumentManager.Documents)
         {
             if (document.Client.Name != "frmGoldenBars")
             {
@@ -1072,6 +1073,16 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     {
         var thisExe = System.Reflection.Assembly.GetExecutingAssembly();
         var file = thisExe.GetManifestResourceStream("BPExtender.sortarrows.png");
+        if (file is null)
+        {
+            // no bar picture among the resources: a plain bar
+            var bar = new Bitmap(Math.Max(height, 1), Math.Max(width, 1));
+            using (var g = Graphics.FromImage(bar))
+            {
+                g.Clear(Color.SteelBlue);
+            }
+            return bar;
+        }
 
         var source = new Bitmap(file);
 
@@ -1134,7 +1145,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
                 var req = BuildRunRequest(ticker);
 
-                Host.OpenChartSettings(req);
+                Host.OpenChart(req);
                 ResultsGrid.Cursor = Cursors.Arrow;
 
                 SetControlsEnabled(true, true);
@@ -1265,10 +1276,46 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     {
     }
 
+    /// <summary>
+    /// Lists a scanned symbol: an alert with the master script over the symbol's history, and its row.
+    /// </summary>
+    private void AddScanResult(string ticker, MarketDataView.HistoryResult result)
+    {
+        if (IsCancelled || result.axe || result.axd is null || result.axd.Count == 0 || AlertsByName.ContainsKey(ticker))
+        {
+            return;
+        }
+
+        Alert alert = new AlertClass();
+        alert.License = StringTable.DecodeString(-1737398982);
+        foreach (M4.DataServer.Bar bar in result.axd)
+        {
+            double date = alert.ToJulianDate(bar.Date.Year, bar.Date.Month, bar.Date.Day, bar.Date.Hour, bar.Date.Minute, bar.Date.Second, 0);
+            alert.AppendHistoryRecord(date, bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
+        }
+        alert.AlertName = string.Empty;
+        alert.AlertScript = GetScriptName();
+        AlertsByName[ticker] = alert;
+
+        M4.DataServer.Bar last = result.axd[result.axd.Count - 1];
+        int index = ResultsGrid.Rows.Add();
+        DataGridViewRow row = ResultsGrid.Rows[index];
+        row.Cells["DateCol"].Value = last.Date;
+        row.Cells["TickerCol"].Value = ticker;
+        row.Cells["PriceCol"].Value = ValueConverter.ToDisplayString(last.Close);
+        row.Cells["VolCol"].Value = ValueConverter.ToDisplayString((int)last.Volume);
+        RowsByName[ticker] = row;
+    }
+
     private sealed partial class ScanState
     {
         public string Symbol;
         public AlertManagerControl Owner;
+
+        public void OnHistoryLoaded(MarketDataView.HistoryResult result)
+        {
+            Owner.AddScanResult(Symbol, result);
+        }
 
         internal sealed class RowState
         {

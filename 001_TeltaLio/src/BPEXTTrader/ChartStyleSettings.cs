@@ -216,5 +216,15 @@ public sealed partial class ChartStyleSettings
         public PanelState()
         {
         }
+
+        public bool IsInPanel(IndicatorState indicator)
+        {
+            return indicator.Period == Index;
+        }
+
+        public bool IsInPanel(DrawingSettings drawing)
+        {
+            return drawing.Index == Index;
+        }
     }
 }

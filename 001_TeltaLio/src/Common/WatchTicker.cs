@@ -12,7 +12,7 @@ public sealed class StatusMonitor : MarketDataView
     {
         InitializeComponent();
         tradingPanel = ILE;
-        ApplyGridStyle(tradingPanel.FOName);
+        ApplyGridStyle(tradingPanel.CurrentStyle);
     }
     
     private void OnTimerElapsed(object sender, EventArgs e)

@@ -277,8 +277,10 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
         this.order.Symbol = Helpers.MapSideToLabel(this.symbolTextBox.Text);
         this.order.Price = this.priceNumeric.Value;
         this.order.Quantity = (int)this.quantityNumeric.Value;
-        this.order.OrderType = this.buyRadioButton.Checked ? MOMS.Comm.Common.BuySell.Buy : MOMS.Comm.Common.BuySell.Sell;
-        this.order.OrderTypeReal = MOMS.Comm.Common.TradeType.Limit;
+        // the form shows the position's side; a closing order takes the other side
+        bool buy = this.buyRadioButton.Checked != (tradeType == MOMS.Comm.Common.TradeType.Close);
+        this.order.OrderType = buy ? MOMS.Comm.Common.BuySell.Buy : MOMS.Comm.Common.BuySell.Sell;
+        this.order.OrderTypeReal = tradeType;
         this.order.TicketId = ticketId;
         MOMS.Comm.Common.OrderInfo result = this.order;
         return result;
@@ -312,7 +314,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
                 }
                 else
                 {
-                    this.priceNumeric.DecimalPlaces = 0;
+                    this.priceNumeric.DecimalPlaces = 5;
                 }
             }
             this.infoTextBox.ReadOnly = true;
@@ -394,7 +396,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
                     }
                     else
                     {
-                        this.priceNumeric.DecimalPlaces = 0;
+                        this.priceNumeric.DecimalPlaces = 5;
                     }
                 }
 

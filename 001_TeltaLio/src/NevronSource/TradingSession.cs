@@ -173,7 +173,7 @@ public sealed partial class TradingSession : NForm, IMainView
   private NDockingFrameworkState layoutState;
   private string layoutFile;
   public OrdersView ordersView;
-  public OrdersView2 ordersView2;
+  public OrdersView ordersView2;
   public OrdersView3 ordersView3;
   public static TradingSession Instance;
   public static string AppTitle;
@@ -2463,7 +2463,7 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       if (document.Client is FormBase)
       {
-        (document.Client as FormBase).ShowText(text);
+        (document.Client as FormBase).SetMessage(text);
         documentManager.ActiveDocument = document;
         break;
       }
@@ -2496,7 +2496,7 @@ public sealed partial class TradingSession : NForm, IMainView
 
   public void ApplyStyle()
   {
-    CurrentStyle = StringTable.DecodeString(-1737403067);
+    CurrentStyle = string.IsNullOrEmpty(M4.Properties.Settings.Default.Style) ? StringTable.DecodeString(-1737403067) : M4.Properties.Settings.Default.Style;
     commandStyle2.Checked = false;
     commandStyle3.Checked = false;
     commandStyle4.Checked = false;
@@ -2544,7 +2544,7 @@ public sealed partial class TradingSession : NForm, IMainView
       }
       else if (document.Client is FormBase)
       {
-        ((FormBase)document.Client).ApplyStyle(CurrentStyle);
+        ((FormBase)document.Client).ApplyTheme(CurrentStyle);
       }
     }
     CurrentPalette = NUIManager.Palette;
@@ -2584,8 +2584,8 @@ public sealed partial class TradingSession : NForm, IMainView
       MarketDataView.QuoteRow row = new MarketDataView.QuoteRow();
       string[] parts = lines[i].Split(new char[] { '|' });
       row.Symbol = CodeTranslator.MapToCode(parts[0]);
-      row.Bid = decimal.Parse(parts[1]);
-      row.Ask = decimal.Parse(parts[2]);
+      row.BidPrice = decimal.Parse(parts[1]);
+      row.AskPrice = decimal.Parse(parts[2]);
       row.High = decimal.Parse(parts[3]);
       row.Low = decimal.Parse(parts[4]);
       row.Time = DateTime.Parse(parts[5]);
@@ -3051,7 +3051,7 @@ public sealed partial class TradingSession : NForm, IMainView
       ordersPanel2.Permissions.Editable = false;
       ordersPanel2.Size = new System.Drawing.Size(800, 300);
       ordersPanel2.SizeInfo.PrefferedSize = new System.Drawing.Size(800, 300);
-      this.ordersView2 = new OrdersView2(this, monitor) { Dock = System.Windows.Forms.DockStyle.Fill, Visible = false };
+      this.ordersView2 = new OrdersView(this, monitor) { Dock = System.Windows.Forms.DockStyle.Fill, Visible = false };
       ordersPanel2.Controls.Add(ordersView2);
       ErrorReporter.GetProgress().Update(StringTable.DecodeString(-1737419724));
       ordersPanel3.Location = new System.Drawing.Point(1, 24);
@@ -3085,6 +3085,7 @@ public sealed partial class TradingSession : NForm, IMainView
       layoutState.Format = PersistencyFormat.XML;
       layoutFile = StringTable.DecodeString(-1737419362);
       layoutState.Save(layoutFile);
+      this.Opacity = 1d;
       ping.PingCompleted += new PingCompletedEventHandler(this.OnPingCompleted);
       pingThread = new Thread(new ThreadStart(PingThreadStart));
       pingThread.Start();
@@ -3223,9 +3224,11 @@ public sealed partial class TradingSession : NForm, IMainView
   {
     try
     {
-      messageThread = new Thread(new ThreadStart(ShowErrorAsync));
-      messageThread.Start();
-      if (args.Length > 0 && args[0].ToString() != string.Empty)
+      if (args.Length == 0)
+      {
+        errorMessage = format;
+      }
+      else if (args[0].ToString() != string.Empty)
       {
         if (args[0].ToString().Contains(StringTable.DecodeString(-1737403374)))
         {
@@ -3237,6 +3240,8 @@ public sealed partial class TradingSession : NForm, IMainView
           errorMessage = args[0].ToString();
         }
       }
+      messageThread = new Thread(new ThreadStart(ShowErrorAsync));
+      messageThread.Start();
     }
     catch (Exception)
     {
@@ -3305,8 +3310,8 @@ public sealed partial class TradingSession : NForm, IMainView
       lastOrderAnswer.OrderInfo.OrderType = answer.OrderInfo.OrderType;
       lastOrderAnswer.OrderInfo.TicketId = answer.OrderInfo.TicketId;
       lastOrderAnswer.OrderInfo.OrderTypeReal = answer.OrderInfo.OrderTypeReal;
-      orderThread = new Thread(new ThreadStart(ShowOrderConfirmationAsync));
-      orderThread.Start();
+      // post from the receiving thread, so that the confirmation comes before the fill it waits for
+      ShowOrderConfirmationAsync();
     }
     catch (Exception)
     {
@@ -3540,7 +3545,8 @@ public sealed partial class TradingSession : NForm, IMainView
         {
           return;
         }
-        Presenter.ChangePWD(TraderId, form.GetPassword());
+        pendingPassword = form.GetPassword();
+        Presenter.ChangePWD(TraderId, pendingPassword);
       }
     }
     catch (Exception)

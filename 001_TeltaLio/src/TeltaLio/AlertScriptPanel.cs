@@ -1,3 +1,4 @@
+using M4;
 using M4.DataServer;
 using M4.modulusfe.platform;
 using Nevron.UI;
@@ -123,6 +124,37 @@ public sealed class AlertScriptPanel : UserControl
 
 	private DataGridViewTextBoxColumn spareSignalColumn;
 
+	public AlertScriptPanel(StatusMonitor monitor)
+	{
+		InitializeComponent();
+		marketView = monitor;
+		service = new Service();
+		palert0 = CreateAlert();
+		palert1 = CreateAlert();
+		palert2 = CreateAlert();
+		palert3 = CreateAlert();
+		HistoryPeriodicity[] periods = new HistoryPeriodicity[4] { HistoryPeriodicity.h1Minute, HistoryPeriodicity.h1Hour, HistoryPeriodicity.h1Day, HistoryPeriodicity.h1Week };
+		for (int index = 0; index < periods.Length && index < periodicityCombo.Items.Count; index++)
+		{
+			periodicityCombo.Items[index].Tag = periods[index];
+		}
+		periodicityCombo.SelectedIndex = 0;
+		tradeView = marketView.CreateQuoteFeed();
+		if (tradeView != null)
+		{
+			tradeView.Dock = DockStyle.Fill;
+			bottomPanel.Controls.Add(tradeView);
+		}
+		LoadScriptList();
+	}
+
+	private static Alert CreateAlert()
+	{
+		Alert alert = new AlertClass();
+		((IAlert)alert).License = StringTable.DecodeString(-1737398982);
+		return alert;
+	}
+
 	public void ResetAlerts()
 	{
 		((IAlert)palert0).ClearRecords();
@@ -169,7 +201,7 @@ public sealed class AlertScriptPanel : UserControl
 		string separator = CultureStrings.IntToChar(134).ToString();
 		object[] fields = new object[19]
 		{
-			(configureButton.Tag as AlertData).bkt(),
+			(configureButton.Tag as AlertData).ToText(),
 			separator,
 			periodicityCombo.Text,
 			separator,
@@ -187,12 +219,12 @@ public sealed class AlertScriptPanel : UserControl
 			separator,
 			enableCheckBox.Checked,
 			separator,
-			(tradeView != null) ? tradeView.__na0a05619952166e642a12b85() : string.Empty
+			(tradeView != null) ? tradeView.GetSettings() : string.Empty
 		};
 		string data = string.Concat(fields);
 		try
 		{
-			service.SetUserData(TradingSession.cxt, TradingSession.cxu, TradingSession.cxw, string.Concat(StringTable.DecodeString(-1737399628), name), data);
+			service.SetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, string.Concat(StringTable.DecodeString(-1737399628), name), data);
 		}
 		catch (Exception)
 		{
@@ -254,7 +286,7 @@ public sealed class AlertScriptPanel : UserControl
 		string[] names = null;
 		try
 		{
-			object[] entries = service.ListUserData(TradingSession.cxt, TradingSession.cxu, TradingSession.cxw);
+			object[] entries = service.ListUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository);
 			if (entries != null)
 			{
 				names = new string[entries.Length];
@@ -291,7 +323,7 @@ public sealed class AlertScriptPanel : UserControl
 			string data;
 			try
 			{
-				data = service.GetUserData(TradingSession.cxt, TradingSession.cxu, TradingSession.cxw, StringTable.DecodeString(-1737399628) + text);
+				data = service.GetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, StringTable.DecodeString(-1737399628) + text);
 			}
 			catch (Exception)
 			{
@@ -305,7 +337,7 @@ public sealed class AlertScriptPanel : UserControl
 			if (array.Length >= 8)
 			{
 				AlertData settings = new AlertData();
-				settings.bkt(array[0]);
+				settings.FromText(array[0]);
 				if (settings != null)
 				{
 					configureButton.Tag = settings;
@@ -327,7 +359,7 @@ public sealed class AlertScriptPanel : UserControl
 				enableCheckBox.Checked = Convert.ToBoolean(array[8]);
 				if (tradeView != null)
 				{
-					tradeView.__na0a05619952166e642a12b85(array[9]);
+					tradeView.FromText(array[9]);
 				}
 				scriptNameBox.Text = scriptList.Text;
 				startButton.Text = StringTable.DecodeString(-1737399783);
@@ -367,14 +399,14 @@ public sealed class AlertScriptPanel : UserControl
 		}
 		else if (enableCheckBox.Checked && tradeView != null)
 		{
-			result = tradeView.__na0a05619952166e642a12b85();
+			result = tradeView.Validate();
 		}
 		return result;
 	}
 
 	private void UpdateDocumentTitle(string name)
 	{
-		NUIDocument[] documents = TradingSession.cxs.cvt.DocumentManager.Documents;
+		NUIDocument[] documents = TradingSession.Instance.dockManager.DocumentManager.Documents;
 		for (int index = 0; index < documents.Length; index++)
 		{
 			NUIDocument document = documents[index];
@@ -430,13 +462,13 @@ public sealed class AlertScriptPanel : UserControl
 			signalGrid.Rows.Add(DateTime.Now, StringTable.DecodeString(-1737400109));
 			if (enableCheckBox.Checked && tradeView != null)
 			{
-				tradeView.__na0a05619952166e642a12b85(ProductRecord.Dimensions.Compra);
+				tradeView.BuildRecord(ProductRecord.Dimensions.Buy);
 			}
 			if (File.Exists(Application.StartupPath + StringTable.DecodeString(-1737400093)) && (DateTime.Now - lastBuyLog).TotalSeconds > 15.0)
 			{
 				try
 				{
-					TradingSession.cxs.czn(StringTable.DecodeString(-1737400312) + source + StringTable.DecodeString(-1737400300));
+					TradingSession.Instance.WriteLog(StringTable.DecodeString(-1737400312) + source + StringTable.DecodeString(-1737400300));
 				}
 				catch
 				{
@@ -456,13 +488,13 @@ public sealed class AlertScriptPanel : UserControl
 			signalGrid.Rows.Add(DateTime.Now, StringTable.DecodeString(-1737400276));
 			if (enableCheckBox.Checked && tradeView != null)
 			{
-				tradeView.__na0a05619952166e642a12b85(ProductRecord.Dimensions.Venda);
+				tradeView.BuildRecord(ProductRecord.Dimensions.Sell);
 			}
 			if (File.Exists(Application.StartupPath + StringTable.DecodeString(-1737400093)) && (DateTime.Now - lastSellLog).TotalSeconds > 15.0)
 			{
 				try
 				{
-					TradingSession.cxs.czn(StringTable.DecodeString(-1737400312) + source + StringTable.DecodeString(-1737400300));
+					TradingSession.Instance.WriteLog(StringTable.DecodeString(-1737400312) + source + StringTable.DecodeString(-1737400300));
 				}
 				catch
 				{
@@ -482,13 +514,13 @@ public sealed class AlertScriptPanel : UserControl
 			signalGrid.Rows.Add(DateTime.Now, StringTable.DecodeString(-1737400261));
 			if (enableCheckBox.Checked && tradeView != null)
 			{
-				tradeView.__na0a05619952166e642a12b85(ProductRecord.Dimensions.Venda);
+				tradeView.BuildRecord(ProductRecord.Dimensions.Sell);
 			}
 			if (File.Exists(Application.StartupPath + StringTable.DecodeString(-1737400093)))
 			{
 				try
 				{
-					TradingSession.cxs.czn(StringTable.DecodeString(-1737400312) + source + StringTable.DecodeString(-1737400300));
+					TradingSession.Instance.WriteLog(StringTable.DecodeString(-1737400312) + source + StringTable.DecodeString(-1737400300));
 				}
 				catch
 				{
@@ -507,13 +539,13 @@ public sealed class AlertScriptPanel : UserControl
 			signalGrid.Rows.Add(DateTime.Now, StringTable.DecodeString(-1737400251));
 			if (enableCheckBox.Checked && tradeView != null)
 			{
-				tradeView.__na0a05619952166e642a12b85(ProductRecord.Dimensions.Compra);
+				tradeView.BuildRecord(ProductRecord.Dimensions.Buy);
 			}
 			if (File.Exists(Application.StartupPath + StringTable.DecodeString(-1737400093)))
 			{
 				try
 				{
-					TradingSession.cxs.czn(StringTable.DecodeString(-1737400312) + source + StringTable.DecodeString(-1737400300));
+					TradingSession.Instance.WriteLog(StringTable.DecodeString(-1737400312) + source + StringTable.DecodeString(-1737400300));
 				}
 				catch
 				{
@@ -538,8 +570,8 @@ public sealed class AlertScriptPanel : UserControl
 				if (periodicityCombo.SelectedIndex != -1 && periodicityCombo.Items[periodicityCombo.SelectedIndex].Tag != null && periodicityCombo.Items[periodicityCombo.SelectedIndex].Tag is HistoryPeriodicity)
 				{
 					HistoryPeriodicity history = (HistoryPeriodicity)periodicityCombo.Items[periodicityCombo.SelectedIndex].Tag;
-					periodicity = Placeholder.ni(history);
-					Placeholder.dof(history);
+					periodicity = Placeholder.ToPeriod(history);
+					Placeholder.ToInterval(history);
 				}
 				request.period = periodicity;
 				request.source = configureButton.Tag as AlertData;
@@ -564,7 +596,7 @@ public sealed class AlertScriptPanel : UserControl
 
 	private void ReportButton_Click(object sender, EventArgs e)
 	{
-		TradingSession.cxs.dty(StringTable.DecodeString(-1737400210), StringTable.DecodeString(-1737399917));
+		TradingSession.Instance.OpenBrowser(StringTable.DecodeString(-1737400210), StringTable.DecodeString(-1737399917));
 	}
 
 	private void EnableCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -572,12 +604,12 @@ public sealed class AlertScriptPanel : UserControl
 		bottomPanel.Enabled = enableCheckBox.Checked;
 		if (enableCheckBox.Checked)
 		{
-			TradingSession.cxs.czn(StringTable.DecodeString(-1737399876));
-			TradingSession.cxs.czn(StringTable.DecodeString(-1737399844));
+			TradingSession.Instance.WriteLog(StringTable.DecodeString(-1737399876));
+			TradingSession.Instance.WriteLog(StringTable.DecodeString(-1737399844));
 		}
 		else
 		{
-			TradingSession.cxs.czn(StringTable.DecodeString(-1737399811));
+			TradingSession.Instance.WriteLog(StringTable.DecodeString(-1737399811));
 		}
 	}
 
@@ -598,7 +630,7 @@ public sealed class AlertScriptPanel : UserControl
 			string name = scriptList.Text;
 			try
 			{
-				service.SetUserData(TradingSession.cxt, TradingSession.cxu, TradingSession.cxw, StringTable.DecodeString(-1737399628) + name, string.Empty);
+				service.SetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, StringTable.DecodeString(-1737399628) + name, string.Empty);
 				LoadScriptList();
 				scriptList.SelectedIndex = scriptList.Items.Count - 1;
 			}

@@ -25,10 +25,10 @@ namespace M4
         public ChartSettingsDialog()
         {
             this.InitializeComponent();
-            bool flag = TradingSession.Palette != null;
+            bool flag = TradingSession.CurrentPalette != null;
             if (flag)
             {
-                base.Palette = TradingSession.Palette;
+                base.Palette = TradingSession.CurrentPalette;
             }
             this.SymbolTextBox.GotFocus += new EventHandler(this.SymbolTextBox_GotFocus);
             this.BarsTextBox.GotFocus += new EventHandler(this.BarsTextBox_GotFocus);

@@ -7,7 +7,7 @@ public sealed class ChartServiceHost : LockGui
     public ChartServiceHost()
         : base()
     {
-        AsyncOperation ao = TradingSession.storage.GetUiOperation();
+        AsyncOperation ao = TradingSession.Instance.SyncOperation;
         ao.SendAction(new_Object);
     }
 

@@ -22,7 +22,15 @@ public static class PageLoadHelper
             result = new ChartServiceHost().ResolvePage(p);
         }, delegate
         {
-            onLoaded(result);
+            try
+            {
+                onLoaded(result);
+            }
+            finally
+            {
+                if (result != null)
+                    result.Close();
+            }
             if (onDone != null)
                 onDone();
         });
@@ -40,7 +48,15 @@ public static class PageLoadHelper
             result = new ChartServiceHost().ResolvePage(p);
         }, delegate
         {
-            onLoaded(result);
+            try
+            {
+                onLoaded(result);
+            }
+            finally
+            {
+                if (result != null)
+                    result.Close();
+            }
             if (onDone != null)
                 onDone();
         });

@@ -15,7 +15,7 @@ public sealed class PopupOptions
     /// <summary>
     /// 是否可以中斷動作
     /// </summary>
-    public bool Topmost2
+    public bool CanCancel
     {
         get
         {
@@ -30,7 +30,7 @@ public sealed class PopupOptions
     /// <summary>
     /// 可否關閉
     /// </summary>
-    public bool AutoClose2
+    public bool CanClose
     {
         get
         {

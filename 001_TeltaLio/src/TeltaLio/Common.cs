@@ -230,7 +230,7 @@ internal sealed class ChartSeriesLoader
         bool isStop = false;
         
         List<double> arrvalues = new List<double>();
-        StockChartPanel chart = TradingSession.storage.EditChart;
+        StockChartPanel chart = TradingSession.Instance.CurrentChart;
         if (chart == null)
             return;
 
@@ -280,7 +280,7 @@ internal sealed class ChartSeriesLoader
             if (isStop) //如果按下中斷鍵
                 return;
             
-            double jvalue = chart.StockChart.GetJDate(chart.StockChart.Symbol + ".1", i + 1); //下一根的日期
+            double jvalue = chart.StockChart.GetJDate(chart.StockChart.Symbol + StringTable.DecodeString(-1737398546), i + 1); //下一根的日期
             double tmpVar = retLists[i];
             if (tmpVar ==0)
                 tmpVar = -987654321.0; //給一個空值的 FLAG
@@ -301,7 +301,7 @@ internal sealed class ChartSeriesLoader
     {
         int symbolListCount = 0;
         List<double> returnList = new List<double>();
-        StockChartPanel chart = TradingSession.storage.EditChart;
+        StockChartPanel chart = TradingSession.Instance.CurrentChart;
         if (chart == null)
             return returnList;
         symbolListCount = chart.StockChart.RecordCount;

@@ -13,7 +13,7 @@ public sealed class MaxValueColumn2 : DataGridViewTextBoxColumn
 
     public MaxValueColumn2()
     {
-        CellTemplate = new TextCell2();
+        CellTemplate = new DataGridViewTextBoxCell();
         ReadOnly = true;
     }
 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using M4;
 
 /// <summary>
 /// 交易信号列表
@@ -59,9 +60,9 @@ public sealed class RecordSearchForm : Form
         {
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
             {
-                string wCode = dgv_list.Rows[e.RowIndex].Cells[ColumnNames.bkw].Value.ToString();
+                string wCode = dgv_list.Rows[e.RowIndex].Cells[ColumnNames.Code].Value.ToString();
                 RecordDetailForm frmData = new RecordDetailForm();
-                frmData.cfw = wCode;
+                frmData.Code = wCode;
                 frmData.ShowDialog();
             }
         }
@@ -118,12 +119,13 @@ public sealed class RecordSearchForm : Form
         try
         {
             long wPageIndex = long.Parse(ToolbarNumLabelCurrent.Text.Trim());
-            if (wPageIndex > 1 && m_inputparams != null && m_inputparams.ContainsKey(ColumnNames.bli) && m_inputparams.ContainsKey(ColumnNames.ble))
+            if (wPageIndex > 1 && m_inputparams != null && m_inputparams.ContainsKey(ColumnNames.FirstIndex) && m_inputparams.ContainsKey(ColumnNames.PageSize))
             {
                 ToolbarNumLabelCurrent.Text = StringTable.DecodeString(-1737393868);
-                m_inputparams[ColumnNames.bli] = 1;
+                m_inputparams[ColumnNames.FirstIndex] = 1;
                 long wPageSize = long.Parse(ToolbarComboxPageSize.Text.Trim());
-                m_inputparams[ColumnNames.ble] = wPageSize;
+                m_inputparams[ColumnNames.PageSize] = wPageSize;
+                ShowPage();
             }
         }
         catch (Exception ex)
@@ -142,13 +144,14 @@ public sealed class RecordSearchForm : Form
         {
             //总页数
             long wLastPage = long.Parse(ToolbarNumLabelLastPage.Text.Trim());
-            if (long.Parse(ToolbarNumLabelCurrent.Text.Trim()) < wLastPage && m_inputparams != null && m_inputparams.ContainsKey(ColumnNames.bli) && m_inputparams.ContainsKey(ColumnNames.ble))
+            if (long.Parse(ToolbarNumLabelCurrent.Text.Trim()) < wLastPage && m_inputparams != null && m_inputparams.ContainsKey(ColumnNames.FirstIndex) && m_inputparams.ContainsKey(ColumnNames.PageSize))
             {
                 ToolbarNumLabelCurrent.Text = wLastPage.ToString();
                 long wPageSize = long.Parse(ToolbarComboxPageSize.Text.Trim());
                 //计算偏移量
-                m_inputparams[ColumnNames.bli] = (wLastPage - 1) * wPageSize + 1;
-                m_inputparams[ColumnNames.ble] = wPageSize;
+                m_inputparams[ColumnNames.FirstIndex] = (wLastPage - 1) * wPageSize + 1;
+                m_inputparams[ColumnNames.PageSize] = wPageSize;
+                ShowPage();
             }
         }
         catch (Exception ex)
@@ -169,12 +172,13 @@ public sealed class RecordSearchForm : Form
             long wLastPage = long.Parse(ToolbarNumLabelLastPage.Text.Trim());
             //当前页数
             long wPageIndex = long.Parse(ToolbarNumLabelCurrent.Text.Trim());
-            if (wLastPage > wPageIndex && m_inputparams != null && m_inputparams.ContainsKey(ColumnNames.bli) && m_inputparams.ContainsKey(ColumnNames.ble))
+            if (wLastPage > wPageIndex && m_inputparams != null && m_inputparams.ContainsKey(ColumnNames.FirstIndex) && m_inputparams.ContainsKey(ColumnNames.PageSize))
             {
                 ToolbarNumLabelCurrent.Text = System.Convert.ToString(wPageIndex + 1);
                 long wPageSize = long.Parse(ToolbarComboxPageSize.Text.Trim());
-                m_inputparams[ColumnNames.bli] = wPageIndex * wPageSize + 1;
-                m_inputparams[ColumnNames.ble] = wPageSize;
+                m_inputparams[ColumnNames.FirstIndex] = wPageIndex * wPageSize + 1;
+                m_inputparams[ColumnNames.PageSize] = wPageSize;
+                ShowPage();
             }
         }
         catch (Exception ex)
@@ -189,16 +193,18 @@ public sealed class RecordSearchForm : Form
     /// <param name="e"></param>
     private void ToolbarComboxPageSize_SelectedIndexChanged(object sender, EventArgs e)
     {
-        if (m_inputparams == null || !m_inputparams.ContainsKey(ColumnNames.bli) || !m_inputparams.ContainsKey(ColumnNames.ble))
+        if (m_inputparams == null || !m_inputparams.ContainsKey(ColumnNames.FirstIndex) || !m_inputparams.ContainsKey(ColumnNames.PageSize))
             return;
 
         //当前页改变事件
         ToolbarNumLabelCurrent.Text = StringTable.DecodeString(-1737393868);
 
         //计算偏移量
-        m_inputparams[ColumnNames.bli] = 1;
+        m_inputparams[ColumnNames.FirstIndex] = 1;
         long wPageSize = long.Parse(ToolbarComboxPageSize.Text.Trim());
-        m_inputparams[ColumnNames.ble] = wPageSize;
+        m_inputparams[ColumnNames.PageSize] = wPageSize;
+        LoadPageInfo();
+        ShowPage();
     }
 
     /// <summary>
@@ -214,12 +220,13 @@ public sealed class RecordSearchForm : Form
             long wPageIndex = long.Parse(ToolbarNumLabelCurrent.Text.Trim());
             if (wPageIndex > 1)
             {
-                if (m_inputparams != null && m_inputparams.ContainsKey(ColumnNames.bli) && m_inputparams.ContainsKey(ColumnNames.ble))
+                if (m_inputparams != null && m_inputparams.ContainsKey(ColumnNames.FirstIndex) && m_inputparams.ContainsKey(ColumnNames.PageSize))
                 {
                     ToolbarNumLabelCurrent.Text = Convert.ToString(wPageIndex - 1);
                     long wPageSize = long.Parse(ToolbarComboxPageSize.Text.Trim());
-                    m_inputparams[ColumnNames.bli] = (wPageIndex - 2) * wPageSize + 1;
-                    m_inputparams[ColumnNames.ble] = wPageSize;
+                    m_inputparams[ColumnNames.FirstIndex] = (wPageIndex - 2) * wPageSize + 1;
+                    m_inputparams[ColumnNames.PageSize] = wPageSize;
+                    ShowPage();
                 }
             }
         }
@@ -285,11 +292,11 @@ public sealed class RecordSearchForm : Form
             {
                 s = cdtp_BDate.Value;
                 s = s.Date;
-                string sDate = s.ToString(StringTable.DecodeString(-1737370918));
+                string sDate = cdtp_BDate.Checked ? s.ToString(StringTable.DecodeString(-1737370918)) : string.Empty;
 
                 s = cdtp_EDate.Value;
                 s = s.Date;
-                string eDate = s.ToString(StringTable.DecodeString(-1737370918));
+                string eDate = cdtp_EDate.Checked ? s.ToString(StringTable.DecodeString(-1737370918)) : string.Empty;
 
                 ShowSignals(txt_Code.Text.Trim(), sDate, eDate);
             }
@@ -297,19 +304,19 @@ public sealed class RecordSearchForm : Form
             {
                 s = cdtp_BDate.Value;
                 s = s.Date;
-                string sDate = s.ToString(StringTable.DecodeString(-1737370918));
+                string sDate = cdtp_BDate.Checked ? s.ToString(StringTable.DecodeString(-1737370918)) : string.Empty;
 
                 s = cdtp_EDate.Value;
                 s = s.Date;
-                string eDate = s.ToString(StringTable.DecodeString(-1737370918));
+                string eDate = cdtp_EDate.Checked ? s.ToString(StringTable.DecodeString(-1737370918)) : string.Empty;
 
                 s = cdtp_BDate2.Value;
                 s = s.Date;
-                string sDate2 = s.ToString(StringTable.DecodeString(-1737370918));
+                string sDate2 = cdtp_BDate2.Checked ? s.ToString(StringTable.DecodeString(-1737370918)) : string.Empty;
 
                 s = cdtp_EDate2.Value;
                 s = s.Date;
-                string eDate2 = s.ToString(StringTable.DecodeString(-1737370918));
+                string eDate2 = cdtp_EDate2.Checked ? s.ToString(StringTable.DecodeString(-1737370918)) : string.Empty;
 
                 ShowChangedSignals(txt_Code.Text.Trim(), sDate, eDate, sDate2, eDate2);
             }
@@ -328,43 +335,43 @@ public sealed class RecordSearchForm : Form
         m_dtSignalList = new DataTable();
 
         //买卖代码
-        m_dtSignalList.Columns.Add(ColumnNames.bkw);
+        m_dtSignalList.Columns.Add(ColumnNames.Code);
         //证券类型
-        m_dtSignalList.Columns.Add(ColumnNames.bku);
+        m_dtSignalList.Columns.Add(ColumnNames.Kind);
         //证券简称
-        m_dtSignalList.Columns.Add(ColumnNames.blm);
+        m_dtSignalList.Columns.Add(ColumnNames.Name);
         //信号产生日期
-        m_dtSignalList.Columns.Add(ColumnNames.bkx);
+        m_dtSignalList.Columns.Add(ColumnNames.Created);
         //信号触发日期
-        m_dtSignalList.Columns.Add(ColumnNames.bll);
+        m_dtSignalList.Columns.Add(ColumnNames.Triggered);
         //信号内容
-        m_dtSignalList.Columns.Add(ColumnNames.bkv);
+        m_dtSignalList.Columns.Add(ColumnNames.Signal);
 
         dgv_list.DataSource = m_dtSignalList;
         //证券类型
-        dgv_list.Columns[ColumnNames.bku].Visible = false;
-        dgv_list.Columns[ColumnNames.bkw].HeaderText = StringTable.DecodeString(-1737370901);
-        dgv_list.Columns[ColumnNames.blm].HeaderText = StringTable.DecodeString(-1737370912);
-        dgv_list.Columns[ColumnNames.bkx].HeaderText = StringTable.DecodeString(-1737370891);
-        dgv_list.Columns[ColumnNames.bll].HeaderText = StringTable.DecodeString(-1737371130);
-        dgv_list.Columns[ColumnNames.bkv].HeaderText = StringTable.DecodeString(-1737371113);
+        dgv_list.Columns[ColumnNames.Kind].Visible = false;
+        dgv_list.Columns[ColumnNames.Code].HeaderText = StringTable.DecodeString(-1737370901);
+        dgv_list.Columns[ColumnNames.Name].HeaderText = StringTable.DecodeString(-1737370912);
+        dgv_list.Columns[ColumnNames.Created].HeaderText = StringTable.DecodeString(-1737370891);
+        dgv_list.Columns[ColumnNames.Triggered].HeaderText = StringTable.DecodeString(-1737371130);
+        dgv_list.Columns[ColumnNames.Signal].HeaderText = StringTable.DecodeString(-1737371113);
 
-        dgv_list.Columns[ColumnNames.bkw].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-        dgv_list.Columns[ColumnNames.bkw].Width = 70;
-        dgv_list.Columns[ColumnNames.bkw].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
-        dgv_list.Columns[ColumnNames.blm].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-        dgv_list.Columns[ColumnNames.blm].Width = 200;
-        dgv_list.Columns[ColumnNames.blm].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
-        dgv_list.Columns[ColumnNames.bkx].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-        dgv_list.Columns[ColumnNames.bkx].Width = 150;
-        dgv_list.Columns[ColumnNames.bkx].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
-        dgv_list.Columns[ColumnNames.bll].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-        dgv_list.Columns[ColumnNames.bll].Width = 150;
-        dgv_list.Columns[ColumnNames.bll].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
+        dgv_list.Columns[ColumnNames.Code].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+        dgv_list.Columns[ColumnNames.Code].Width = 70;
+        dgv_list.Columns[ColumnNames.Code].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
+        dgv_list.Columns[ColumnNames.Name].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+        dgv_list.Columns[ColumnNames.Name].Width = 200;
+        dgv_list.Columns[ColumnNames.Name].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
+        dgv_list.Columns[ColumnNames.Created].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+        dgv_list.Columns[ColumnNames.Created].Width = 150;
+        dgv_list.Columns[ColumnNames.Created].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
+        dgv_list.Columns[ColumnNames.Triggered].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+        dgv_list.Columns[ColumnNames.Triggered].Width = 150;
+        dgv_list.Columns[ColumnNames.Triggered].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
 
-        dgv_list.Columns[ColumnNames.bkv].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-        dgv_list.Columns[ColumnNames.bkv].MinimumWidth = 150;
-        dgv_list.Columns[ColumnNames.bkv].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomLeft;
+        dgv_list.Columns[ColumnNames.Signal].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+        dgv_list.Columns[ColumnNames.Signal].MinimumWidth = 150;
+        dgv_list.Columns[ColumnNames.Signal].DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomLeft;
 
         foreach (DataGridViewColumn dgvc in dgv_list.Columns)
         {
@@ -382,17 +389,17 @@ public sealed class RecordSearchForm : Form
         {
             m_dtRecordList = new DataTable();
             //买卖代码
-            m_dtRecordList.Columns.Add(ColumnNames.bkw);
+            m_dtRecordList.Columns.Add(ColumnNames.Code);
             //证券类型
-            m_dtRecordList.Columns.Add(ColumnNames.bku);
+            m_dtRecordList.Columns.Add(ColumnNames.Kind);
             //证券简称
-            m_dtRecordList.Columns.Add(ColumnNames.blm);
+            m_dtRecordList.Columns.Add(ColumnNames.Name);
             //信号产生日期
-            m_dtRecordList.Columns.Add(ColumnNames.bkx);
+            m_dtRecordList.Columns.Add(ColumnNames.Created);
             //信号触发日期
-            m_dtRecordList.Columns.Add(ColumnNames.bll);
+            m_dtRecordList.Columns.Add(ColumnNames.Triggered);
             //信号内容
-            m_dtRecordList.Columns.Add(ColumnNames.bkv);
+            m_dtRecordList.Columns.Add(ColumnNames.Signal);
         }
 
         return m_dtRecordList;
@@ -480,17 +487,17 @@ public sealed class RecordSearchForm : Form
                     wColumns = wRealTimeResult[i].Split('|');
                     dr = newdt.NewRow();
 
-                    dr[ColumnNames.bkw] = wColumns[0];
-                    dr[ColumnNames.blm] = wColumns[1];
-                    dr[ColumnNames.bkx] = wColumns[2];
-                    dr[ColumnNames.bku] = string.Empty;
-                    dr[ColumnNames.bll] = wColumns[3];
-                    dr[ColumnNames.bkv] = wColumns[4];
+                    dr[ColumnNames.Code] = wColumns[0];
+                    dr[ColumnNames.Name] = wColumns[1];
+                    dr[ColumnNames.Created] = wColumns[2];
+                    dr[ColumnNames.Kind] = string.Empty;
+                    dr[ColumnNames.Triggered] = wColumns[3];
+                    dr[ColumnNames.Signal] = wColumns[4];
 
                     newdt.Rows.Add(dr);
                 }
             }
-            dgv_list.DataSource = newdt;
+            ShowRecords(newdt);
         }
         catch (Exception ex)
         {
@@ -520,20 +527,49 @@ public sealed class RecordSearchForm : Form
                     wColumns = wRealTimeResult[i].Split('|');
                     dr = newdt.NewRow();
 
-                    dr[ColumnNames.bkw] = wColumns[0];
-                    dr[ColumnNames.blm] = wColumns[1];
-                    dr[ColumnNames.bkx] = wColumns[2];
-                    dr[ColumnNames.bku] = string.Empty;
-                    dr[ColumnNames.bll] = wColumns[3];
-                    dr[ColumnNames.bkv] = wColumns[4];
+                    dr[ColumnNames.Code] = wColumns[0];
+                    dr[ColumnNames.Name] = wColumns[1];
+                    dr[ColumnNames.Created] = wColumns[2];
+                    dr[ColumnNames.Kind] = string.Empty;
+                    dr[ColumnNames.Triggered] = wColumns[3];
+                    dr[ColumnNames.Signal] = wColumns[4];
 
                     newdt.Rows.Add(dr);
                 }
             }
-            dgv_list.DataSource = newdt;
+            ShowRecords(newdt);
         }
         catch (Exception ex)
         {
+        }
+    }
+
+    /// <summary>
+    /// Keeps the records found and shows their first page.
+    /// </summary>
+    private void ShowRecords(DataTable records)
+    {
+        SetRecordList(records);
+        m_row = records.Rows.Count;
+        ToolbarNumLabelCurrent.Text = StringTable.DecodeString(-1737393868);
+        m_inputparams[ColumnNames.FirstIndex] = 1L;
+        m_inputparams[ColumnNames.PageSize] = long.Parse(ToolbarComboxPageSize.Text.Trim());
+        LoadPageInfo();
+        ShowPage();
+    }
+
+    /// <summary>
+    /// Shows the page of the records that m_inputparams asks for (first index from 1, page size).
+    /// </summary>
+    private void ShowPage()
+    {
+        DataTable records = GetRecordList();
+        long first = Convert.ToInt64(m_inputparams[ColumnNames.FirstIndex]);
+        long size = Convert.ToInt64(m_inputparams[ColumnNames.PageSize]);
+        m_dtSignalList.Rows.Clear();
+        for (long i = first - 1; i >= 0 && i < records.Rows.Count && i < first - 1 + size; i++)
+        {
+            m_dtSignalList.ImportRow(records.Rows[(int)i]);
         }
     }
 
@@ -1001,13 +1037,12 @@ public sealed class RecordSearchForm : Form
         // ToolbarJava
         // 
         ToolbarJava.Dock = System.Windows.Forms.DockStyle.Bottom;
-        ToolbarJava.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { ToolbarButtonFrist, ToolbarButtonPrev, ToolbarButtonNext, ToolbarButtonLast, ToolbarSplitBarPage1, ToolbarNumLabelCurrent, ToolbarLabel3, ToolbarNumLabelLastPage, ToolbarNumLabelNext, ToolbarSplitBarPage3, ToolbarNumLabelCount, ToolbarSplitBarPage2 });
+        ToolbarJava.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { ToolbarButtonFrist, ToolbarButtonPrev, ToolbarButtonNext, ToolbarButtonLast, ToolbarSplitBarPage1, ToolbarNumLabelCurrent, ToolbarLabel3, ToolbarNumLabelLastPage, ToolbarNumLabelNext, ToolbarSplitBarPage3, ToolbarNumLabelCount, ToolbarSplitBarPage2, ToolbarNumLabelMaxCount, ToolbarComboxPageSize, ToolbarLabel4, ToolbarSplitBarPage4 });
         ToolbarJava.Location = new System.Drawing.Point(0, 536);
         ToolbarJava.Name = StringTable.DecodeString(-1737364408);
         ToolbarJava.Size = new System.Drawing.Size(1008, 25);
         ToolbarJava.TabIndex = 5;
         ToolbarJava.Text = StringTable.DecodeString(-1737364408);
-        ToolbarJava.Visible = false;
         //
         // frmSignalList
         //

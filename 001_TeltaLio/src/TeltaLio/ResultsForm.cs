@@ -36,8 +36,8 @@ public sealed class ResultsForm : FormBase
     public override void SetMessage(string AV)
     {
         AlertData Message = new AlertData();
-        Message.bke = AV;
-        ControllerObj.__na0a05619952166e642a12b85(Message);
+        Message.Symbol = AV;
+        ControllerObj.LoadFromData(Message);
     }
 
     public override void ApplyTheme(string AV)
@@ -251,8 +251,8 @@ public sealed class ResultsForm : FormBase
 
     private void SaveButton_Click(object Sender, EventArgs e)
     {
-        if( (ControllerObj.__na0a05619952166e642a12b85() == true ) &&  (MessageBox.Show("Please confirm transfer to BPSIN","Confirmation", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK))
-            ControllerObj.__na0a05619952166e642a12b85();
+        if( (ControllerObj.Validate() == true ) &&  (MessageBox.Show("Please confirm transfer to BPSIN","Confirmation", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK))
+            ControllerObj.ReadValues();
     }
 
     private void RowMenuItem_Click(object Sender, EventArgs e)

@@ -16,6 +16,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Management ;
 using MOMS.Comm.Server;
+using M4;
 
 /// <summary>
 /// مجموعه تابع کمکی
@@ -363,8 +364,8 @@ public static class Helpers
                 string[] array = itemvalue.Split('|');
                 string v2 = array[1];
                 string v3 = array[2];
-                o.Slot9(v2);
-                o.Slot10(v3);
+                o.Slot9 = v3;
+                o.Slot10 = v2;
             }
         }
         catch (Exception e)
@@ -394,6 +395,27 @@ public static class Helpers
             return null;
         }
 
+    }
+    /// <summary>
+    /// Fills AppConfig.Indicators from the quote list (lines "symbol|bid|ask|high|low|time|stopDistance") once.
+    /// </summary>
+    public static void LoadPriceSeries()
+    {
+        lock (AppConfig.Indicators)
+        {
+            String[] lines = AppConfig.Indicators.Count > 0 ? null : FetchRecordLines();
+            foreach (String line in lines ?? new String[0])
+            {
+                string[] parts = line.Split('|');
+                decimal ask, bid, stop;
+                if (parts.Length > 6 && decimal.TryParse(parts[1], NumberStyles.Number, CultureInfo.InvariantCulture, out bid)
+                    && decimal.TryParse(parts[2], NumberStyles.Number, CultureInfo.InvariantCulture, out ask)
+                    && decimal.TryParse(parts[6], NumberStyles.Number, CultureInfo.InvariantCulture, out stop))
+                {
+                    AppConfig.Indicators[parts[0]] = new PriceSeries(ask - bid, stop);
+                }
+            }
+        }
     }
     /// <summary>
     /// این تابع برای لیست قیمت ها و شاخص یک برگه مورد استفاده قرار می گیرد
@@ -528,7 +550,7 @@ public static class Helpers
     /// <returns></returns>
     public static string MapSideToLabel(string side)
     {
-        string ret = string.Empty;
+        string ret = side;
         if (side == StringTable.DecodeString(-1737418456))
             ret = StringTable.DecodeString(-1737418492);
         else if (side == StringTable.DecodeString(-1737418435))
@@ -620,7 +642,7 @@ public sealed class InfoPanel : UserControl
 /// <summary>
 /// توابع کمکی متن، فرهنگ و عدد
 /// </summary>
-public static class CultureStrings
+public static partial class CultureStrings
 {
     #region توابع ویندوز
 

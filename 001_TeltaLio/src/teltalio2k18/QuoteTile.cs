@@ -65,7 +65,7 @@ public sealed class QuoteTile : UserControl
         string str = text.Substring(0, text.Length - 2);
         this.AskWhole.Text = str.Replace('.', ' ');
         this.AskFraction.Text = st.Replace('.', ' ');
-        this.AskVolume.Text = row.AskVolume.ToString();
+        this.AskVolume.Text = row.Low.ToString();
 
         string text2 = row.BidPrice.ToString();
         string st2 = text2.Substring(text2.Length - 2);
@@ -75,7 +75,7 @@ public sealed class QuoteTile : UserControl
         this.BidWhole.Text = str2.Replace('.', ' ');
         this.BidFraction.Text = st2.Replace('.', ' ');
 
-        this.BidVolume.Text = row.BidVolume.ToString();
+        this.BidVolume.Text = row.High.ToString();
 
 
         this.AskVolume.Parent = this.AskPanel;

@@ -119,7 +119,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         dataView = monitor;
         Context = new SubscriptionRequest();
         Context.source = new AlertData();
-        ApplyCandleColors(TradingSession.cxs.cya);
+        ApplyCandleColors(TradingSession.Instance.CurrentStyle);
         ImportFromExcel();
         WireCommands();
     }
@@ -136,7 +136,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             LoadHistory();
             WireCommands();
         }
-        ApplyCandleColors(TradingSession.cxs.cya);
+        ApplyCandleColors(TradingSession.Instance.CurrentStyle);
     }
 
     public StockChartPanel()
@@ -406,7 +406,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         advisorButton.UseVisualStyleBackColor = true;
         advisorButton.Visible = false;
         advisorButton.Click += new EventHandler(OnAdvisorButtonClick);
-        ((AxHost)StockChart).Enabled = true;
+        StockChart.Enabled = true;
         StockChart.Location = new Point(162, 31);
         StockChart.Name = StringTable.DecodeString(-1737395310);
         StockChart.OcxState = (AxHost.State)resources.GetObject(StringTable.DecodeString(-1737395265));
@@ -485,65 +485,65 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         closeResultButton.UseVisualStyleBackColor = false;
         closeResultButton.Visible = false;
         closeResultButton.Click += new EventHandler(OnCloseResultClick);
-        resultGauge.mm(Color.Gray);
-        resultGauge.ml(130);
-        resultGauge.mm(135);
-        resultGauge.mn(270);
-        resultGauge.mo(2);
-        resultGauge.ml((byte)0);
-        resultGauge.ml(new Color[] { Color.Black, Color.Black, Color.Black, Color.Black, Color.Black });
-        resultGauge.ml(new Point(115, 90));
-        resultGauge.ml(new Point[] { new Point(115, 90), new Point(100, 200), new Point(10, 10), new Point(10, 10), new Point(10, 10) });
-        resultGauge.ml(new string[] { StringTable.DecodeString(-1737395383), StringTable.DecodeString(-1737395349), string.Empty, string.Empty, string.Empty });
-        resultGauge.ml(StringTable.DecodeString(-1737395383));
-        resultGauge.mm(new Point(170, 170));
+        resultGauge.BaseArcColor = Color.Gray;
+        resultGauge.BaseArcRadius = 130;
+        resultGauge.BaseArcStart = 135;
+        resultGauge.BaseArcSweep = 270;
+        resultGauge.BaseArcWidth = 2;
+        resultGauge.CapIndex = 0;
+        resultGauge.CapColors = new Color[] { Color.Black, Color.Black, Color.Black, Color.Black, Color.Black };
+        resultGauge.CapPosition = new Point(115, 90);
+        resultGauge.CapsPositions = new Point[] { new Point(115, 90), new Point(100, 200), new Point(10, 10), new Point(10, 10), new Point(10, 10) };
+        resultGauge.CapsTexts = new string[] { StringTable.DecodeString(-1737395383), StringTable.DecodeString(-1737395349), string.Empty, string.Empty, string.Empty };
+        resultGauge.CapText = StringTable.DecodeString(-1737395383);
+        resultGauge.Center = new Point(170, 170);
         resultGauge.Font = new Font(StringTable.DecodeString(-1737396810), 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
         resultGauge.Location = new Point(15, -3);
-        resultGauge.mn(100f);
-        resultGauge.mm(-100f);
+        resultGauge.MaxValue = 100f;
+        resultGauge.MinValue = -100f;
         resultGauge.Name = StringTable.DecodeString(-1737396084);
-        resultGauge.ml((OverlayChart.jg)4);
-        resultGauge.ms(Color.Gold);
-        resultGauge.ng(130);
-        resultGauge.nf(0);
-        resultGauge.nh(4);
-        resultGauge.mm((byte)1);
-        resultGauge.mq(Color.LimeGreen);
-        resultGauge.mp(true);
-        resultGauge.mq(100f);
-        resultGauge.mz(100);
-        resultGauge.na(130);
-        resultGauge.mm(new Color[] { Color.FromArgb(255, 72, 72), Color.LimeGreen, SystemColors.Control, SystemColors.Control, SystemColors.Control });
-        resultGauge.ml(new bool[] { true, true, false, false, false });
-        resultGauge.mm(new float[] { 0f, 100f, 0f, 0f, 0f });
-        resultGauge.ml(new int[] { 100, 100, 70, 70, 70 });
-        resultGauge.mm(new int[] { 130, 130, 80, 80, 80 });
-        resultGauge.ml(new float[] { -100f, 0f, 0f, 0f, 0f });
-        resultGauge.mp(0f);
-        resultGauge.mn(Color.Black);
-        resultGauge.mp(130);
-        resultGauge.mq(140);
-        resultGauge.mr(2);
-        resultGauge.mp(Color.Black);
-        resultGauge.mw(130);
-        resultGauge.mx(142);
-        resultGauge.mo(50f);
-        resultGauge.my(3);
-        resultGauge.mo(Color.Gray);
-        resultGauge.mt(130);
-        resultGauge.ms(9);
-        resultGauge.mu(140);
-        resultGauge.mv(1);
-        resultGauge.mr(Color.Black);
-        resultGauge.mm((string)null);
-        resultGauge.nb(160);
-        resultGauge.ne(0);
-        resultGauge.nc(0);
-        resultGauge.nd(1);
+        resultGauge.NeedleColor1 = OverlayChart.NeedleColorKind.Yellow;
+        resultGauge.NeedleColor2 = Color.Gold;
+        resultGauge.NeedleRadius = 130;
+        resultGauge.NeedleType = 0;
+        resultGauge.NeedleWidth = 4;
+        resultGauge.RangeIndex = 1;
+        resultGauge.RangeColor = Color.LimeGreen;
+        resultGauge.RangeEnabled = true;
+        resultGauge.RangeEndValue = 100f;
+        resultGauge.RangeInnerRadius = 100;
+        resultGauge.RangeOuterRadius = 130;
+        resultGauge.RangesColors = new Color[] { Color.FromArgb(255, 72, 72), Color.LimeGreen, SystemColors.Control, SystemColors.Control, SystemColors.Control };
+        resultGauge.RangesEnabled = new bool[] { true, true, false, false, false };
+        resultGauge.RangesEndValues = new float[] { 0f, 100f, 0f, 0f, 0f };
+        resultGauge.RangesInnerRadii = new int[] { 100, 100, 70, 70, 70 };
+        resultGauge.RangesOuterRadii = new int[] { 130, 130, 80, 80, 80 };
+        resultGauge.RangesStartValues = new float[] { -100f, 0f, 0f, 0f, 0f };
+        resultGauge.RangeStartValue = 0f;
+        resultGauge.ScaleLinesInterColor = Color.Black;
+        resultGauge.ScaleLinesInterInnerRadius = 130;
+        resultGauge.ScaleLinesInterOuterRadius = 140;
+        resultGauge.ScaleLinesInterWidth = 2;
+        resultGauge.ScaleLinesMajorColor = Color.Black;
+        resultGauge.ScaleLinesMajorInnerRadius = 130;
+        resultGauge.ScaleLinesMajorOuterRadius = 142;
+        resultGauge.ScaleLinesMajorStepValue = 50f;
+        resultGauge.ScaleLinesMajorWidth = 3;
+        resultGauge.ScaleLinesMinorColor = Color.Gray;
+        resultGauge.ScaleLinesMinorInnerRadius = 130;
+        resultGauge.ScaleLinesMinorCount = 9;
+        resultGauge.ScaleLinesMinorOuterRadius = 140;
+        resultGauge.ScaleLinesMinorWidth = 1;
+        resultGauge.ScaleNumbersColor = Color.Black;
+        resultGauge.ScaleNumbersFormat = null;
+        resultGauge.ScaleNumbersRadius = 160;
+        resultGauge.ScaleNumbersRotation = 0;
+        resultGauge.ScaleNumbersStartScaleLine = 0;
+        resultGauge.ScaleNumbersStepScaleLines = 1;
         resultGauge.Size = new Size(347, 272);
         resultGauge.TabIndex = 22;
         resultGauge.Text = StringTable.DecodeString(-1737396065);
-        resultGauge.ml(0f);
+        resultGauge.Value = 0f;
         resultGauge.Visible = false;
         resultTextBox.Location = new Point(3, 287);
         resultTextBox.Name = StringTable.DecodeString(-1737396080);
@@ -552,12 +552,13 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         this.AutoScaleDimensions = new SizeF(6f, 12f);
         this.AutoScaleMode = AutoScaleMode.Font;
         this.Controls.Add(resultPanel);
-        this.Controls.Add(chartLayout);
-        this.Controls.Add(StockChart);
+        this.Controls.Add(advisorButton);
         this.Controls.Add(pinPanel);
         this.Controls.Add(authBrowser);
         this.Controls.Add(tweetPanel);
-        this.Controls.Add(advisorButton);
+        // The chart lies over the empty upper row of chartLayout (OnChartLayoutResize), so it comes first.
+        this.Controls.Add(StockChart);
+        this.Controls.Add(chartLayout);
         this.Name = StringTable.DecodeString(-1737396035);
         this.Size = new Size(1220, 484);
         this.Resize += new EventHandler(OnPanelResize);
@@ -610,17 +611,17 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void ResetChartControls()
     {
-        ((NComboBox)TradingSession.cxs.cux.HostedControl).SelectedIndex = 0;
-        TradingSession.cxs.ctf.Checked = true;
-        TradingSession.cxs.ctg.Checked = true;
-        TradingSession.cxs.cth.Checked = true;
+        ((NComboBox)TradingSession.Instance.commandPriceStyleCombo.HostedControl).SelectedIndex = 0;
+        TradingSession.Instance.commandYGrid.Checked = true;
+        TradingSession.Instance.commandSeparators.Checked = true;
+        TradingSession.Instance.commandThreeD.Checked = true;
         ((Control)StockChart).Visible = false;
         SetChartControlsEnabled(false);
-        TradingSession.cxs.cua.Enabled = false;
-        TradingSession.cxs.csq.Enabled = true;
-        TradingSession.cxs.cuz.Items.Clear();
+        TradingSession.Instance.commandPriceStyle.Enabled = false;
+        TradingSession.Instance.commandNewChart.Enabled = true;
+        TradingSession.Instance.commandIndicatorCombo.Items.Clear();
         StockChart.EnumIndicators();
-        ((NComboBox)TradingSession.cxs.cuz.HostedControl).SelectedIndex = 0;
+        ((NComboBox)TradingSession.Instance.commandIndicatorCombo.HostedControl).SelectedIndex = 0;
         Application.DoEvents();
     }
 
@@ -656,24 +657,28 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     public void LoadChartFile(string path)
     {
         StockChart.LoadFile(path);
+        if (Context == null)
+        {
+            Context = ContextFromChart();
+        }
         StockChart.ForcePaint();
         SetChartControlsEnabled(true);
-        TradingSession.cxs.cti.Checked = StockChart.DarvasBoxes;
-        TradingSession.cxs.ctg.Checked = StockChart.HorizontalSeparators;
-        TradingSession.cxs.cth.Checked = StockChart.ThreeDStyle;
-        TradingSession.cxs.ctd.Checked = StockChart.ScaleType == STOCKCHARTXLib.ScaleType.stSemiLogScale;
-        TradingSession.cxs.cte.Checked = StockChart.XGrid;
-        TradingSession.cxs.ctf.Checked = StockChart.YGrid;
+        TradingSession.Instance.commandDarvasBoxes.Checked = StockChart.DarvasBoxes;
+        TradingSession.Instance.commandSeparators.Checked = StockChart.HorizontalSeparators;
+        TradingSession.Instance.commandThreeD.Checked = StockChart.ThreeDStyle;
+        TradingSession.Instance.commandLogScale.Checked = StockChart.ScaleType == STOCKCHARTXLib.ScaleType.stSemiLogScale;
+        TradingSession.Instance.commandXGrid.Checked = StockChart.XGrid;
+        TradingSession.Instance.commandYGrid.Checked = StockChart.YGrid;
         ((Control)StockChart).Visible = true;
         SetChartControlsEnabled(true);
         if (StockChart.GetMinValue(StockChart.Symbol + StringTable.DecodeString(-1737398938)) < 1D)
         {
-            TradingSession.cxs.ctd.Checked = false;
-            TradingSession.cxs.ctd.Enabled = false;
+            TradingSession.Instance.commandLogScale.Checked = false;
+            TradingSession.Instance.commandLogScale.Enabled = false;
         }
         else
         {
-            TradingSession.cxs.ctd.Enabled = true;
+            TradingSession.Instance.commandLogScale.Enabled = true;
         }
     }
 
@@ -701,7 +706,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         }
         else
         {
-            TradingSession.cxs.czq(StringTable.DecodeString(-1737396187) + StockChart.Symbol + StringTable.DecodeString(-1737396172));
+            TradingSession.Instance.SetStatusText(StringTable.DecodeString(-1737396187) + StockChart.Symbol + StringTable.DecodeString(-1737396172));
             this.Cursor = Cursors.WaitCursor;
             seriesNames.Clear();
             StockChart.EnumSeries();
@@ -722,7 +727,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 csv = csv + separator + seriesNames[index];
             }
             csv += StringTable.DecodeString(-1737397666);
-            string security = Context.source.bke;
+            string security = Context.source.Symbol;
             for (int record = 1; record <= StockChart.RecordCount; record++)
             {
                 string date = StockChart.FromJulianDate(StockChart.GetJDate(security + StringTable.DecodeString(-1737398546), record));
@@ -764,9 +769,16 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             StreamWriter writer = new StreamWriter(filePath);
             writer.Write(csv);
             writer.Close();
-            Process.Start(filePath);
+            try
+            {
+                Process.Start(filePath);
+            }
+            catch (Exception)
+            {
+                // No program opens .csv files here; the file stays where it was written.
+            }
             this.Cursor = Cursors.Arrow;
-            TradingSession.cxs.czq(string.Empty);
+            TradingSession.Instance.SetStatusText(string.Empty);
         }
     }
 
@@ -863,7 +875,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         }
         double julianDate = 0D;
         this.Cursor = Cursors.WaitCursor;
-        TradingSession.cxs.czq(StringTable.DecodeString(-1737392378) + StockChart.Symbol + StringTable.DecodeString(-1737396172));
+        TradingSession.Instance.SetStatusText(StringTable.DecodeString(-1737392378) + StockChart.Symbol + StringTable.DecodeString(-1737396172));
         Application.DoEvents();
         DateTime firstDate;
         DateTime.TryParse(GetCellText(sheet, firstRow, firstColumn, 1, 1), out firstDate);
@@ -924,7 +936,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 }
             }
         }
-        TradingSession.cxs.czq(string.Empty);
+        TradingSession.Instance.SetStatusText(string.Empty);
         this.Cursor = Cursors.Arrow;
         SetChartControlsEnabled(true);
         StockChart.ThreeDStyle = true;
@@ -934,23 +946,23 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         StockChart.Update();
         if (StockChart.GetMinValue(StockChart.Symbol + StringTable.DecodeString(-1737398938)) < 1D)
         {
-            TradingSession.cxs.ctd.Checked = false;
-            TradingSession.cxs.ctd.Enabled = false;
+            TradingSession.Instance.commandLogScale.Checked = false;
+            TradingSession.Instance.commandLogScale.Enabled = false;
         }
         else
         {
-            TradingSession.cxs.ctd.Enabled = true;
+            TradingSession.Instance.commandLogScale.Enabled = true;
         }
         ((Control)StockChart).Visible = true;
-        if (!ShellLauncher.byw(this.Handle))
+        if (!ShellLauncher.IsWindowVisible(this.Handle))
         {
-            ShellLauncher.dsg(this.Handle, 5);
+            ShellLauncher.ShowWindow(this.Handle, 5);
         }
-        if (ShellLauncher.dsh(this.Handle))
+        if (ShellLauncher.IsIconic(this.Handle))
         {
-            ShellLauncher.byv(this.Handle, 274, 61728, IntPtr.Zero);
+            ShellLauncher.SendMessage(this.Handle, 274, 61728, IntPtr.Zero);
         }
-        ShellLauncher.dsi(this.Handle);
+        ShellLauncher.SetForegroundWindow(this.Handle);
     }
 
     public void AddIndicator(string name, int indicatorType)
@@ -1177,6 +1189,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             drawing = new DrawingSettings();
             drawing.Label = e.name;
+            drawing.Index = e.panel;
             drawing.DrawType = e.drawingType;
             drawing.Offset = e.x1;
             drawing.Scale = e.y1;
@@ -1305,7 +1318,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     public void ApplyPriceStyle(string style)
     {
-        TradingSession.cxs.cua.Enabled = false;
+        TradingSession.Instance.commandPriceStyle.Enabled = false;
         if (style == StringTable.DecodeString(-1737392900))
         {
             ApplyBarStyle(true);
@@ -1317,26 +1330,26 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         else if (style == StringTable.DecodeString(-1737393127))
         {
             StockChart.PriceStyle = STOCKCHARTXLib.PriceStyle.psPointAndFigure;
-            TradingSession.cxs.cua.Enabled = true;
-            new PriceStyleForm().ShowFor(StockChart, ((Control)TradingSession.cxs.cux.HostedControl).Text);
+            TradingSession.Instance.commandPriceStyle.Enabled = true;
+            new PriceStyleForm().ShowFor(StockChart, ((Control)TradingSession.Instance.commandPriceStyleCombo.HostedControl).Text);
         }
         else if (style == StringTable.DecodeString(-1737393117))
         {
             StockChart.PriceStyle = STOCKCHARTXLib.PriceStyle.psRenko;
-            TradingSession.cxs.cua.Enabled = true;
-            new PriceStyleForm().ShowFor(StockChart, ((Control)TradingSession.cxs.cux.HostedControl).Text);
+            TradingSession.Instance.commandPriceStyle.Enabled = true;
+            new PriceStyleForm().ShowFor(StockChart, ((Control)TradingSession.Instance.commandPriceStyleCombo.HostedControl).Text);
         }
         else if (style == StringTable.DecodeString(-1737393097))
         {
             StockChart.PriceStyle = STOCKCHARTXLib.PriceStyle.psKagi;
-            TradingSession.cxs.cua.Enabled = true;
-            new PriceStyleForm().ShowFor(StockChart, ((Control)TradingSession.cxs.cux.HostedControl).Text);
+            TradingSession.Instance.commandPriceStyle.Enabled = true;
+            new PriceStyleForm().ShowFor(StockChart, ((Control)TradingSession.Instance.commandPriceStyleCombo.HostedControl).Text);
         }
         else if (style == StringTable.DecodeString(-1737393076))
         {
             StockChart.PriceStyle = STOCKCHARTXLib.PriceStyle.psThreeLineBreak;
-            TradingSession.cxs.cua.Enabled = true;
-            new PriceStyleForm().ShowFor(StockChart, ((Control)TradingSession.cxs.cux.HostedControl).Text);
+            TradingSession.Instance.commandPriceStyle.Enabled = true;
+            new PriceStyleForm().ShowFor(StockChart, ((Control)TradingSession.Instance.commandPriceStyleCombo.HostedControl).Text);
         }
         else if (style == StringTable.DecodeString(-1737393067))
         {
@@ -1380,44 +1393,44 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             {
                 enabled = true;
             }
-            TradingSession.cxs.css.Enabled = enabled;
-            ((NCommand)TradingSession.cxs.cux).Enabled = enabled;
-            ((NCommand)TradingSession.cxs.cuz).Enabled = enabled;
-            TradingSession.cxs.cvb.Enabled = enabled;
-            TradingSession.cxs.cvc.Enabled = enabled;
-            TradingSession.cxs.cvd.Enabled = enabled;
-            TradingSession.cxs.cvf.Enabled = enabled;
-            TradingSession.cxs.cve.Enabled = enabled;
-            TradingSession.cxs.cvg.Enabled = enabled;
-            TradingSession.cxs.cvy.Enabled = enabled;
-            TradingSession.cxs.cvi.Enabled = enabled;
-            TradingSession.cxs.csu.Enabled = enabled;
-            TradingSession.cxs.csv.Enabled = enabled;
-            TradingSession.cxs.cth.Enabled = enabled;
-            TradingSession.cxs.ctd.Enabled = enabled;
-            TradingSession.cxs.ctg.Enabled = enabled;
-            TradingSession.cxs.cte.Enabled = enabled;
-            TradingSession.cxs.ctf.Enabled = enabled;
-            TradingSession.cxs.cti.Enabled = enabled;
-            TradingSession.cxs.csx.Enabled = enabled;
-            TradingSession.cxs.csm.Enabled = enabled;
-            TradingSession.cxs.ctv.Enabled = enabled;
-            TradingSession.cxs.ctw.Enabled = enabled;
-            TradingSession.cxs.ctz.Enabled = enabled;
-            TradingSession.cxs.ctx.Enabled = enabled;
-            TradingSession.cxs.cty.Enabled = enabled;
+            TradingSession.Instance.commandSaveChart.Enabled = enabled;
+            ((NCommand)TradingSession.Instance.commandPriceStyleCombo).Enabled = enabled;
+            ((NCommand)TradingSession.Instance.commandIndicatorCombo).Enabled = enabled;
+            TradingSession.Instance.commandToolZoomIn.Enabled = enabled;
+            TradingSession.Instance.commandToolZoomReset.Enabled = enabled;
+            TradingSession.Instance.commandToolScrollLeft.Enabled = enabled;
+            TradingSession.Instance.commandToolLoadTemplate.Enabled = enabled;
+            TradingSession.Instance.commandToolScrollRight.Enabled = enabled;
+            TradingSession.Instance.commandToolResetChart.Enabled = enabled;
+            TradingSession.Instance.commandImportSource.Enabled = enabled;
+            TradingSession.Instance.commandSaveTemplate.Enabled = enabled;
+            TradingSession.Instance.commandExportData.Enabled = enabled;
+            TradingSession.Instance.commandPrint.Enabled = enabled;
+            TradingSession.Instance.commandThreeD.Enabled = enabled;
+            TradingSession.Instance.commandLogScale.Enabled = enabled;
+            TradingSession.Instance.commandSeparators.Enabled = enabled;
+            TradingSession.Instance.commandXGrid.Enabled = enabled;
+            TradingSession.Instance.commandYGrid.Enabled = enabled;
+            TradingSession.Instance.commandDarvasBoxes.Enabled = enabled;
+            TradingSession.Instance.commandColors.Enabled = enabled;
+            TradingSession.Instance.commandDrawing.Enabled = enabled;
+            TradingSession.Instance.commandZoomIn.Enabled = enabled;
+            TradingSession.Instance.commandZoomReset.Enabled = enabled;
+            TradingSession.Instance.commandLoadTemplate.Enabled = enabled;
+            TradingSession.Instance.commandScrollLeft.Enabled = enabled;
+            TradingSession.Instance.commandScrollRight.Enabled = enabled;
             if (StockChart.PriceStyle == STOCKCHARTXLib.PriceStyle.psStandard)
             {
-                TradingSession.cxs.cua.Enabled = false;
+                TradingSession.Instance.commandPriceStyle.Enabled = false;
             }
             else
             {
-                TradingSession.cxs.cua.Enabled = enabled;
+                TradingSession.Instance.commandPriceStyle.Enabled = enabled;
             }
-            TradingSession.cxs.cvp.Enabled = enabled;
-            TradingSession.cxs.cvv.Enabled = enabled;
-            TradingSession.cxs.cvx.Enabled = enabled;
-            TradingSession.cxs.csl.Enabled = enabled;
+            TradingSession.Instance.commandAdvisorList.Enabled = enabled;
+            TradingSession.Instance.commandRunAdvisor.Enabled = enabled;
+            TradingSession.Instance.commandPickItem.Enabled = enabled;
+            TradingSession.Instance.commandChart.Enabled = enabled;
         }
         catch
         {
@@ -1449,6 +1462,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         DialogResult result = MessageBox.Show(StringTable.DecodeString(-1737392662), StringTable.DecodeString(-1737392679), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         if (result == DialogResult.Yes)
         {
+            RemoveAllIndicators();
             drawings.Clear();
             indicators.Clear();
             StockChart.ClearDrawings();
@@ -1511,17 +1525,17 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         IndicatorEventState state = new IndicatorEventState();
         state.Event = e;
         state.Owner = this;
-        TradingSession.cxs.cuz.Items.Add(Helpers.TranslateCodeToName(state.Event.indicatorName));
+        TradingSession.Instance.commandIndicatorCombo.Items.Add(Helpers.TranslateCodeToName(state.Event.indicatorName));
         string name = state.Event.indicatorName.ToLower();
         bool isOther = name.IndexOf(StringTable.DecodeString(-1737392881)) == -1 && name.IndexOf(StringTable.DecodeString(-1737392893)) == -1 && name.IndexOf(StringTable.DecodeString(-1737392872)) == -1;
-        int lastIndex = ((ListBox.ObjectCollection)TradingSession.cxs.cuz.Items).Count - 1;
+        int lastIndex = ((ListBox.ObjectCollection)TradingSession.Instance.commandIndicatorCombo.Items).Count - 1;
         if (!isOther)
         {
-            TradingSession.cxs.cuz.Items[lastIndex].ImageIndex = 10;
+            TradingSession.Instance.commandIndicatorCombo.Items[lastIndex].ImageIndex = 10;
         }
         else
         {
-            TradingSession.cxs.cuz.Items[lastIndex].ImageIndex = 9;
+            TradingSession.Instance.commandIndicatorCombo.Items[lastIndex].ImageIndex = 9;
         }
         NCommandProperties properties = new NCommandProperties();
         properties.Text = Helpers.TranslateCodeToName(state.Event.indicatorName);
@@ -1606,7 +1620,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     public string GetChartTitle()
     {
-        return dataView.BuildChartTitle(Context);
+        return dataView != null ? dataView.BuildChartTitle(Context) : StockChart.Symbol + " " + Context.start + " " + Context.period;
     }
 
     public bool ConfirmSaveChanges()
@@ -1775,7 +1789,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             closes.Add(bars[index].Close);
             volumes.Add(bars[index].Volume);
         }
-        StockChart.AddOHLCV(Context.source.bke, (object)dates.ToArray(), (object)opens.ToArray(), (object)highs.ToArray(), (object)lows.ToArray(), (object)closes.ToArray(), (object)volumes.ToArray(), count);
+        StockChart.AddOHLCV(Context.source.Symbol, (object)dates.ToArray(), (object)opens.ToArray(), (object)highs.ToArray(), (object)lows.ToArray(), (object)closes.ToArray(), (object)volumes.ToArray(), count);
         StockChart.RealTimeXLabels = (int)Context.period < 4;
         SetScaleTick();
         if (StockChart.RecordCount > 100)
@@ -1786,12 +1800,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         StockChart.Update();
         if (StockChart.GetMinValue(StockChart.Symbol + StringTable.DecodeString(-1737398938)) < 1D)
         {
-            TradingSession.cxs.ctd.Checked = false;
-            TradingSession.cxs.ctd.Enabled = false;
+            TradingSession.Instance.commandLogScale.Checked = false;
+            TradingSession.Instance.commandLogScale.Enabled = false;
         }
         else
         {
-            TradingSession.cxs.ctd.Enabled = true;
+            TradingSession.Instance.commandLogScale.Enabled = true;
         }
         if (Context.period != M4.DataServer.Periodicity.Daily && Context.period != M4.DataServer.Periodicity.Weekly)
         {
@@ -1843,7 +1857,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         return copy;
     }
 
-    public void OnQuoteReceived(string symbol, DateTime time, double price, long volume)
+    public void SetLastBarTime(string symbol, DateTime time, double price, long volume)
     {
     }
 
@@ -1884,7 +1898,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 }
             }
         }
-        string security = Context.source.bke;
+        string security = Context.source.Symbol;
         double julianDate;
         if (isNewBar)
         {
@@ -1987,13 +2001,13 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     public void SyncDocumentBackColor()
     {
         int visibleCount = 0;
-        NUIDocument[] documents = TradingSession.cxs.cvt.DocumentManager.Documents;
+        NUIDocument[] documents = TradingSession.Instance.dockManager.DocumentManager.Documents;
         foreach (NUIDocument document in documents)
         {
             if (document.Client.Name == StringTable.DecodeString(-1737396035))
             {
                 StockChartPanel panel = (StockChartPanel)(object)document.Client;
-                panel.BackColor = ((Control)TradingSession.cxs).BackColor;
+                panel.BackColor = ((Control)TradingSession.Instance).BackColor;
                 if (panel.Visible)
                 {
                     visibleCount++;
@@ -2010,12 +2024,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         try
         {
-            TradingSession.cxs.cte.Checked = StockChart.XGrid;
-            TradingSession.cxs.ctf.Checked = StockChart.YGrid;
-            TradingSession.cxs.ctg.Checked = StockChart.HorizontalSeparators;
-            TradingSession.cxs.cth.Checked = StockChart.ThreeDStyle;
-            TradingSession.cxs.cti.Checked = StockChart.DarvasBoxes;
-            TradingSession.cxs.ctd.Checked = StockChart.ScaleType == STOCKCHARTXLib.ScaleType.stSemiLogScale;
+            TradingSession.Instance.commandXGrid.Checked = StockChart.XGrid;
+            TradingSession.Instance.commandYGrid.Checked = StockChart.YGrid;
+            TradingSession.Instance.commandSeparators.Checked = StockChart.HorizontalSeparators;
+            TradingSession.Instance.commandThreeD.Checked = StockChart.ThreeDStyle;
+            TradingSession.Instance.commandDarvasBoxes.Checked = StockChart.DarvasBoxes;
+            TradingSession.Instance.commandLogScale.Checked = StockChart.ScaleType == STOCKCHARTXLib.ScaleType.stSemiLogScale;
         }
         catch (Exception)
         {
@@ -2055,10 +2069,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         state.Color = color;
         state.Owner = this;
         PopupOptions options = new PopupOptions();
-        options.Alignment(ContentAlignment.BottomLeft);
-        options.AutoClose2(true);
-        options.Owner(this);
-        options.Topmost2(true);
+        options.Alignment = ContentAlignment.BottomLeft;
+        options.CanClose = true;
+        options.Owner = this;
+        options.CanCancel = true;
         PageLoadHelper.LoadPageWithCompletion(options, new Action<PopupContent>(state.ShowContent), () => { });
     }
 
@@ -2134,12 +2148,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnLongAlertClick(object sender, CommandEventArgs e)
     {
-        this.ShowOverlayAlert(ProductRecord.Dimensions.Long);
+        this.ShowOverlayAlert(ProductRecord.Dimensions.Buy);
     }
 
     private void OnShortAlertClick(object sender, CommandEventArgs e)
     {
-        this.ShowOverlayAlert(ProductRecord.Dimensions.Short);
+        this.ShowOverlayAlert(ProductRecord.Dimensions.Sell);
     }
 
     private void OnClearMarkersClick(object sender, CommandEventArgs e)
@@ -2157,6 +2171,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             OverlayAlertState state = new OverlayAlertState();
             state.Owner = this;
+            state.Price = mousePrice;
             state.Panel = dataView.CreateWatchlistSource();
             if (state.Panel != null)
             {
@@ -2268,7 +2283,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 ShowAdvisorPopup(slot.Advisor.Name, slot.Advisor.ParseMessage(ExpertAdvisor.OrderSide.Buy));
                 try
                 {
-                    ShellLauncher.byv(Application.StartupPath + StringTable.DecodeString(-1737393957), 0, 131073);
+                    ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737393957), 0, 131073);
                 }
                 catch (Exception)
                 {
@@ -2292,7 +2307,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 ShowAdvisorPopup(slot.Advisor.Name, slot.Advisor.ParseMessage(ExpertAdvisor.OrderSide.Sell));
                 try
                 {
-                    ShellLauncher.byv(Application.StartupPath + StringTable.DecodeString(-1737393930), 0, 131073);
+                    ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737393930), 0, 131073);
                 }
                 catch (Exception)
                 {
@@ -2303,7 +2318,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnAdvisorError(string alertName, string advisorName, string message)
     {
-        dataView.statusLog.aqt(StringTable.DecodeString(-1737394160) + advisorName + StringTable.DecodeString(-1737394136) + message, Logging.LogSeverity.Warning);
+        dataView.statusLog.Log(StringTable.DecodeString(-1737394160) + advisorName + StringTable.DecodeString(-1737394136) + message, Logging.LogSeverity.Warning);
     }
 
     public AdvisorSlot FindAdvisor(string name)
@@ -2311,12 +2326,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         return Advisors.Find(slot => slot.Advisor.Name == name);
     }
 
-    public bool __nfd4d628dbed29f0f8598bdfb(string name)
+    public bool HasAdvisor(string name)
     {
         return FindAdvisor(name) != null;
     }
 
-    public void __nfd4d628dbed29f0f8598bdfb()
+    public void ClearAdvisors()
     {
         Advisors.Clear();
         advisorButton.Visible = false;
@@ -2324,8 +2339,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnAdvisorButtonClick(object sender, EventArgs e)
     {
-        ExpertAdvisorListForm form = new ExpertAdvisorListForm(TradingSession.cxs.cyb, this);
-        form.ShowDialog((IWin32Window)TradingSession.cxs);
+        ExpertAdvisorListForm form = new ExpertAdvisorListForm(TradingSession.Instance.Advisors, this);
+        form.ShowDialog((IWin32Window)TradingSession.Instance);
     }
 
     internal void ShowAdvisorPopup(string title, string message)
@@ -2349,7 +2364,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             NImageAndTextItem content = popup.Content;
             content.Text = string.Concat(new object[] {
                 StringTable.DecodeString(-1737394059), title,
-                StringTable.DecodeString(-1737393758), Context.source.bke,
+                StringTable.DecodeString(-1737393758), Context.source.Symbol,
                 StringTable.DecodeString(-1737393741), DateTime.Now,
                 StringTable.DecodeString(-1737393720), message });
             NUIItemImageSet closeButtonImages = popup.CloseButtonImageSet;
@@ -2389,7 +2404,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             alertTracker = new AlertTracker();
             if (showList)
             {
-                advisorListForm = new ExpertAdvisorListForm(TradingSession.cxs.cyb);
+                advisorListForm = new ExpertAdvisorListForm(TradingSession.Instance.Advisors);
                 advisorListForm.SetSelectionState(alertTracker);
                 AsyncOperationExtensions.SendAction(asyncOperation, new Action(ShowAdvisorList));
             }
@@ -2398,10 +2413,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 alertTracker.Advisors = selectedAdvisors;
             }
             PopupOptions options = new PopupOptions();
-            options.Alignment(ContentAlignment.BottomLeft);
-            options.AutoClose2(true);
-            options.Owner(this);
-            options.Topmost2(true);
+            options.Alignment = ContentAlignment.BottomLeft;
+            options.CanClose = true;
+            options.Owner = this;
+            options.CanCancel = true;
             PageLoadHelper.LoadPageAsync(options, new Action<PopupContent>(this.RunAdvisors), () => { });
             selectedAdvisors = alertTracker.Advisors;
             hasResults = true;
@@ -2413,7 +2428,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         if (hasResults)
         {
             ((Control)resultTextBox).Text = StringTable.DecodeString(-1737393883);
-            resultGauge.ml(0f);
+            resultGauge.Value = 0f;
             StartAdvisor(false);
         }
     }
@@ -2448,7 +2463,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         else
         {
             TwitterClient client = new TwitterClient();
-            Uri authorizeUri = new Uri(client.cha());
+            Uri authorizeUri = new Uri(client.GetAuthorizationLink());
             requestToken = HttpUtility.ParseQueryString(authorizeUri.Query)[StringTable.DecodeString(-1737393844)];
             authBrowser.DocumentText = StringTable.DecodeString(-1737393830) + authorizeUri.ToString() + StringTable.DecodeString(-1737406597);
             ((Control)TweetRefreshButton).Enabled = false;
@@ -2465,13 +2480,13 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     private void RefreshDisplayName()
     {
         TwitterClient client = new TwitterClient();
-        client.cgw(M4.Properties.Settings.Default.oauth_token);
-        client.cgx(M4.Properties.Settings.Default.oauth_secret);
+        client.SetToken(M4.Properties.Settings.Default.oauth_token);
+        client.SetTokenSecret(M4.Properties.Settings.Default.oauth_secret);
         string url = StringTable.DecodeString(-1737407477);
         string response = string.Empty;
         try
         {
-            response = client.cgu(TwitterClient.HttpMethod.GET, url, string.Empty);
+            response = client.SendRequest(TwitterClient.HttpMethod.GET, url, string.Empty);
         }
         catch (Exception)
         {
@@ -2501,10 +2516,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             count = 1;
         }
         TwitterClient client = new TwitterClient();
-        client.cgw(M4.Properties.Settings.Default.oauth_token);
-        client.cgx(M4.Properties.Settings.Default.oauth_secret);
+        client.SetToken(M4.Properties.Settings.Default.oauth_token);
+        client.SetTokenSecret(M4.Properties.Settings.Default.oauth_secret);
         string url = StringTable.DecodeString(-1737407382) + count.ToString() + StringTable.DecodeString(-1737407057) + userName;
-        string response = client.cgu(TwitterClient.HttpMethod.GET, url, string.Empty);
+        string response = client.SendRequest(TwitterClient.HttpMethod.GET, url, string.Empty);
         XmlDocument document = new XmlDocument();
         document.XmlResolver = null;
         document.LoadXml(response);
@@ -2552,20 +2567,20 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         if (pinTextBox.Text.Trim().Length >= 1)
         {
             TwitterClient client = new TwitterClient();
-            client.cgw(requestToken);
+            client.SetToken(requestToken);
             try
             {
-                client.cgu(requestToken, pinTextBox.Text.Trim());
+                client.GetAccessToken(requestToken, pinTextBox.Text.Trim());
             }
             catch (Exception)
             {
                 MessageBox.Show(StringTable.DecodeString(-1737407013), StringTable.DecodeString(-1737399556), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
-            if (client.cgx().Length > 0)
+            if (client.GetTokenSecret().Length > 0)
             {
-                M4.Properties.Settings.Default.oauth_token = client.cgw();
-                M4.Properties.Settings.Default.oauth_secret = client.cgx();
+                M4.Properties.Settings.Default.oauth_token = client.GetToken();
+                M4.Properties.Settings.Default.oauth_secret = client.GetTokenSecret();
                 M4.Properties.Settings.Default.Save();
                 RefreshDisplayName();
                 RefreshTimeline();
@@ -2640,7 +2655,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnTweetPostClick(object sender, EventArgs e)
     {
-        TradingSession.cxs.czo(tweetTextBox.Text);
+        TradingSession.Instance.PostTweet(tweetTextBox.Text);
         RefreshTimeline();
     }
 
@@ -2732,7 +2747,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void ShowAdvisorList()
     {
-        advisorListForm.ShowDialog((IWin32Window)TradingSession.cxs);
+        advisorListForm.ShowDialog((IWin32Window)TradingSession.Instance);
     }
 
     private void RunAdvisors(PopupContent content)
@@ -2746,21 +2761,21 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 if (isFirstProgress)
                 {
                     isFirstProgress = false;
-                    content.__n33357e1bdb917a9ecd3d9897(0, maximum);
+                    content.SetRange(0, maximum);
                 }
-                content.__n33357e1bdb917a9ecd3d9897(value);
-                cancel = content.__n33357e1bdb917a9ecd3d9897();
+                content.SetProgress(value);
+                cancel = content.IsCancelled();
             };
-            content.__n33357e1bdb917a9ecd3d9897(StringTable.DecodeString(-1737407826));
-            content.__n1aaac42528e448c90466e174(StringTable.DecodeString(-1737407817));
-            content.__n33357e1bdb917a9ecd3d9897(0, alertTracker.GetRecordCount());
+            content.SetCaption(StringTable.DecodeString(-1737407826));
+            content.SetMessage(StringTable.DecodeString(-1737407817));
+            content.SetRange(0, alertTracker.GetRecordCount());
             summary = alertTracker.Analyze(this, 10);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultTextBox.Rtf = summary.text);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultPanel.Height = this.Height);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultPanel.Left = this.Width - resultPanel.Width);
             AsyncOperationExtensions.SendAction(asyncOperation, () => chartLayout.Width = this.Width - resultPanel.Width - 4);
             AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)resultTextBox).Height = this.Height - ((Control)resultTextBox).Top);
-            AsyncOperationExtensions.SendAction(asyncOperation, () => resultPanel.BackColor = ((Control)TradingSession.cxs).BackColor);
+            AsyncOperationExtensions.SendAction(asyncOperation, () => resultPanel.BackColor = ((Control)TradingSession.Instance).BackColor);
             AsyncOperationExtensions.SendAction(asyncOperation, () => ((TextBoxBase)resultTextBox).ReadOnly = true);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultPanel.Visible = true);
             AsyncOperationExtensions.SendAction(asyncOperation, () => tweetPanel.Visible = false);
@@ -2768,7 +2783,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)closeResultButton).Visible = true);
             AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)saveImageButton).Visible = true);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultGauge.Visible = true);
-            AsyncOperationExtensions.SendAction(asyncOperation, () => resultGauge.ml((float)(int)(summary.agj * 100d)));
+            AsyncOperationExtensions.SendAction(asyncOperation, () => resultGauge.Value = (float)(int)(summary.score * 100d));
         }
         catch (Exception ex)
         {

@@ -147,6 +147,19 @@ namespace Nevron.UI.WinForm.Controls
         public NPalette Palette { get; } = new NPalette();
         public NListProperties ListProperties { get; } = new NListProperties();
 
+        /// <summary>An index past the items (as on an empty list) is ignored.</summary>
+        public override int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set
+            {
+                if (value < base.Items.Count)
+                {
+                    base.SelectedIndex = value;
+                }
+            }
+        }
+
         public new NListBoxItemCollection Items
         {
             get { return items; }
@@ -1170,6 +1183,11 @@ namespace Nevron.UI.WinForm.Controls
 
     public class NCalculator : Control, ISupportInitialize
     {
+        public NCalculator()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
+
         public bool ShowDisplay { get; set; }
 
         public void BeginInit()

@@ -184,7 +184,7 @@ public sealed class ExpertAdvisorListForm : NForm
             item.Text = advisor.Name;
             if (this._selection != null && !this._removeButton.Visible)
             {
-                item.Checked = this._selection.Contains(advisor.Name);
+                item.Checked = this._selection.HasAdvisor(advisor.Name);
             }
             this._listBox.Items.Add(item);
         }
@@ -240,12 +240,12 @@ public sealed class ExpertAdvisorListForm : NForm
         {
             return;
         }
-        this._selection.Clear();
+        this._selection.ClearAdvisors();
         foreach (NListBoxItem item in this._listBox.Items)
         {
             if (item.Checked)
             {
-                this._selection.Add((ExpertAdvisor)item.Tag);
+                this._selection.AddAdvisor((ExpertAdvisor)item.Tag);
             }
         }
     }
@@ -284,9 +284,9 @@ public sealed class ExpertAdvisorListForm : NForm
         }
         if (installed)
         {
-            TradingSession.Store.Reload();
+            TradingSession.Instance.LoadAdvisors();
             SaveSelection();
-            this._storeList = TradingSession.Store.Advisors;
+            this._storeList = TradingSession.Instance.Advisors;
             PopulateListBox();
             this._previewRichTextLabel.Text = string.Empty;
             this._previewThumbnail.Visible = false;
@@ -324,8 +324,8 @@ public sealed class ExpertAdvisorListForm : NForm
         }
         ExpertDetailsForm detailsForm = new ExpertDetailsForm(this._storeList, advisor);
         detailsForm.ShowDialog(this);
-        TradingSession.Store.Reload();
-        this._storeList = TradingSession.Store.Advisors;
+        TradingSession.Instance.LoadAdvisors();
+        this._storeList = TradingSession.Instance.Advisors;
         PopulateListBox();
         SaveSelection();
         this._previewRichTextLabel.Text = string.Empty;

@@ -39,7 +39,7 @@ public sealed class ScanSettingsForm : NForm
     {
         InitializeComponent();
         this.parentForm = parentForm;
-        this.Palette = TradingSession.metroBluePalette1;
+        this.Palette = TradingSession.CurrentPalette;
     }
 
     protected override void Dispose(bool disposing)
@@ -368,7 +368,7 @@ public sealed class ScanSettingsForm : NForm
         using (StreamReader sr = new StreamReader(path))
         {
             List<string> symbols = new List<string>();
-            symbols.AddRange((sr.ReadToEnd()).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+            symbols.AddRange((sr.ReadToEnd()).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
             //去重
             var hash = new Dictionary<string, bool>(StringComparer.InvariantCultureIgnoreCase);
             for (int i = 0; i < symbols.Count; ++i)

@@ -24,7 +24,7 @@ public sealed class ScriptEditorForm : NForm
     {
         InitializeComponent();
         this.parentForm = parentForm;
-        this.Palette = TradingSession.metroBluePalette1;
+        this.Palette = TradingSession.CurrentPalette;
     }
 
     public string GetHeaderText()

@@ -1,3 +1,5 @@
+using M4;
+
 partial class OrdersView3
 {
     private System.ComponentModel.IContainer components = null;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using M4;
 using M4.modulusfe.platform;
 using MOMS.Comm.Common;
 using MOMS.OMS.Presenters;
@@ -70,6 +71,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
         ordersGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.Black;
         ordersGrid.ColumnHeadersDefaultCellStyle.ForeColor = ColorTranslator.FromHtml("#FF9602");
         ordersGrid.DefaultCellStyle.BackColor = Color.Black;
+        ordersGrid.DefaultCellStyle.ForeColor = Color.White;
         ordersGrid.BackgroundColor = Color.Black;
         ordersGrid.DefaultCellStyle.SelectionBackColor = ColorTranslator.FromHtml("#FF9602");
         ordersGrid.DefaultCellStyle.SelectionForeColor = Color.White;
@@ -121,10 +123,10 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
            "Confirmation",
            MessageBoxButtons.OKCancel,
            MessageBoxIcon.Question) != DialogResult.OK) { return; }
-        UpdateOrder(OrderId, OrderEnums.OrderStatus.CancelRequested,
-                   ClientCode, DateTime.MinValue, OrderEnums.OrderCategory.None,
-                   0, 0.00, OrderRecord.RecordKind.None,
-                   OrderRecord.RecordSide.None, 0);
+        UpdateOrder(OrderId, OrdersView.OrderEnums.OrderStatus.CancelRequested,
+                   ClientCode, DateTime.MinValue, OrdersView.OrderEnums.OrderCategory.None,
+                   0, 0.00, OrdersView.OrderRecord.RecordKind.None,
+                   OrdersView.OrderRecord.RecordSide.None, 0);
     }
 
     private void viewOrderMenuItem_Click(object sender, EventArgs e)
@@ -151,11 +153,10 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     {
         try
         {
-            new ClientSession();
             string response;
             try
             {
-                string url = string.Format(Helpers.PrimaryCommandText, AppConfig.Locale, _session.TraderId, from, to);
+                string url = string.Format(Helpers.TertiaryCommandText, AppConfig.Locale, _session.TraderId, from, to);
                 response = new HttpDataClient().FetchText(url);
             }
             catch (Exception)
@@ -179,7 +180,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
                         string validity = fields[2];
                         DateTime orderDate = DateTime.Parse(fields[4], enUS);
                         string code = CodeTranslator.MapToCode(fields[5]);
-                        string direction = OrderEnums.ToText((BuySell)int.Parse(fields[6]));
+                        string direction = OrdersView.OrderEnums.ToText((BuySell)int.Parse(fields[6]));
                         double quantity = double.Parse(fields[7], enUS);
                         double price = double.Parse(fields[8], enUS);
                         double validityValue = double.Parse(fields[9], enUS);
@@ -214,8 +215,8 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     }
     private void UpdateCalculatedColumns() {
         foreach (DataGridViewRow row in ordersGrid.Rows) {
-            OrderEnums.OrderStatus _status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderIds"].Value));
-            if (_status == OrderEnums.OrderStatus.Cancelled || _status == OrderEnums.OrderStatus.Rejected || _status == OrderEnums.OrderStatus.Expired) { continue; }
+            OrdersView.OrderEnums.OrderStatus _status = OrdersView.OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderIds"].Value));
+            if (_status == OrdersView.OrderEnums.OrderStatus.Cancelled || _status == OrdersView.OrderEnums.OrderStatus.Rejected || _status == OrdersView.OrderEnums.OrderStatus.Expired) { continue; }
             double perDiff = 0d;
             double diff = 0d;
             double _Price = ValueConverter.ToDouble(row.Cells["CurrentPrice"].Value);
@@ -268,7 +269,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
                 string[] parts = response.Split('|');
                 if (parts.Length == 8)
                 {
-                    TradingSession.AccountSummary = string.Format("{0} {1} {2} {3} {4} {5} {6} {7}", parts[0], parts[1], parts[2], parts[3], parts[4], parts[5], parts[6], parts[7]);
+                    TradingSession.StatusText = string.Format("{0} {1} {2} {3} {4} {5} {6} {7}", parts[0], parts[1], parts[2], parts[3], parts[4], parts[5], parts[6], parts[7]);
                 }
             }
         }
@@ -282,8 +283,8 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
         {
             string code = Convert.ToString(row.Cells["Code"].Value);
             BuySell side = row.Cells["Direction"].Value.ToString() == "Buy" ? BuySell.Buy : BuySell.Sell;
-            OrderEnums.OrderStatus status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderIds"].Value));
-            if (status != OrderEnums.OrderStatus.Completed & status != OrderEnums.OrderStatus.Cancelled)
+            OrdersView.OrderEnums.OrderStatus status = OrdersView.OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderIds"].Value));
+            if (status != OrdersView.OrderEnums.OrderStatus.Completed & status != OrdersView.OrderEnums.OrderStatus.Cancelled)
             {
                 row.Cells["CurrentPrice"].Value = ValueConverter.ToDouble(Helpers.GetPriceFromRecord(code, side));
             }
@@ -304,10 +305,10 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
         string result = string.Empty;
         try
         {
-            string Url = string.Format("https://quotes.example/latest?symbol={0}", stockCode);
+            string Url = string.Format("http://trade-api.example/MT4/api/Last/{0}", stockCode);
             string longResult = new HttpDataClient().FetchText(Url).Replace('[', ' ').Replace(']', ' ');
             RecordData _quote = Helpers.DeserializeFromJson(longResult);
-            result = _quote.Slot2();
+            result = _quote.Slot2;
         }
         catch (System.Exception)
         {
@@ -343,45 +344,45 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
         }
         return id;
     }
-    public void UpdateOrder(string orderId, OrderEnums.OrderStatus status, string clientCode, System.DateTime orderDate, OrderEnums.OrderCategory side, int quantity, double targetPrice, OrderRecord.RecordKind validityKind, OrderRecord.RecordSide validitySide, double stopPrice)
+    public void UpdateOrder(string orderId, OrdersView.OrderEnums.OrderStatus status, string clientCode, System.DateTime orderDate, OrdersView.OrderEnums.OrderCategory side, int quantity, double targetPrice, OrdersView.OrderRecord.RecordKind validityKind, OrdersView.OrderRecord.RecordSide validitySide, double stopPrice)
     {
         string _validityType;
-        if (validityKind != OrderRecord.RecordKind.Normal)
+        if (validityKind != OrdersView.OrderRecord.RecordKind.Normal)
         {
-            _validityType = OrderRecord.ToText(validityKind) + "/" + Convert.ToString(stopPrice) + "/" + OrderRecord.ToText(validitySide);
+            _validityType = OrdersView.OrderRecord.ToText(validityKind) + "/" + Convert.ToString(stopPrice) + "/" + OrdersView.OrderRecord.ToText(validitySide);
         }
         else
         {
-            _validityType = OrderRecord.ToText(validityKind) + "/" + OrderRecord.ToText(validitySide);
+            _validityType = OrdersView.OrderRecord.ToText(validityKind) + "/" + OrdersView.OrderRecord.ToText(validitySide);
         }
         if (DateTime.Compare(orderDate, DateTime.MinValue) == 0 | DateTime.Compare(orderDate, Convert.ToDateTime("1/1/0001")) == 0) { orderDate = System.DateTime.Now; }
         for (int counter = 0; counter <= ordersGrid.Rows.Count - 1; counter++)
         {
-            if ((ordersGrid.Rows[counter].Cells["txtTicketRef"].Value.ToString().ToLower() != orderId.ToLower()))
+            if ((ordersGrid.Rows[counter].Cells["OrderIds"].Value.ToString().ToLower() != orderId.ToLower()))
             {
                 continue;
             }
-            if (status != OrderEnums.OrderStatus.Unchanged) {
-                ordersGrid.Rows[counter].Cells["OrderIds"].Value = OrderEnums.ToText(status);
+            if (status != OrdersView.OrderEnums.OrderStatus.Unchanged) {
+                ordersGrid.Rows[counter].Cells["注文IDS"].Value = OrdersView.OrderEnums.ToText(status);
             }
-            if (clientCode != string.Empty){ ordersGrid.Rows[counter].Cells["orderexref"].Value = clientCode; }
-            if (side != OrderEnums.OrderCategory.None) {ordersGrid.Rows[counter].Cells["Direction"].Value = OrderEnums.ToText(side);}
+            if (clientCode != string.Empty){ ordersGrid.Rows[counter].Cells["Code"].Value = clientCode; }
+            if (side != OrdersView.OrderEnums.OrderCategory.None) {ordersGrid.Rows[counter].Cells["Direction"].Value = OrdersView.OrderEnums.ToText(side);}
             if (quantity != 0) {ordersGrid.Rows[counter].Cells["Quantity"].Value = quantity;  }
             if (targetPrice != 0) {ordersGrid.Rows[counter].Cells["Price"].Value = targetPrice; }
             TraceOrderUpdate(orderId, status, clientCode, orderDate, side, quantity, targetPrice, validityKind, validitySide, stopPrice);
-            string statusText = OrderEnums.ToText(status);
+            string statusText = OrdersView.OrderEnums.ToText(status);
             _session.WriteLog("Order status: " + statusText + ", ref " + clientCode + ".");
             return;
         }
         try
         {
-            ordersGrid.Rows.Add(orderId, OrderEnums.ToText(status), _validityType, orderDate, clientCode, OrderEnums.ToText(side), quantity, targetPrice);
+            ordersGrid.Rows.Add(orderId, OrdersView.OrderEnums.ToText(status), _validityType, orderDate, clientCode, OrdersView.OrderEnums.ToText(side), quantity, targetPrice);
             switch (side)
             {
-                case OrderEnums.OrderCategory.Buy:
+                case OrdersView.OrderEnums.OrderCategory.Buy:
                     _session.WriteLog("Buy order placed: " + Convert.ToString(quantity) + " shares of " + clientCode + ".");
                     break;
-                case OrderEnums.OrderCategory.Sell:
+                case OrdersView.OrderEnums.OrderCategory.Sell:
                     _session.WriteLog("Sell order placed: " + Convert.ToString(quantity) + " shares of " + clientCode + ".");
                     break;
             }
@@ -391,10 +392,10 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
         }
         RefreshCalculations();
     }
-    private void TraceOrderUpdate(string orderId, OrderEnums.OrderStatus status, string clientCode, DateTime orderDate, OrderEnums.OrderCategory side, int quantity, double targetPrice, OrderRecord.RecordKind validityKind, OrderRecord.RecordSide validitySide, double stopPrice)
+    private void TraceOrderUpdate(string orderId, OrdersView.OrderEnums.OrderStatus status, string clientCode, DateTime orderDate, OrdersView.OrderEnums.OrderCategory side, int quantity, double targetPrice, OrdersView.OrderRecord.RecordKind validityKind, OrdersView.OrderRecord.RecordSide validitySide, double stopPrice)
     {
         string message0 = "[ A ] " + Convert.ToString(orderDate) + " " + clientCode + "_" + orderId;
-        string message1 = orderId + "_" + OrderEnums.ToText(status) + "_" + clientCode + "_" + Convert.ToString(orderDate) + "_" + OrderEnums.ToText(side) + "_" + Convert.ToString(quantity) + "_" + Convert.ToString(targetPrice) + "_" + OrderRecord.ToText(validityKind) + "_" + OrderRecord.ToText(validitySide) + "_" + Convert.ToString(stopPrice);
+        string message1 = orderId + "_" + OrdersView.OrderEnums.ToText(status) + "_" + clientCode + "_" + Convert.ToString(orderDate) + "_" + OrdersView.OrderEnums.ToText(side) + "_" + Convert.ToString(quantity) + "_" + Convert.ToString(targetPrice) + "_" + OrdersView.OrderRecord.ToText(validityKind) + "_" + OrdersView.OrderRecord.ToText(validitySide) + "_" + Convert.ToString(stopPrice);
     }
     private void button1_Click(object sender, EventArgs e)
     {
@@ -453,21 +454,18 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     public sealed partial class OrderRecord
     {
         public string Symbol;
-        public OrderRecord.RecordSide Side;
+        public OrdersView.OrderRecord.RecordSide Side;
         public double Price;
-        public OrderRecord.RecordKind Kind;
+        public OrdersView.OrderRecord.RecordKind Kind;
         public string OrderId;
         public string Reference;
         public int Quantity;
-        public OrderEnums.OrderCategory Category;
+        public OrdersView.OrderEnums.OrderCategory Category;
         public string Comment;
         public string Note;
         public DateTime CreatedAt;
         public DateTime UpdatedAt;
-        public OrderEnums.OrderStatus Status;
+        public OrdersView.OrderEnums.OrderStatus Status;
     }
 
-    public sealed partial class OrderEnums
-    {
-    }
 }

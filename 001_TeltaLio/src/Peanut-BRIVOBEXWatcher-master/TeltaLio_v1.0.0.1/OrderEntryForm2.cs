@@ -774,6 +774,7 @@ public sealed class OrderEntryForm2 : NForm
 		{
 			int num = 0;
 			int num2 = 0;
+			Helpers.LoadPriceSeries();
 			foreach (KeyValuePair<string, PriceSeries> current in AppConfig.Indicators)
 			{
 				marketSymbolComboBox.Items.Add(CodeTranslator.MapToCode(current.Key));
@@ -810,7 +811,7 @@ public sealed class OrderEntryForm2 : NForm
 			RecordData record = Helpers.ParseRecordToModel(CodeTranslator.MapFromCode(symbol));
 			if (record != null)
 			{
-				if (System.Convert.ToDouble(record.Slot10()) >= System.Convert.ToDouble(bidPriceLabel.Text))
+				if (System.Convert.ToDouble(record.Slot10) >= System.Convert.ToDouble(bidPriceLabel.Text))
 				{
 					bidPriceLabel.ForeColor = ColorTranslator.FromHtml("#17a2b8");
 					askPriceLabel.ForeColor = ColorTranslator.FromHtml("#17a2b8");
@@ -820,9 +821,9 @@ public sealed class OrderEntryForm2 : NForm
 					bidPriceLabel.ForeColor = ColorTranslator.FromHtml("#8E79EC");
 					askPriceLabel.ForeColor = ColorTranslator.FromHtml("#8E79EC");
 				}
-				var fmt = "N2";
-				bidPriceLabel.Text = System.Convert.ToDecimal(record.Slot10()).ToString(fmt);
-				askPriceLabel.Text = System.Convert.ToDecimal(record.Slot9()).ToString(fmt);
+				var fmt = "G";
+				bidPriceLabel.Text = System.Convert.ToDecimal(record.Slot10).ToString(fmt);
+				askPriceLabel.Text = System.Convert.ToDecimal(record.Slot9).ToString(fmt);
 			}
 		}
 		catch (Exception)
@@ -961,20 +962,20 @@ public sealed class OrderEntryForm2 : NForm
 								}
 								else
 								{
-									limitBidUpDown.DecimalPlaces = 0;
-									limitAskUpDown.DecimalPlaces = 0;
-									stopLossLimitUpDown.DecimalPlaces = 0;
-									takeProfitLimitUpDown.DecimalPlaces = 0;
-									limitPriceUpDown.DecimalPlaces = 0;
-									stopLossUpDown.DecimalPlaces = 0;
-									takeProfitUpDown.DecimalPlaces = 0;
+									limitBidUpDown.DecimalPlaces = 5;
+									limitAskUpDown.DecimalPlaces = 5;
+									stopLossLimitUpDown.DecimalPlaces = 5;
+									takeProfitLimitUpDown.DecimalPlaces = 5;
+									limitPriceUpDown.DecimalPlaces = 5;
+									stopLossUpDown.DecimalPlaces = 5;
+									takeProfitUpDown.DecimalPlaces = 5;
 								}
 							}
 							flag2 = series != null && series.GetSpread() > 0m;
 							if (flag2)
 							{
-								limitBidUpDown.Value = decimal.Parse(record.Slot10()) - series.GetSpread();
-								limitAskUpDown.Value = decimal.Parse(record.Slot9()) + series.GetSpread();
+								limitBidUpDown.Value = decimal.Parse(record.Slot10) - series.GetSpread();
+								limitAskUpDown.Value = decimal.Parse(record.Slot9) + series.GetSpread();
 							}
 						}
 					}
@@ -1084,13 +1085,13 @@ public sealed class OrderEntryForm2 : NForm
 				}
 				else
 				{
-					limitBidUpDown.DecimalPlaces = 0;
-					limitAskUpDown.DecimalPlaces = 0;
-					stopLossLimitUpDown.DecimalPlaces = 0;
-					takeProfitLimitUpDown.DecimalPlaces = 0;
-					limitPriceUpDown.DecimalPlaces = 0;
-					stopLossUpDown.DecimalPlaces = 0;
-					takeProfitUpDown.DecimalPlaces = 0;
+					limitBidUpDown.DecimalPlaces = 5;
+					limitAskUpDown.DecimalPlaces = 5;
+					stopLossLimitUpDown.DecimalPlaces = 5;
+					takeProfitLimitUpDown.DecimalPlaces = 5;
+					limitPriceUpDown.DecimalPlaces = 5;
+					stopLossUpDown.DecimalPlaces = 5;
+					takeProfitUpDown.DecimalPlaces = 5;
 				}
 			}
 			var symb = limitSymbolComboBox.Text;
@@ -1102,8 +1103,8 @@ public sealed class OrderEntryForm2 : NForm
 				flag3 = (series != null && series.GetSpread() > 0m);
 				if (flag3)
 				{
-					limitBidUpDown.Value = decimal.Parse(record.Slot10()) - series.GetSpread();
-					limitAskUpDown.Value = decimal.Parse(record.Slot9()) + series.GetSpread();
+					limitBidUpDown.Value = decimal.Parse(record.Slot10) - series.GetSpread();
+					limitAskUpDown.Value = decimal.Parse(record.Slot9) + series.GetSpread();
 				}
 			}
 			bool flag2 = series != null && series.GetSpread() > 0m && series.GetStopDistance() > 0m;

@@ -183,7 +183,7 @@ public sealed class ExpertDetailsForm : NForm
         ShowNotification(NameBox.Text, exp.ParseMessage(M4.ExpertAdvisor.OrderSide.Buy));
         try
         {
-            ShellLauncher.ShellExecute(System.Windows.Forms.Application.StartupPath + "\\crosshairs-icon.ico", 0, 131073);
+            ShellLauncher.Launch(System.Windows.Forms.Application.StartupPath + "\\crosshairs-icon.ico", 0, 131073);
         }
         catch (Exception)
         {
@@ -249,7 +249,7 @@ public sealed class ExpertDetailsForm : NForm
     private void InitializeComponent()
     {
         components = new System.ComponentModel.Container();
-        System.Resources.ComponentResourceManager resources = new System.Resources.ComponentResourceManager(typeof(ExpertDetailsForm));
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExpertDetailsForm));
         this.OKButton = new Nevron.UI.WinForm.Controls.NButton();
         this.nLineControl2 = new Nevron.UI.WinForm.Controls.NLineControl();
         this.CancelButton = new Nevron.UI.WinForm.Controls.NButton();

@@ -10,6 +10,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
+using M4;
 
 public sealed partial class OrdersView : UserControl, IOrdersView
 {
@@ -64,6 +65,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         this.InitializeComponent();
         this.OrdersGrid.BackgroundColor = Color.Black;
         this.OrdersGrid.DefaultCellStyle.BackColor = Color.Black;
+        this.OrdersGrid.DefaultCellStyle.ForeColor = Color.White;
         this.OrdersGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.Black;
         this.OrdersGrid.ColumnHeadersDefaultCellStyle.ForeColor = ColorTranslator.FromHtml("#edb06e");
         this.OrdersGrid.DefaultCellStyle.SelectionBackColor = ColorTranslator.FromHtml("#273646");
@@ -156,7 +158,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         this.MainPanel.SuspendLayout();
         this.HeaderGrouper.BeginInit();
         this.GridContextMenu.SuspendLayout();
-        this.OrdersGrid.BeginInit();
+        ((ISupportInitialize)this.OrdersGrid).BeginInit();
         base.SuspendLayout();
         this.MainPanel.Controls.Add(this.HeaderGrouper);
         this.MainPanel.Controls.Add(this.OrdersGrid);
@@ -316,53 +318,53 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         this.ticketColumn.Visible = false;
         openPriceStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.openPriceColumn.DefaultCellStyle = openPriceStyle;
-        this.openPriceColumn.HeaderText = "Open Price";
+        this.openPriceColumn.HeaderText = "Open Time";
         this.openPriceColumn.Name = "OpenPrice";
         this.openPriceColumn.ReadOnly = true;
         lastStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.lastColumn.DefaultCellStyle = lastStyle;
-        this.lastColumn.HeaderText = "last";
+        this.lastColumn.HeaderText = "Code";
         this.lastColumn.Name = "last";
         this.lastColumn.ReadOnly = true;
         this.lastColumn.Resizable = DataGridViewTriState.True;
         quantityStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.quantityColumn.DefaultCellStyle = quantityStyle;
-        this.quantityColumn.HeaderText = "Quantity";
+        this.quantityColumn.HeaderText = "Side";
         this.quantityColumn.Name = "Quantity";
         this.quantityColumn.ReadOnly = true;
         orderTypeStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.orderTypeColumn.DefaultCellStyle = orderTypeStyle;
-        this.orderTypeColumn.HeaderText = "Order Type";
+        this.orderTypeColumn.HeaderText = "Quantity";
         this.orderTypeColumn.Name = "OrderType";
         this.orderTypeColumn.ReadOnly = true;
         dateStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.dateColumn.DefaultCellStyle = dateStyle;
-        this.dateColumn.HeaderText = "Open Time";
+        this.dateColumn.HeaderText = "Open Price";
         this.dateColumn.Name = "Date";
         this.dateColumn.ReadOnly = true;
         orderStatusStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.orderStatusColumn.DefaultCellStyle = orderStatusStyle;
-        this.orderStatusColumn.HeaderText = "Order Status";
+        this.orderStatusColumn.HeaderText = "S/L";
         this.orderStatusColumn.Name = "Order";
         this.orderStatusColumn.ReadOnly = true;
         positionStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.positionColumn.DefaultCellStyle = positionStyle;
-        this.positionColumn.HeaderText = "Position";
+        this.positionColumn.HeaderText = "T/P";
         this.positionColumn.Name = "Position";
         this.positionColumn.ReadOnly = true;
         pnlStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.pnlColumn.DefaultCellStyle = pnlStyle;
-        this.pnlColumn.HeaderText = "PNL";
+        this.pnlColumn.HeaderText = "Swap";
         this.pnlColumn.Name = "PNL";
         this.pnlColumn.ReadOnly = true;
         marginStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.marginColumn.DefaultCellStyle = marginStyle;
-        this.marginColumn.HeaderText = "Pnico Margin ($)";
+        this.marginColumn.HeaderText = "Price";
         this.marginColumn.Name = "Pnico Margin ($)";
         this.marginColumn.ReadOnly = true;
         swapCreditStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.swapCreditColumn.DefaultCellStyle = swapCreditStyle;
-        this.swapCreditColumn.HeaderText = "SwapCredit";
+        this.swapCreditColumn.HeaderText = "Profit";
         this.swapCreditColumn.Name = "SwapCredit";
         this.swapCreditColumn.ReadOnly = true;
         commissionStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
@@ -373,7 +375,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         this.commissionColumn.Visible = false;
         notesStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         this.notesColumn.DefaultCellStyle = notesStyle;
-        this.notesColumn.HeaderText = "Notes";
+        this.notesColumn.HeaderText = "Pending";
         this.notesColumn.Name = "Notes";
         this.notesColumn.ReadOnly = true;
         base.AutoScaleDimensions = new SizeF(6f, 12f);
@@ -385,12 +387,12 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         this.MainPanel.ResumeLayout(false);
         this.HeaderGrouper.EndInit();
         this.GridContextMenu.ResumeLayout(false);
-        this.OrdersGrid.EndInit();
+        ((ISupportInitialize)this.OrdersGrid).EndInit();
         base.ResumeLayout(false);
     }
     private void OnOrdersTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
     {
-        RefreshFromServer();
+        RefreshGrid();
     }
     private void SetControlsEnabled(bool enabled)
     {
@@ -478,7 +480,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
             string symbol = Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["last"].Value);
 
             M4.Properties.Settings.Default.Symbol = symbol;
-            this.trader.dae();
+            this.trader.ShowChartSettings();
         }
         catch (Exception)
         {
@@ -503,7 +505,6 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         try
         {
-            new ClientSession();
             string allOrderstr;
             try
             {
@@ -533,7 +534,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         string ticket = singleOrder[2];
                         DateTime date = DateTime.Parse(singleOrder[4], ci);
                         string orderType = CodeTranslator.MapToCode(singleOrder[5]);
-                        string position = OrdersView.OrderConverter.bzt((BuySell) int.Parse(singleOrder[6]));
+                        string position = OrderEnums.ToText((BuySell) int.Parse(singleOrder[6]));
                         double openPrice = double.Parse(singleOrder[7], ci);
                         double last = double.Parse(singleOrder[8], ci);
                         double quantity = double.Parse(singleOrder[9], ci);
@@ -604,11 +605,11 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                 {
                     LoadOrders("", "");
                     if (trader != null
-                        && trader.cxo != null
-                        && trader.cxp != null)
+                        && trader.ordersView2 != null
+                        && trader.ordersView3 != null)
                     {
-                        trader.cxo.bgc("[]", "[]");
-                        trader.cxp.bic("[]", "[]");
+                        trader.ordersView2.LoadOrders("[]", "[]");
+                        trader.ordersView3.RequestOrders("[]", "[]");
                     }
                 }
                 else if (trades.Length > 2)
@@ -618,7 +619,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         string[] singleOrder = trades[h].Split('|');
                         string symbol = singleOrder[0];
                         DateTime.Parse(singleOrder[4], ci);
-                        OrdersView.OrderConverter.bzt((BuySell) int.Parse(singleOrder[6]));
+                        OrderEnums.ToText((BuySell) int.Parse(singleOrder[6]));
                         double.Parse(singleOrder[7], ci);
                         double.Parse(singleOrder[8], ci);
                         double OpenPrice = double.Parse(singleOrder[9], ci);
@@ -657,14 +658,14 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         foreach (DataGridViewRow row in this.OrdersGrid.Rows)
         {
-            OrderConverter.OrderStatus status = OrderConverter.dsm(Convert.ToString(row.Cells["OrderStatus"].Value));
+            OrderEnums.OrderStatus status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderStatus"].Value));
 
-            if (!(((status == OrderConverter.OrderStatus.Active) || (status == OrderConverter.OrderStatus.Restore)) || (status == OrderConverter.OrderStatus.Filled)))
+            if (!(((status == OrderEnums.OrderStatus.Active) || (status == OrderEnums.OrderStatus.Restore)) || (status == OrderEnums.OrderStatus.Filled)))
             {
                 double pnl = 0.0;
-                ValueConverter.cnn(row.Cells["Pnico Margin ($)"].Value);
-                ValueConverter.cnn(row.Cells["Date"].Value);
-                Math.Round((double) ValueConverter.dtr(row.Cells["OrderType"].Value));
+                ValueConverter.ToDouble(row.Cells["Pnico Margin ($)"].Value);
+                ValueConverter.ToDouble(row.Cells["Date"].Value);
+                Math.Round((double) ValueConverter.ToNumber(row.Cells["OrderType"].Value));
                 if (pnl > 0.0)
                 {
                     row.Cells["PNL"].Style.ForeColor = Color.Green;
@@ -696,7 +697,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                 string[] params1 = str.Split('|');
                 if (params1.Length == 8)
                 {
-                    TradingSession.cxg = string.Format("Liquidity|{1}|{2}|{3}|{4}|{5}|{6}|{7}", params1[0], params1[1], params1[2], params1[3], params1[4], params1[5], params1[6], params1[7]);
+                    TradingSession.StatusText = string.Format("Liquidity|{1}|{2}|{3}|{4}|{5}|{6}|{7}", params1[0], params1[1], params1[2], params1[3], params1[4], params1[5], params1[6], params1[7]);
                 }
             }
         }
@@ -710,11 +711,11 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         foreach (DataGridViewRow row in this.OrdersGrid.Rows)
         {
             string sL1 = Convert.ToString(row.Cells["last"].Value);
-            BuySell sell = row.Cells["Quantity"].Value.ToString() == "Ask" ? BuySell.Asked : BuySell.Bid;
-            OrderConverter.OrderStatus status = OrderConverter.dsm(Convert.ToString(row.Cells["OrderStatus"].Value));
-            if (status != OrderConverter.OrderStatus.Pending && status != OrderConverter.OrderStatus.Active)
+            BuySell sell = row.Cells["Quantity"].Value.ToString() == "Buy" ? BuySell.Asked : BuySell.Bid;
+            OrderEnums.OrderStatus status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderStatus"].Value));
+            if (status != OrderEnums.OrderStatus.Pending && status != OrderEnums.OrderStatus.Active)
             {
-                row.Cells["Pnico Margin ($)"].Value = ValueConverter.cnn(Helpers.GetPriceFromRecord(sL1, sell));
+                row.Cells["Pnico Margin ($)"].Value = ValueConverter.ToDouble(Helpers.GetPriceFromRecord(sL1, sell));
             }
         }
     }
@@ -733,7 +734,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
             string url = string.Format("http://trade-api.example/MT4/api/Last/{0}", stringSymbols);
             string str2 = new HttpDataClient().FetchText(url).Replace('[', ' ').Replace(']', ' ');
             RecordData quote = Helpers.DeserializeFromJson(str2);
-            item = quote.Slot2();
+            item = quote.Slot2;
         }
         catch (Exception)
         {
@@ -755,9 +756,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                 {
                     if (str == Convert.ToString(table.Rows[j]["symbol"]))
                     {
-                        this.OrdersGrid.Rows[i].Cells["OpenPrice"].Value = table.Rows[j]["OpenPrice"];
-                        this.OrdersGrid.Rows[i].Cells["last"].Value = table.Rows[j]["last"];
-                        this.OrdersGrid.Rows[i].Cells["Swap"].Value = table.Rows[j]["Swap"];
+                        this.OrdersGrid.Rows[i].Cells["Order"].Value = table.Rows[j]["OpenPrice"];
+                        this.OrdersGrid.Rows[i].Cells["Position"].Value = table.Rows[j]["last"];
+                        this.OrdersGrid.Rows[i].Cells["PNL"].Value = table.Rows[j]["Swap"];
                         this.OrdersGrid.Rows[i].Cells["Pnico Margin ($)"].Value = table.Rows[j]["PNL"];
                         var commission = table.Rows[j]["Commission"];
                         this.OrdersGrid.Rows[i].Cells["SwapCredit"].Value = commission;
@@ -789,9 +790,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                 {
                     if (str == Convert.ToString(table.Rows[j]["symbol"]))
                     {
-                        this.OrdersGrid.Rows[i].Cells["OpenPrice"].Value = table.Rows[j]["OpenPrice"];
-                        this.OrdersGrid.Rows[i].Cells["last"].Value = table.Rows[j]["last"];
-                        this.OrdersGrid.Rows[i].Cells["Swap"].Value = table.Rows[j]["Swap"];
+                        this.OrdersGrid.Rows[i].Cells["Order"].Value = table.Rows[j]["OpenPrice"];
+                        this.OrdersGrid.Rows[i].Cells["Position"].Value = table.Rows[j]["last"];
+                        this.OrdersGrid.Rows[i].Cells["PNL"].Value = table.Rows[j]["Swap"];
                         this.OrdersGrid.Rows[i].Cells["Pnico Margin ($)"].Value = table.Rows[j]["PNL"];
                         var commission = table.Rows[j]["Commission"];
                         this.OrdersGrid.Rows[i].Cells["SwapCredit"].Value = commission;
@@ -888,16 +889,16 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         return str;
     }
 
-    public void UpdateOrderRow(string positionId, OrderConverter.OrderStatus status, string login, DateTime date, OrderConverter.OrderKind kind, int quantity, double price, OrderRecord.OrderAction action, OrderRecord.OrderCategory category, double actionPrice)
+    public void UpdateOrderRow(string positionId, OrderEnums.OrderStatus status, string login, DateTime date, OrderEnums.OrderCategory kind, int quantity, double price, OrderRecord.RecordKind action, OrderRecord.RecordSide category, double actionPrice)
     {
         string str;
-        if (action != OrderRecord.OrderAction.Market)
+        if (action != OrderRecord.RecordKind.Normal)
         {
-            str = OrderRecord.bzs(action) + ' ' + Convert.ToString(actionPrice) + ' ' + OrderRecord.bzs(category);
+            str = OrderRecord.ToText(action) + ' ' + Convert.ToString(actionPrice) + ' ' + OrderRecord.ToText(category);
         }
         else
         {
-            str = OrderRecord.bzs(action) + '-' + OrderRecord.bzs(category);
+            str = OrderRecord.ToText(action) + '-' + OrderRecord.ToText(category);
         }
         if ((DateTime.Compare(date, System.DateTime.MinValue) == 0) || (DateTime.Compare(date, Convert.ToDateTime("1/1/0001 12:00:00 AM")) == 0))
         {
@@ -907,17 +908,17 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if (OrdersGrid.Rows[i].Cells["CustormTicket"].Value.ToString().ToLower() != positionId.ToLower()) continue;
             {
-                if (status != OrderConverter.OrderStatus.None)
+                if (status != OrderEnums.OrderStatus.None)
                 {
-                    OrdersGrid.Rows[i].Cells["OrderStatus"].Value = OrderConverter.bzt(status);
+                    OrdersGrid.Rows[i].Cells["OrderStatus"].Value = OrderEnums.ToText(status);
                 }
                 if (login != string.Empty)
                 {
                     OrdersGrid.Rows[i].Cells["Login"].Value = login;
                 }
-                if (kind != OrderConverter.OrderKind.Bracket)
+                if (kind != OrderEnums.OrderCategory.None)
                 {
-                    OrdersGrid.Rows[i].Cells["Quantity"].Value = OrderConverter.bzt(kind);
+                    OrdersGrid.Rows[i].Cells["Quantity"].Value = OrderEnums.ToText(kind);
                 }
                 if (quantity != 0)
                 {
@@ -928,22 +929,22 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                     OrdersGrid.Rows[i].Cells["Date"].Value = price;
                 }
                 this.LogOrderUpdate(positionId, status, login, date, kind, quantity, price, action, category, actionPrice);
-                string str2 = OrderConverter.bzt(status);
-                this.trader.czn("Order status is " + str2 + " in order for " + login + " for symbol ");
+                string str2 = OrderEnums.ToText(status);
+                this.trader.WriteLog("Order status is " + str2 + " in order for " + login + " for symbol ");
                 return;
             }
         }
         try
         {
-            this.OrdersGrid.Rows.Add(new object[] { positionId, OrderConverter.bzt(status), str, date, login, OrderConverter.bzt(kind), quantity, price });
+            this.OrdersGrid.Rows.Add(new object[] { positionId, OrderEnums.ToText(status), str, date, login, OrderEnums.ToText(kind), quantity, price });
             switch (kind)
             {
-                case OrderConverter.OrderKind.Open:
-                    this.trader.czn(string.Concat(new object[] { "Ticket ", Convert.ToString(quantity), " Opened for ", login, " for symbol " }));
+                case OrderEnums.OrderCategory.Buy:
+                    this.trader.WriteLog(string.Concat(new object[] { "Ticket ", Convert.ToString(quantity), " Opened for ", login, " for symbol " }));
                     break;
 
-                case OrderConverter.OrderKind.Close:
-                    this.trader.czn(string.Concat(new object[] { "Ticket ", Convert.ToString(quantity), " Closed for ", login, " for symbol " }));
+                case OrderEnums.OrderCategory.Sell:
+                    this.trader.WriteLog(string.Concat(new object[] { "Ticket ", Convert.ToString(quantity), " Closed for ", login, " for symbol " }));
                     break;
             }
         }
@@ -953,7 +954,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         RefreshRows();
     }
 
-    private void LogOrderUpdate(string positionId, OrderConverter.OrderStatus status, string login, DateTime date, OrderConverter.OrderKind kind, int quantity, double price, OrderRecord.OrderAction action, OrderRecord.OrderCategory category, double actionPrice)
+    private void LogOrderUpdate(string positionId, OrderEnums.OrderStatus status, string login, DateTime date, OrderEnums.OrderCategory kind, int quantity, double price, OrderRecord.RecordKind action, OrderRecord.RecordSide category, double actionPrice)
     {
     }
 
@@ -989,7 +990,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.cxq)
+                if (this.configurationModule.amy && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
                     OrderEntryForm positionForm = new OrderEntryForm();
@@ -999,7 +1000,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         positionForm.SetSymbol(Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["last"].Value));
                         positionForm.SetMaxQuantity(Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["OrderType"].Value));
                         positionForm.SetPrice(Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["Pnico Margin ($)"].Value));
-                        positionForm.SetIsBuy((Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value) == "Ask") ? true : false);
+                        positionForm.SetIsBuy((Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value) == "Buy") ? true : false);
                         positionForm.SetTicketId(Convert.ToInt32(this.OrdersGrid.SelectedRows[0].Cells["CustormTicket"].Value));
 
                         positionForm.SetTradeType(TradeType.Modify);
@@ -1032,17 +1033,17 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.cxq)
+                if (this.configurationModule.amy && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
-                    OrderDialog positionForm = new OrderDialog();
+                    OrderEntryForm positionForm = new OrderEntryForm();
                     try
                     {
                         positionForm.BuildOrder().Symbol = CodeTranslator.MapFromCode(Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["last"].Value));
                         positionForm.SetSymbol(Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["last"].Value));
-                        positionForm.SetQuantity(Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["OrderType"].Value));
+                        positionForm.SetMaxQuantity(Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["OrderType"].Value));
                         positionForm.SetPrice(Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["Pnico Margin ($)"].Value));
-                        positionForm.SetIsBuy((Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value).ToLower() == "ask") ? true : false);
+                        positionForm.SetIsBuy((Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value).ToLower() == "buy") ? true : false);
                         positionForm.SetTicketId(Convert.ToInt32(this.OrdersGrid.SelectedRows[0].Cells["CustormTicket"].Value));
                         positionForm.SetTradeType(TradeType.Close);
                         if (positionForm.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
@@ -1113,7 +1114,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.cxq)
+                if (this.configurationModule.amy && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
                     OrderEntryForm positionForm = new OrderEntryForm();
@@ -1122,7 +1123,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         positionForm.SetSymbol(Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["last"].Value));
                         positionForm.SetMaxQuantity(Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["OrderType"].Value));
                         positionForm.SetPrice(Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["Pnico Margin ($)"].Value));
-                        positionForm.SetIsBuy((Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value) == "Ask") ? true : false);
+                        positionForm.SetIsBuy((Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value) == "Buy") ? true : false);
                         positionForm.SetTicketId(Convert.ToInt32(this.OrdersGrid.SelectedRows[0].Cells["CustormTicket"].Value));
                         positionForm.SetTradeType(TradeType.Modify);
                         if (positionForm.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
@@ -1154,7 +1155,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.cxq)
+                if (this.configurationModule.amy && this.trader.IsConnected)
                 {
                     if (MessageBox.Show("Are you sure you want to \"Take Profit\"", "Confirm Pending Action", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                     {
@@ -1163,7 +1164,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         orderData.Symbol = CodeTranslator.MapFromCode(Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["last"].Value));
                         orderData.Quantity = Convert.ToInt32(this.OrdersGrid.SelectedRows[0].Cells["OrderType"].Value);
                         orderData.Price = Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["Pnico Margin ($)"].Value);
-                        orderData.OrderType = (Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value).ToLower() == "ask") ? BuySell.Bid : BuySell.Asked;
+                        orderData.OrderType = (Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value).ToLower() == "buy") ? BuySell.Bid : BuySell.Asked;
                         orderData.TicketId = Convert.ToInt32(this.OrdersGrid.SelectedRows[0].Cells["CustormTicket"].Value);
                         orderData.OrderTypeReal = TradeType.Close;
                         orderData.AcceptedAd = DateTime.Now;
@@ -1187,7 +1188,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.cxq)
+                if (this.configurationModule.amy && this.trader.IsConnected)
                 {
                     if (MessageBox.Show("Are you sure you want to \"Stop Loss\"", "Confirm Pending Action", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                     {
@@ -1196,7 +1197,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         orderData.Symbol = CodeTranslator.MapFromCode(Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["last"].Value));
                         orderData.Quantity = Convert.ToInt32(this.OrdersGrid.SelectedRows[0].Cells["OrderType"].Value);
                         orderData.Price = Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["Pnico Margin ($)"].Value);
-                        orderData.OrderType = (Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value).ToLower() == "ask") ? BuySell.Bid : BuySell.Asked;
+                        orderData.OrderType = (Convert.ToString(this.OrdersGrid.SelectedRows[0].Cells["Quantity"].Value).ToLower() == "buy") ? BuySell.Bid : BuySell.Asked;
                         orderData.TicketId = Convert.ToInt32(this.OrdersGrid.SelectedRows[0].Cells["CustormTicket"].Value);
                         orderData.OrderTypeReal = TradeType.Close;
                         orderData.SL = Convert.ToDecimal(this.OrdersGrid.SelectedRows[0].Cells["Order"].Value);
@@ -1217,21 +1218,21 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     public sealed partial class OrderRecord
     {
         public string Symbol;
-        public OrdersView.OrderRecord.OrderCategory Category;
+        public OrdersView.OrderRecord.RecordSide Category;
         public double Amount;
-        public OrderAction Action;
+        public RecordKind Action;
         public string Reference;
         public string Label;
         public int Quantity;
-        public OrdersView.OrderConverter.OrderKind Kind;
+        public OrderEnums.OrderCategory Kind;
         public string Account;
         public string Comment;
         public DateTime OpenedAt;
         public DateTime ClosedAt;
-        public OrdersView.OrderConverter.OrderStatus Status;
+        public OrderEnums.OrderStatus Status;
     }
 
-    public sealed partial class OrderConverter
+    public sealed partial class OrderEnums
     {
     }
 

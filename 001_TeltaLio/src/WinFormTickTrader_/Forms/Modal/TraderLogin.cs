@@ -1,6 +1,7 @@
 public sealed class LoginForm : Nevron.UI.WinForm.Controls.NForm
 {
     public System.Windows.Forms.Timer startTimer;
+    public System.Windows.Forms.Timer ReconnectTimer;
 
     public LoginForm(System.Boolean openedAtStartup, TradingSession session)
     {
@@ -10,9 +11,9 @@ public sealed class LoginForm : Nevron.UI.WinForm.Controls.NForm
 
         this.openedAtStartup = openedAtStartup;
         this.session = session;
-        if (TradingSession.SkinPalette != null)
+        if (TradingSession.CurrentPalette != null)
         {
-            Palette = TradingSession.SkinPalette;
+            Palette = TradingSession.CurrentPalette;
         }
 
         usernameBox.GotFocus += SelectUsername;
@@ -26,9 +27,9 @@ public sealed class LoginForm : Nevron.UI.WinForm.Controls.NForm
         StyleButton(loginButton);
 
         this.openedAtStartup = openedAtStartup;
-        if (TradingSession.SkinPalette != null)
+        if (TradingSession.CurrentPalette != null)
         {
-            Palette = TradingSession.SkinPalette;
+            Palette = TradingSession.CurrentPalette;
         }
 
         usernameBox.GotFocus += SelectUsernameText;
@@ -75,6 +76,13 @@ public sealed class LoginForm : Nevron.UI.WinForm.Controls.NForm
         this.homePageButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.homePageButton.FlatAppearance.BorderSize = 0;
 
+        // The art fills the scaled form and buttons.
+        this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+        this.loginButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+        this.exitButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+        this.webPageButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+        this.homePageButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+
         this.usernameBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
         this.passwordBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
@@ -91,12 +99,12 @@ public sealed class LoginForm : Nevron.UI.WinForm.Controls.NForm
 
                 if (ServerAddress != System.String.Empty && ServerPort != System.String.Empty)
                 {
-                    TradingSession.ServerIp = System.Net.IPAddress.Parse(ServerAddress);
-                    TradingSession.Port = System.Convert.ToInt32(ServerPort);
-                    TradingSession.Username = usernameBox.Text;
-                    TradingSession.Password = passwordBox.Text;
+                    TradingSession.serverAddress = System.Net.IPAddress.Parse(ServerAddress);
+                    TradingSession.serverPort = System.Convert.ToInt32(ServerPort);
+                    TradingSession.traderId = usernameBox.Text;
+                    TradingSession.traderPassword = passwordBox.Text;
 
-                    session.Client.ConnectAndAuthenticate();
+                    session.Presenter.ConnectAndAuthenticate();
 
                     // Save settings.
                     M4.Properties.Settings.Default.Username = usernameBox.Text;

@@ -109,6 +109,54 @@ internal sealed partial class AlertTracker : AdvisorBase
         return summary;
     }
 
+    /// <summary>
+    /// Runs the advisor's buy and sell scripts on the chart's bars, up to the bar that lies count - index bars
+    /// before the last one; their alerts come back through OnLongAlert and OnShortAlert.
+    /// </summary>
+    private void RunAdvisor(ExpertAdvisor advisor, int index, int count)
+    {
+        if (index == 0)
+        {
+            longAlert = null;
+            shortAlert = null;
+        }
+        M4.DataServer.Bar[] bars = chartPanel.GetBars();
+        int end = bars.Length - count + index;
+        if (end < 1)
+        {
+            return;
+        }
+        if (longAlert == null)
+        {
+            longAlert = CreateAlert(advisor.Name, advisor.BuyScript, bars, end);
+            shortAlert = CreateAlert(advisor.Name, advisor.SellScript, bars, end);
+        }
+        else
+        {
+            AppendBar(longAlert, bars[end - 1]);
+            AppendBar(shortAlert, bars[end - 1]);
+        }
+    }
+
+    private static TradeScriptLib.Alert CreateAlert(string name, string script, M4.DataServer.Bar[] bars, int end)
+    {
+        TradeScriptLib.Alert alert = new TradeScriptLib.AlertClass();
+        alert.License = StringTable.DecodeString(-1737398982);
+        for (int index = 0; index < end; index++)
+        {
+            M4.DataServer.Bar bar = bars[index];
+            alert.AppendHistoryRecord(alert.ToJulianDate(bar.Date.Year, bar.Date.Month, bar.Date.Day, bar.Date.Hour, bar.Date.Minute, bar.Date.Second, 0), bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
+        }
+        alert.AlertName = name;
+        alert.AlertScript = script;
+        return alert;
+    }
+
+    private static void AppendBar(TradeScriptLib.Alert alert, M4.DataServer.Bar bar)
+    {
+        alert.AppendRecord(alert.ToJulianDate(bar.Date.Year, bar.Date.Month, bar.Date.Day, bar.Date.Hour, bar.Date.Minute, bar.Date.Second, 0), bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
+    }
+
     private void OnLongAlert(string source, string name)
     {
         RecordAlert(name, AlertDirection.Long);
@@ -189,11 +237,26 @@ internal sealed partial class AlertTracker : AdvisorBase
     private sealed partial class AdvisorNameFilter
     {
         public string name;
+
+        public bool Matches(ExpertAdvisor advisor)
+        {
+            return advisor.Name == name;
+        }
+
+        public bool Matches(AlertRecord record)
+        {
+            return record.advisor.Name == name;
+        }
     }
 
     private sealed partial class AdvisorIdFilter
     {
         public string id;
+
+        public bool Matches(ExpertAdvisor advisor)
+        {
+            return advisor.Name == id;
+        }
     }
 
     public sealed class AlertSummary

@@ -9,22 +9,22 @@ public sealed partial class PopupPositioner : NForm, PopupContent
     private Point GetPopupLocation()
     {
         Point point = Point.Empty;
-        if (!options.GetLocation().IsEmpty) {
-            point = options.GetLocation();
+        if (!options.Location.IsEmpty) {
+            point = options.Location;
 
-            if (options.GetOwner() != null) {
-                point = options.GetOwner().PointToScreen(point);
+            if (options.Owner != null) {
+                point = options.Owner.PointToScreen(point);
             }
         } else {
             Rectangle rectangle;
-            if (options.GetOwner() != null) {
-                rectangle = new Rectangle(0, 0, options.GetOwner().Width, options.GetOwner().Height);
-                rectangle = options.GetOwner().RectangleToScreen(rectangle);
+            if (options.Owner != null) {
+                rectangle = new Rectangle(0, 0, options.Owner.Width, options.Owner.Height);
+                rectangle = options.Owner.RectangleToScreen(rectangle);
             } else {
                 rectangle = Screen.PrimaryScreen.WorkingArea;
             }
 
-            ContentAlignment alignment = options.GetAlignment();
+            ContentAlignment alignment = options.Alignment;
             switch (alignment) {
                 case ContentAlignment.BottomCenter:
                     point = new Point(rectangle.Left + rectangle.Width / 2 - Width / 2, rectangle.Bottom - Height);

@@ -7,7 +7,7 @@ public sealed partial class AlertManagerControl : UserControl, IChartOwner
     {
         string[] strArray = null;
         try {
-            object[] subscriptionList = DataService.ListUserData(TradingSession.UserName, TradingSession.Password, TradingSession.ClientId);
+            object[] subscriptionList = DataService.ListUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository);
             if (subscriptionList != null) {
                 strArray = new string[subscriptionList.Length];
                 for (int i = 0; i < subscriptionList.Length; i++)

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 
-public static class CultureStrings
+public static partial class CultureStrings
 {
     [Conditional("DEBUG")]
     public static void WriteDebugLine(string format, params object[] args) {

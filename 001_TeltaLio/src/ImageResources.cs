@@ -1,0 +1,61 @@
+// Stands in for the program's image resources, whose art is missing: blank placeholder images of the size each
+// use needs; the login form's art keeps its captions (buttons, text-box labels) so that they can be found.
+using System.Drawing;
+using System.Windows.Forms;
+
+public static class ImageResources
+{
+    private static Image Blank(int width, int height, string caption)
+    {
+        Bitmap image = new Bitmap(width, height);
+        using (Graphics g = Graphics.FromImage(image))
+        {
+            g.Clear(caption == null ? Color.Transparent : Color.Gainsboro);
+            if (caption != null)
+            {
+                g.DrawRectangle(Pens.Gray, 0, 0, width - 1, height - 1);
+                TextRenderer.DrawText(g, caption, SystemFonts.DialogFont, new Rectangle(0, 0, width, height), Color.Black);
+            }
+        }
+        return image;
+    }
+
+    private static Image Icon()
+    {
+        return Blank(16, 16, null);
+    }
+
+    // the login form's art names its two text boxes (at 478,115 and 478,165)
+    public static Image LoginBackground()
+    {
+        Image image = Blank(758, 408, null);
+        using (Graphics g = Graphics.FromImage(image))
+        {
+            g.DrawString("User name", SystemFonts.DialogFont, Brushes.Black, 400, 118);
+            g.DrawString("Password", SystemFonts.DialogFont, Brushes.Black, 400, 168);
+        }
+        return image;
+    }
+
+    public static Image LoginButton() { return Blank(130, 38, "Login"); }
+    public static Image ExitButton() { return Blank(130, 38, "Exit"); }
+    public static Image WebPageButton() { return Blank(130, 38, "Web Page"); }
+    public static Image HomePageButton() { return Blank(130, 38, "Home Page"); }
+    public static Image GetAskImage() { return Blank(120, 40, null); }
+    public static Image GetPreviewImage() { return Blank(64, 64, null); }
+    public static Image HelpImage() { return Icon(); }
+    public static Image HelpIcon() { return Icon(); }
+    public static Image arx() { return Icon(); }
+    public static Image ary() { return Icon(); }
+    public static Image arz() { return Icon(); }
+    public static Image asa() { return Icon(); }
+    public static Image asb() { return Icon(); }
+    public static Image asd() { return Icon(); }
+    public static Image ase() { return Icon(); }
+    public static Image aso() { return Icon(); }
+    public static Image asp() { return Icon(); }
+    public static Image asq() { return Icon(); }
+    public static Image ass() { return Icon(); }
+    public static Image ast() { return Icon(); }
+    public static Image asv() { return Icon(); }
+}

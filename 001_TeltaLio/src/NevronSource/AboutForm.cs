@@ -1,0 +1,31 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+/// <summary>
+/// Help > About: the program's name and version.
+/// </summary>
+public sealed class AboutForm : Form
+{
+    public AboutForm()
+    {
+        Text = "About " + Application.ProductName;
+        FormBorderStyle = FormBorderStyle.FixedDialog;
+        MaximizeBox = false;
+        MinimizeBox = false;
+        ShowInTaskbar = false;
+        StartPosition = FormStartPosition.CenterParent;
+        ClientSize = new Size(320, 120);
+        Label label = new Label
+        {
+            Text = Application.ProductName + "\nVersion " + Application.ProductVersion + "\n\nCharts, market data and order entry.",
+            TextAlign = ContentAlignment.MiddleCenter
+        };
+        label.SetBounds(10, 10, 300, 70);
+        Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
+        okButton.SetBounds(122, 85, 75, 25);
+        Controls.Add(label);
+        Controls.Add(okButton);
+        AcceptButton = okButton;
+        CancelButton = okButton;
+    }
+}
