@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace TeltaLio.Tests
+{
+    /// <summary>
+    /// The stand-in server and the program in this process: TradingSession runs on its own UI thread and is
+    /// logged in through its LoginForm, first with a wrong password, then with the demo user.
+    /// </summary>
+    public sealed class ProgramFixture : IDisposable
+    {
+        public readonly TradingSession Session;
+        public readonly string RefusalText;
+
+        public ProgramFixture()
+        {
+            string users = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "users.txt"), users);
+            new Thread(() => Server.Program.Main(new[] { "--users", users })) { IsBackground = true }.Start();
+            WaitFor(() => Listening(19102), "the stand-in server");
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:19102");
+
+            TradingSession session = null;
+            string refusal = null;
+            int attempts = 0;
+            var ui = new Thread(() =>
+            {
+                var driver = new System.Windows.Forms.Timer { Interval = 300 };
+                driver.Tick += (sender, e) =>
+                {
+                    var login = Application.OpenForms.OfType<LoginForm>().FirstOrDefault(form => form.Visible);
+                    Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && !(form is LoginForm) && !(form is TradingSession));
+                    if (message != null)
+                    {
+                        refusal = MessageText(message);
+                        message.Close();
+                    }
+                    else if (login != null && attempts == (refusal == null ? 0 : 1))
+                    {
+                        LogIn(login, "demo", attempts++ == 0 ? "wrong" : "demo123");
+                    }
+                };
+                driver.Start();
+                session = new TradingSession();
+                Application.Run(session);
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            WaitFor(() => session != null && session.IsConnected && session.IsHandleCreated && session.Visible, "the login");
+            Session = session;
+            RefusalText = refusal;
+        }
+
+        /// <summary>The program's threads that outlive the test run unless stopped the way closing the window does.</summary>
+        public void Dispose()
+        {
+            typeof(TradingSession).GetField("reconnectRunning", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Session, false);
+            foreach (string name in new[] { "pingThread", "messageThread", "orderThread" })
+            {
+                Field<Thread>(Session, name)?.Abort();
+            }
+        }
+
+        /// <summary>The caption and text of a message box (Mono's draws its text itself).</summary>
+        public static string MessageText(Form message)
+        {
+            return message.Text + ": " + string.Join(" ", message.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(message)));
+        }
+
+        private static void LogIn(LoginForm login, string user, string password)
+        {
+            Field<TextBox>(login, "usernameBox").Text = user;
+            Field<TextBox>(login, "passwordBox").Text = password;
+            Field<Button>(login, "loginButton").PerformClick();
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(owner);
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (new TcpClient("127.0.0.1", port))
+                {
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        public static void WaitFor(Func<bool> condition, string what, int seconds = 60)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > deadline)
+                {
+                    throw new TimeoutException("waited in vain for " + what);
+                }
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>Runs code on the program's UI thread.</summary>
+        public T Run<T>(Func<T> code)
+        {
+            return (T)Session.Invoke(code);
+        }
+
+        public void Run(Action code)
+        {
+            Session.Invoke(code);
+        }
+
+        /// <summary>Starts one of TradingSession's command handlers, as clicking its menu item does.</summary>
+        public void Click(string handler)
+        {
+            var method = typeof(TradingSession).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            Session.BeginInvoke((Action)(() => method.Invoke(Session, new object[] { null, null })));
+        }
+
+        /// <summary>Waits until a form of type T is shown and returns it.</summary>
+        public T WaitForForm<T>(Func<T, bool> ready = null) where T : Form
+        {
+            T found = null;
+            WaitFor(() => (found = Run(() => Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible && (ready == null || ready(form))))) != null, typeof(T).Name);
+            return found;
+        }
+    }
+
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture>
+    {
+    }
+}
