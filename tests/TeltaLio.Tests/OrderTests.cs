@@ -55,8 +55,8 @@ namespace TeltaLio.Tests
             string text = Confirmation(t => t.Length > 0);
 
             Assert.DoesNotContain("filled", text);
-            Assert.Contains("GC", program.Run(() => string.Join(" ", ProgramFixture.Field<DataGridView>(program.Session.ordersView, "OrdersGrid").Rows.Cast<DataGridViewRow>()
-                .Select(row => string.Join("|", row.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value))))));
+            ProgramFixture.WaitFor(() => program.Run(() => ProgramFixture.Field<DataGridView>(program.Session.ordersView, "OrdersGrid").Rows.Cast<DataGridViewRow>()
+                .Any(row => row.Cells.Cast<DataGridViewCell>().Any(cell => "GC".Equals(cell.Value)))), "the order in the orders view", 20);
         }
 
         [Fact]

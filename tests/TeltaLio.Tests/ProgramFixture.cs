@@ -52,7 +52,7 @@ namespace TeltaLio.Tests
             }) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
-            WaitFor(() => session != null && session.IsConnected && session.IsHandleCreated && session.Visible, "the login");
+            WaitFor(() => session != null && session.IsConnected && session.CurrentChart != null, "the login and the first chart");
             Session = session;
             RefusalText = refusal;
         }
@@ -136,7 +136,14 @@ namespace TeltaLio.Tests
         public T WaitForForm<T>(Func<T, bool> ready = null) where T : Form
         {
             T found = null;
-            WaitFor(() => (found = Run(() => Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible && (ready == null || ready(form))))) != null, typeof(T).Name);
+            try
+            {
+                WaitFor(() => (found = Run(() => Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible && (ready == null || ready(form))))) != null, typeof(T).Name);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException("no " + typeof(T).Name + "; open: " + Run(() => string.Join(", ", Application.OpenForms.Cast<Form>().Where(form => form.Visible).Select(MessageText))));
+            }
             return found;
         }
     }

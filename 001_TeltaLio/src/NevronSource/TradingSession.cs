@@ -3470,7 +3470,7 @@ public sealed partial class TradingSession : NForm, IMainView
       if (ActiveChartDocument != null && ActiveChartDocument.Client.Name == StringTable.DecodeString(-1737396035))
       {
         SubscriptionRequest request = new SubscriptionRequest();
-        request.source = new AlertData { Symbol = AppConfig.BaseUrl };
+        request.source = ((StockChartPanel)ActiveChartDocument.Client).Context.source;
         request.period = period;
         request.start = interval;
         request.length = 200;
