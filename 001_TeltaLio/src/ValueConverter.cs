@@ -1,7 +1,7 @@
-// Stands in for the program's cell-value converter: grid cells hold numbers, numeric text or nothing.
+// The program's cell-value converter: grid cells hold numbers, numeric text or nothing.
 using System;
 using System.Globalization;
-using Microsoft.VisualBasic;
+using System.Text.RegularExpressions;
 
 public static class ValueConverter
 {
@@ -22,7 +22,8 @@ public static class ValueConverter
     // the leading number of the value's text, as VB's Val reads it
     public static double ToNumber(object value)
     {
-        return value == null || value is DBNull ? 0d : Conversion.Val(Convert.ToString(value, CultureInfo.InvariantCulture));
+        Match number = Regex.Match(value == null || value is DBNull ? "" : Convert.ToString(value, CultureInfo.InvariantCulture), @"^\s*[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?");
+        return number.Success ? double.Parse(number.Value, CultureInfo.InvariantCulture) : 0d;
     }
 
     public static int parseNumber(object value)

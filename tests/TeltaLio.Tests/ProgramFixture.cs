@@ -44,6 +44,7 @@ namespace TeltaLio.Tests
                     else if (login != null && attempts == (refusal == null ? 0 : 1))
                     {
                         LogIn(login, "demo", attempts++ == 0 ? "wrong" : "demo123");
+                        driver.Enabled = attempts < 2;
                     }
                 };
                 driver.Start();
@@ -52,9 +53,10 @@ namespace TeltaLio.Tests
             }) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
-            WaitFor(() => session != null && session.IsConnected && session.CurrentChart != null, "the login and the first chart");
+            WaitFor(() => session != null && session.IsConnected && session.CurrentChart != null && session.Opacity == 1d, "the login and the first chart");
             Session = session;
             RefusalText = refusal;
+            Run(() => Session.Visible);
         }
 
         /// <summary>The program's threads that outlive the test run unless stopped the way closing the window does.</summary>
@@ -142,7 +144,7 @@ namespace TeltaLio.Tests
             }
             catch (TimeoutException)
             {
-                throw new TimeoutException("no " + typeof(T).Name + "; open: " + Run(() => string.Join(", ", Application.OpenForms.Cast<Form>().Where(form => form.Visible).Select(MessageText))));
+                throw new TimeoutException("no " + typeof(T).Name + "; open: " + Run(() => string.Join(", ", Application.OpenForms.Cast<Form>().Where(form => form.Visible).Select(form => form.GetType().Name))));
             }
             return found;
         }

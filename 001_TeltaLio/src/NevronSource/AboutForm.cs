@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 /// <summary>
@@ -8,7 +9,8 @@ public sealed class AboutForm : Form
 {
     public AboutForm()
     {
-        Text = "About " + Application.ProductName;
+        AssemblyName name = typeof(TradingSession).Assembly.GetName();
+        Text = "About " + name.Name;
         FormBorderStyle = FormBorderStyle.FixedDialog;
         MaximizeBox = false;
         MinimizeBox = false;
@@ -17,7 +19,7 @@ public sealed class AboutForm : Form
         ClientSize = new Size(320, 120);
         Label label = new Label
         {
-            Text = Application.ProductName + "\nVersion " + Application.ProductVersion + "\n\nCharts, market data and order entry.",
+            Text = name.Name + "\nVersion " + name.Version + "\n\nCharts, market data and order entry.",
             TextAlign = ContentAlignment.MiddleCenter
         };
         label.SetBounds(10, 10, 300, 70);

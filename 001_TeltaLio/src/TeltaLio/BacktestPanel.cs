@@ -13,6 +13,7 @@ using TradeScriptLib;
 public sealed class BacktestPanel : UserControl, IChartOwner
 {
     private readonly StatusMonitor monitor;
+    private readonly List<HistoryPeriodicity> periodicities = new List<HistoryPeriodicity>();
     private readonly TextBox symbolBox = new TextBox { Location = new Point(70, 8), Width = 90 };
     private readonly ComboBox periodicityCombo = new ComboBox { Location = new Point(240, 8), Width = 110, DropDownStyle = ComboBoxStyle.DropDownList };
     private readonly NumericUpDown barsBox = new NumericUpDown { Location = new Point(400, 8), Width = 70, Minimum = 3, Maximum = 5000, Value = 250 };
@@ -29,9 +30,10 @@ public sealed class BacktestPanel : UserControl, IChartOwner
         Size = new Size(720, 530);
         foreach (KeyValuePair<object, string> item in Placeholder.GetEnumItems(typeof(HistoryPeriodicity)))
         {
-            periodicityCombo.Items.Add(item.Key);
+            periodicities.Add((HistoryPeriodicity)item.Key);
+            periodicityCombo.Items.Add(item.Value);
         }
-        periodicityCombo.SelectedItem = HistoryPeriodicity.h1Day;
+        periodicityCombo.SelectedIndex = periodicities.IndexOf(HistoryPeriodicity.h1Day);
         foreach (string column in new[] { "Date", "Open", "High", "Low", "Close", "Volume" })
         {
             barList.Columns.Add(column, 95);
@@ -68,7 +70,7 @@ public sealed class BacktestPanel : UserControl, IChartOwner
             symbolBox.Focus();
             return;
         }
-        HistoryPeriodicity periodicity = (HistoryPeriodicity)periodicityCombo.SelectedItem;
+        HistoryPeriodicity periodicity = periodicities[periodicityCombo.SelectedIndex];
         SubscriptionRequest request = new SubscriptionRequest();
         request.source = new AlertData { Symbol = symbol, Name = symbol };
         request.period = Placeholder.ToPeriod(periodicity);

@@ -1,5 +1,3 @@
-using System.ComponentModel;
-
 public sealed class ChartServiceHost : LockGui
 {
     PopupPositioner positioner;
@@ -7,13 +5,13 @@ public sealed class ChartServiceHost : LockGui
     public ChartServiceHost()
         : base()
     {
-        AsyncOperation ao = TradingSession.Instance.SyncOperation;
-        ao.SendAction(new_Object);
+        RunOnUiThread(new_Object);
     }
 
     public PopupContent ResolvePage(PopupOptions options)
     {
-        PopupContent content = positioner.Resolve(options);
+        PopupContent content = null;
+        RunOnUiThread(() => content = positioner.Resolve(options));
         return content;
     }
 

@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 
 /// <summary>
-/// The records of one code (record search's double-click): the code's records of the last year, as the record API
-/// lists them (fields separated by '|').
+/// The records of one code (record search's double-click): all the code's records, as the record API lists them
+/// (fields separated by '|'; a single "0" or "1" when there are none).
 /// </summary>
 public sealed class RecordDetailForm : Form
 {
@@ -24,8 +24,8 @@ public sealed class RecordDetailForm : Form
     {
         Text = Code;
         string format = StringTable.DecodeString(-1737370918);
-        string[] records = RecordSearchForm.FetchRecordsByKeyword(Code, DateTime.Today.AddYears(-1).ToString(format), DateTime.Today.ToString(format));
-        if (records == null)
+        string[] records = RecordSearchForm.FetchRecordsByKeyword(Code, new DateTime(1900, 1, 1).ToString(format), DateTime.Today.ToString(format));
+        if (records == null || records[0].IndexOf('|') < 0)
         {
             return;
         }

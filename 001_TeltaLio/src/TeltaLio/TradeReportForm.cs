@@ -11,7 +11,7 @@ using MOMS.Comm.Common;
 public sealed class TradeReportForm : Form
 {
     private static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
-    private readonly DataGridView ordersGrid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+    private readonly DataGridView ordersGrid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, BackgroundColor = System.Drawing.SystemColors.Window };
     private readonly Label totalLabel = new Label { Dock = DockStyle.Bottom, Height = 24, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
     private readonly TradingSession session;
 
@@ -54,7 +54,7 @@ public sealed class TradeReportForm : Form
             double amount = double.Parse(fields[7], Invariant);
             double result = double.Parse(fields[13], Invariant);
             ordersGrid.Rows.Add(CodeTranslator.MapToCode(fields[5]), fields[2], DateTime.Parse(fields[4], Invariant), fields[15] == "1" ? "Pending" : "Open",
-                (BuySell)int.Parse(fields[6], Invariant), double.Parse(fields[8], Invariant), double.Parse(fields[12], Invariant), amount, fields[11], fields[14], result);
+                (BuySell)int.Parse(fields[6], Invariant) == BuySell.Buy ? "Buy" : "Sell", double.Parse(fields[8], Invariant), double.Parse(fields[12], Invariant), amount, fields[11], fields[14], result);
             quantity += amount;
             profit += result;
         }

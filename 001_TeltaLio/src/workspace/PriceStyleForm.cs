@@ -82,7 +82,7 @@ public sealed class PriceStyleForm : Form
                 valueBoxes[index].Value = (decimal)Math.Min(1000000, value > 0 ? value : defaults[index]);
             }
         }
-        if (ShowDialog() == DialogResult.OK)
+        if (ShowDialog(chart.FindForm()) == DialogResult.OK)
         {
             for (int index = 0; index < names.Length; index++)
             {

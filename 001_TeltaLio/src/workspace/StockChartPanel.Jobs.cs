@@ -90,6 +90,13 @@ public sealed partial class StockChartPanel
                 Owner.DisplayBars(result.axd, result.axd.Count);
                 ChartStyleSettings.ApplyToChart(Owner, DataSource);
                 Owner.UpdateRangeSlider();
+                foreach (NUIDocument document in TradingSession.Instance.dockManager.DocumentManager.Documents)
+                {
+                    if (document.Client == Owner)
+                    {
+                        document.Text = Owner.GetChartTitle();
+                    }
+                }
             }));
         }
     }

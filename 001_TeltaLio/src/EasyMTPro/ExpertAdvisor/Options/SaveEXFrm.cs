@@ -201,9 +201,13 @@ public sealed class ExpertDetailsForm : NForm
 
         string[] resNames = myAssembly.GetManifestResourceNames();
         myStream = this.GetType().Assembly.GetManifestResourceStream("QUALATOTrader.Resources.popup.png");
-        Bitmap bmp1 = new Bitmap(myStream);
-        myStream.Close();
-        popupNotify1.Shape = bmp1;
+        if (myStream != null)
+        {
+            // the popup's picture, when the program carries it
+            Bitmap bmp1 = new Bitmap(myStream);
+            myStream.Close();
+            popupNotify1.Shape = bmp1;
+        }
         popupNotify1.PredefinedStyle = Nevron.UI.WinForm.Controls.PredefinedPopupStyle.Custom;
         popupNotify1.ShapeTransparentColor = Color.Magenta;
         popupNotify1.Caption.ButtonSize = new Nevron.GraphicsCore.NSize(17, 17);

@@ -32,14 +32,10 @@ public sealed partial class PopupPositioner : PopupContent
     }
 
     /// <summary>
-    /// Shows the popup with these options and returns it to report to.
+    /// Shows the popup with these options and returns it to report to (on the thread that made the popup).
     /// </summary>
     public PopupContent Resolve(PopupOptions options)
     {
-        if (InvokeRequired)
-        {
-            return (PopupContent)Invoke(new Func<PopupOptions, PopupContent>(Resolve), options);
-        }
         this.options = options;
         cancelButton.Visible = options.CanCancel;
         ControlBox = options.CanClose;

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using Xunit;
+
+namespace TeltaLio.Tests
+{
+    // The screens that read the HTTP APIs of the stand-in server (reached through the proxy setting).
+    [Collection("Program")]
+    public class HttpJobTests
+    {
+        private readonly ProgramFixture program;
+
+        public HttpJobTests(ProgramFixture program)
+        {
+            this.program = program;
+        }
+
+        private static string[] Fetch(string path)
+        {
+            using (var client = new WebClient())
+            {
+                return client.DownloadString("http://trade-api.example" + path).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            }
+        }
+
+        [Fact]
+        public void AccountSummaryShowsTheBalance()
+        {
+            string balance = Fetch("/MT4/api/Account?trader=demo")[0].Split('|')[1];
+
+            ProgramFixture.WaitFor(() => (TradingSession.StatusText ?? "").Contains(balance), "the account summary", 20);
+        }
+
+        [Fact]
+        public void TickerLoadsATileForEachQuote()
+        {
+            string[] quotes = Fetch("/MT4/api/Quotes");
+
+            program.Click("OnTickerClick");
+
+            ProgramFixture.WaitFor(() => program.Run(() => program.Session.Ticker != null && program.Session.Ticker.Tiles.Count == quotes.Length), "the ticker tiles");
+        }
+
+        [Fact]
+        public void RecordSearchListsMatchesByPage()
+        {
+            int matches = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Http", "records.txt")).Count(line => line.StartsWith("EUR"));
+            program.Click("OnRecordSearchClick");
+            var form = program.WaitForForm<RecordSearchForm>();
+            var grid = ProgramFixture.Field<DataGridView>(form, "dgv_list");
+            Func<string[]> codes = () => program.Run(() => grid.Rows.Cast<DataGridViewRow>().Select(row => Convert.ToString(row.Cells[0].Value)).ToArray());
+
+            program.Run(() =>
+            {
+                ProgramFixture.Field<TextBox>(form, "txt_Code").Text = "EUR";
+                ProgramFixture.Field<Button>(form, "btn_Query").PerformClick();
+            });
+            int pageSize = int.Parse(program.Run(() => ProgramFixture.Field<ToolStripComboBox>(form, "ToolbarComboxPageSize").Text));
+            ProgramFixture.WaitFor(() => codes().Length == Math.Min(pageSize, matches), "the first page");
+            Assert.All(codes(), code => Assert.StartsWith("EUR", code));
+
+            program.Run(() => ProgramFixture.Field<ToolStripButton>(form, "ToolbarButtonNext").PerformClick());
+            ProgramFixture.WaitFor(() => codes().Length == Math.Min(pageSize, matches - pageSize), "the second page");
+
+            program.Run(() =>
+            {
+                ProgramFixture.Field<TextBox>(form, "txt_Code").Text = "ZZZ";
+                ProgramFixture.Field<Button>(form, "btn_Query").PerformClick();
+            });
+            ProgramFixture.WaitFor(() => codes().Length == 0, "no rows for an unknown code");
+            program.Run(() => form.Close());
+        }
+
+        [Fact]
+        public void UserDataIsStoredListedAndReadBack()
+        {
+            var service = new M4.modulusfe.platform.Service();
+
+            service.SetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, "script:test", "a|b");
+
+            Assert.Contains("script:test", service.ListUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository).Cast<string>());
+            Assert.Equal("a|b", service.GetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, "script:test"));
+        }
+    }
+}
