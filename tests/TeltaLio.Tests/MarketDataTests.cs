@@ -34,58 +34,37 @@ namespace TeltaLio.Tests
             }
         }
 
-        private StockChartPanel Open(string symbol, Periodicity period, int interval, int length)
-        {
-            var monitor = ProgramFixture.Field<MarketDataView>(program.Session, "monitor");
-            StockChartPanel chart = null;
-            var request = new SubscriptionRequest { source = new AlertData { Symbol = symbol }, period = period, start = interval, length = length };
-            program.Run(() => monitor.OpenChartAsync(request, panel => chart = panel));
-            ProgramFixture.WaitFor(() => chart != null, "the chart's history");
-            return chart;
-        }
-
-        private static AxSTOCKCHARTXLib.AxStockChartX Chart(StockChartPanel panel)
-        {
-            return ProgramFixture.Field<AxSTOCKCHARTXLib.AxStockChartX>(panel, "StockChart");
-        }
-
-        private Nevron.UI.WinForm.Docking.NDocumentManager Documents
-        {
-            get { return ProgramFixture.Field<Nevron.UI.WinForm.Docking.NDockManager>(program.Session, "dockManager").DocumentManager; }
-        }
-
         private double LastClose(StockChartPanel chart)
         {
-            return program.Run(() => Chart(chart).GetValue(Chart(chart).Symbol + ".close", Chart(chart).RecordCount));
+            return program.Run(() => ProgramFixture.Chart(chart).GetValue(ProgramFixture.Chart(chart).Symbol + ".close", ProgramFixture.Chart(chart).RecordCount));
         }
 
         [Fact]
         public void ChartGetsTheFeedsBarsAndTicksMoveTheLastBar()
         {
-            var chart = Open("YM", Periodicity.Daily, 1, 100);
+            var chart = program.Open("YM", Periodicity.Daily, 1, 100);
             double[] closes = FeedCloses("YM", Periodicity.Daily, 1, 100);
 
-            Assert.Equal(100, program.Run(() => Chart(chart).RecordCount));
-            Assert.Equal(closes.Length, program.Run(() => Chart(chart).RecordCount));
-            Assert.Equal(closes[closes.Length - 2], program.Run(() => Chart(chart).GetValue("YM.close", 99)));
+            Assert.Equal(100, program.Run(() => ProgramFixture.Chart(chart).RecordCount));
+            Assert.Equal(closes.Length, program.Run(() => ProgramFixture.Chart(chart).RecordCount));
+            Assert.Equal(closes[closes.Length - 2], program.Run(() => ProgramFixture.Chart(chart).GetValue("YM.close", 99)));
 
             double last = LastClose(chart);
             ProgramFixture.WaitFor(() => LastClose(chart) != last, "a tick to move the last bar", 20);
-            Assert.Equal(100, program.Run(() => Chart(chart).RecordCount));
+            Assert.Equal(100, program.Run(() => ProgramFixture.Chart(chart).RecordCount));
         }
 
         [Fact]
         public void PeriodButtonReloadsTheActiveChart()
         {
-            var chart = Open("BRN", Periodicity.Daily, 1, 100);
-            program.Run(() => Documents.ActiveDocument = Documents.Documents.Cast<Nevron.UI.WinForm.Controls.NUIDocument>().First(document => document.Client == chart));
+            var chart = program.Open("BRN", Periodicity.Daily, 1, 100);
 
             program.Click("OnPeriodWeeklyClick");
 
             StockChartPanel weekly = null;
-            ProgramFixture.WaitFor(() => (weekly = program.Run(() => Documents.ActiveDocument.Client as StockChartPanel)) != chart && weekly != null && weekly.Context.period == Periodicity.Weekly, "the weekly chart");
+            ProgramFixture.WaitFor(() => (weekly = program.Run(() => program.Documents.ActiveDocument.Client as StockChartPanel)) != chart && weekly != null && weekly.Context.period == Periodicity.Weekly, "the weekly chart");
             Assert.Equal("BRN", weekly.Context.source.Symbol);
-            ProgramFixture.WaitFor(() => program.Run(() => Chart(weekly).RecordCount) == FeedCloses("BRN", Periodicity.Weekly, 1, 200).Length, "the weekly bars");
+            ProgramFixture.WaitFor(() => program.Run(() => ProgramFixture.Chart(weekly).RecordCount) == FeedCloses("BRN", Periodicity.Weekly, 1, 200).Length, "the weekly bars");
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
+using M4.DataServer;
 using Xunit;
 
 namespace TeltaLio.Tests
@@ -125,6 +126,28 @@ namespace TeltaLio.Tests
         public void Run(Action code)
         {
             Session.Invoke(code);
+        }
+
+        public StockChartPanel Open(string symbol, Periodicity period, int interval, int length)
+        {
+            var monitor = Field<MarketDataView>(Session, "monitor");
+            StockChartPanel chart = null;
+            var request = new SubscriptionRequest { source = new AlertData { Symbol = symbol }, period = period, start = interval, length = length };
+            Run(() => monitor.OpenChartAsync(request, panel => chart = panel));
+            WaitFor(() => chart != null, "the chart's history");
+            Run(() => Documents.ActiveDocument = Documents.Documents.First(document => document.Client == chart));
+            WaitFor(() => Session.CurrentChart == chart, "the chart to be active");
+            return chart;
+        }
+
+        public static AxSTOCKCHARTXLib.AxStockChartX Chart(StockChartPanel panel)
+        {
+            return Field<AxSTOCKCHARTXLib.AxStockChartX>(panel, "StockChart");
+        }
+
+        public Nevron.UI.WinForm.Docking.NDocumentManager Documents
+        {
+            get { return Field<Nevron.UI.WinForm.Docking.NDockManager>(Session, "dockManager").DocumentManager; }
         }
 
         /// <summary>Starts one of TradingSession's command handlers, as clicking its menu item does.</summary>

@@ -2799,7 +2799,7 @@ public sealed partial class TradingSession : NForm, IMainView
           }
           break;
         case 2:
-          string[] parts = line.Split(new char[] { '_' });
+          string[] parts = Path.GetFileName(line.Replace('\\', '/')).Split(new char[] { '_' });
           if (parts.Length == 4)
           {
             SubscriptionRequest request = new SubscriptionRequest();
@@ -2861,7 +2861,7 @@ public sealed partial class TradingSession : NForm, IMainView
         SubscriptionRequest request = chart.CloneContext();
         string chartFile = string.Concat(new object[]
         {
-          request.source,
+          request.source.Symbol,
           StringTable.DecodeString(-1737419256),
           request.period,
           StringTable.DecodeString(-1737419256),

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using M4.DataServer;
+using Xunit;
+
+namespace TeltaLio.Tests
+{
+    // The chart jobs, through TradingSession's command handlers or StockChartPanel's own methods.
+    [Collection("Program")]
+    public class ChartTests
+    {
+        private readonly ProgramFixture program;
+
+        public ChartTests(ProgramFixture program)
+        {
+            this.program = program;
+        }
+
+        private T OnChart<T>(StockChartPanel chart, Func<AxSTOCKCHARTXLib.AxStockChartX, T> read)
+        {
+            return program.Run(() => read(ProgramFixture.Chart(chart)));
+        }
+
+        [Fact]
+        public void ChartFileIsSavedAndOpenedBack()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".chart");
+            double[] closes = OnChart(chart, c => Enumerable.Range(1, 40).Select(i => c.GetValue("USDJPY.close", i)).ToArray());
+
+            program.Run(() => chart.SaveChartFile(path));
+            var opened = program.Run(() =>
+            {
+                var panel = new StockChartPanel();
+                panel.LoadChartFile(path);
+                return panel;
+            });
+
+            Assert.Equal("USDJPY", OnChart(opened, c => c.Symbol));
+            Assert.Equal(OnChart(chart, c => c.RecordCount), OnChart(opened, c => c.RecordCount));
+            Assert.Equal(closes, OnChart(opened, c => Enumerable.Range(1, 40).Select(i => c.GetValue("USDJPY.close", i)).ToArray()));
+        }
+
+        [Fact]
+        public void ExportWritesTheChartsDatesAndPrices()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+
+            program.Run(() => chart.ExportChartData());
+
+            string[] lines = File.ReadAllLines(Path.Combine(Application.StartupPath + "/Exported/", "USDJPY.csv"));
+            Assert.StartsWith("Date,USDJPY_O", lines[0]);
+            Assert.Equal(OnChart(chart, c => c.RecordCount), lines.Length - 1);
+            string[] first = lines[1].Split(',');
+            Assert.Equal(OnChart(chart, c => c.GetValue("USDJPY.open", 1)), double.Parse(first[1]));
+            Assert.Equal(OnChart(chart, c => c.GetValue("USDJPY.close", 1)), double.Parse(first[4]));
+        }
+
+        [Fact]
+        public void IndicatorFromTheToolbarGetsComputedValues()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            int before = OnChart(chart, c => c.SeriesCount);
+
+            program.Run(() => ((ComboBox)program.Session.commandIndicatorCombo.HostedControl).SelectedIndex = 0);
+            program.Click("OnIndicatorComboClick");
+
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) > before, "the indicator series");
+            var names = program.Run(() => chart.EnumerateSeries());
+            string indicator = names.First(name => !name.StartsWith("USDJPY."));
+            Assert.Contains(OnChart(chart, c => Enumerable.Range(1, c.RecordCount).Select(i => c.GetValue(indicator, i)).ToArray()), value => value != -987654321d && value > 0);
+        }
+
+        [Fact]
+        public void TogglesZoomAndScrollChangeTheChart()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 100);
+            bool grid = OnChart(chart, c => c.XGrid);
+
+            program.Click("OnXGridClick");
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.XGrid) != grid, "the X grid toggle");
+
+            program.Run(() => ProgramFixture.Chart(chart).FirstVisibleRecord = 51);
+            program.Click("OnScrollLeftClick");
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.FirstVisibleRecord == 50 && c.LastVisibleRecord == 99), "the scroll");
+            program.Click("OnZoomResetClick");
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.FirstVisibleRecord == 1 && c.LastVisibleRecord == c.RecordCount), "the zoom reset");
+
+            program.Run(() => chart.ApplyPriceStyle("Heikin Ashi"));
+            Assert.Equal(STOCKCHARTXLib.PriceStyle.psHeikinAshi, OnChart(chart, c => c.PriceStyle));
+        }
+
+        [Fact]
+        public void ResetChartRemovesTheIndicators()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            int bare = OnChart(chart, c => c.SeriesCount);
+            program.Run(() => chart.AddIndicator("Simple Moving Average", 0));
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) > bare, "the indicator");
+
+            program.Session.BeginInvoke((Action)chart.ResetChart);
+            var question = program.WaitForForm<Form>(form => form.Text == StringTable.DecodeString(-1737392679));
+            program.Run(() => question.DialogResult = DialogResult.Yes);
+
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) == bare, "the reset");
+        }
+    }
+}
