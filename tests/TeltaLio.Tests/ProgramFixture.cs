@@ -26,6 +26,7 @@ namespace TeltaLio.Tests
             new Thread(() => Server.Program.Main(new[] { "--users", users })) { IsBackground = true }.Start();
             WaitFor(() => Listening(19102), "the stand-in server");
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:19102");
+            AdvisorStore.FilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
 
             TradingSession session = null;
             string refusal = null;

@@ -3086,6 +3086,7 @@ public sealed partial class TradingSession : NForm, IMainView
       layoutFile = StringTable.DecodeString(-1737419362);
       layoutState.Save(layoutFile);
       this.Opacity = 1d;
+      this.LoadAdvisors();
       ping.PingCompleted += new PingCompletedEventHandler(this.OnPingCompleted);
       pingThread = new Thread(new ThreadStart(PingThreadStart));
       pingThread.Start();
