@@ -106,5 +106,56 @@ namespace TeltaLio.Tests
 
             ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) == bare, "the reset");
         }
+
+        [Fact]
+        public void ImageIsSavedAsPng()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+
+            program.Session.BeginInvoke((Action)chart.SaveChartImage);
+            program.AnswerFileDialog(path);
+
+            ProgramFixture.WaitFor(() => File.Exists(path), "the image file");
+            ProgramFixture.WaitFor(() => { try { return File.ReadAllBytes(path).Take(4).SequenceEqual(new byte[] { 0x89, 0x50, 0x4E, 0x47 }); } catch (IOException) { return false; } }, "a PNG");
+        }
+
+        [Fact]
+        public void TemplateIsSavedAndLoadedBack()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".tpl");
+            program.Run(() => ProgramFixture.Chart(chart).ChartBackColor = System.Drawing.Color.Navy);
+            program.Click("OnSaveTemplateClick");
+            program.AnswerFileDialog(path);
+            ProgramFixture.WaitFor(() => File.Exists(path), "the template file");
+
+            program.Run(() => ProgramFixture.Chart(chart).ChartBackColor = System.Drawing.Color.White);
+            program.Click("OnLoadTemplateClick");
+            program.AnswerFileDialog(path);
+
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.ChartBackColor.ToArgb()) == System.Drawing.Color.Navy.ToArgb(), "the template's style");
+        }
+
+        [Fact]
+        public void WorkspaceReopensItsCharts()
+        {
+            program.Open("YM", Periodicity.Daily, 1, 60);
+            program.Open("BRN", Periodicity.Weekly, 1, 30);
+            Func<StockChartPanel[]> charts = () => program.Run(() => program.Documents.Documents.Select(document => document.Client).OfType<StockChartPanel>().ToArray());
+            int before = charts().Length;
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wsp");
+
+            program.Click("OnSaveWorkspaceClick");
+            program.AnswerFileDialog(path);
+            ProgramFixture.WaitFor(() => File.Exists(path), "the workspace file");
+            program.Click("OnOpenWorkspaceClick");
+            program.AnswerFileDialog(path);
+
+            ProgramFixture.WaitFor(() => charts().Length == 2 * before, "the reopened charts");
+            var reopened = charts().Skip(before).Select(chart => chart.Context.source.Symbol + " " + chart.Context.period).ToList();
+            Assert.Contains("YM Daily", reopened);
+            Assert.Contains("BRN Weekly", reopened);
+        }
     }
 }

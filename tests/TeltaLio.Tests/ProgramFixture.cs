@@ -158,6 +158,23 @@ namespace TeltaLio.Tests
             Session.BeginInvoke((Action)(() => method.Invoke(Session, new object[] { null, null })));
         }
 
+        /// <summary>Answers the next file dialog (Mono's own form) with a path, as a user types it and clicks its button.</summary>
+        public void AnswerFileDialog(string path)
+        {
+            var dialog = WaitForForm<Form>(form => form.GetType().Name == "DialogForm");
+            Run(() =>
+            {
+                var controls = All(dialog).ToList();
+                controls.OfType<ComboBox>().First(box => box.Name == "fileNameComboBox" || box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                controls.OfType<Button>().First(button => button.Text.Replace("&", "") == "Save" || button.Text.Replace("&", "") == "Open").PerformClick();
+            });
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
+        }
+
         /// <summary>Waits until a form of type T is shown and returns it.</summary>
         public T WaitForForm<T>(Func<T, bool> ready = null) where T : Form
         {
