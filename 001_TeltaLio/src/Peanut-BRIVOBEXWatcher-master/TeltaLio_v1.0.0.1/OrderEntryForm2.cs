@@ -821,7 +821,7 @@ public sealed class OrderEntryForm2 : NForm
 					bidPriceLabel.ForeColor = ColorTranslator.FromHtml("#8E79EC");
 					askPriceLabel.ForeColor = ColorTranslator.FromHtml("#8E79EC");
 				}
-				var fmt = "G";
+				var fmt = "N2";
 				bidPriceLabel.Text = System.Convert.ToDecimal(record.Slot10).ToString(fmt);
 				askPriceLabel.Text = System.Convert.ToDecimal(record.Slot9).ToString(fmt);
 			}
@@ -962,13 +962,13 @@ public sealed class OrderEntryForm2 : NForm
 								}
 								else
 								{
-									limitBidUpDown.DecimalPlaces = 5;
-									limitAskUpDown.DecimalPlaces = 5;
-									stopLossLimitUpDown.DecimalPlaces = 5;
-									takeProfitLimitUpDown.DecimalPlaces = 5;
-									limitPriceUpDown.DecimalPlaces = 5;
-									stopLossUpDown.DecimalPlaces = 5;
-									takeProfitUpDown.DecimalPlaces = 5;
+									limitBidUpDown.DecimalPlaces = 0;
+									limitAskUpDown.DecimalPlaces = 0;
+									stopLossLimitUpDown.DecimalPlaces = 0;
+									takeProfitLimitUpDown.DecimalPlaces = 0;
+									limitPriceUpDown.DecimalPlaces = 0;
+									stopLossUpDown.DecimalPlaces = 0;
+									takeProfitUpDown.DecimalPlaces = 0;
 								}
 							}
 							flag2 = series != null && series.GetSpread() > 0m;
@@ -1085,13 +1085,13 @@ public sealed class OrderEntryForm2 : NForm
 				}
 				else
 				{
-					limitBidUpDown.DecimalPlaces = 5;
-					limitAskUpDown.DecimalPlaces = 5;
-					stopLossLimitUpDown.DecimalPlaces = 5;
-					takeProfitLimitUpDown.DecimalPlaces = 5;
-					limitPriceUpDown.DecimalPlaces = 5;
-					stopLossUpDown.DecimalPlaces = 5;
-					takeProfitUpDown.DecimalPlaces = 5;
+					limitBidUpDown.DecimalPlaces = 0;
+					limitAskUpDown.DecimalPlaces = 0;
+					stopLossLimitUpDown.DecimalPlaces = 0;
+					takeProfitLimitUpDown.DecimalPlaces = 0;
+					limitPriceUpDown.DecimalPlaces = 0;
+					stopLossUpDown.DecimalPlaces = 0;
+					takeProfitUpDown.DecimalPlaces = 0;
 				}
 			}
 			var symb = limitSymbolComboBox.Text;
