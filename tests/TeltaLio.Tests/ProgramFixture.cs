@@ -118,15 +118,24 @@ namespace TeltaLio.Tests
             }
         }
 
-        /// <summary>Runs code on the program's UI thread.</summary>
+        /// <summary>Runs code on the program's UI thread (a UI thread stuck for a minute fails the test).</summary>
         public T Run<T>(Func<T> code)
         {
-            return (T)Session.Invoke(code);
+            IAsyncResult call = Session.BeginInvoke(code);
+            if (!call.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(60)))
+            {
+                throw new TimeoutException("the program's UI thread did not answer");
+            }
+            return (T)Session.EndInvoke(call);
         }
 
         public void Run(Action code)
         {
-            Session.Invoke(code);
+            Run(() =>
+            {
+                code();
+                return true;
+            });
         }
 
         public StockChartPanel Open(string symbol, Periodicity period, int interval, int length)
