@@ -157,5 +157,32 @@ namespace TeltaLio.Tests
             Assert.Contains("YM Daily", reopened);
             Assert.Contains("BRN Weekly", reopened);
         }
+
+        private void Mouse(StockChartPanel chart, string method, MouseButtons button, int x, int y)
+        {
+            var handler = typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            program.Run(() => handler.Invoke(ProgramFixture.Chart(chart), new object[] { new MouseEventArgs(button, 1, x, y, 0) }));
+        }
+
+        [Fact]
+        public void TrendLineIsDrawnAndRemoved()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            int drawings = program.Run(() => chart.GetDrawingRecords().Count);
+
+            program.Click("OnAddTrendLineClick");
+            ProgramFixture.WaitFor(() => program.Run(() => chart.IsUserEditing), "the trend-line mode");
+            Mouse(chart, "OnMouseDown", MouseButtons.Left, 100, 100);
+            Mouse(chart, "OnMouseMove", MouseButtons.Left, 200, 140);
+            Mouse(chart, "OnMouseUp", MouseButtons.Left, 200, 140);
+            ProgramFixture.WaitFor(() => program.Run(() => chart.GetDrawingRecords().Count) == drawings + 1, "the drawn trend line");
+
+            Mouse(chart, "OnMouseDown", MouseButtons.Right, 150, 120);
+            Mouse(chart, "OnMouseUp", MouseButtons.Right, 150, 120);
+            var remove = typeof(StockChartPanel).GetMethod("OnRemoveDrawingClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            program.Run(() => remove.Invoke(chart, new object[] { null, null }));
+
+            Assert.Equal(drawings, program.Run(() => chart.GetDrawingRecords().Count));
+        }
     }
 }
