@@ -1,4 +1,4 @@
-// Stands in for the program's symbol translator: the order and quote servers name a symbol by its server code,
+// The program's symbol translator: the order and quote servers name a symbol by its server code,
 // the screens show its display code. The pairs come from AppConfig.Aliases (server code -> display code);
 // a symbol without a pair is shown as it is.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stands in for the error reporter the main window installs at start: it reports unhandled exceptions
+// The error reporter the main window installs at start: it reports unhandled exceptions
 // (written to ErrorLog.txt next to the program and shown to the user) and keeps the start-up step reached
 // and whether a step was under way, which each report names.
 using System;

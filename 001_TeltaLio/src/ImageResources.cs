@@ -1,4 +1,4 @@
-// Stands in for the program's image resources, whose art is missing: blank placeholder images of the size each
+// The program's image resources, whose art is missing: blank placeholder images of the size each
 // use needs; the login form's art keeps its captions (buttons, text-box labels) so that they can be found.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Stands in for the program's logging helper: only its severity levels are used (by the status log).
+// The program's logging helper: only its severity levels are used (by the status log).
 public static class Logging
 {
     public enum LogSeverity

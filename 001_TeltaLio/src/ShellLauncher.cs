@@ -1,4 +1,4 @@
-// Stands in for the program's native helpers: Launch plays a sound file (its flags are PlaySound's:
+// The program's native helpers: Launch plays a sound file (its flags are PlaySound's:
 // 0x20000 = SND_FILENAME, bit 0 = SND_ASYNC), and the window calls are P/Invoke into user32
 // (Windows only: off Windows they throw DllNotFoundException).
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the data types of the M4 DataServer client library (bars, ticks, periodicities and the
+// The data types of the M4 DataServer client library (bars, ticks, periodicities and the
 // responses of the market-data feed), written from how the project uses them.
 using System;
 

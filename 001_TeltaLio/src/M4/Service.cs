@@ -7,7 +7,7 @@ using System.Text;
 namespace M4.modulusfe.platform
 {
     /// <summary>
-    /// Stands in for the generated proxy of the ModulusFE user-data web service: a named text per user
+    /// The client of the ModulusFE user-data web service (its generated proxy is missing): a named text per user
     /// (saved alert scripts and scans). Plain HTTP to Url:
     ///   POST {Url}set   form fields server, user, repository, key, data -> 200, empty answer (empty data deletes the key)
     ///   GET  {Url}get?server=..&amp;user=..&amp;repository=..&amp;key=.. -> 200, the text (empty when there is none)

@@ -1,4 +1,4 @@
-// Stands in for the designer-generated user settings (Properties/Settings.settings): the settings the program reads and saves.
+// The designer-generated user settings (Properties/Settings.settings): the settings the program reads and saves.
 using System.Configuration;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Stands in for the record search's names: the columns of its record tables and the keys of its paging request.
+// The record search's names: the columns of its record tables and the keys of its paging request.
 public static class ColumnNames
 {
     public const string Code = "Code";

@@ -1,4 +1,4 @@
-// Stands in for the program's per-symbol trading parameters (AppConfig.Indicators, filled by Helpers.LoadPriceSeries
+// The program's per-symbol trading parameters (AppConfig.Indicators, filled by Helpers.LoadPriceSeries
 // from the quote list): the spread between ask and bid, and the least distance of a stop or limit from the price.
 public sealed class PriceSeries
 {
