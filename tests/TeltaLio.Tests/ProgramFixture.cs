@@ -18,6 +18,7 @@ namespace TeltaLio.Tests
     {
         public readonly TradingSession Session;
         public readonly string RefusalText;
+        private readonly Thread uiThread;
 
         public ProgramFixture()
         {
@@ -54,6 +55,7 @@ namespace TeltaLio.Tests
                 Application.Run(session);
             }) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
+            uiThread = ui;
             ui.Start();
             WaitFor(() => session != null && session.IsConnected && session.CurrentChart != null && session.Opacity == 1d, "the login and the first chart");
             Session = session;
@@ -61,14 +63,24 @@ namespace TeltaLio.Tests
             Run(() => Session.Visible);
         }
 
-        /// <summary>The program's threads that outlive the test run unless stopped the way closing the window does.</summary>
+        /// <summary>
+        /// The program's own threads (ping, error boxes, orders, reconnect loop) are foreground threads that only its
+        /// window's closing (which kills the process) ends: stop the loop, let the others die with the test host, and
+        /// end the UI thread's message loop, so that the host's shutdown does not wait on it.
+        /// </summary>
         public void Dispose()
         {
             typeof(TradingSession).GetField("reconnectRunning", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Session, false);
             foreach (string name in new[] { "pingThread", "messageThread", "orderThread" })
             {
-                Field<Thread>(Session, name)?.Abort();
+                Thread thread = Field<Thread>(Session, name);
+                if (thread != null && thread.IsAlive)
+                {
+                    thread.IsBackground = true;
+                }
             }
+            Session.BeginInvoke((Action)Application.ExitThread);
+            uiThread.Join(10000);
         }
 
         /// <summary>The caption and text of a message box (Mono's draws its text itself).</summary>
