@@ -90,6 +90,10 @@ namespace TeltaLio.Tests
 
             program.Run(() => chart.ApplyPriceStyle("Heikin Ashi"));
             Assert.Equal(STOCKCHARTXLib.PriceStyle.psHeikinAshi, OnChart(chart, c => c.PriceStyle));
+
+            program.Click("OnBackColorClick");
+            program.AnswerColorDialog(System.Drawing.Color.FromArgb(12, 34, 56));
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.ChartBackColor.ToArgb()) == System.Drawing.Color.FromArgb(12, 34, 56).ToArgb(), "the back colour");
         }
 
         [Fact]

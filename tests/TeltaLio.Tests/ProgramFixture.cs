@@ -191,6 +191,25 @@ namespace TeltaLio.Tests
             });
         }
 
+        /// <summary>Answers the next colour dialog (Mono's own form): types the red, green and blue values and clicks OK.</summary>
+        public void AnswerColorDialog(System.Drawing.Color color)
+        {
+            var dialog = WaitForForm<Form>(form => form.GetType().Name == "DialogForm" && All(form).OfType<TextBox>().Count() == 6);
+            Run(() =>
+            {
+                var controls = All(dialog).ToList();
+                var boxes = controls.OfType<TextBox>().ToList();
+                var keyPress = typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                int[] values = { color.R, color.G, color.B };
+                for (int i = 0; i < 3; i++)
+                {
+                    keyPress.Invoke(boxes[3 + i], new object[] { new KeyPressEventArgs('0') });
+                    boxes[3 + i].Text = values[i].ToString();
+                }
+                controls.OfType<Button>().First(button => button.Text == "OK").PerformClick();
+            });
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
