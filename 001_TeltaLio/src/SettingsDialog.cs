@@ -8,7 +8,7 @@ using System.Windows.Forms;
 /// </summary>
 public sealed class SettingsDialog : Form
 {
-    private readonly TextBox feedsBox = new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, Location = new Point(12, 28), Size = new Size(456, 150) };
+    private readonly TextBox feedsBox = new TextBox { Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Both, WordWrap = false, Location = new Point(12, 28), Size = new Size(456, 150) };
     private readonly NumericUpDown refreshBox = new NumericUpDown { Minimum = 1, Maximum = 1440, Location = new Point(150, 188), Width = 70 };
     private readonly NumericUpDown historyBox = new NumericUpDown { Minimum = 1, Maximum = 365, Location = new Point(150, 216), Width = 70 };
 

@@ -98,6 +98,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         volumeColumn.ReadOnly = true;
         volumeColumn.SortMode = DataGridViewColumnSortMode.Automatic;
         volumeColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+        // Mono's column style does not inherit the grid's font, which BarCell draws its value with
+        volumeColumn.DefaultCellStyle.Font = ResultsGrid.Font;
         ResultsGrid.Columns.Add(volumeColumn);
 
         var signalColumn = new MaxValueColumn2();

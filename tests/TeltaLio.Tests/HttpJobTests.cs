@@ -75,6 +75,21 @@ namespace TeltaLio.Tests
         }
 
         [Fact]
+        public void NewsListLoadsTheItemsOfTheConfiguredFeed()
+        {
+            ProgramFixture.Setting("ActiveFeeds", "http://news.example/rss/markets.xml");
+
+            program.Click("OnNewsClick");
+            NewsListForm news = null;
+            ProgramFixture.WaitFor(() => (news = program.Run(() => program.Documents.Documents.Select(document => document.Client).OfType<NewsListForm>().FirstOrDefault())) != null, "the news list");
+            Func<string[]> titles = () => program.Run(() => ProgramFixture.Field<System.Collections.Generic.List<M4.NewsEvent>>(news, "allNews").Select(item => item.Title).ToArray());
+
+            ProgramFixture.WaitFor(() => titles().Contains("Gold edges higher as the dollar slips"), "the feed's items");
+            Assert.Contains("Yen weakens past key level against the dollar", titles());
+            Assert.DoesNotContain("Miner lifts output forecast for the year", titles());
+        }
+
+        [Fact]
         public void UserDataIsStoredListedAndReadBack()
         {
             var service = new M4.modulusfe.platform.Service();

@@ -191,6 +191,13 @@ namespace TeltaLio.Tests
             });
         }
 
+        /// <summary>Sets one of the program's user settings (M4.Properties.Settings is internal to it).</summary>
+        public static void Setting(string name, object value)
+        {
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(TradingSession).Assembly.GetType("M4.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings[name] = value;
+        }
+
         /// <summary>Answers the next colour dialog (Mono's own form): types the red, green and blue values and clicks OK.</summary>
         public void AnswerColorDialog(System.Drawing.Color color)
         {

@@ -18,6 +18,7 @@ namespace TeltaLio.Tests
             Assert.Contains("Wrong user name or password", program.RefusalText);
             Assert.True(program.Session.IsConnected);
             Assert.Equal("demo", program.Session.TraderId);
+            Assert.True(program.Run(() => program.Session.Enabled));
         }
     }
 }

@@ -68,6 +68,7 @@ public sealed partial class TradingSession : NForm, IMainView
   public NCommand commandDarvasBoxes;
   private NCommand commandWebsite;
   private NCommand commandTicker;
+  private NCommand commandNews;
   private NCommand commandDownColor;
   private NCommand commandGradientTop;
   private NCommand commandGradientBottom;
@@ -298,6 +299,7 @@ public sealed partial class TradingSession : NForm, IMainView
     this.commandDarvasBoxes = new NCommand();
     this.commandWebsite = new NCommand();
     this.commandTicker = new NCommand();
+    this.commandNews = new NCommand();
     this.commandTools = new NCommand();
     this.commandChartSettings = new NCommand();
     this.commandAlertScript = new NCommand();
@@ -637,7 +639,8 @@ public sealed partial class TradingSession : NForm, IMainView
           this.commandThreeD,
           this.commandDarvasBoxes,
           this.commandWebsite,
-          this.commandTicker});
+          this.commandTicker,
+          this.commandNews});
     this.commandView.Properties.ShowArrowStyle = ShowArrowStyle.Always;
     this.commandView.Properties.Text = resources.GetString(StringTable.DecodeString(-1737411615));
     this.commandView.Properties.TooltipText = resources.GetString(StringTable.DecodeString(-1737411829));
@@ -789,6 +792,12 @@ public sealed partial class TradingSession : NForm, IMainView
     this.commandTicker.Properties.TooltipText = resources.GetString(StringTable.DecodeString(-1737408708));
     this.commandTicker.Properties.Visible = false;
     this.commandTicker.Click += new CommandEventHandler(this.OnTickerClick);
+    // 
+    // commandNews
+    // 
+    this.commandNews.Properties.Text = "News";
+    this.commandNews.Properties.TooltipText = "Market news headlines";
+    this.commandNews.Click += new CommandEventHandler(this.OnNewsClick);
     // 
     // commandTools
     // 
@@ -2368,6 +2377,21 @@ public sealed partial class TradingSession : NForm, IMainView
     manager.AddDocument(new NUIDocument(StringTable.DecodeString(-1737422444), -1, panel));
   }
 
+  private void OnNewsClick(object sender, CommandEventArgs e)
+  {
+    foreach (NUIDocument document in documentManager.Documents)
+    {
+      if (document.Client.Name == StringTable.DecodeString(-1737422536))
+      {
+        documentManager.ActiveDocument = document;
+        return;
+      }
+    }
+    NewsListForm news = new NewsListForm();
+    news.Dock = System.Windows.Forms.DockStyle.Fill;
+    this.dockManager.DocumentManager.AddDocument(new NUIDocument(StringTable.DecodeString(-1737367483), -1, news));
+  }
+
   private void OnBacktestClick(object sender, CommandEventArgs e)
   {
     NDocumentManager manager = this.dockManager.DocumentManager;
@@ -2896,6 +2920,8 @@ public sealed partial class TradingSession : NForm, IMainView
     }
     LoginDialog = new LoginForm(reconnect, Instance);
     DialogResult result = LoginDialog.ShowDialog(Instance);
+    // Mono gives back the forms a dialog disabled only when the dialog closes; this one is hidden (OnAuthenticated)
+    Instance.Enabled = true;
     if (result == DialogResult.Abort)
     {
       Application.Exit();

@@ -15,6 +15,8 @@
 //   /MT4/api/SignalChanges?code&from&to&from2&to2   the same, also triggered within from2..to2
 //       CRLF lines "code|name|created|triggered|signal"; "0" when nothing matches, "1" for a malformed date (yyyyMMdd)
 //   /userdata/set (POST server,user,repository,key,data), /userdata/get?...&key=K, /userdata/list?...  (UserDataStore)
+//   /oauth/..., /account/..., /statuses/...  the Twitter calls (TwitterApi; OAuth header fields join the query)
+//   /rss/FEED.xml                           RSS 2.0 of the news.txt items of FEED, dated back from now (404 unknown feed)
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +24,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security;
 using System.Text;
 using System.Threading;
 using MOMS.Comm.Common;
@@ -38,6 +41,7 @@ namespace Server
         private static BarStore bars;
         private static UserDataStore userData;
         private static string recordsFile;
+        private static string newsFile;
 
         /// <summary>
         /// Serves the APIs on address:port (0: a free port) on background threads and returns the port. dataDirectory
@@ -49,6 +53,7 @@ namespace Server
             users = userStore;
             bars = barStore;
             recordsFile = Path.Combine(dataDirectory, "records.txt");
+            newsFile = Path.Combine(dataDirectory, "news.txt");
             userData = new UserDataStore(Path.Combine(dataDirectory, "UserData"));
             TcpListener listener = new TcpListener(address, port);
             listener.Start();
@@ -110,6 +115,13 @@ namespace Server
                         {
                             query[field.Key] = field.Value;
                         }
+                        if (headers.TryGetValue("Authorization", out value) && value.StartsWith("OAuth "))
+                        {
+                            foreach (KeyValuePair<string, string> field in ParseForm(value.Substring(6).Replace("\"", "").Replace(", ", "&")))
+                            {
+                                query[field.Key] = field.Value;
+                            }
+                        }
                         answer = Answer(Uri.UnescapeDataString(uri.AbsolutePath), query, out status);
                     }
                     catch (Exception ex)
@@ -164,6 +176,10 @@ namespace Server
             string[] parts = path.Trim('/').Split('/');
             string name = parts[0].ToLowerInvariant() == "mt4" && parts.Length > 2 && parts[1].ToLowerInvariant() == "api" ? parts[2] : parts[0];
             string argument = parts.Length > 3 ? parts[3] : null;
+            if (new[] { "oauth", "account", "statuses" }.Contains(parts[0]))
+            {
+                return TwitterApi.Answer(path.Trim('/'), query, ref status);
+            }
             switch (name.ToLowerInvariant())
             {
             case "orders":
@@ -188,6 +204,8 @@ namespace Server
             case "signals":
             case "signalchanges":
                 return Signals(query, name.ToLowerInvariant() == "signalchanges");
+            case "rss":
+                return News(Path.GetFileNameWithoutExtension(parts[parts.Length - 1]), ref status);
             case "userdata":
                 return userData.Answer(argument ?? (parts.Length > 1 ? parts[1] : string.Empty), query, out status);
             default:
@@ -349,6 +367,30 @@ namespace Server
                 }
             }
             return found.Count == 0 ? "0" : string.Join("\r\n", found);
+        }
+
+        /// <summary>News feed: news.txt lines "feed|minutes ago|title|link|summary" (# comments).</summary>
+        private static string News(string feed, ref int status)
+        {
+            StringBuilder items = new StringBuilder();
+            foreach (string line in File.ReadAllLines(newsFile, Encoding.UTF8))
+            {
+                string[] f = line.Split('|');
+                if (line.StartsWith("#") || f.Length < 5 || !f[0].Equals(feed, StringComparison.OrdinalIgnoreCase))
+                {
+                    continue;
+                }
+                items.Append("<item><title>").Append(SecurityElement.Escape(f[2])).Append("</title><link>").Append(SecurityElement.Escape(f[3]))
+                    .Append("</link><description>").Append(SecurityElement.Escape(f[4])).Append("</description><pubDate>")
+                    .Append(DateTime.UtcNow.AddMinutes(-int.Parse(f[1], Invariant)).ToString("r", Invariant)).Append("</pubDate></item>");
+            }
+            if (items.Length == 0)
+            {
+                status = 404;
+                return "unknown feed " + feed;
+            }
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><rss version=\"2.0\"><channel><title>" + SecurityElement.Escape(feed)
+                + "</title><link>http://news.example/</link><description>Stand-in news feed</description>" + items + "</channel></rss>";
         }
 
         private static bool Day(string text, out DateTime? day)

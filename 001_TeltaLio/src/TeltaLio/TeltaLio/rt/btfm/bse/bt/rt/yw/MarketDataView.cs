@@ -218,7 +218,7 @@ public partial class MarketDataView
 
     public M4.SettingsFormBase CreateSymbolPicker()
     {
-        return new M4.SettingsFormBase();
+        return new M4.SymbolPickerForm(GetSymbolList());
     }
 
     public ObservableControl CreateWatchlistSource()

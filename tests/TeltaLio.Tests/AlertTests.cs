@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using M4;
+using Nevron.UI.WinForm.Controls;
+using TradeScriptLib;
+using Xunit;
+
+namespace TeltaLio.Tests
+{
+    // Alert scripts and the alert manager's scan, through the documents TradingSession opens.
+    [Collection("Program")]
+    public class AlertTests
+    {
+        private readonly ProgramFixture program;
+
+        public AlertTests(ProgramFixture program)
+        {
+            this.program = program;
+        }
+
+        private T OpenDocument<T>(string handler) where T : Control
+        {
+            Func<T[]> clients = () => program.Run(() => program.Documents.Documents.Select(document => document.Client).OfType<T>().ToArray());
+            int before = clients().Length;
+            program.Click(handler);
+            ProgramFixture.WaitFor(() => clients().Length > before, typeof(T).Name);
+            return clients().Last();
+        }
+
+        private void Press(object owner, string button)
+        {
+            Button control = ProgramFixture.Field<Button>(owner, button);
+            program.Session.BeginInvoke((Action)control.PerformClick);
+        }
+
+        private string[] ScriptNames(AlertScriptPanel panel)
+        {
+            return program.Run(() => ProgramFixture.Field<NComboBox>(panel, "scriptList").Items.Cast<object>().Select(item => item.ToString()).ToArray());
+        }
+
+        [Fact]
+        public void AlertScriptIsSavedListedLoadedAndFedTheChartsBars()
+        {
+            string name = "Cross " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var panel = OpenDocument<AlertScriptPanel>("OnAlertScriptClick");
+            Press(panel, "configureButton");
+            var picker = program.WaitForForm<SymbolPickerForm>();
+            program.Run(() =>
+            {
+                ProgramFixture.Field<ListBox>(picker, "symbolList").SelectedItem = "USDJPY";
+                ((Button)picker.AcceptButton).PerformClick();
+            });
+            program.Run(() =>
+            {
+                ProgramFixture.Field<NTextBox>(panel, "scriptNameBox").Text = name;
+                ProgramFixture.Field<NComboBox>(panel, "periodicityCombo").SelectedIndex = 2;
+                ProgramFixture.Field<NTextBox>(panel, "firstScriptBox").Text = "CLOSE > OPEN";
+                ProgramFixture.Field<NTextBox>(panel, "secondScriptBox").Text = "CLOSE < OPEN";
+                ProgramFixture.Field<NTextBox>(panel, "thirdScriptBox").Text = "CROSSOVER(CLOSE, SMA(CLOSE, 5))";
+                ProgramFixture.Field<NTextBox>(panel, "fourthScriptBox").Text = "CROSSOVER(SMA(CLOSE, 5), CLOSE)";
+            });
+            Press(panel, "saveButton");
+            ProgramFixture.WaitFor(() => ScriptNames(panel).Contains(name), "the saved script in the list");
+
+            var loaded = OpenDocument<AlertScriptPanel>("OnAlertScriptClick");
+            int index = Array.IndexOf(ScriptNames(loaded), name);
+            Assert.True(index >= 0);
+            program.Run(() => ProgramFixture.Field<NComboBox>(loaded, "scriptList").SelectedIndex = index);
+            Assert.Equal("CROSSOVER(CLOSE, SMA(CLOSE, 5))", program.Run(() => ProgramFixture.Field<NTextBox>(loaded, "thirdScriptBox").Text));
+            Assert.Equal(2, program.Run(() => ProgramFixture.Field<NComboBox>(loaded, "periodicityCombo").SelectedIndex));
+
+            Press(loaded, "startButton");
+            ProgramFixture.WaitFor(() => program.Run(() => ProgramFixture.Field<StockChartPanel>(loaded, "chartPanel")) != null, "the script's chart");
+            var chart = program.Run(() => ProgramFixture.Field<StockChartPanel>(loaded, "chartPanel"));
+            var alert = ProgramFixture.Field<IAlert>(loaded, "palert0");
+            Assert.Equal("USDJPY", program.Run(() => ProgramFixture.Chart(chart).Symbol));
+            ProgramFixture.WaitFor(() => program.Run(() => alert.RecordCount) >= ProgramFixture.Chart(chart).RecordCount, "the chart's bars in the alert");
+            Assert.Equal("CLOSE > OPEN", program.Run(() => alert.AlertScript));
+        }
+
+        [Fact]
+        public void AlertScriptThatDoesNotValidateIsNotStarted()
+        {
+            var panel = OpenDocument<AlertScriptPanel>("OnAlertScriptClick");
+            program.Run(() =>
+            {
+                ProgramFixture.Field<NTextBox>(panel, "scriptNameBox").Text = "Broken";
+                ProgramFixture.Field<Button>(panel, "configureButton").Tag = new AlertData { Symbol = "USDJPY" };
+                ProgramFixture.Field<NTextBox>(panel, "firstScriptBox").Text = "CLOSE > OPEN)";
+            });
+
+            Press(panel, "startButton");
+            var refusal = program.WaitForForm<Form>(form => form.GetType().Name == "MessageBoxForm");
+            Assert.Contains("\")\" without \"(\"", program.Run(() => ProgramFixture.MessageText(refusal)));
+            program.Run(() => refusal.DialogResult = DialogResult.No);
+
+            Assert.Null(program.Run(() => ProgramFixture.Field<StockChartPanel>(panel, "chartPanel")));
+        }
+
+        [Fact]
+        public void AlertManagerScansTheSymbolsFile()
+        {
+            string symbols = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            File.WriteAllLines(symbols, new[] { "USDJPY", "GC", "NOSUCH", "GC" });
+            ProgramFixture.Setting("ScanSymbols", symbols);
+            ProgramFixture.Setting("Script", string.Empty);
+            var manager = OpenDocument<AlertManagerControl>("OnAlertManagerClick");
+
+            Press(manager, "ToggleButton");
+            var settings = program.WaitForForm<ScanSettingsForm>();
+            Assert.Equal(new[] { "USDJPY", "GC", "NOSUCH" }, program.Run(() => manager.GetSymbols().ToArray()));
+            program.Run(() => ProgramFixture.Field<Button>(settings, "OkButton").PerformClick());
+
+            var grid = ProgramFixture.Field<DataGridView>(manager, "ResultsGrid");
+            ProgramFixture.WaitFor(() => program.Run(() => grid.Rows.Count) == 2, "a row for each known symbol");
+            Assert.Equal(new[] { "GC", "USDJPY" }, program.Run(() => grid.Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells["TickerCol"].Value).OrderBy(s => s).ToArray()));
+            Assert.NotNull(program.Run(() => manager.FindAlert("USDJPY")));
+        }
+    }
+}
