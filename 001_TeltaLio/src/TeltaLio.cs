@@ -1125,7 +1125,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
         try
         {
-            string ticker = ResultsGrid.SelectedRows[0].Cells["TickerCol"].Value.ToString();
+            string ticker = ResultsGrid.Rows[e.RowIndex].Cells["TickerCol"].Value.ToString();
 
             var alert = AlertsByName[ticker];
             if (alert is null)

@@ -117,6 +117,14 @@ namespace TeltaLio.Tests
             ProgramFixture.WaitFor(() => program.Run(() => grid.Rows.Count) == 2, "a row for each known symbol");
             Assert.Equal(new[] { "GC", "USDJPY" }, program.Run(() => grid.Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells["TickerCol"].Value).OrderBy(s => s).ToArray()));
             Assert.NotNull(program.Run(() => manager.FindAlert("USDJPY")));
+
+            int row = program.Run(() => grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["TickerCol"].Value != (string)grid.SelectedRows[0].Cells["TickerCol"].Value).Index);
+            string ticker = program.Run(() => (string)grid.Rows[row].Cells["TickerCol"].Value);
+            var cellClick = typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            program.Session.BeginInvoke((Action)(() => cellClick.Invoke(grid, new object[] { new DataGridViewCellEventArgs(5, row) })));
+            var chartSettings = program.WaitForForm<ChartSettingsDialog>();
+            Assert.Equal(ticker, program.Run(() => ProgramFixture.Field<TextBox>(chartSettings, "SymbolTextBox").Text));
+            program.Run(() => chartSettings.DialogResult = DialogResult.Cancel);
         }
     }
 }
