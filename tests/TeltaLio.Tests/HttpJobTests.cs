@@ -90,6 +90,25 @@ namespace TeltaLio.Tests
         }
 
         [Fact]
+        public void TweetIsPostedAndShownInTheChartsTimeline()
+        {
+            var client = new TwitterClient();
+            string page = new WebClient().DownloadString(client.GetAuthorizationLink() + "&screen_name=tester");
+            client.GetAccessToken(client.GetToken(), page.Substring(page.IndexOf("oauth_pin>") + 10).Split('<')[0].Trim());
+            ProgramFixture.Setting("oauth_token", client.GetToken());
+            ProgramFixture.Setting("oauth_secret", client.GetTokenSecret());
+            var chart = program.Open("GC", M4.DataServer.Periodicity.Daily, 1, 30);
+            string text = "Bought GC " + Guid.NewGuid().ToString("N").Substring(0, 6);
+
+            program.Run(() => program.Session.PostTweet(text));
+            program.Run(() => chart.ShowTweetPanel());
+
+            var tweets = ProgramFixture.Field<FlowLayoutPanel>(chart, "tweetListPanel");
+            Assert.Contains(text, program.Run(() => tweets.Controls.Cast<Control>().SelectMany(tweet => tweet.Controls.Cast<Control>()).Select(label => label.Text).ToArray()));
+            Assert.Equal("tester", program.Run(() => ProgramFixture.Field<Label>(chart, "tweetUserLabel").Text).Split(' ')[0]);
+        }
+
+        [Fact]
         public void UserDataIsStoredListedAndReadBack()
         {
             var service = new M4.modulusfe.platform.Service();
