@@ -48,6 +48,7 @@ namespace TeltaLio.Tests
             Assert.Equal(100, program.Run(() => ProgramFixture.Chart(chart).RecordCount));
             Assert.Equal(closes.Length, program.Run(() => ProgramFixture.Chart(chart).RecordCount));
             Assert.Equal(closes[closes.Length - 2], program.Run(() => ProgramFixture.Chart(chart).GetValue("YM.close", 99)));
+            Assert.False(program.Run(() => ProgramFixture.Chart(chart).RealTimeXLabels));
 
             double last = LastClose(chart);
             ProgramFixture.WaitFor(() => LastClose(chart) != last, "a tick to move the last bar", 20);

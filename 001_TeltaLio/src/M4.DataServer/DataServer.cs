@@ -4,9 +4,10 @@ using System;
 
 namespace M4.DataServer
 {
+    // intraday periods are below 4 (StockChartPanel shows times on their x axis)
     public enum Periodicity
     {
-        Secondly,
+        Secondly = 1,
         Minutely,
         Hourly,
         Daily,
