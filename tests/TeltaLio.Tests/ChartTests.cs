@@ -47,11 +47,15 @@ namespace TeltaLio.Tests
         public void ExportWritesTheChartsDatesAndPrices()
         {
             var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            int bare = OnChart(chart, c => c.SeriesCount);
+            program.Run(() => chart.AddIndicator("Simple MA", 0));
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) > bare, "the indicator");
+            string indicator = program.Run(() => chart.EnumerateSeries()).Single(name => !name.StartsWith("USDJPY."));
 
             program.Run(() => chart.ExportChartData());
 
             string[] lines = File.ReadAllLines(Path.Combine(Application.StartupPath + "/Exported/", "USDJPY.csv"));
-            Assert.StartsWith("Date,USDJPY_O", lines[0]);
+            Assert.Equal("Date,USDJPY_O,USDJPY_H,USDJPY_L,USDJPY_C,USDJPY_V," + indicator, lines[0]);
             Assert.Equal(OnChart(chart, c => c.RecordCount), lines.Length - 1);
             string[] first = lines[1].Split(',');
             Assert.Equal(OnChart(chart, c => c.GetValue("USDJPY.open", 1)), double.Parse(first[1]));

@@ -388,7 +388,8 @@ namespace AxSTOCKCHARTXLib
 
         public void EnumSeries()
         {
-            foreach (Series item in series.ToList())
+            // panel by panel: the price series and their overlays first, the volume panel after them
+            foreach (Series item in series.OrderBy(item => item.Panel).ToList())
             {
                 EnumSeriesEvent?.Invoke(this, new _DStockChartXEvents_EnumSeriesEvent(item.Name, item.Panel, item.Type));
             }
