@@ -214,7 +214,7 @@ namespace Server
             }
         }
 
-        private static string Field(Dictionary<string, string> query, string name)
+        internal static string Field(Dictionary<string, string> query, string name)
         {
             string value;
             return query.TryGetValue(name, out value) ? value : string.Empty;

@@ -32,7 +32,7 @@ namespace Server
 
         public static string Answer(string call, Dictionary<string, string> query, ref int status)
         {
-            string token = Field(query, "oauth_token");
+            string token = HttpApi.Field(query, "oauth_token");
             string screenName;
             lock (tweets)
             {
@@ -47,12 +47,12 @@ namespace Server
                     {
                         break;
                     }
-                    requests[token][1] = Field(query, "screen_name").Length > 0 ? Field(query, "screen_name") : "TeltaLio";
+                    requests[token][1] = HttpApi.Field(query, "screen_name").Length > 0 ? HttpApi.Field(query, "screen_name") : "TeltaLio";
                     return "<html><body><p>" + SecurityElement.Escape(requests[token][1]) + " authorized TeltaLio. Enter this PIN in the program:</p><div id=oauth_pin>\n"
                         + requests[token][0] + "\n</div></body></html>";
                 case "oauth/access_token":
                     string[] request;
-                    if (!requests.TryGetValue(token, out request) || request[1] == null || request[0] != Field(query, "oauth_verifier"))
+                    if (!requests.TryGetValue(token, out request) || request[1] == null || request[0] != HttpApi.Field(query, "oauth_verifier"))
                     {
                         break;
                     }
@@ -67,9 +67,9 @@ namespace Server
                     }
                     break;
                 case "statuses/update.xml":
-                    if (accounts.TryGetValue(token, out screenName) && Field(query, "status").Length > 0)
+                    if (accounts.TryGetValue(token, out screenName) && HttpApi.Field(query, "status").Length > 0)
                     {
-                        Tweet tweet = new Tweet { ScreenName = screenName, Text = Field(query, "status"), Created = DateTime.UtcNow };
+                        Tweet tweet = new Tweet { ScreenName = screenName, Text = HttpApi.Field(query, "status"), Created = DateTime.UtcNow };
                         tweets.Add(tweet);
                         return "<?xml version=\"1.0\" encoding=\"UTF-8\"?>" + Status(tweet);
                     }
@@ -78,8 +78,8 @@ namespace Server
                     if (accounts.ContainsKey(token))
                     {
                         int count;
-                        count = int.TryParse(Field(query, "count"), out count) ? count : 20;
-                        return "<?xml version=\"1.0\" encoding=\"UTF-8\"?><statuses type=\"array\">" + string.Concat(tweets.Where(t => t.ScreenName == Field(query, "screen_name"))
+                        count = int.TryParse(HttpApi.Field(query, "count"), out count) ? count : 20;
+                        return "<?xml version=\"1.0\" encoding=\"UTF-8\"?><statuses type=\"array\">" + string.Concat(tweets.Where(t => t.ScreenName == HttpApi.Field(query, "screen_name"))
                             .Reverse().Take(count).Select(Status)) + "</statuses>";
                     }
                     break;
@@ -90,12 +90,6 @@ namespace Server
             }
             status = 401;
             return "not authorized";
-        }
-
-        private static string Field(Dictionary<string, string> query, string name)
-        {
-            string value;
-            return query.TryGetValue(name, out value) ? value : string.Empty;
         }
 
         private static string User(string screenName)
