@@ -36,8 +36,9 @@ namespace Server
 
     /// <summary>
     /// Orders of all traders. Market orders (Market, MarketOpen, Buy, Sell) open a ticket and fill at once at their
-    /// price; Close and MarketClose fill at once against the open ticket named by TicketId and book the profit or loss
-    /// in the balance; Limit, LimitOpen and LimitClose stay pending until Fill; Modify changes price (while pending),
+    /// price; Close and MarketClose fill at once against all or part of the open ticket named by TicketId and book the
+    /// profit or loss in the balance; Limit, LimitOpen and LimitClose stay pending until the price reaches their limit
+    /// (FillReached) or Fill; Modify changes price (while pending),
     /// SL and TP of a ticket; Canceled cancels the pending orders of a ticket.
     /// A filled order reports OrderTypeReal = Buy or Sell by its side, which is what the client waits for.
     /// </summary>
@@ -138,7 +139,7 @@ namespace Server
                             {
                                 error = "Ticket " + order.TicketId + " has no open position";
                             }
-                            else if (order.Quantity != open.Order.Quantity || order.OrderType == open.Order.OrderType || order.Symbol != open.Order.Symbol)
+                            else if (order.Quantity <= 0 || order.Quantity > open.Order.Quantity || order.OrderType == open.Order.OrderType || order.Symbol != open.Order.Symbol)
                             {
                                 error = "Close order does not match ticket " + order.TicketId;
                             }
@@ -157,6 +158,7 @@ namespace Server
                             ticket.Order.SL = order.SL;
                             ticket.Order.TP = order.TP;
                             answer.OrderInfo = Copy(ticket.Order);
+                            answer.OrderInfo.OrderTypeReal = TradeType.Modify; // answered as a modify, not as a fill
                             done = "modified";
                             break;
                         case TradeType.Canceled:
@@ -225,6 +227,21 @@ namespace Server
             return true;
         }
 
+        /// <summary>Fills at that price the pending orders of a symbol whose limit it has reached: a buy at or below, a sell at or above.</summary>
+        public void FillReached(string symbol, decimal price)
+        {
+            List<BookEntry> reached;
+            lock (_entries)
+            {
+                reached = _entries.Where(e => e.State == OrderState.Pending && e.Order.Symbol.Equals(symbol, StringComparison.OrdinalIgnoreCase)
+                    && (e.Order.OrderType == BuySell.Buy ? price <= e.Order.Price : price >= e.Order.Price)).ToList();
+            }
+            foreach (BookEntry entry in reached)
+            {
+                Fill(entry.Order.Id, price);
+            }
+        }
+
         private static string Clean(string text)
         {
             return text.Replace("{", "(").Replace("}", ")").Replace("|", "/");
@@ -240,9 +257,17 @@ namespace Server
             if (entry.Requested == TradeType.Close || entry.Requested == TradeType.MarketClose || entry.Requested == TradeType.LimitClose)
             {
                 BookEntry open = _entries.First(e => e.Trader == entry.Trader && e.Order.TicketId == order.TicketId && e.State == OrderState.Filled && !e.Closed && e != entry);
-                open.Closed = true;
+                // a partial close leaves the rest of the position open under its ticket
+                if (order.Quantity < open.Order.Quantity)
+                {
+                    open.Order.Quantity -= order.Quantity;
+                }
+                else
+                {
+                    open.Closed = true;
+                }
                 entry.Closed = true;
-                decimal profit = (price - open.Order.Price) * open.Order.Quantity * (open.Order.OrderType == BuySell.Buy ? 1 : -1);
+                decimal profit = (price - open.Order.Price) * order.Quantity * (open.Order.OrderType == BuySell.Buy ? 1 : -1);
                 if (account != null)
                 {
                     account.Balance += profit;

@@ -48,6 +48,7 @@ namespace Server
             moms.Start(IPAddress.Loopback, port);
             string barDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MarketData", "data");
             var bars = new BarStore(barDirectory);
+            bars.Ticked += (symbol, price) => book.FillReached(symbol, (decimal)price);
             MarketDataFeed.Start(IPAddress.Loopback, int.Parse(ConfigurationManager.AppSettings["MarketDataPort"] ?? "9101"), bars);
             HttpApi.Start(IPAddress.Loopback, int.Parse(ConfigurationManager.AppSettings["HttpPort"] ?? "9102"), book, users,
                 bars, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Http"));

@@ -48,7 +48,7 @@ namespace TeltaLio.Tests
             {
                 form.orderTabs.SelectedIndex = 1;
                 var price = ProgramFixture.Field<NumericUpDown>(form, "limitPriceUpDown");
-                price.Value = ProgramFixture.Field<NumericUpDown>(form, "limitBidUpDown").Value - 10;
+                price.Value = ProgramFixture.Field<NumericUpDown>(form, "limitBidUpDown").Value - 100;
                 ProgramFixture.Field<Button>(form, "acceptButton").PerformClick();
             });
 
@@ -57,6 +57,97 @@ namespace TeltaLio.Tests
             Assert.DoesNotContain("filled", text);
             ProgramFixture.WaitFor(() => program.Run(() => ProgramFixture.Field<DataGridView>(program.Session.ordersView, "OrdersGrid").Rows.Cast<DataGridViewRow>()
                 .Any(row => row.Cells.Cast<DataGridViewCell>().Any(cell => "GC".Equals(cell.Value)))), "the order in the orders view", 20);
+        }
+
+        private static DataGridViewRow[] Rows(OrdersView view)
+        {
+            return ProgramFixture.Field<DataGridView>(view, "OrdersGrid").Rows.Cast<DataGridViewRow>().ToArray();
+        }
+
+        private static object Cell(DataGridViewRow row, string column)
+        {
+            return row.Cells[column].Value;
+        }
+
+        /// <summary>Selects the ticket's row of the Trades view and clicks an item of the grid's context menu.</summary>
+        private void GridCommand(string ticket, string item)
+        {
+            program.Session.BeginInvoke((Action)(() =>
+            {
+                foreach (DataGridViewRow row in Rows(program.Session.ordersView))
+                {
+                    row.Selected = ticket == Convert.ToString(Cell(row, "CustormTicket"));
+                }
+                ProgramFixture.Field<ToolStripMenuItem>(program.Session.ordersView, item).PerformClick();
+            }));
+        }
+
+        [Fact]
+        public void LimitOrderFillsWhenThePriceReachesItAndTakeProfitClosesIt()
+        {
+            program.Click("OnPlaceOrderClick");
+            var form = program.WaitForForm<OrderEntryForm2>(f => ProgramFixture.Field<Label>(f, "askPriceLabel").Text.Any(char.IsDigit));
+            program.Run(() => form.orderTabs.SelectedIndex = 1);
+            var ask = ProgramFixture.Field<NumericUpDown>(form, "limitAskUpDown");
+            ProgramFixture.WaitFor(() => program.Run(() => ask.Value) > 0, "the limit prices");
+            decimal takeProfit = 0;
+            program.Run(() =>
+            {
+                decimal limit = ask.Value + 10; // a buy limit above the market: reached at the next tick
+                ProgramFixture.Field<NumericUpDown>(form, "limitPriceUpDown").Value = limit;
+                ProgramFixture.Field<NumericUpDown>(form, "stopLossUpDown").Value = limit - 100;
+                ProgramFixture.Field<NumericUpDown>(form, "takeProfitUpDown").Value = takeProfit = limit + 100;
+                ProgramFixture.Field<Button>(form, "acceptButton").PerformClick();
+            });
+            Confirmation(t => t.Length > 0);
+            string ticket = null;
+            ProgramFixture.WaitFor(() => (ticket = program.Run(() => Rows(program.Session.ordersView)
+                .Where(row => Math.Abs(Convert.ToDecimal(Cell(row, "Position")) - takeProfit) < 0.01m && Convert.ToDouble(Cell(row, "Notes")) == 0)
+                .Select(row => Convert.ToString(Cell(row, "CustormTicket"))).FirstOrDefault())) != null, "the limit order's fill", 20);
+
+            GridCommand(ticket, "takeProfitMenuItem");
+            var question = program.WaitForForm<Form>(f => f.Text == "Confirm Pending Action");
+            program.Run(() => question.Controls.OfType<Button>().First(button => button.Text == "OK").PerformClick());
+            string text = Confirmation(t => t.Contains("filled"));
+
+            Assert.Contains("Sell 1 GC", text);
+            ProgramFixture.WaitFor(() => program.Run(() => Rows(program.Session.ordersView).All(row => Convert.ToString(Cell(row, "CustormTicket")) != ticket)), "the position to leave Trades", 20);
+        }
+
+        [Fact]
+        public void PositionClosedInTwoPartsMovesFromTradesToClosed()
+        {
+            program.Click("OnPlaceOrderClick");
+            var form = program.WaitForForm<OrderEntryForm2>(f => ProgramFixture.Field<Label>(f, "askPriceLabel").Text.Any(char.IsDigit));
+            var ask = ProgramFixture.Field<Label>(form, "askPriceLabel");
+            program.Run(() => ProgramFixture.Field<ComboBox>(form, "marketSymbolComboBox").Text = "YM");
+            ProgramFixture.WaitFor(() => program.Run(() => decimal.Parse(ask.Text)) > 10000, "the YM price");
+            program.Run(() =>
+            {
+                ProgramFixture.Field<NumericUpDown>(form, "marketQuantityUpDown").Value = 2;
+                ProgramFixture.Field<Button>(form, "buyButton").PerformClick();
+            });
+            Confirmation(t => t.Contains("filled"));
+            string ticket = null;
+            ProgramFixture.WaitFor(() => (ticket = program.Run(() => Rows(program.Session.ordersView).Where(row => "YM".Equals(Cell(row, "symbol")))
+                .Select(row => Convert.ToString(Cell(row, "CustormTicket"))).FirstOrDefault())) != null, "the YM position", 20);
+
+            Func<OrdersView, string[]> quantities = view => program.Run(() => Rows(view).Where(row => Convert.ToString(Cell(row, "CustormTicket")) == ticket)
+                .Select(row => Convert.ToString(Cell(row, "OrderType"))).ToArray());
+            for (int closed = 1; closed <= 2; closed++)
+            {
+                GridCommand(ticket, "closePositionMenuItem");
+                var close = program.WaitForForm<OrderEntryForm>();
+                program.Run(() =>
+                {
+                    ProgramFixture.Field<NumericUpDown>(close, "quantityNumeric").Value = 1;
+                    ProgramFixture.Field<Button>(close, "okButton").PerformClick();
+                });
+                Assert.Contains("Sell 1 YM", Confirmation(t => t.Contains("filled")));
+                ProgramFixture.WaitFor(() => quantities(program.Session.ordersView2).Length == closed, "the close in Closed", 20);
+                ProgramFixture.WaitFor(() => string.Join(",", quantities(program.Session.ordersView)) == (closed == 1 ? "1" : ""), "the rest in Trades", 20);
+            }
+            Assert.Equal(new[] { "1", "1" }, quantities(program.Session.ordersView2));
         }
 
         [Fact]

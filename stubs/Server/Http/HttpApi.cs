@@ -2,9 +2,11 @@
 // M4.modulusfe.platform.Service. The program reaches it as its HTTP proxy (http_proxy=http://127.0.0.1:PORT), so a
 // request names the host in an absolute URI ("GET http://trade-api.example/MT4/api/Quotes HTTP/1.1"); the host is
 // not checked, the path chooses the answer. Plain text, UTF-8, one request per connection.
-//   /MT4/api/Orders?trader=T&from=A&to=B   open positions and pending orders of T (order ids A..B, 0 or empty: open):
+//   /MT4/api/Orders?trader=T&from=A&to=B   open positions and pending orders of T (order ids A..B, 0 or empty: open);
+//       from=0 or [] (the Closed view's requests): T's closing fills and cancelled orders:
 //       "false;COUNT;" then per order "name|login|ticket|id|MM/dd/yyyy HH:mm:ss|symbol|side|quantity|openPrice|sl|tp|swap|
-//       currentPrice|profit|commission|pending;" (side 0 buy, 1 sell; pending 1 for a pending order); unknown trader: "true;..."
+//       currentPrice|profit|commission|pending;" (side 0 buy, 1 sell; pending 1 for a pending order; a closing fill shows
+//       its position's side, open price, S/L and T/P, the quantity it closed, its price and the profit booked); unknown trader: "true;..."
 //   /MT4/api/Trades?trader=T&from=A&to=B   every order of T, CRLF lines: "OK", COUNT, then
 //       "id|status|requested|ticket|MM/dd/yyyy HH:mm:ss|symbol|side|quantity|price|sl|amount|tp|tradeType"
 //   /MT4/api/Account?trader=T               "Balance|b|Equity|e|Profit|p|Positions|n"
@@ -235,15 +237,20 @@ namespace Server
             {
                 return "true;unknown trader " + trader.Replace(";", ",") + ";";
             }
-            List<BookEntry> open = Select(trader, from, to).Where(e => e.State == OrderState.Pending || (e.State == OrderState.Filled && !e.Closed)).ToList();
-            StringBuilder text = new StringBuilder("false;" + open.Count + ";");
-            foreach (BookEntry entry in open)
+            bool closedView = from == "0" || from == "[]";
+            List<BookEntry> entries = Select(trader, from, to);
+            Func<BookEntry, BookEntry> position = entry => entries.First(e => e.Order.TicketId == entry.Order.TicketId); // the ticket's opening order
+            List<BookEntry> rows = entries.Where(e => closedView ? e.State == OrderState.Canceled || (e.Closed && position(e) != e)
+                : e.State == OrderState.Pending || (e.State == OrderState.Filled && !e.Closed)).ToList();
+            StringBuilder text = new StringBuilder("false;" + rows.Count + ";");
+            foreach (BookEntry entry in rows)
             {
                 OrderInfo o = entry.Order;
-                decimal current = ClosePrice(o);
+                OrderInfo p = closedView ? position(entry).Order : o;
+                decimal current = closedView ? o.Price : ClosePrice(o);
                 text.Append(string.Join("|", o.Symbol, entry.Trader, o.TicketId, o.Id, o.AcceptedAd.ToString(TimeFormat, Invariant), o.Symbol,
-                    (int)o.OrderType, o.Quantity, Number(o.Price), Number(o.SL), Number(o.TP), 0, Number(current),
-                    Number(entry.State == OrderState.Filled ? Profit(o, current) : 0m), 0, entry.State == OrderState.Pending ? 1 : 0)).Append(';');
+                    (int)p.OrderType, o.Quantity, Number(p.Price), Number(p.SL), Number(p.TP), 0, Number(current),
+                    Number(entry.State == OrderState.Filled ? Profit(p, current, o.Quantity) : 0m), 0, entry.State == OrderState.Pending ? 1 : 0)).Append(';');
             }
             return text.ToString();
         }
@@ -275,7 +282,7 @@ namespace Server
                 return "unknown trader";
             }
             List<BookEntry> open = book.Entries(trader).Where(e => e.State == OrderState.Filled && !e.Closed).ToList();
-            decimal profit = open.Sum(e => Profit(e.Order, ClosePrice(e.Order)));
+            decimal profit = open.Sum(e => Profit(e.Order, ClosePrice(e.Order), e.Order.Quantity));
             return string.Join("|", "Balance", Number(account.Balance), "Equity", Number(account.Balance + profit), "Profit", Number(profit), "Positions", open.Count);
         }
 
@@ -286,10 +293,10 @@ namespace Server
             return quote == null ? order.Price : (decimal)(order.OrderType == BuySell.Buy ? quote.Bid : quote.Ask);
         }
 
-        /// <summary>Profit of an open position at a price, as the order book books it when the position closes.</summary>
-        private static decimal Profit(OrderInfo order, decimal price)
+        /// <summary>Profit of a quantity of an open position at a price, as the order book books it when that quantity closes.</summary>
+        private static decimal Profit(OrderInfo order, decimal price, int quantity)
         {
-            return (price - order.Price) * order.Quantity * (order.OrderType == BuySell.Buy ? 1 : -1);
+            return (price - order.Price) * quantity * (order.OrderType == BuySell.Buy ? 1 : -1);
         }
 
         private sealed class Quote

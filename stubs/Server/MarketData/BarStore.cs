@@ -41,6 +41,9 @@ namespace Server
 
         public List<string> Symbols { get; private set; }
 
+        /// <summary>Raised after each tick with the symbol and its new price.</summary>
+        public event Action<string, double> Ticked;
+
         /// <summary>
         /// The last count bars (all when count is 0) of symbol for a Periodicity name and interval, each as a tab
         /// and "date,open,high,low,close,volume"; empty for an unknown symbol or period.
@@ -118,26 +121,31 @@ namespace Server
 
         /// <summary>
         /// Moves the symbol's last price a random step, adds the trade to its minute and daily bars and returns the
-        /// TICK line (the volume is the day's cumulative volume; high and low are the day's).
+        /// TICK line (the volume is the day's cumulative volume; high and low are the day's); raises Ticked.
         /// </summary>
         public string NextTick(string symbol)
         {
+            string line;
+            double price;
             lock (this)
             {
                 SymbolData symbolData = data[symbol];
                 DateTime now = clockStart + (DateTime.UtcNow - startedUtc);
                 DateTime time = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
                 symbolData.Price = Math.Round(symbolData.Price * (1 + (symbolData.Random.NextDouble() - 0.5) * 0.0006), symbolData.Digits);
+                price = symbolData.Price;
                 int volume = symbolData.Random.Next(1, 20);
                 Extend(symbolData.Minute, time.Date.AddHours(time.Hour).AddMinutes(time.Minute), symbolData.Price, volume);
                 Extend(symbolData.Daily, time.Date, symbolData.Price, volume);
                 Bar day = symbolData.Daily[symbolData.Daily.Count - 1];
                 double pip = Math.Pow(10, 1 - symbolData.Digits);
-                return string.Join("\t", "TICK", symbol, time.ToString(DateFormat, CultureInfo.InvariantCulture),
+                line = string.Join("\t", "TICK", symbol, time.ToString(DateFormat, CultureInfo.InvariantCulture),
                     Format(symbolData.Price), day.Volume.ToString("0", CultureInfo.InvariantCulture),
                     Format(Math.Round(symbolData.Price - pip, symbolData.Digits)), Format(Math.Round(symbolData.Price + pip, symbolData.Digits)),
                     Format(day.High), Format(day.Low));
             }
+            Ticked?.Invoke(symbol, price);
+            return line;
         }
 
         private static void Extend(List<Bar> bars, DateTime date, double price, int volume)

@@ -38,6 +38,15 @@ public partial class MarketDataView
         // The feed's thread posts to this control, so it needs its handle before it is shown.
         CreateHandle();
         Connect();
+        // The feed comes back with the order server: once TradingSession's ReconnectLoop has logged in again.
+        Timer reconnect = new Timer { Interval = 7000, Enabled = true };
+        reconnect.Tick += (sender, e) =>
+        {
+            if (tradingPanel != null && tradingPanel.IsConnected)
+            {
+                Connect();
+            }
+        };
     }
 
     public delegate void TickHandler(string symbol, Tick tick);
