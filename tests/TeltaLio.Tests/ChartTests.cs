@@ -131,18 +131,22 @@ namespace TeltaLio.Tests
         [Fact]
         public void TemplateIsSavedAndLoadedBack()
         {
-            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            var chart = program.Open("YM", Periodicity.Daily, 1, 50);
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".tpl");
             program.Run(() => ProgramFixture.Chart(chart).ChartBackColor = System.Drawing.Color.Navy);
+            program.Run(() => chart.AddIndicator("Bollinger Bands", 3));
             program.Click("OnSaveTemplateClick");
             program.AnswerFileDialog(path);
             ProgramFixture.WaitFor(() => File.Exists(path), "the template file");
 
-            program.Run(() => ProgramFixture.Chart(chart).ChartBackColor = System.Drawing.Color.White);
+            var other = program.Open("GC", Periodicity.Daily, 1, 50);
             program.Click("OnLoadTemplateClick");
             program.AnswerFileDialog(path);
 
-            ProgramFixture.WaitFor(() => OnChart(chart, c => c.ChartBackColor.ToArgb()) == System.Drawing.Color.Navy.ToArgb(), "the template's style");
+            ProgramFixture.WaitFor(() => OnChart(other, c => c.ChartBackColor.ToArgb()) == System.Drawing.Color.Navy.ToArgb(), "the template's style");
+            Assert.Equal("GC.close", program.Run(() => other.GetIndicatorRecords().Single(state => state.Title == "Bollinger Bands").Items[0]));
+            var middle = OnChart(other, c => new[] { c.GetValue("Bollinger Bands", c.RecordCount), Enumerable.Range(c.RecordCount - 19, 20).Average(i => c.GetValue("GC.close", i)) });
+            Assert.Equal(middle[1], middle[0], 6);
         }
 
         [Fact]

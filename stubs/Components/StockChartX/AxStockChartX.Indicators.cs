@@ -363,7 +363,10 @@ namespace AxSTOCKCHARTXLib
             }
         }
 
-        private void ReadStudies(BinaryReader reader)
+        // symbol: the symbol of the chart the studies were saved from; a source of that symbol becomes this chart's
+        // (a template goes on other symbols). A study whose key is here already is skipped; the others get their
+        // output series (a template's have none yet).
+        private void ReadStudies(BinaryReader reader, string symbol)
         {
             for (int count = reader.ReadInt32(); count > 0; count--)
             {
@@ -371,9 +374,17 @@ namespace AxSTOCKCHARTXLib
                 for (int index = 0; index < study.Params.Count; index++)
                 {
                     string text = reader.ReadString();
-                    study.Params[index] = study.ParamTypes[index] == SourceParameter ? text
+                    study.Params[index] = study.ParamTypes[index] == SourceParameter ? (text.StartsWith(symbol + ".") ? Symbol + text.Substring(symbol.Length) : text)
                         : study.ParamTypes[index] == PeriodsParameter ? (object)short.Parse(text, CultureInfo.InvariantCulture)
                         : double.Parse(text, CultureInfo.InvariantCulture);
+                }
+                if (studies.Any(item => item.Key == study.Key))
+                {
+                    continue;
+                }
+                foreach (string name in study.Outputs)
+                {
+                    AddSeries(name, SeriesType.stLineChart, study.Panel);
                 }
                 studies.Add(study);
             }

@@ -770,7 +770,7 @@ namespace AxSTOCKCHARTXLib
                     }
                     series.Add(item);
                 }
-                ReadStudies(reader);
+                ReadStudies(reader, Symbol);
                 for (int count = reader.ReadInt32(); count > 0; count--)
                 {
                     objects.Add(new ChartObject
@@ -792,6 +792,8 @@ namespace AxSTOCKCHARTXLib
             {
                 writer.Write(FileMagic + " template");
                 WriteStyle(writer);
+                writer.Write(Symbol ?? string.Empty);
+                WriteStudies(writer);
             }
         }
 
@@ -804,8 +806,9 @@ namespace AxSTOCKCHARTXLib
                     throw new InvalidDataException(path + ": not a chart template");
                 }
                 ReadStyle(reader);
+                ReadStudies(reader, reader.ReadString());
             }
-            Invalidate();
+            Update();
         }
 
         private void WriteStyle(BinaryWriter writer)
