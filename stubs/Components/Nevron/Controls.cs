@@ -1497,6 +1497,7 @@ namespace Nevron.UI.WinForm.Controls
             if (client != null)
             {
                 client.Dock = DockStyle.Fill;
+                Page.Size = client.Size;
                 Page.Controls.Add(client);
             }
         }
