@@ -949,7 +949,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
                 }
 
                 var masterCell = (ToggleImageButtonCell)ResultsGrid.Rows[j].Cells[StringTable.DecodeString(-1737403528)];
-                masterCell.SetChecked(string.Compare(fields[2], StringTable.DecodeString(-1737400520), true) == 0);
+                masterCell.SetChecked(string.Compare(fields[2], StringTable.DecodeString(-1737400520), true) != 0);
                 break;
             }
         }
@@ -1257,7 +1257,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
             var delChart = ((System.Windows.Forms.Control)SymbolCombo).Text;
             try
             {
-                DataService.SetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, StringTable.DecodeString(-1737399628) + delChart, string.Empty);
+                DataService.SetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, StringTable.DecodeString(-1737400405) + delChart, string.Empty);
                 PopulateUserDataList();
                 SymbolCombo.SelectedIndex = SymbolCombo.Items.Count - 1;
             }

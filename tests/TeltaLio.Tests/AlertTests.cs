@@ -126,5 +126,67 @@ namespace TeltaLio.Tests
             Assert.Equal(ticker, program.Run(() => ProgramFixture.Field<TextBox>(chartSettings, "SymbolTextBox").Text));
             program.Run(() => chartSettings.DialogResult = DialogResult.Cancel);
         }
+
+        private static ToggleImageButtonCell Master(AlertManagerControl manager, string ticker)
+        {
+            var grid = ProgramFixture.Field<DataGridView>(manager, "ResultsGrid");
+            return (ToggleImageButtonCell)grid.Rows.Cast<DataGridViewRow>().First(row => (string)row.Cells["TickerCol"].Value == ticker).Cells["Master"];
+        }
+
+        [Fact]
+        public void ScanIsLoadedBackWithARowsOwnScriptAndMaster()
+        {
+            string name = "Scan " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string symbols = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            File.WriteAllLines(symbols, new[] { "GC", "YM" });
+            ProgramFixture.Setting("ScanSymbols", symbols);
+            ProgramFixture.Setting("Script", "CLOSE > OPEN");
+            var manager = OpenDocument<AlertManagerControl>("OnAlertManagerClick");
+            Press(manager, "ToggleButton");
+            var settings = program.WaitForForm<ScanSettingsForm>();
+            program.Run(() => ProgramFixture.Field<Button>(settings, "OkButton").PerformClick());
+            ProgramFixture.WaitFor(() => program.Run(() => manager.FindAlert("GC") != null && manager.FindAlert("YM") != null), "the scan's rows");
+            program.Run(() =>
+            {
+                manager.FindAlert("YM").AlertScript = "CLOSE < OPEN";
+                Master(manager, "YM").SetChecked(true);
+                ProgramFixture.Field<NTextBox>(manager, "NameTextBox").Text = name;
+                manager.SaveAll();
+            });
+
+            var loaded = OpenDocument<AlertManagerControl>("OnAlertManagerClick");
+            var list = ProgramFixture.Field<NComboBox>(loaded, "SymbolCombo");
+            ProgramFixture.WaitFor(() => program.Run(() => list.FindStringExact(name)) >= 0, "the saved scan in the list");
+            program.Run(() => list.SelectedIndex = list.FindStringExact(name));
+            ProgramFixture.WaitFor(() => program.Run(() => loaded.FindAlert("GC") != null && loaded.FindAlert("YM") != null), "the loaded scan's rows");
+            Assert.Equal("CLOSE < OPEN", program.Run(() => loaded.FindAlert("YM").AlertScript));
+            Assert.Equal("CLOSE > OPEN", program.Run(() => loaded.FindAlert("GC").AlertScript));
+            Assert.True(program.Run(() => Master(loaded, "YM").IsChecked()));
+            Assert.False(program.Run(() => Master(loaded, "GC").IsChecked()));
+        }
+
+        [Fact]
+        public void ScanDeleteLeavesTheAlertScriptOfTheSameName()
+        {
+            string name = "Same " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var service = new M4.modulusfe.platform.Service();
+            Func<string, string> stored = key => service.GetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, key);
+            service.SetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, "AlertScripts.Script." + name, "kept");
+            var manager = OpenDocument<AlertManagerControl>("OnAlertManagerClick");
+            var list = ProgramFixture.Field<NComboBox>(manager, "SymbolCombo");
+            program.Run(() =>
+            {
+                ProgramFixture.Field<NTextBox>(manager, "NameTextBox").Text = name;
+                manager.SaveAll();
+                list.SelectedIndex = list.FindStringExact(name);
+            });
+
+            Press(manager, "SaveButton");
+            var question = program.WaitForForm<Form>(form => form.GetType().Name == "MessageBoxForm");
+            program.Run(() => question.DialogResult = DialogResult.OK);
+            ProgramFixture.WaitFor(() => stored("AlertManager.Scan." + name) == string.Empty || stored("AlertScripts.Script." + name) == string.Empty, "a deletion");
+            Assert.Equal(string.Empty, stored("AlertManager.Scan." + name));
+            Assert.Equal("kept", stored("AlertScripts.Script." + name));
+        }
     }
 }

@@ -115,6 +115,11 @@ public partial class MarketDataView
             pendingHistory[id] = pending;
         }
         feed.RequestHistory(id, pending.Symbol, pending.Periodicity, pending.Interval, request.length);
+        // The alert manager's scan (LoadAlerts) expects each symbol's history, and its row, before it goes on.
+        while (owner is AlertManagerControl && !pending.Completed && amy && !IsDisposed)
+        {
+            Application.DoEvents();
+        }
     }
 
     public string BuildChartTitle(SubscriptionRequest request)
@@ -383,6 +388,7 @@ public partial class MarketDataView
             statusLog.Log("Market data: no history for " + pending.Symbol + " " + pending.Interval + " " + pending.Periodicity, Logging.LogSeverity.Warning);
         }
         pending.Done(result);
+        pending.Completed = true;
         // Posted, so that it runs after what the owner posts from its callback (a chart draws its bars that way).
         BeginInvoke(new Action(() => StartSeries(pending, result)));
     }
@@ -451,6 +457,7 @@ public partial class MarketDataView
         public Periodicity Periodicity;
         public int Interval;
         public Action<HistoryResult> Done;
+        public bool Completed;
     }
 
     /// <summary>
