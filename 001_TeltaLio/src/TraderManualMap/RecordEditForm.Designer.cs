@@ -622,9 +622,9 @@ public sealed class RecordEditForm : EditableView
 	/// <param name="s">The settings text to be displayed.</param>
 	public override void FromText(string s) 
 	{
-		string[] sarrLine = s.Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+		string[] sarrLine = s.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
 
-		if(sarrLine.Length == 17)
+		if(sarrLine.Length >= 17)
 		{
 			TitleBox.Text = sarrLine[0];
 			KindCombo.SelectedIndex = int.Parse(sarrLine[1]);
