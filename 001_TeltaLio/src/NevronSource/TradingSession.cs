@@ -2760,6 +2760,10 @@ public sealed partial class TradingSession : NForm, IMainView
         NewsListForm news = (NewsListForm)e.Document.Client;
         news.SaveLayout();
       }
+      else if (name == StringTable.DecodeString(-1737407707))
+      {
+        monitor.RemoveSymbolTicked(new MarketDataView.TickHandler(this.OnSymbolTick));
+      }
     }
     this.pendingActivation = true;
   }

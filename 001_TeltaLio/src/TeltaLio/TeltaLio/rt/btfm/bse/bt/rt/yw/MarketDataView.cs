@@ -193,6 +193,11 @@ public partial class MarketDataView
         }
     }
 
+    public void RemoveSymbolTicked(TickHandler handler)
+    {
+        tickHandlers.Remove(handler);
+    }
+
     public void AddQuoteUpdated(Action<QuoteUpdateArgs> handler)
     {
         quoteHandlers.Add(handler);
