@@ -124,6 +124,11 @@ public partial class MarketDataView
             pendingHistory[id] = pending;
         }
         feed.RequestHistory(id, pending.Symbol, pending.Periodicity, pending.Interval, request.length);
+        // The alert manager's scan (LoadAlerts) expects each symbol's history, and its row, before it goes on.
+        while (owner is AlertManagerControl && !pending.Completed && amy && !IsDisposed)
+        {
+            Application.DoEvents();
+        }
     }
 
     public string BuildChartTitle(SubscriptionRequest request)
@@ -195,6 +200,11 @@ public partial class MarketDataView
         {
             Subscribe(symbol);
         }
+    }
+
+    public void RemoveSymbolTicked(TickHandler handler)
+    {
+        tickHandlers.Remove(handler);
     }
 
     public void AddQuoteUpdated(Action<QuoteUpdateArgs> handler)
@@ -392,6 +402,7 @@ public partial class MarketDataView
             statusLog.Log("Market data: no history for " + pending.Symbol + " " + pending.Interval + " " + pending.Periodicity, Logging.LogSeverity.Warning);
         }
         pending.Done(result);
+        pending.Completed = true;
         // Posted, so that it runs after what the owner posts from its callback (a chart draws its bars that way).
         BeginInvoke(new Action(() => StartSeries(pending, result)));
     }
@@ -460,6 +471,7 @@ public partial class MarketDataView
         public Periodicity Periodicity;
         public int Interval;
         public Action<HistoryResult> Done;
+        public bool Completed;
     }
 
     /// <summary>
