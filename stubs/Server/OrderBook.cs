@@ -242,6 +242,12 @@ namespace Server
             }
         }
 
+        /// <summary>Profit of a quantity of an open position at a price, as the book books it when that quantity closes.</summary>
+        internal static decimal Profit(OrderInfo position, decimal price, int quantity)
+        {
+            return (price - position.Price) * quantity * (position.OrderType == BuySell.Buy ? 1 : -1);
+        }
+
         private static string Clean(string text)
         {
             return text.Replace("{", "(").Replace("}", ")").Replace("|", "/");
@@ -267,7 +273,7 @@ namespace Server
                     open.Closed = true;
                 }
                 entry.Closed = true;
-                decimal profit = (price - open.Order.Price) * order.Quantity * (open.Order.OrderType == BuySell.Buy ? 1 : -1);
+                decimal profit = Profit(open.Order, price, order.Quantity);
                 if (account != null)
                 {
                     account.Balance += profit;

@@ -250,7 +250,7 @@ namespace Server
                 decimal current = closedView ? o.Price : ClosePrice(o);
                 text.Append(string.Join("|", o.Symbol, entry.Trader, o.TicketId, o.Id, o.AcceptedAd.ToString(TimeFormat, Invariant), o.Symbol,
                     (int)p.OrderType, o.Quantity, Number(p.Price), Number(p.SL), Number(p.TP), 0, Number(current),
-                    Number(entry.State == OrderState.Filled ? Profit(p, current, o.Quantity) : 0m), 0, entry.State == OrderState.Pending ? 1 : 0)).Append(';');
+                    Number(entry.State == OrderState.Filled ? OrderBook.Profit(p, current, o.Quantity) : 0m), 0, entry.State == OrderState.Pending ? 1 : 0)).Append(';');
             }
             return text.ToString();
         }
@@ -282,7 +282,7 @@ namespace Server
                 return "unknown trader";
             }
             List<BookEntry> open = book.Entries(trader).Where(e => e.State == OrderState.Filled && !e.Closed).ToList();
-            decimal profit = open.Sum(e => Profit(e.Order, ClosePrice(e.Order), e.Order.Quantity));
+            decimal profit = open.Sum(e => OrderBook.Profit(e.Order, ClosePrice(e.Order), e.Order.Quantity));
             return string.Join("|", "Balance", Number(account.Balance), "Equity", Number(account.Balance + profit), "Profit", Number(profit), "Positions", open.Count);
         }
 
@@ -291,12 +291,6 @@ namespace Server
         {
             Quote quote = GetQuote(order.Symbol);
             return quote == null ? order.Price : (decimal)(order.OrderType == BuySell.Buy ? quote.Bid : quote.Ask);
-        }
-
-        /// <summary>Profit of a quantity of an open position at a price, as the order book books it when that quantity closes.</summary>
-        private static decimal Profit(OrderInfo order, decimal price, int quantity)
-        {
-            return (price - order.Price) * quantity * (order.OrderType == BuySell.Buy ? 1 : -1);
         }
 
         private sealed class Quote
