@@ -52,6 +52,8 @@ namespace TeltaLio.Tests
                 ProgramFixture.Field<ListBox>(picker, "symbolList").SelectedItem = "USDJPY";
                 ((Button)picker.AcceptButton).PerformClick();
             });
+            // the configure handler takes the pick once the picker's modal loop has ended
+            ProgramFixture.WaitFor(() => program.Run(() => ProgramFixture.Field<Control>(panel, "configureButton").Tag) != null, "the picked symbol");
             program.Run(() =>
             {
                 ProgramFixture.Field<NTextBox>(panel, "scriptNameBox").Text = name;

@@ -144,10 +144,10 @@ namespace TeltaLio.Tests
                     ProgramFixture.Field<Button>(close, "okButton").PerformClick();
                 });
                 Assert.Contains("Sell 1 YM", Confirmation(t => t.Contains("filled")));
-                ProgramFixture.WaitFor(() => quantities(program.Session.ordersView2).Length == closed, "the close in Closed", 20);
+                // waited for: the views' own refresh reloads Closed with the open rows first, then with the closed ones
+                ProgramFixture.WaitFor(() => string.Join(",", quantities(program.Session.ordersView2)) == (closed == 1 ? "1" : "1,1"), "the close in Closed", 20);
                 ProgramFixture.WaitFor(() => string.Join(",", quantities(program.Session.ordersView)) == (closed == 1 ? "1" : ""), "the rest in Trades", 20);
             }
-            Assert.Equal(new[] { "1", "1" }, quantities(program.Session.ordersView2));
         }
 
         [Fact]
