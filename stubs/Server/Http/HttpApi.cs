@@ -137,7 +137,7 @@ namespace Server
                     }
                     byte[] content = Encoding.UTF8.GetBytes(answer);
                     byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : status == 404 ? " Not Found" : " Bad Request")
-                        + "\r\nContent-Type: text/plain; charset=utf-8\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n");
+                        + "\r\nContent-Type: text/plain; charset=utf-8\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
                     stream.Write(head, 0, head.Length);
                     stream.Write(content, 0, content.Length);
                 }
