@@ -48,14 +48,16 @@ namespace TeltaLio.Tests
         {
             var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
             int bare = OnChart(chart, c => c.SeriesCount);
-            program.Run(() => chart.AddIndicator("Simple MA", 0));
-            ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) > bare, "the indicator");
-            string indicator = program.Run(() => chart.EnumerateSeries()).Single(name => !name.StartsWith("USDJPY."));
+            program.Run(() => { chart.AddIndicator("Simple MA", 0); chart.AddIndicator("RSI", 4); });
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) > bare + 1, "the indicators");
+            string[] indicators = program.Run(() => chart.EnumerateSeries()).Where(name => !name.StartsWith("USDJPY.")).ToArray();
 
             program.Run(() => chart.ExportChartData());
 
             string[] lines = File.ReadAllLines(Path.Combine(Application.StartupPath + "/Exported/", "USDJPY.csv"));
-            Assert.Equal("Date,USDJPY_O,USDJPY_H,USDJPY_L,USDJPY_C,USDJPY_V," + indicator, lines[0]);
+            // an indicator in its own panel is written too, and the volume only once
+            Assert.Equal("Date,USDJPY_O,USDJPY_H,USDJPY_L,USDJPY_C,USDJPY_V," + string.Join(",", indicators), lines[0]);
+            Assert.Equal(OnChart(chart, c => c.GetValue(indicators[1], c.RecordCount)), double.Parse(lines.Last().Split(',').Last()), 8);
             Assert.Equal(OnChart(chart, c => c.RecordCount), lines.Length - 1);
             string[] first = lines[1].Split(',');
             Assert.Equal(OnChart(chart, c => c.GetValue("USDJPY.open", 1)), double.Parse(first[1]));

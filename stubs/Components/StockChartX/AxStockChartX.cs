@@ -388,8 +388,8 @@ namespace AxSTOCKCHARTXLib
 
         public void EnumSeries()
         {
-            // panel by panel: the price series and their overlays first, the volume panel after them
-            foreach (Series item in series.OrderBy(item => item.Panel).ToList())
+            // panel by panel: the price series and their overlays first, then the indicator panels, the volume series last
+            foreach (Series item in series.OrderBy(item => item.Type == SeriesType.stVolumeChart).ThenBy(item => item.Panel).ToList())
             {
                 EnumSeriesEvent?.Invoke(this, new _DStockChartXEvents_EnumSeriesEvent(item.Name, item.Panel, item.Type));
             }
