@@ -128,6 +128,7 @@ public partial class MarketDataView
         while (owner is AlertManagerControl && !pending.Completed && amy && !IsDisposed)
         {
             Application.DoEvents();
+            System.Threading.Thread.Sleep(10);
         }
     }
 
