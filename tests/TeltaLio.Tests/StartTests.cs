@@ -1,3 +1,5 @@
+using System;
+using System.Windows.Forms;
 using Xunit;
 
 namespace TeltaLio.Tests
@@ -19,6 +21,34 @@ namespace TeltaLio.Tests
             Assert.True(program.Session.IsConnected);
             Assert.Equal("demo", program.Session.TraderId);
             Assert.True(program.Run(() => program.Session.Enabled));
+        }
+
+        [Fact]
+        public void LoginFormKeepsThePasswordProtectedAndReportsAnUnusableServerAddress()
+        {
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(TradingSession).Assembly.GetType("M4.Properties.Settings").GetProperty("Default").GetValue(null);
+            Assert.NotEqual(program.Session.TraderPassword, settings["Password"]);
+
+            string address = AppConfig.UserToken;
+            var login = program.Run(() =>
+            {
+                var form = new LoginForm(false, program.Session);
+                form.Show();
+                return form;
+            });
+            try
+            {
+                Assert.Equal(program.Session.TraderPassword, program.Run(() => ProgramFixture.Field<TextBox>(login, "passwordBox").Text));
+                AppConfig.UserToken = "trade-server.example";
+                program.Session.BeginInvoke((Action)(() => ProgramFixture.Field<Button>(login, "loginButton").PerformClick()));
+                var error = program.WaitForForm<Form>(f => f.Text == "Error");
+                program.Run(() => error.Close());
+            }
+            finally
+            {
+                AppConfig.UserToken = address;
+                program.Run(() => login.Dispose());
+            }
         }
     }
 }

@@ -1653,7 +1653,7 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       orderThread.Abort();
     }
-    if (ordersView.RefreshTimer != null)
+    if (ordersView != null && ordersView.RefreshTimer != null)
     {
       ordersView.RefreshTimer.Stop();
     }

@@ -1,6 +1,9 @@
 // The designer-generated user settings (Properties/Settings.settings): the settings the program reads and saves.
+using System;
 using System.Configuration;
 using System.Drawing;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 
 namespace M4.Properties
@@ -17,8 +20,24 @@ namespace M4.Properties
         [UserScopedSetting, DefaultSettingValue("")]
         public string Username { get { return (string)this["Username"]; } set { this["Username"] = value; } }
 
+        // Kept protected for the user (DPAPI), not as plain text; a password saved as plain text before still reads.
         [UserScopedSetting, DefaultSettingValue("")]
-        public string Password { get { return (string)this["Password"]; } set { this["Password"] = value; } }
+        public string Password
+        {
+            get
+            {
+                string value = (string)this["Password"];
+                try
+                {
+                    return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+                }
+                catch (Exception e) when (e is FormatException || e is CryptographicException)
+                {
+                    return value;
+                }
+            }
+            set { this["Password"] = Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser)); }
+        }
 
         [UserScopedSetting, DefaultSettingValue("0, 0")]
         public Point LastPos { get { return (Point)this["LastPos"]; } set { this["LastPos"] = value; } }

@@ -55,9 +55,9 @@ namespace MOMS.Comm
                 return verifier;
             }
 
-            public static BigInteger GenerateClientA(int keyLength)
+            public static BigInteger GenerateClientA(int keyLength, out BigInteger random)
             {
-                BigInteger random = new BigInteger(KeyLength, RandomSource);
+                random = new BigInteger(KeyLength, RandomSource);
                 BigInteger A = Generator.ModPow(random, DefaultModulus);
 
                 return A;

@@ -3,6 +3,7 @@ namespace MOMS.ClientLib.Utils
     using System;
     using System.Net;
     using System.Net.Sockets;
+    using System.Runtime.CompilerServices;
     using System.Threading;
 
     /// <summary>
@@ -19,6 +20,7 @@ namespace MOMS.ClientLib.Utils
         /// <exception cref="TimeoutException">
         /// If connection is not successful even after specified wait period</exception>
         /// <returns>Instance of TcpClient connected to remote host.</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static TcpClient Connect(IPEndPoint remoteEndPoint, int timeoutMSec)
         {
             TcpClient tcpclient = null;
@@ -32,6 +34,7 @@ namespace MOMS.ClientLib.Utils
             int portNum = remoteEndPoint.Port;
 
             tcpclient = new TcpClient();
+            attempt = tcpclient;
 
             //Use the BeginConnect method to call the asynchronous "connect" method
             tcpclient.BeginConnect(IPString, portNum, new AsyncCallback(CallBackMethod), tcpclient);
@@ -57,6 +60,7 @@ namespace MOMS.ClientLib.Utils
             }
             else
             {
+                attempt = null;
                 tcpclient.Close();
                 throw new TimeoutException(Encryption.GetCrypto(3));
             }
@@ -69,6 +73,11 @@ namespace MOMS.ClientLib.Utils
         /// <param name="ar">Instance of IAsyncResult</param>
         private static void CallBackMethod(IAsyncResult ar)
         {
+            if (ar.AsyncState != attempt)
+            {
+                // a timed-out attempt's late answer
+                return;
+            }
             try
             {
                 IsConnectionSuccessful = false;
@@ -110,6 +119,11 @@ namespace MOMS.ClientLib.Utils
         /// Exception marshalled from worker thread to WaitThread.
         /// </summary>
         private static Exception socketexception;
+
+        /// <summary>
+        /// The client of the connect that is waited for; a callback of another attempt is ignored.
+        /// </summary>
+        private static volatile TcpClient attempt;
 
     }
 }

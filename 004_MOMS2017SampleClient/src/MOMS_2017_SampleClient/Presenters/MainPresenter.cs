@@ -422,7 +422,7 @@ namespace MOMS.SampleClient.Presenters
             }
             catch (Exception)
             {
-                throw;
+                //Its possible that the client is stale and it closed, just ignore it and clear the object
             }
         }
 

@@ -27,6 +27,7 @@ public sealed class LoginForm : Nevron.UI.WinForm.Controls.NForm
         StyleButton(loginButton);
 
         this.openedAtStartup = openedAtStartup;
+        this.session = TradingSession.Instance;
         if (TradingSession.CurrentPalette != null)
         {
             Palette = TradingSession.CurrentPalette;
@@ -116,8 +117,9 @@ public sealed class LoginForm : Nevron.UI.WinForm.Controls.NForm
                 System.Windows.Forms.MessageBox.Show(StringTable.DecodeString(-1737414840), StringTable.DecodeString(-1737396207), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
             }
         }
-        catch (System.Exception) 
+        catch (System.Exception ex) 
         { 
+            System.Windows.Forms.MessageBox.Show(ex.Message, StringTable.DecodeString(-1737396207), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
         }
     }
 
