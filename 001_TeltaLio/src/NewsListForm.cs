@@ -205,6 +205,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 		var newsEventsFiltered = new List<M4.NewsEvent>();
 
+		lock (newsListView) {
 		if (e == ViewMode.Active)
 			newsEventsFiltered = allNews.Where(x => x.Active).ToList();
 
@@ -222,6 +223,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 		else if (e == ViewMode.Matches)
 			newsEventsFiltered = allNews.Where(x => x.Match).ToList();
+		}
 
 
 		try
@@ -301,9 +303,9 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		if (Instance != null)
 			Instance.Invoke(new MethodInvoker(ShowRetrievingText));
 
+		lock (newsListView) {
 		LoadFeedSettings();
 
-		lock (feedUrls) {
 		foreach (var currentFeed in feedUrls) {
 			var newsEvents = new List<M4.NewsEvent>();
 			try
@@ -328,11 +330,12 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 			if (this.IsDisposed)
 				return;
-		} }
+		}
 
 		RemoveOlderThan(DateTime.Now.AddDays(-1 * this.historyDays));
 
 		allNews = allNews.OrderByDescending(x => x.Date).ToList();
+		}
 
 		if (this.IsDisposed)
 			return;
@@ -350,7 +353,8 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 			var writer = new XmlSerializer(typeof(List<M4.NewsEvent>));
 			TextWriter file = new StreamWriter(e);
 
-			writer.Serialize(file, this.allNews);
+			lock (newsListView)
+				writer.Serialize(file, this.allNews);
 			file.Close();
 		} catch {
 		}
@@ -358,7 +362,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 	private void LoadCache(string e)
 	{
-		lock (allNews) {
+		lock (newsListView) {
 			try
 			{
 				var reader = new XmlSerializer(typeof(List<M4.NewsEvent>));
@@ -441,7 +445,11 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 	private void NewsListView_RetrieveVirtualItem(object e, RetrieveVirtualItemEventArgs x)
 	{
 		if (shownNews.Count <= x.ItemIndex)
+		{
 			newsListView.VirtualListSize = shownNews.Count;
+			x.Item = new ListViewItem(string.Empty);
+			return;
+		}
 
 		var news = shownNews[x.ItemIndex];
 		x.Item = new ListViewItem(string.Empty);
@@ -551,7 +559,9 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 	private M4.NewsEvent FindStored(M4.NewsEvent e)
 	{
-		M4.NewsEvent y = allNews.First(x => x == e);
+		M4.NewsEvent y;
+		lock (newsListView)
+			y = allNews.First(x => x == e);
 
 		return y;
 	}
