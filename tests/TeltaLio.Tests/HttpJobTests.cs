@@ -75,6 +75,32 @@ namespace TeltaLio.Tests
         }
 
         [Fact]
+        public void RecordSearchReportsAQueryTheServerDoesNotAnswer()
+        {
+            program.Click("OnRecordSearchClick");
+            var form = program.WaitForForm<RecordSearchForm>();
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+
+            foreach (string query in new[] { "rbtn_All", "rbtn_Condition" })
+            {
+                program.Run(() => ProgramFixture.Field<RadioButton>(form, query).Checked = true);
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+                Form message;
+                try
+                {
+                    program.Session.BeginInvoke((Action)(() => ProgramFixture.Field<Button>(form, "btn_Query").PerformClick()));
+                    message = program.WaitForForm<Form>(shown => shown.GetType().Name == "MessageBoxForm" && shown.Text == form.Text);
+                }
+                finally
+                {
+                    WebRequest.DefaultWebProxy = proxy;
+                }
+                program.Run(() => message.Close());
+            }
+            program.Run(() => form.Close());
+        }
+
+        [Fact]
         public void NewsListLoadsTheItemsOfTheConfiguredFeed()
         {
             ProgramFixture.Setting("ActiveFeeds", "http://news.example/rss/markets.xml");

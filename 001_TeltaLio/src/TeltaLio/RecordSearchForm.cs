@@ -434,6 +434,7 @@ public sealed class RecordSearchForm : Form
         }
         catch (Exception ex)
         {
+            MessageBox.Show(ex.Message, StringTable.DecodeString(-1737365735), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return null;
         }
     }
@@ -460,6 +461,7 @@ public sealed class RecordSearchForm : Form
         }
         catch (Exception ex)
         {
+            MessageBox.Show(ex.Message, StringTable.DecodeString(-1737365735), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return null;
         }
     }

@@ -38,11 +38,12 @@ namespace M4
                 POSTstream.Write(post_data, 0, post_data.Length);
                 POSTstream.Close();
 
-                HttpWebResponse webResponse = webRequest.GetResponse() as HttpWebResponse;
-
-                responseStream = webResponse.GetResponseStream();
-                dsPut.ReadXml(responseStream);
-                return dsPut;
+                using (HttpWebResponse webResponse = webRequest.GetResponse() as HttpWebResponse)
+                using (responseStream = webResponse.GetResponseStream())
+                {
+                    dsPut.ReadXml(responseStream);
+                    return dsPut;
+                }
             }
             catch (System.Exception ex)
             {
@@ -75,7 +76,7 @@ namespace M4
             }
             catch (Exception ex)
             {
-                ret = ex.ToString();
+                throw;
             }
             return ret;
         }
