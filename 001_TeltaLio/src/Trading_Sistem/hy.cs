@@ -445,12 +445,7 @@ public static class Helpers
     {
         try
         {
-            string processName = Assembly.GetExecutingAssembly().GetName().Name;
-            Process[] pr = Process.GetProcessesByName(processName);
-            if (pr.Length > 0)
-            {
-                pr[0].Kill();
-            }
+            Process.GetCurrentProcess().Kill();
         }
         catch (Exception ex)
         {
@@ -906,7 +901,7 @@ public static partial class CultureStrings
 
             char ch = Convert.ToChar(values.Substring(i, 1));
 
-            if (char.IsNumber(ch) || ch == decimalpoint)
+            if ((ch >= '0' && ch <= '9') || ch == decimalpoint)
             {
                 s += ch.ToString();
             }
