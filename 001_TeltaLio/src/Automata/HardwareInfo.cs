@@ -12,7 +12,8 @@ public sealed class HardwareInfo
     /// </summary>
     public string ReadFirstWmiValue()
     {
-        ManagementObjectCollection moCollection = new ManagementClass(StringTable.DecodeString(-1737366865)).GetInstances();
+        ManagementClass managementClass = new ManagementClass(StringTable.DecodeString(-1737366865));
+        ManagementObjectCollection moCollection = managementClass.GetInstances();
         string identifier = string.Empty;
         foreach (ManagementObject share in moCollection)
         {
@@ -26,6 +27,8 @@ public sealed class HardwareInfo
 
             share.Dispose();
         }
+        moCollection.Dispose();
+        managementClass.Dispose();
 
         string result = identifier.Replace(StringTable.DecodeString(-1737366810), string.Empty);
         return result;
@@ -50,6 +53,7 @@ public sealed class HardwareInfo
         ManagementObject share = new ManagementObject(StringTable.DecodeString(-1737366786) + wmiClass + StringTable.DecodeString(-1737367013));
         share.Get();
         string identifier = Convert.ToString(share[StringTable.DecodeString(-1737367022)]);
+        share.Dispose();
         return identifier;
     }
 }

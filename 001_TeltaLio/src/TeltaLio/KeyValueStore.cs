@@ -16,14 +16,15 @@ internal static class KeyValueStore
         try
         {
             entries.Clear();
-            StreamReader reader = new StreamReader(Application.StartupPath + StringTable.DecodeString(-1737418423));
-            while (!reader.EndOfStream)
+            using (StreamReader reader = new StreamReader(Application.StartupPath + StringTable.DecodeString(-1737418423)))
             {
-                string line = reader.ReadLine();
-                string[] parts = line.Split(new char[] { ',' });
-                entries.Add(parts[0], parts[1]);
+                while (!reader.EndOfStream)
+                {
+                    string line = reader.ReadLine();
+                    string[] parts = line.Split(new char[] { ',' });
+                    entries.Add(parts[0], parts[1]);
+                }
             }
-            reader.Close();
         }
         catch
         {
@@ -59,15 +60,19 @@ internal static class KeyValueStore
         string text = string.Empty;
         try
         {
-            WebClient client = new WebClient();
-            client.Proxy = null;
-            Stream stream = client.OpenRead(url);
-            if (stream == null)
+            using (WebClient client = new WebClient())
             {
-                return string.Empty;
+                client.Proxy = null;
+                Stream stream = client.OpenRead(url);
+                if (stream == null)
+                {
+                    return string.Empty;
+                }
+                using (StreamReader reader = new StreamReader(stream))
+                {
+                    text = reader.ReadToEnd();
+                }
             }
-            StreamReader reader = new StreamReader(stream);
-            text = reader.ReadToEnd();
         }
         catch (WebException)
         {
