@@ -293,6 +293,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
             this.buyRadioButton.Checked = isBuy;
             this.symbolTextBox.Text = symbol;
             this.priceNumeric.Value = price;
+            this.quantityNumeric.Maximum = maxQuantity;
             this.quantityNumeric.Value = maxQuantity;
             
             bool flag = this.buyRadioButton.Checked;
@@ -348,7 +349,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
                 else
                 {
                     this.order.AcceptedAd = DateTime.Now;
-                    this.priceThread.Abort();
+                    this.priceThread?.Abort();
                     base.DialogResult = DialogResult.OK;
                 }
             }
@@ -400,7 +401,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
                     }
                 }
 
-                MOMS.Comm.Common.BuySell buy = !isBuy ? MOMS.Comm.Common.BuySell.Buy : MOMS.Comm.Common.BuySell.Sell;
+                MOMS.Comm.Common.BuySell buy = isBuy != (tradeType == MOMS.Comm.Common.TradeType.Close) ? MOMS.Comm.Common.BuySell.Buy : MOMS.Comm.Common.BuySell.Sell;
                 string symbolText = this.symbolTextBox.Text.Trim();
                 this.priceNumeric.Value = Convert.ToDecimal(Helpers.GetPriceFromRecord(CodeTranslator.MapFromCode(symbolText), buy));
             }
