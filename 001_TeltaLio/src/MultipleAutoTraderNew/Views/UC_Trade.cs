@@ -104,6 +104,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
             }
             else
             {
+                if (ordersGrid.SelectedRows.Count == 0) return;
                 StockCode = ordersGrid.SelectedRows[0].Cells["Code"].Value.ToString();
             }
             viewOrderMenuItem.Enabled = true;
@@ -215,7 +216,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     }
     private void UpdateCalculatedColumns() {
         foreach (DataGridViewRow row in ordersGrid.Rows) {
-            OrdersView.OrderEnums.OrderStatus _status = OrdersView.OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderIds"].Value));
+            OrdersView.OrderEnums.OrderStatus _status = OrdersView.OrderEnums.ParseStatus(Convert.ToString(row.Cells["注文IDS"].Value));
             if (_status == OrdersView.OrderEnums.OrderStatus.Cancelled || _status == OrdersView.OrderEnums.OrderStatus.Rejected || _status == OrdersView.OrderEnums.OrderStatus.Expired) { continue; }
             double perDiff = 0d;
             double diff = 0d;
@@ -283,7 +284,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
         {
             string code = Convert.ToString(row.Cells["Code"].Value);
             BuySell side = row.Cells["Direction"].Value.ToString() == "Buy" ? BuySell.Buy : BuySell.Sell;
-            OrdersView.OrderEnums.OrderStatus status = OrdersView.OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderIds"].Value));
+            OrdersView.OrderEnums.OrderStatus status = OrdersView.OrderEnums.ParseStatus(Convert.ToString(row.Cells["注文IDS"].Value));
             if (status != OrdersView.OrderEnums.OrderStatus.Completed & status != OrdersView.OrderEnums.OrderStatus.Cancelled)
             {
                 row.Cells["CurrentPrice"].Value = ValueConverter.ToDouble(Helpers.GetPriceFromRecord(code, side));
@@ -313,7 +314,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
         catch (System.Exception)
         {
         }
-        double sss = CultureStrings.IsNumeric(result) ? Convert.ToDouble(result) : 0;
+        double sss = CultureStrings.IsNumeric(result) ? Convert.ToDouble(result, enUS) : 0;
         return sss;
     }
     private void refreshTimer_Tick(object sender, EventArgs e)
