@@ -114,6 +114,128 @@ namespace TeltaLio.Tests
             ProgramFixture.WaitFor(() => program.Run(() => Rows(program.Session.ordersView).All(row => Convert.ToString(Cell(row, "CustormTicket")) != ticket)), "the position to leave Trades", 20);
         }
 
+        private string[] Tickets()
+        {
+            return program.Run(() => Rows(program.Session.ordersView).Select(row => Convert.ToString(Cell(row, "CustormTicket"))).ToArray());
+        }
+
+        /// <summary>Waits for a ticket in Trades that was not there before and returns it.</summary>
+        private string NewTicket(string[] before, string what)
+        {
+            string ticket = null;
+            ProgramFixture.WaitFor(() => (ticket = Tickets().Except(before).FirstOrDefault()) != null, what, 20);
+            return ticket;
+        }
+
+        /// <summary>Places a market order for GC from the order form and returns the ticket of its new row in Trades.</summary>
+        private string MarketOrder(string button, int quantity)
+        {
+            string[] before = Tickets();
+            program.Click("OnPlaceOrderClick");
+            var form = program.WaitForForm<OrderEntryForm2>(f => ProgramFixture.Field<Label>(f, "askPriceLabel").Text.Any(char.IsDigit));
+            program.Run(() =>
+            {
+                ProgramFixture.Field<NumericUpDown>(form, "marketQuantityUpDown").Value = quantity;
+                ProgramFixture.Field<Button>(form, button).PerformClick();
+            });
+            Confirmation(t => t.Contains("filled"));
+            return NewTicket(before, "the new position");
+        }
+
+        [Fact]
+        public void BuyAndSellOnOneSymbolKeepTheirOwnPricesThroughTheRefresh()
+        {
+            string buy = MarketOrder("buyButton", 1);
+            string sell = MarketOrder("sellButton", 1);
+            Func<string, object> price = ticket => Cell(Rows(program.Session.ordersView).First(row => Convert.ToString(Cell(row, "CustormTicket")) == ticket), "Pnico Margin ($)");
+            program.Run(() => Array.ForEach(Rows(program.Session.ordersView), row => row.Cells["Pnico Margin ($)"].Value = null));
+
+            ProgramFixture.WaitFor(() => program.Run(() => price(buy) != null && price(sell) != null), "the refresh", 20);
+
+            // a buy closes at the bid, a sell at the ask
+            Assert.True(program.Run(() => Convert.ToDecimal(price(sell)) > Convert.ToDecimal(price(buy))));
+        }
+
+        [Fact]
+        public void PositionOfMoreThanAHundredLotsClosesWholeFromTheCloseForm()
+        {
+            string ticket = MarketOrder("buyButton", 150);
+
+            GridCommand(ticket, "closePositionMenuItem");
+            var close = program.WaitForForm<OrderEntryForm>();
+            program.Run(() => ProgramFixture.Field<Button>(close, "okButton").PerformClick());
+
+            Assert.Contains("Sell 150 GC", Confirmation(t => t.Contains("filled")));
+        }
+
+        [Fact]
+        public void GridMenusOfAPendingBuyWithOnlyATakeProfit()
+        {
+            string[] before = Tickets();
+            program.Click("OnPlaceOrderClick");
+            var form = program.WaitForForm<OrderEntryForm2>(f => ProgramFixture.Field<Label>(f, "askPriceLabel").Text.Any(char.IsDigit));
+            program.Run(() => form.orderTabs.SelectedIndex = 1);
+            var ask = ProgramFixture.Field<NumericUpDown>(form, "limitAskUpDown");
+            ProgramFixture.WaitFor(() => program.Run(() => ask.Value) > 0, "the limit prices");
+            program.Run(() =>
+            {
+                ProgramFixture.Field<NumericUpDown>(form, "limitPriceUpDown").Value = ask.Value - 100;
+                ProgramFixture.Field<NumericUpDown>(form, "takeProfitUpDown").Value = ask.Value;
+                ProgramFixture.Field<Button>(form, "acceptButton").PerformClick();
+            });
+            Confirmation(t => t.Length > 0);
+            string ticket = NewTicket(before, "the pending order in Trades");
+            var orders = ProgramFixture.Field<DataGridView>(program.Session.ordersView3, "ordersGrid");
+            ProgramFixture.WaitFor(() => program.Run(() => orders.Rows.Count) > 0, "the orders in Orders", 20);
+            var grid = ProgramFixture.Field<DataGridView>(program.Session.ordersView, "OrdersGrid");
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var rightClick = new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0); // on the column headers, not on a row
+
+            bool[] enabled = program.Run(() =>
+            {
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    row.Selected = Convert.ToString(Cell(row, "CustormTicket")) == ticket;
+                }
+                typeof(OrdersView).GetMethod("OnGridMouseUp", flags).Invoke(program.Session.ordersView, new object[] { grid, rightClick });
+                return new[] { "takeProfitMenuItem", "stopLossMenuItem" }.Select(item => ProgramFixture.Field<ToolStripMenuItem>(program.Session.ordersView, item).Enabled).ToArray();
+            });
+            Assert.Equal(new[] { true, false }, enabled);
+
+            // with no row selected, a right-click beside the rows opens the menus as they are
+            program.Run(() =>
+            {
+                grid.ClearSelection();
+                typeof(OrdersView).GetMethod("OnGridMouseUp", flags).Invoke(program.Session.ordersView, new object[] { grid, rightClick });
+                orders.ClearSelection();
+                typeof(OrdersView3).GetMethod("ordersGrid_MouseUp", flags).Invoke(program.Session.ordersView3, new object[] { orders, rightClick });
+            });
+
+            // Modify asks the price of the order's own side: the ask for a buy
+            GridCommand(ticket, "modifyMenuItem");
+            var modify = program.WaitForForm<OrderEntryForm>();
+            var price = ProgramFixture.Field<NumericUpDown>(modify, "priceNumeric");
+            ProgramFixture.WaitFor(() => Math.Abs(program.Run(() => price.Value) - (decimal)Helpers.GetPriceFromRecord("GC", BuySell.Buy)) < 0.005m, "the ask in the modify form", 20);
+            program.Run(() => ProgramFixture.Field<Button>(modify, "cancelButton").PerformClick());
+        }
+
+        [Fact]
+        public void OrderUpdateAddsAnUnknownTicketOnceAndThenUpdatesItsRow()
+        {
+            var view = program.Session.ordersView;
+            object[] cells = program.Run(() =>
+            {
+                view.UpdateOrderRow("990001", OrdersView.OrderEnums.OrderStatus.Pending, "demo", DateTime.Now, OrdersView.OrderEnums.OrderCategory.Buy, 2, 2500.5,
+                    OrdersView.OrderRecord.RecordKind.Normal, OrdersView.OrderRecord.RecordSide.Buy, 0);
+                view.UpdateOrderRow("990001", OrdersView.OrderEnums.OrderStatus.Filled, string.Empty, DateTime.MinValue, OrdersView.OrderEnums.OrderCategory.None, 0, 2501.25,
+                    OrdersView.OrderRecord.RecordKind.Normal, OrdersView.OrderRecord.RecordSide.Buy, 0);
+                return Rows(view).Where(row => Convert.ToString(Cell(row, "CustormTicket")) == "990001")
+                    .SelectMany(row => new[] { Cell(row, "Login"), Cell(row, "Quantity"), Cell(row, "OrderType"), Cell(row, "Date"), Cell(row, "Notes") }).ToArray();
+            });
+
+            Assert.Equal(new object[] { "demo", "Buy", 2, 2501.25, "Filled" }, cells);
+        }
+
         [Fact]
         public void PositionClosedInTwoPartsMovesFromTradesToClosed()
         {

@@ -92,6 +92,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         }
         var timerOrders = new System.Timers.Timer(3000);
         timerOrders.Elapsed += new System.Timers.ElapsedEventHandler(this.OnOrdersTimerElapsed);
+        this.components.Add(timerOrders);
         timerOrders.Enabled = true;
     }
 
@@ -418,7 +419,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     }
     private void OnGridMouseUp(object sender, MouseEventArgs e)
     {
-        if (e.Button == MouseButtons.Right && this.OrdersGrid.RowCount > 0)
+        if (e.Button == MouseButtons.Right && this.OrdersGrid.SelectedRows.Count > 0)
         {
             DataGridView.HitTestInfo hitTestInfo = OrdersGrid.HitTest(e.X, e.Y);
             if (hitTestInfo.Type == DataGridViewHitTestType.Cell)
@@ -431,7 +432,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                 selectedSymbol = OrdersGrid.SelectedRows[0].Cells["last"].Value.ToString();
             }
             OpenChartMenuItem.Enabled = true;
-            if (decimal.Parse(OrdersGrid.SelectedRows[0].Cells["Order"].Value.ToString()) <= 0)
+            if (decimal.Parse(OrdersGrid.SelectedRows[0].Cells["Position"].Value.ToString()) <= 0)
             {
                 takeProfitMenuItem.Enabled = false;
             }
@@ -439,7 +440,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
             {
                 takeProfitMenuItem.Enabled = true;
             }
-            if (decimal.Parse(OrdersGrid.SelectedRows[0].Cells["Position"].Value.ToString()) <= 0)
+            if (decimal.Parse(OrdersGrid.SelectedRows[0].Cells["Order"].Value.ToString()) <= 0)
             {
                 stopLossMenuItem.Enabled = false;
             }
@@ -582,6 +583,8 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         orders.Columns.Add(item);
         item = new DataColumn("Commission");
         orders.Columns.Add(item);
+        item = new DataColumn("CustormTicket");
+        orders.Columns.Add(item);
 
         try
         {
@@ -637,6 +640,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         row["Swap"] = Swap;
                         row["PNL"] = Pnl;
                         row["Commission"] = Commission;
+                        row["CustormTicket"] = singleOrder[2];
                         orders.Rows.Add(row);
                     }
                 }
@@ -658,7 +662,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         foreach (DataGridViewRow row in this.OrdersGrid.Rows)
         {
-            OrderEnums.OrderStatus status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderStatus"].Value));
+            OrderEnums.OrderStatus status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["Notes"].Value));
 
             if (!(((status == OrderEnums.OrderStatus.Active) || (status == OrderEnums.OrderStatus.Restore)) || (status == OrderEnums.OrderStatus.Filled)))
             {
@@ -669,17 +673,17 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                 if (pnl > 0.0)
                 {
                     row.Cells["PNL"].Style.ForeColor = Color.Green;
-                    row.Cells["PNLText"].Style.ForeColor = Color.Green;
+                    row.Cells["SwapCredit"].Style.ForeColor = Color.Green;
                 }
                 else if (pnl < 0.0)
                 {
                     row.Cells["PNL"].Style.ForeColor = Color.Red;
-                    row.Cells["PNLText"].Style.ForeColor = Color.Red;
+                    row.Cells["SwapCredit"].Style.ForeColor = Color.Red;
                 }
                 else
                 {
                     row.Cells["PNL"].Style.ForeColor = Color.DarkBlue;
-                    row.Cells["PNLText"].Style.ForeColor = Color.DarkBlue;
+                    row.Cells["SwapCredit"].Style.ForeColor = Color.DarkBlue;
                 }
             }
         }
@@ -712,7 +716,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             string sL1 = Convert.ToString(row.Cells["last"].Value);
             BuySell sell = row.Cells["Quantity"].Value.ToString() == "Buy" ? BuySell.Asked : BuySell.Bid;
-            OrderEnums.OrderStatus status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["OrderStatus"].Value));
+            OrderEnums.OrderStatus status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["Notes"].Value));
             if (status != OrderEnums.OrderStatus.Pending && status != OrderEnums.OrderStatus.Active)
             {
                 row.Cells["Pnico Margin ($)"].Value = ValueConverter.ToDouble(Helpers.GetPriceFromRecord(sL1, sell));
@@ -739,7 +743,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         catch (Exception)
         {
         }
-        double num = CultureStrings.IsNumeric(item) ? Convert.ToDouble(item) : 0.0;
+        double num = CultureStrings.IsNumeric(item) ? Convert.ToDouble(item, ci) : 0.0;
         return num;
     }
 
@@ -835,10 +839,10 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                 DataTable table = this.BuildOrdersTable("", "");
                 for (int i = 0; i <= (this.OrdersGrid.Rows.Count - 1); i++)
                 {
-                    string str = Convert.ToString(this.OrdersGrid.Rows[i].Cells["symbol"].Value);
+                    string str = Convert.ToString(this.OrdersGrid.Rows[i].Cells["CustormTicket"].Value);
                     for (int j = 0; j < table.Rows.Count; j++)
                     {
-                        if (str == Convert.ToString(table.Rows[j]["symbol"]))
+                        if (str == Convert.ToString(table.Rows[j]["CustormTicket"]))
                         {
                             this.OrdersGrid.Rows[i].Cells["Pnico Margin ($)"].Value = table.Rows[j]["PNL"];
                             this.OrdersGrid.Rows[i].Cells["SwapCredit"].Value = table.Rows[j]["Commission"];
@@ -910,7 +914,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
             {
                 if (status != OrderEnums.OrderStatus.None)
                 {
-                    OrdersGrid.Rows[i].Cells["OrderStatus"].Value = OrderEnums.ToText(status);
+                    OrdersGrid.Rows[i].Cells["Notes"].Value = OrderEnums.ToText(status);
                 }
                 if (login != string.Empty)
                 {
@@ -936,7 +940,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         }
         try
         {
-            this.OrdersGrid.Rows.Add(new object[] { positionId, OrderEnums.ToText(status), str, date, login, OrderEnums.ToText(kind), quantity, price });
+            this.OrdersGrid.Rows.Add(new object[] { string.Empty, login, positionId, date, string.Empty, OrderEnums.ToText(kind), quantity, price, 0, 0, 0, 0, 0, 0, OrderEnums.ToText(status) });
             switch (kind)
             {
                 case OrderEnums.OrderCategory.Buy:
