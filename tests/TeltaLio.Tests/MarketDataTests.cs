@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using M4.DataServer;
 using Xunit;
 
@@ -66,6 +67,30 @@ namespace TeltaLio.Tests
             ProgramFixture.WaitFor(() => (weekly = program.Run(() => program.Documents.ActiveDocument.Client as StockChartPanel)) != chart && weekly != null && weekly.Context.period == Periodicity.Weekly, "the weekly chart");
             Assert.Equal("BRN", weekly.Context.source.Symbol);
             ProgramFixture.WaitFor(() => program.Run(() => ProgramFixture.Chart(weekly).RecordCount) == FeedCloses("BRN", Periodicity.Weekly, 1, 200).Length, "the weekly bars");
+        }
+
+        [Fact]
+        public void TickerReloadsItsQuotesAndSplitsEachPriceIntoWholeAndPips()
+        {
+            program.Click("OnTickerClick");
+            ProgramFixture.WaitFor(() => program.Run(() => program.Session.Ticker != null && program.Session.Ticker.Tiles.Count > 0), "the ticker tiles");
+            TickerPanel ticker = program.Run(() => program.Session.Ticker);
+            Func<QuoteTile, string> shown = tile => string.Join("|", new[] { "AskWhole", "AskFraction", "BidWhole", "BidFraction" }.Select(name => ProgramFixture.Field<Label>(tile, name).Text));
+
+            var result = program.Run(() =>
+            {
+                var rows = ticker.Tiles.Select(tile => new MarketDataView.QuoteRow { Symbol = ProgramFixture.Field<Label>(tile, "SymbolLabel").Text, AskPrice = 5m, BidPrice = 143.76m, High = 150m, Low = 140m }).ToList();
+                ticker.SetQuotes(rows);
+                string symbol = rows[0].Symbol;
+                string loaded = shown(ticker.FindTile(symbol));
+                ticker.UpdateTick(symbol, new Tick { Symbol = new AlertData { Symbol = symbol }, Sell = 2585.057, Buy = 2585.1, High = 2590, Low = 2580 });
+                return (rows: rows.Count, tiles: ticker.Tiles.Count, controls: ticker.Controls.Count, loaded, ticked: shown(ticker.FindTile(symbol)));
+            });
+
+            Assert.Equal(result.rows, result.tiles);
+            Assert.Equal(result.rows, result.controls);
+            Assert.Equal("5 00|00|143 76|00", result.loaded);
+            Assert.Equal("2585 05|70|2585 10|00", result.ticked);
         }
     }
 }

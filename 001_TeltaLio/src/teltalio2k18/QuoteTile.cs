@@ -60,14 +60,14 @@ public sealed class QuoteTile : UserControl
     {
         this.InitializeComponent();
         this.SymbolLabel.Text = row.Symbol;
-        string text = row.AskPrice.ToString();
+        string text = row.AskPrice.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
         string st = text.Substring(text.Length - 2);
         string str = text.Substring(0, text.Length - 2);
         this.AskWhole.Text = str.Replace('.', ' ');
         this.AskFraction.Text = st.Replace('.', ' ');
         this.AskVolume.Text = row.Low.ToString();
 
-        string text2 = row.BidPrice.ToString();
+        string text2 = row.BidPrice.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
         string st2 = text2.Substring(text2.Length - 2);
         string str2 = text2.Substring(0, text2.Length - 2);
 
@@ -402,12 +402,12 @@ public sealed class QuoteTile : UserControl
     }
     public int GetAskVolume()
     {
-        int result = Convert.ToInt32(this.AskVolume.Text);
+        int result = Convert.ToInt32(Convert.ToDouble(this.AskVolume.Text));
         return result;
     }
     public int GetBidVolume()
     {
-        int result = Convert.ToInt32(this.BidVolume.Text);
+        int result = Convert.ToInt32(Convert.ToDouble(this.BidVolume.Text));
         return result;
     }
 
@@ -452,7 +452,7 @@ public sealed class QuoteTile : UserControl
         }
 
 
-        string symb = Convert.ToString(R);
+        string symb = R.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
         string left = symb.Substring(symb.Length - 2);
         string text = symb.Substring(0, symb.Length - 2);
 
@@ -501,7 +501,7 @@ public sealed class QuoteTile : UserControl
                 }
             }
         }
-        string symbol = System.Convert.ToString(R);
+        string symbol = R.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
         string left = symbol.Substring(symbol.Length - 2);
         string text = symbol.Substring(0, symbol.Length - 2);
 

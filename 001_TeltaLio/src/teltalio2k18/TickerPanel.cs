@@ -50,8 +50,9 @@ public sealed class TickerPanel : UserControl
 
         for (; nc < this.Tiles.Count; nc++)
         {
-            this.Tiles[nc] = null;
+            this.Tiles[nc].Dispose();
         }
+        this.Tiles.Clear();
 
 
 
@@ -78,8 +79,9 @@ public sealed class TickerPanel : UserControl
 
         for (; nc < this.Tiles.Count; nc++)
         {
-            this.Tiles[nc] = null;
+            this.Tiles[nc].Dispose();
         }
+        this.Tiles.Clear();
 
 
 
