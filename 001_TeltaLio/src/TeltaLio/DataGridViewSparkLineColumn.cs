@@ -22,11 +22,12 @@ public sealed class MaxValueColumn2 : DataGridViewTextBoxColumn
     /// </summary>
     public void UpdateMaxValue()
     {
-        int columnIndex = this.DisplayIndex;
+        int columnIndex = this.Index;
+        MaxValue = 0;
 
         foreach (DataGridViewRow row in this.DataGridView.Rows)
         {
-            MaxValue = Math.Max(MaxValue, Convert.ToInt64(row.Cells[columnIndex].Value));
+            MaxValue = Math.Max(MaxValue, Convert.ToInt64(CultureStrings.IsDbNull(row.Cells[columnIndex].Value) ? 0 : row.Cells[columnIndex].Value));
         }
     }
 }
@@ -52,12 +53,13 @@ public sealed class SparklineColumn : DataGridViewImageColumn
     /// </summary>
     public void UpdateMaxLevel()
     {
-        int numberColumnIdx = this.DisplayIndex;
+        int numberColumnIdx = this.Index;
+        MaxValue = 0;
         //Cycle through DGV and select largest number
         for (int i = 0; i <= this.DataGridView.Rows.Count - 1; ++i)
         {
             DataGridViewRow r = this.DataGridView.Rows[i];
-            MaxValue = Math.Max(MaxValue, (Int64)r.Cells[numberColumnIdx].Value);
+            MaxValue = Math.Max(MaxValue, Convert.ToInt64(r.Cells[numberColumnIdx].Value));
         }
     }
 }

@@ -18,10 +18,11 @@ namespace M4
         public void RecalculateMax()
         {
 			
-            int icol = DisplayIndex;
+            int icol = Index;
+            this.maxValue = 0;
             foreach (DataGridViewRow row in this.DataGridView.Rows)
             {
-                this.maxValue = (long)Math.Max(this.maxValue, Convert.ToDouble(row.Cells[icol].Value));
+                this.maxValue = (long)Math.Max(this.maxValue, Convert.ToDouble(CultureStrings.IsDbNull(row.Cells[icol].Value) ? 0 : row.Cells[icol].Value));
             }
 
         }
@@ -56,6 +57,7 @@ namespace M4
 
             Image im = AlertManagerControl.CreateThumbnail(iConvalue, bounds.Height - 3);
             g.DrawImage(im, bounds.X + 1, bounds.Y + 1, im.Width, im.Height);
+            im.Dispose();
 
             string s = fformattedValue.ToString();
             SizeF z = g.MeasureString(s, fnt);

@@ -63,7 +63,7 @@ namespace M4
             graphics.FillRectangle(Brushes.Black, cellBounds); // paints the button background
 
             color = this.DataGridView.DefaultCellStyle.ForeColor;
-            if (this.DataGridView.SelectedRows[0].Index == rowIndex)
+            if ((cellState & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected)
                 color = this.DataGridView.RowsDefaultCellStyle.SelectionForeColor;
             pen = new Pen(color);
             Pen pen_border = new Pen(this.DataGridView.GridColor);
