@@ -187,8 +187,11 @@ public sealed class SparklineCell : DataGridViewImageCell
 			//create graphics to paint the bitmap
 			Graphics toDraw = Graphics.FromImage(cachedImage);
 			//paint background image
-			Bitmap currentImage = new Bitmap(ResizeImage(backgroundImage, rect.Width, rect.Height));
-			toDraw.DrawImage(currentImage, 0, 0, currentImage.Width, currentImage.Height);
+			using (Image resized = ResizeImage(backgroundImage, rect.Width, rect.Height))
+			using (Bitmap currentImage = new Bitmap(resized))
+			{
+				toDraw.DrawImage(currentImage, 0, 0, currentImage.Width, currentImage.Height);
+			}
 			//prep to draw
 			toDraw.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			//draw border
@@ -198,6 +201,7 @@ public sealed class SparklineCell : DataGridViewImageCell
 			{
 				int offset = rect.Height / 2 - sparkFont.Height / 2;
 				toDraw.DrawString(" waiting for data...", sparkFont, textBrush, 5, offset);
+				toDraw.Dispose();
 				isPainting = false;
 				return cachedImage;
 			}
@@ -219,11 +223,11 @@ public sealed class SparklineCell : DataGridViewImageCell
 			for (i = 0; i <= samples.Count - 1; i++)
 			{
 				//padding is this qty of pix on each side
-				x = i * ((rect.Width - 20) / samples.Count);
+				x = i * (rect.Width - 20) / samples.Count;
 				//we are padding top and bottom of the cell by 5 units (-10)
 				//then adding 5 to the seek offset
 				//this gives 5 past and 5 before each way
-				y = (int)(((decimal)rect.Height - 10) * Normalize(samples[i], maximum, minimum) + 5);
+				y = (int)(((decimal)rect.Height - 10) * (1 - Normalize(samples[i], maximum, minimum)) + 5);
 				//handle the first one
 				if (lasty == -1)
 				{
@@ -234,6 +238,7 @@ public sealed class SparklineCell : DataGridViewImageCell
 				lastx = x;
 				lasty = y;
 			}
+			toDraw.Dispose();
 			isPainting = false;
 			return cachedImage;
 		}
@@ -297,6 +302,10 @@ public sealed class SparklineCell : DataGridViewImageCell
 		{
 			Value = DrawSparkline(cellBounds);
 		}
+		else
+		{
+			Value = backgroundImage;
+		}
 	}
 	//resizing of image in graphics
 	private Image ResizeImage(Image source, int width, int height)
@@ -322,6 +331,7 @@ public sealed class SparklineCell : DataGridViewImageCell
 		//draw image with new size
 		Rectangle imageRectangle = new Rectangle(0, 0, width, height);
 		resizeGraphics.DrawImage(source, imageRectangle);
+		resizeGraphics.Dispose();
 		Image result = resized;
 		return result;
 	}
