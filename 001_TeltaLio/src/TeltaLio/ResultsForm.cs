@@ -136,7 +136,7 @@ public sealed class ResultsForm : FormBase
                               select P).FirstOrDefault();
             if (VirtualRow != null)
             {
-                VirtualRow.Bid = TickObj.azc;
+                VirtualRow.Bid = TickObj.aza;
                 VirtualRow.Ask = TickObj.azd;
                 VirtualRow.Count = TickObj.aze;
                 VirtualRow.Status = TickObj.azb;

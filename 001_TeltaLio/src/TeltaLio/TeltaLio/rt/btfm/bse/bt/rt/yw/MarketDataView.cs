@@ -47,6 +47,7 @@ public partial class MarketDataView
                 Connect();
             }
         };
+        Disposed += (sender, e) => reconnect.Dispose();
     }
 
     public delegate void TickHandler(string symbol, Tick tick);
@@ -263,6 +264,10 @@ public partial class MarketDataView
         }
         string host = ConfigurationManager.AppSettings["MarketDataHost"];
         string port = ConfigurationManager.AppSettings["MarketDataPort"];
+        if (feed != null)
+        {
+            feed.Dispose();
+        }
         try
         {
             feed = new DataFeedClient(host, int.Parse(port), this);
@@ -458,7 +463,7 @@ public partial class MarketDataView
         {
             handler(quote);
         }
-        TickEventArgs args = new TickEventArgs { azc = quote.ayc, azd = tick.Sell, aze = quote.ayj, azb = quote.ayg };
+        TickEventArgs args = new TickEventArgs { azc = quote.ayc, aza = tick.Buy, azd = tick.Sell, aze = quote.ayj, azb = quote.ayg };
         foreach (Action<TickEventArgs> handler in tickEventHandlers.ToArray())
         {
             handler(args);
@@ -518,11 +523,12 @@ public partial class MarketDataView
     }
 
     /// <summary>
-    /// A tick for a row of ResultsForm: row id, ask, volume (count) and direction (status).
+    /// A tick for a row of ResultsForm: row id, bid, ask, volume (count) and direction (status).
     /// </summary>
     public sealed class TickEventArgs : EventArgs
     {
         public int azc;
+        public double aza;
         public double azd;
         public int aze;
         public string azb;
