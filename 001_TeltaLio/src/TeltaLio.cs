@@ -864,6 +864,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         catch (Exception)
         {
             MessageBox.Show(StringTable.DecodeString(-1737400321), StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            IsLoading = false;
             ((System.Windows.Forms.Control)AddButton).Enabled = true;
             ((System.Windows.Forms.Control)SaveButton).Enabled = true;
             ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
@@ -871,8 +872,12 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         }
 
         string[] parts = data.Split(new[] { CultureStrings.IntToChar(134) });
-        if (parts.Length < 4)
+        if (parts.Length < 5)
         {
+            IsLoading = false;
+            ((System.Windows.Forms.Control)AddButton).Enabled = true;
+            ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+            ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
             return;
         }
 

@@ -40,6 +40,14 @@ namespace TeltaLio.Tests
             return program.Run(() => ProgramFixture.Field<NComboBox>(panel, "scriptList").Items.Cast<object>().Select(item => item.ToString()).ToArray());
         }
 
+        // What the TradeScript engine does when an alert's script becomes true (the stand-in evaluates no script).
+        internal static void Raise(object alert, string name)
+        {
+            var handlers = (Delegate)typeof(AlertClass).GetField("Alert", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(alert);
+            Assert.NotNull(handlers);
+            handlers.DynamicInvoke("USDJPY", name);
+        }
+
         [Fact]
         public void AlertScriptIsSavedListedLoadedAndFedTheChartsBars()
         {
@@ -80,6 +88,33 @@ namespace TeltaLio.Tests
             Assert.Equal("USDJPY", program.Run(() => ProgramFixture.Chart(chart).Symbol));
             ProgramFixture.WaitFor(() => program.Run(() => alert.RecordCount) >= ProgramFixture.Chart(chart).RecordCount, "the chart's bars in the alert");
             Assert.Equal("CLOSE > OPEN", program.Run(() => alert.AlertScript));
+
+            // a poll of the chart appends no bar that the alerts already hold, and the buy script's alert shows in the grid
+            var poll = typeof(AlertScriptPanel).GetMethod("PollTimer_Tick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            Assert.True(program.Run(() =>
+            {
+                poll.Invoke(loaded, new object[] { null, EventArgs.Empty });
+                return alert.RecordCount == ProgramFixture.Chart(chart).RecordCount;
+            }));
+            program.Run(() => Raise(alert, "Buy Script"));
+            Assert.Equal("Buy Alert", program.Run(() => ProgramFixture.Field<DataGridView>(loaded, "signalGrid").Rows.Cast<DataGridViewRow>().Last().Cells[1].Value));
+        }
+
+        [Fact]
+        public void AlertScriptOfEightFieldsIsLoaded()
+        {
+            string name = "Eight " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string separator = CultureStrings.IntToChar(134).ToString();
+            new M4.modulusfe.platform.Service().SetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, "AlertScripts.Script." + name,
+                string.Join(separator, new AlertData { Symbol = "GC" }.ToText(), "Day", "1", "100", "CLOSE > OPEN", "CLOSE < OPEN", "", ""));
+            var panel = OpenDocument<AlertScriptPanel>("OnAlertScriptClick");
+            var list = ProgramFixture.Field<NComboBox>(panel, "scriptList");
+            int index = Array.IndexOf(ScriptNames(panel), name);
+            program.Run(() => list.SelectedIndex = index);
+
+            Assert.Equal("CLOSE < OPEN", program.Run(() => ProgramFixture.Field<NTextBox>(panel, "secondScriptBox").Text));
+            Assert.False(program.Run(() => ProgramFixture.Field<NCheckBox>(panel, "enableCheckBox").Checked));
+            Assert.True(program.Run(() => list.Enabled && ProgramFixture.Field<Control>(panel, "saveButton").Enabled));
         }
 
         [Fact]
@@ -127,6 +162,19 @@ namespace TeltaLio.Tests
             var chartSettings = program.WaitForForm<ChartSettingsDialog>();
             Assert.Equal(ticker, program.Run(() => ProgramFixture.Field<TextBox>(chartSettings, "SymbolTextBox").Text));
             program.Run(() => chartSettings.DialogResult = DialogResult.Cancel);
+        }
+
+        [Fact]
+        public void ScanOfAShortRecordLeavesTheManagerUsable()
+        {
+            string name = "Short " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            new M4.modulusfe.platform.Service().SetUserData(TradingSession.ServerName, TradingSession.UserName, TradingSession.Repository, "AlertManager.Scan." + name, "GC");
+            var manager = OpenDocument<AlertManagerControl>("OnAlertManagerClick");
+            var list = ProgramFixture.Field<NComboBox>(manager, "SymbolCombo");
+            ProgramFixture.WaitFor(() => program.Run(() => list.FindStringExact(name)) >= 0, "the stored scan in the list");
+            program.Run(() => list.SelectedIndex = list.FindStringExact(name));
+
+            Assert.True(program.Run(() => list.Enabled && ProgramFixture.Field<Control>(manager, "AddButton").Enabled && ProgramFixture.Field<Control>(manager, "SaveButton").Enabled));
         }
 
         private static ToggleImageButtonCell Master(AlertManagerControl manager, string ticker)

@@ -34,7 +34,7 @@ public sealed class AlertScriptPanel : UserControl
 
 	private static DateTime lastSellLog;
 
-	private static int lastRecordCount;
+	private int lastRecordCount;
 
 	private EditableView tradeView;
 
@@ -129,10 +129,10 @@ public sealed class AlertScriptPanel : UserControl
 		InitializeComponent();
 		marketView = monitor;
 		service = new Service();
-		palert0 = CreateAlert();
-		palert1 = CreateAlert();
-		palert2 = CreateAlert();
-		palert3 = CreateAlert();
+		palert0 = CreateAlert(new AlertEventHandler(OnBuySignal));
+		palert1 = CreateAlert(new AlertEventHandler(OnSellSignal));
+		palert2 = CreateAlert(new AlertEventHandler(OnBuyToSellSignal));
+		palert3 = CreateAlert(new AlertEventHandler(OnSellToBuySignal));
 		HistoryPeriodicity[] periods = new HistoryPeriodicity[4] { HistoryPeriodicity.h1Minute, HistoryPeriodicity.h1Hour, HistoryPeriodicity.h1Day, HistoryPeriodicity.h1Week };
 		for (int index = 0; index < periods.Length && index < periodicityCombo.Items.Count; index++)
 		{
@@ -148,10 +148,11 @@ public sealed class AlertScriptPanel : UserControl
 		LoadScriptList();
 	}
 
-	private static Alert CreateAlert()
+	private static Alert CreateAlert(AlertEventHandler handler)
 	{
 		Alert alert = new AlertClass();
 		((IAlert)alert).License = StringTable.DecodeString(-1737398982);
+		((IAlert)alert).Alert += handler;
 		return alert;
 	}
 
@@ -356,8 +357,8 @@ public sealed class AlertScriptPanel : UserControl
 				secondScriptBox.Text = array[5];
 				thirdScriptBox.Text = array[6];
 				fourthScriptBox.Text = array[7];
-				enableCheckBox.Checked = Convert.ToBoolean(array[8]);
-				if (tradeView != null)
+				enableCheckBox.Checked = array.Length > 8 && Convert.ToBoolean(array[8]);
+				if (tradeView != null && array.Length > 9)
 				{
 					tradeView.FromText(array[9]);
 				}
@@ -1178,6 +1179,7 @@ public sealed class AlertScriptPanel : UserControl
 				((IAlert)palert2).AlertScript = thirdScriptBox.Text;
 				((IAlert)palert3).AlertName = StringTable.DecodeString(-1737396532);
 				((IAlert)palert3).AlertScript = fourthScriptBox.Text;
+				lastRecordCount = bars.Length;
 				pollTimer.Enabled = true;
 				loaded = true;
 			}

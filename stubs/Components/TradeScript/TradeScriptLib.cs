@@ -1,7 +1,7 @@
 // Stand-in for TradeScriptLib, the TradeScript script engine (ModulusFE) behind alerts and expert advisors;
 // not rebuilt. Validate only checks that a script is there and that its parentheses and quotes balance.
 // Alert keeps its bar records as the callers expect (1-based, Julian dates as the chart's), but does not
-// evaluate its script, so it never raises an alert.
+// evaluate its script, so it never raises its Alert event.
 using System.Collections.Generic;
 
 namespace TradeScriptLib
@@ -69,8 +69,12 @@ namespace TradeScriptLib
         }
     }
 
+    // an alert's script has become true: the symbol and the alert's name
+    public delegate void AlertEventHandler(string symbol, string alertName);
+
     public interface IAlert
     {
+        event AlertEventHandler Alert;
         string License { set; }
         string AlertName { get; set; }
         string AlertScript { get; set; }
@@ -103,6 +107,8 @@ namespace TradeScriptLib
 
         private readonly List<Record> records = new List<Record>();
         private string script = string.Empty;
+
+        public event AlertEventHandler Alert;
 
         public string License { set { } }
 

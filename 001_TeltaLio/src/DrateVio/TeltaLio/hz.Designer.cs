@@ -83,7 +83,7 @@ public sealed class ExpertAdvisorListForm : NForm
         this._cancelButton.Name = "_cancelButton";
         this._cancelButton.Size = new System.Drawing.Size(0x4b, 0x17);
         this._cancelButton.TabIndex = 2;
-        this._cancelButton.Text = "Cancel";
+        this._cancelButton.Text = "OK";
         this._cancelButton.UseVisualStyleBackColor = false;
         this._cancelButton.Click += new EventHandler(this.OnUpdatePortfolio);
         this._listBox.Location = new System.Drawing.Point(12, 14);
@@ -326,8 +326,8 @@ public sealed class ExpertAdvisorListForm : NForm
         detailsForm.ShowDialog(this);
         TradingSession.Instance.LoadAdvisors();
         this._storeList = TradingSession.Instance.Advisors;
-        PopulateListBox();
         SaveSelection();
+        PopulateListBox();
         this._previewRichTextLabel.Text = string.Empty;
         this._previewThumbnail.Visible = false;
         this._StepUpdate.Visible = false;

@@ -304,14 +304,14 @@ public sealed class ScanSettingsForm : NForm
             return false;
         }
 
-        if (!uint.TryParse(this.BarsTextBox.Text, out val))
+        if (!uint.TryParse(this.BarsTextBox.Text, out val) || val > 250)
         {
             this.BarsTextBox.SelectAll();
             this.BarsTextBox.Focus();
             MessageBox.Show("请输入一个0到250的数字。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return false;
         }
-        if (!uint.TryParse(this.IntervalTextBox.Text, out val))
+        if (!uint.TryParse(this.IntervalTextBox.Text, out val) || val > 1000)
         {
             this.IntervalTextBox.SelectAll();
             this.IntervalTextBox.Focus();

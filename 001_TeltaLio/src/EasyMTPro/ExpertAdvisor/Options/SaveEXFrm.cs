@@ -378,7 +378,7 @@ public sealed class ExpertDetailsForm : NForm
         ((System.Windows.Forms.Control)(this.nEntryContainer1)).Size = new System.Drawing.Size(442, 85);
         ((Nevron.UI.WinForm.Controls.NDecorator)(this.nEntryContainer1)).StrokeInfo.Rounding = 5;
         this.nEntryContainer1.TabIndex = 5;
-        ((System.Windows.Forms.Control)(this.nEntryContainer1)).Text = "Description:";
+        ((System.Windows.Forms.Control)(this.nEntryContainer1)).Text = "Buy Script:";
         // 
         // BuyScriptTextBox
         // 
@@ -401,7 +401,7 @@ public sealed class ExpertDetailsForm : NForm
         ((System.Windows.Forms.Control)(this.nEntryContainer2)).Size = new System.Drawing.Size(442, 85);
         ((Nevron.UI.WinForm.Controls.NDecorator)(this.nEntryContainer2)).StrokeInfo.Rounding = 5;
         this.nEntryContainer2.TabIndex = 6;
-        ((System.Windows.Forms.Control)(this.nEntryContainer2)).Text = "Message:";
+        ((System.Windows.Forms.Control)(this.nEntryContainer2)).Text = "Sell Script:";
         // 
         // SellScriptTextBox
         // 

@@ -128,8 +128,8 @@ internal sealed partial class AlertTracker : AdvisorBase
         }
         if (longAlert == null)
         {
-            longAlert = CreateAlert(advisor.Name, advisor.BuyScript, bars, end);
-            shortAlert = CreateAlert(advisor.Name, advisor.SellScript, bars, end);
+            longAlert = CreateAlert(advisor.Name, advisor.BuyScript, bars, end, new TradeScriptLib.AlertEventHandler(OnLongAlert));
+            shortAlert = CreateAlert(advisor.Name, advisor.SellScript, bars, end, new TradeScriptLib.AlertEventHandler(OnShortAlert));
         }
         else
         {
@@ -138,10 +138,11 @@ internal sealed partial class AlertTracker : AdvisorBase
         }
     }
 
-    private static TradeScriptLib.Alert CreateAlert(string name, string script, M4.DataServer.Bar[] bars, int end)
+    private static TradeScriptLib.Alert CreateAlert(string name, string script, M4.DataServer.Bar[] bars, int end, TradeScriptLib.AlertEventHandler handler)
     {
         TradeScriptLib.Alert alert = new TradeScriptLib.AlertClass();
         alert.License = StringTable.DecodeString(-1737398982);
+        alert.Alert += handler;
         for (int index = 0; index < end; index++)
         {
             M4.DataServer.Bar bar = bars[index];

@@ -34,11 +34,11 @@ public sealed class SortColumnComparer : IComparer
 
         if (pSortOrder == SortOrder.Ascending)
         {
-            return -compareResult;
+            return compareResult;
         }
         else if (pSortOrder == SortOrder.Descending)
         {
-            return compareResult;
+            return -compareResult;
         }
         else
         {
