@@ -179,6 +179,52 @@ namespace TeltaLio.Tests
         }
 
         [Fact]
+        public void TicksMoveTheLastBarOfWeeklyAndMonthlyCharts()
+        {
+            foreach (var chart in new[] { program.Open("BRN", Periodicity.Weekly, 2, 30), program.Open("GC", Periodicity.Monthly, 1, 30) })
+            {
+                string close = chart.Context.source.Symbol + ".close";
+                int count = OnChart(chart, c => c.RecordCount);
+                double last = OnChart(chart, c => c.GetValue(close, c.RecordCount));
+                ProgramFixture.WaitFor(() => OnChart(chart, c => c.GetValue(close, c.RecordCount)) != last, "a tick on the " + chart.Context.period + " chart", 20);
+                // the feed's clock stays in the week and month of the last bar
+                Assert.Equal(count, OnChart(chart, c => c.RecordCount));
+            }
+        }
+
+        [Fact]
+        public void TicksAndBarsReachAChartBesideASeriesWithNoBars()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            var monitor = ProgramFixture.Field<MarketDataView>(program.Session, "monitor");
+            Func<double> lastClose = () => ProgramFixture.Chart(chart).GetValue("USDJPY.close", ProgramFixture.Chart(chart).RecordCount);
+            DateTime day = OnChart(chart, c => DateTime.Parse(c.FromJulianDate(c.GetJDate("USDJPY.close", c.RecordCount))));
+            program.Run(() => monitor.AddSeries("USDJPY", chart, Periodicity.Weekly, 1));
+            try
+            {
+                var tick = program.Run(() =>
+                {
+                    double price = Math.Round(lastClose() * 1.001, 3);
+                    monitor.AggregateTick("USDJPY", day, price, 0, false, true);
+                    return new[] { price, lastClose() };
+                });
+                Assert.Equal(tick[0], tick[1]);
+
+                var bar = program.Run(() =>
+                {
+                    double price = Math.Round(lastClose() * 0.999, 3);
+                    monitor.AggregateBar("USDJPY", new Bar { Date = day, Open = price, High = price, Low = price, Close = price });
+                    return new[] { price, lastClose() };
+                });
+                Assert.Equal(bar[0], bar[1]);
+            }
+            finally
+            {
+                program.Run(() => monitor.RemoveSeries("USDJPY", chart));
+            }
+        }
+
+        [Fact]
         public void TrendLineIsDrawnAndRemoved()
         {
             var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);

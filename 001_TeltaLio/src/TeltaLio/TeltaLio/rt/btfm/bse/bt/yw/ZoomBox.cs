@@ -37,7 +37,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
             DateTime newDate = DateTime.MaxValue;
             List<Bar> bars = seriesList[index].bars;
             if (bars.Count == 0) {
-                return;
+                continue;
             }
 
             double lastClose = bars[bars.Count - 1].Close;
@@ -67,16 +67,16 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                     newDate = lastDate.AddDays((double) ((int) elapsed * seriesList[index].count));
                     break;
                 case M4.DataServer.Periodicity.Weekly:
-                    elapsed = span.TotalDays / 5d;
-                    newDate = lastDate.AddDays((double) ((int) (span.TotalDays / 5d) * seriesList[index].count));
+                    elapsed = span.TotalDays / 7d / seriesList[index].count;
+                    newDate = lastDate.AddDays((double) ((int) elapsed * 7 * seriesList[index].count));
                     break;
                 case M4.DataServer.Periodicity.Monthly:
-                    elapsed = span.TotalDays / 20d;
-                    newDate = lastDate.AddDays((double) ((int) (span.TotalDays / 20d) * seriesList[index].count));
+                    elapsed = ((time.Year - lastDate.Year) * 12 + time.Month - lastDate.Month) / (double) seriesList[index].count;
+                    newDate = lastDate.AddMonths((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Yearly:
-                    elapsed = span.TotalDays / 252d;
-                    newDate = lastDate.AddDays((double) ((int) (span.TotalDays / 252d) * seriesList[index].count));
+                    elapsed = (time.Year - lastDate.Year) / (double) seriesList[index].count;
+                    newDate = lastDate.AddYears((int) elapsed * seriesList[index].count);
                     break;
                 }
             }
@@ -108,7 +108,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
 
         lock (seriesList) {
             for (int index = 0; index < seriesList.Count; index++) {
-                if (seriesList[index].symbol != symbol) {
+                if (seriesList[index].symbol != symbol || seriesList[index].bars.Count == 0) {
                     continue;
                 }
                 if (seriesList[index].source.GetWindowHandle() == IntPtr.Zero) {
@@ -132,6 +132,9 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
             DateTime lastDate = DateTime.MaxValue;
             DateTime newDate = DateTime.MaxValue;
             List<Bar> Bars = seriesList[index].bars;
+            if (Bars.Count == 0) {
+                continue;
+            }
 
             double elapsed = 0d;
             if (Bars.Count > 0) {
@@ -155,16 +158,16 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                     newDate = lastDate.AddDays((double) ((int) elapsed * seriesList[index].count));
                     break;
                 case M4.DataServer.Periodicity.Weekly:
-                    elapsed = span.TotalDays / 5d;
-                    newDate = lastDate.AddDays((double) ((int) (span.TotalDays / 5d) * seriesList[index].count));
+                    elapsed = span.TotalDays / 7d / seriesList[index].count;
+                    newDate = lastDate.AddDays((double) ((int) elapsed * 7 * seriesList[index].count));
                     break;
                 case M4.DataServer.Periodicity.Monthly:
-                    elapsed = span.TotalDays / 20d;
-                    newDate = lastDate.AddDays((double) ((int) (span.TotalDays / 20d) * seriesList[index].count));
+                    elapsed = ((bar.Date.Year - lastDate.Year) * 12 + bar.Date.Month - lastDate.Month) / (double) seriesList[index].count;
+                    newDate = lastDate.AddMonths((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Yearly:
-                    elapsed = span.TotalDays / 252d;
-                    newDate = lastDate.AddDays((double) ((int) (span.TotalDays / 252d) * seriesList[index].count));
+                    elapsed = (bar.Date.Year - lastDate.Year) / (double) seriesList[index].count;
+                    newDate = lastDate.AddYears((int) elapsed * seriesList[index].count);
                     break;
                 }
             }
@@ -201,7 +204,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
 
         lock (seriesList) {
             for (int index = 0; index < seriesList.Count; index++) {
-                if (seriesList[index].symbol != symbol) {
+                if (seriesList[index].symbol != symbol || seriesList[index].bars.Count == 0) {
                     continue;
                 }
                 if (seriesList[index].source.GetWindowHandle() == IntPtr.Zero) {
