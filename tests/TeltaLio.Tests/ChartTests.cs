@@ -225,6 +225,34 @@ namespace TeltaLio.Tests
         }
 
         [Fact]
+        public void GaugeDrawsARangeAndACaptionSetThroughTheirIndex()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            var gauge = ProgramFixture.Field<OverlayChart>(chart, "resultGauge");
+
+            var image = program.Run(() =>
+            {
+                gauge.RangeIndex = 2;
+                gauge.RangeEnabled = true;
+                gauge.RangeColor = System.Drawing.Color.Blue;
+                gauge.RangeStartValue = 0f;
+                gauge.RangeEndValue = 100f;
+                gauge.RangeInnerRadius = 40;
+                gauge.RangeOuterRadius = 60;
+                gauge.CapIndex = 2;
+                gauge.CapText = "Signal";
+                gauge.CapPosition = new System.Drawing.Point(40, 20);
+                var bitmap = new System.Drawing.Bitmap(gauge.Width, gauge.Height);
+                gauge.DrawToBitmap(bitmap, new System.Drawing.Rectangle(System.Drawing.Point.Empty, gauge.Size));
+                return bitmap;
+            });
+
+            // the value 50 lies at 337.5 degrees, the middle of the range's band at a radius of 50
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), image.GetPixel(gauge.Center.X + 46, gauge.Center.Y - 19).ToArgb());
+            Assert.Contains(from x in Enumerable.Range(40, 60) from y in Enumerable.Range(20, 16) select image.GetPixel(x, y), pixel => pixel.GetBrightness() < 0.3f);
+        }
+
+        [Fact]
         public void TrendLineIsDrawnAndRemoved()
         {
             var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);

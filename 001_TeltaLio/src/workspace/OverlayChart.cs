@@ -25,10 +25,10 @@ public sealed class OverlayChart : Control
     public int BaseArcWidth { get; set; } = 2;
     public byte CapIndex { get; set; }
     public Color[] CapColors { get; set; } = new Color[5];
-    public Point CapPosition { get; set; }
+    public Point CapPosition { get { return CapsPositions[CapIndex]; } set { CapsPositions[CapIndex] = value; } }
     public Point[] CapsPositions { get; set; } = new Point[5];
     public string[] CapsTexts { get; set; } = new string[5];
-    public string CapText { get; set; }
+    public string CapText { get { return CapsTexts[CapIndex]; } set { CapsTexts[CapIndex] = value; } }
     public Point Center { get; set; } = new Point(100, 100);
     public float MaxValue { get; set; } = 100f;
     public float MinValue { get; set; }
@@ -38,18 +38,18 @@ public sealed class OverlayChart : Control
     public int NeedleType { get; set; }
     public int NeedleWidth { get; set; } = 2;
     public byte RangeIndex { get; set; }
-    public Color RangeColor { get; set; }
-    public bool RangeEnabled { get; set; }
-    public float RangeEndValue { get; set; }
-    public int RangeInnerRadius { get; set; }
-    public int RangeOuterRadius { get; set; }
+    public Color RangeColor { get { return RangesColors[RangeIndex]; } set { RangesColors[RangeIndex] = value; } }
+    public bool RangeEnabled { get { return RangesEnabled[RangeIndex]; } set { RangesEnabled[RangeIndex] = value; } }
+    public float RangeEndValue { get { return RangesEndValues[RangeIndex]; } set { RangesEndValues[RangeIndex] = value; } }
+    public int RangeInnerRadius { get { return RangesInnerRadii[RangeIndex]; } set { RangesInnerRadii[RangeIndex] = value; } }
+    public int RangeOuterRadius { get { return RangesOuterRadii[RangeIndex]; } set { RangesOuterRadii[RangeIndex] = value; } }
     public Color[] RangesColors { get; set; } = new Color[5];
     public bool[] RangesEnabled { get; set; } = new bool[5];
     public float[] RangesEndValues { get; set; } = new float[5];
     public int[] RangesInnerRadii { get; set; } = new int[5];
     public int[] RangesOuterRadii { get; set; } = new int[5];
     public float[] RangesStartValues { get; set; } = new float[5];
-    public float RangeStartValue { get; set; }
+    public float RangeStartValue { get { return RangesStartValues[RangeIndex]; } set { RangesStartValues[RangeIndex] = value; } }
     public Color ScaleLinesInterColor { get; set; }
     public int ScaleLinesInterInnerRadius { get; set; }
     public int ScaleLinesInterOuterRadius { get; set; }
