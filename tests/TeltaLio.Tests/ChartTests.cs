@@ -179,6 +179,63 @@ namespace TeltaLio.Tests
         }
 
         [Fact]
+        public void RemovedIndicatorIsNotPutBackByAPeriodChange()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            int bare = OnChart(chart, c => c.SeriesCount);
+            program.Run(() => chart.AddIndicator("Simple MA", 0));
+            ProgramFixture.WaitFor(() => program.Run(() => chart.GetIndicatorRecords().Count) == 1, "the indicator");
+            string average = program.Run(() => chart.GetIndicatorRecords()[0].Title);
+
+            // a point of the average's line, on the record where it lies farthest from the prices
+            var at = OnChart(chart, c => Enumerable.Range(c.FirstVisibleRecord + 20, c.LastVisibleRecord - c.FirstVisibleRecord - 20)
+                .OrderByDescending(r => new[] { ".open", ".high", ".low", ".close" }.Min(field => Math.Abs(c.GetValue(average, r) - c.GetValue("USDJPY" + field, r))))
+                .Select(r => new System.Drawing.Point(c.GetXPixel(r - c.FirstVisibleRecord), c.GetYPixel(0, c.GetValue(average, r)))).First());
+            Mouse(chart, "OnMouseDown", MouseButtons.Right, at.X, at.Y);
+            Mouse(chart, "OnMouseUp", MouseButtons.Right, at.X, at.Y);
+            var remove = typeof(StockChartPanel).GetMethod("OnRemoveSeriesClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            program.Session.BeginInvoke((Action)(() => remove.Invoke(chart, new object[] { null, null })));
+            var question = program.WaitForForm<Form>(form => form.Text == StringTable.DecodeString(-1737392679));
+            program.Run(() => question.DialogResult = DialogResult.Yes);
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) == bare, "the removal");
+
+            var weekly = typeof(StockChartPanel).GetMethod("OnOneWeekClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            program.Run(() => weekly.Invoke(chart, new object[] { null, null }));
+            ProgramFixture.WaitFor(() => program.Run(() => chart.Context.period) == Periodicity.Weekly, "the weekly bars");
+            Assert.Equal(bare, OnChart(chart, c => c.SeriesCount));
+        }
+
+        [Fact]
+        public void FailedSaveKeepsTheChangedChartOpen()
+        {
+            var chart = program.Open("YM", Periodicity.Daily, 1, 50);
+            program.Run(() => chart.AddIndicator("Simple Moving Average", 0));
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.Changed), "the change");
+
+            IAsyncResult closing = program.Session.BeginInvoke((Func<bool>)chart.ConfirmSaveChanges);
+            var question = program.WaitForForm<Form>(form => form.Text == StringTable.DecodeString(-1737399646));
+            program.Run(() => question.DialogResult = DialogResult.Yes);
+            // a file name longer than the file system takes
+            program.AnswerFileDialog(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N").PadRight(300, 'x') + ".chart"));
+            var error = program.WaitForForm<Form>(form => form.Text == StringTable.DecodeString(-1737396207));
+            program.Run(() => error.Close());
+
+            Assert.False((bool)program.Session.EndInvoke(closing));
+        }
+
+        [Fact]
+        public void ClosedChartIsDisposed()
+        {
+            var chart = program.Open("GC", Periodicity.Daily, 1, 50);
+            var host = program.Documents.DocumentViewHost;
+            var close = (Action<int>)typeof(Nevron.UI.WinForm.Controls.NTabControl).GetField("CloseRequested", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(host);
+
+            program.Run(() => close(host.SelectedIndex));
+
+            Assert.True(program.Run(() => chart.IsDisposed && !chart.IsHandleCreated));
+        }
+
+        [Fact]
         public void TicksMoveTheLastBarOfWeeklyAndMonthlyCharts()
         {
             foreach (var chart in new[] { program.Open("BRN", Periodicity.Weekly, 2, 30), program.Open("GC", Periodicity.Monthly, 1, 30) })

@@ -154,7 +154,7 @@ public sealed partial class StockChartPanel
             chart.DrawTrendLine(0, Price, 1, Price, chart.RecordCount, penetration.TrendLineName);
             chart.set_ObjectColor(penetration.TrendLineName, (uint)ColorTranslator.ToOle(isLong ? Color.Green : Color.Red));
             chart.AddTrendLineWatch(penetration.TrendLineName, chart.Symbol + StringTable.DecodeString(-1737398546));
-            string text = isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027) + Price;
+            string text = (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + Price;
             chart.AddStaticText(0, text, penetration.LabelName, (uint)ColorTranslator.ToOle(isLong ? Color.Green : Color.Red), false,
                 chart.GetXPixel(chart.LastVisibleRecord - chart.FirstVisibleRecord) - 80, chart.GetYPixel(0, Price) - 14);
             Owner.penetrations.Add(penetration);

@@ -647,6 +647,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             }
             disposed = true;
         }
+        base.Dispose(disposing);
     }
 
     ~StockChartPanel()
@@ -833,7 +834,11 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             StockChart.Symbol = StockChart.Symbol.Substring(0, separatorIndex - 1);
         }
         excel.Visible = true;
-        Excel.Range selection = (Excel.Range)(object)excel.InputBox(StringTable.DecodeString(-1737392454), StringTable.DecodeString(-1737396282), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, 8);
+        Excel.Range selection = excel.InputBox(StringTable.DecodeString(-1737392454), StringTable.DecodeString(-1737396282), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, 8) as Excel.Range;
+        if (selection == null)
+        {
+            return;
+        }
         int firstRow = selection.get_Offset(Type.Missing, Type.Missing).Row;
         int firstColumn = selection.get_Offset(Type.Missing, Type.Missing).Column;
         Excel.Range firstCell = (Excel.Range)(object)sheet.Cells[firstRow, firstColumn];
@@ -1453,6 +1458,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         DialogResult result = MessageBox.Show(StringTable.DecodeString(-1737392690), StringTable.DecodeString(-1737392679), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         if (result != DialogResult.No)
         {
+            indicators.RemoveAll(state => state.Title == selectedItemName || state.Series.Exists(series => series.Text == selectedItemName));
             StockChart.RemoveSeries(selectedItemName);
         }
     }
@@ -1655,9 +1661,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 return true;
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-            return true;
+            MessageBox.Show(ex.Message, StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            return false;
         }
         return true;
     }
@@ -1889,6 +1896,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                         OnBarReceived(update.Symbol, update.Periodicity, interval, update.Bar, update.IsRealtime);
                         if (IsClosing)
                         {
+                            isFlushing = false;
                             return;
                         }
                     }
@@ -2351,7 +2359,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
             executingAssembly.GetManifestResourceNames();
             Stream stream = this.GetType().Assembly.GetManifestResourceStream(StringTable.DecodeString(-1737394084));
-            Bitmap shape = new Bitmap(stream);
+            Bitmap shape = new Bitmap(new Bitmap(stream));
             stream.Close();
             popup.Shape = shape;
             popup.PredefinedStyle = (PredefinedPopupStyle)3;
