@@ -168,10 +168,10 @@ public static class AsyncOperationExtensions
                 action(ao);
                 ao.CompleteOperation(completed);
             }
-            catch
+            catch (Exception ex)
             {
                 ao.CompleteOperation(completed);
-                throw;
+                ao.SynchronizationContext.Post(state => Application.OnThreadException(ex), null);
             }
         });
     }
@@ -195,10 +195,10 @@ public static class AsyncOperationExtensions
                 action(ao);
                 ao.CompleteOperation(completed);
             }
-            catch
+            catch (Exception ex)
             {
                 ao.CompleteOperation(completed);
-                throw;
+                ao.SynchronizationContext.Post(state => Application.OnThreadException(ex), null);
             }
         });
 
@@ -278,7 +278,7 @@ internal sealed class ChartSeriesLoader
         for (int i = 0; i < alen; i++)
         {
             if (isStop) //如果按下中斷鍵
-                return;
+                break;
             
             double jvalue = chart.StockChart.GetJDate(chart.StockChart.Symbol + StringTable.DecodeString(-1737398546), i + 1); //下一根的日期
             double tmpVar = retLists[i];
