@@ -179,6 +179,137 @@ namespace TeltaLio.Tests
         }
 
         [Fact]
+        public void RemovedIndicatorIsNotPutBackByAPeriodChange()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            int bare = OnChart(chart, c => c.SeriesCount);
+            program.Run(() => chart.AddIndicator("Simple MA", 0));
+            ProgramFixture.WaitFor(() => program.Run(() => chart.GetIndicatorRecords().Count) == 1, "the indicator");
+            string average = program.Run(() => chart.GetIndicatorRecords()[0].Title);
+
+            // a point of the average's line, on the record where it lies farthest from the prices
+            var at = OnChart(chart, c => Enumerable.Range(c.FirstVisibleRecord + 20, c.LastVisibleRecord - c.FirstVisibleRecord - 20)
+                .OrderByDescending(r => new[] { ".open", ".high", ".low", ".close" }.Min(field => Math.Abs(c.GetValue(average, r) - c.GetValue("USDJPY" + field, r))))
+                .Select(r => new System.Drawing.Point(c.GetXPixel(r - c.FirstVisibleRecord), c.GetYPixel(0, c.GetValue(average, r)))).First());
+            Mouse(chart, "OnMouseDown", MouseButtons.Right, at.X, at.Y);
+            Mouse(chart, "OnMouseUp", MouseButtons.Right, at.X, at.Y);
+            var remove = typeof(StockChartPanel).GetMethod("OnRemoveSeriesClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            program.Session.BeginInvoke((Action)(() => remove.Invoke(chart, new object[] { null, null })));
+            var question = program.WaitForForm<Form>(form => form.Text == StringTable.DecodeString(-1737392679));
+            program.Run(() => question.DialogResult = DialogResult.Yes);
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.SeriesCount) == bare, "the removal");
+
+            var weekly = typeof(StockChartPanel).GetMethod("OnOneWeekClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            program.Run(() => weekly.Invoke(chart, new object[] { null, null }));
+            ProgramFixture.WaitFor(() => program.Run(() => chart.Context.period) == Periodicity.Weekly, "the weekly bars");
+            Assert.Equal(bare, OnChart(chart, c => c.SeriesCount));
+        }
+
+        [Fact]
+        public void FailedSaveKeepsTheChangedChartOpen()
+        {
+            var chart = program.Open("YM", Periodicity.Daily, 1, 50);
+            program.Run(() => chart.AddIndicator("Simple Moving Average", 0));
+            ProgramFixture.WaitFor(() => OnChart(chart, c => c.Changed), "the change");
+
+            IAsyncResult closing = program.Session.BeginInvoke((Func<bool>)chart.ConfirmSaveChanges);
+            var question = program.WaitForForm<Form>(form => form.Text == StringTable.DecodeString(-1737399646));
+            program.Run(() => question.DialogResult = DialogResult.Yes);
+            // a file name longer than the file system takes
+            program.AnswerFileDialog(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N").PadRight(300, 'x') + ".chart"));
+            var error = program.WaitForForm<Form>(form => form.Text == StringTable.DecodeString(-1737396207));
+            program.Run(() => error.Close());
+
+            Assert.False((bool)program.Session.EndInvoke(closing));
+        }
+
+        [Fact]
+        public void ClosedChartIsDisposed()
+        {
+            var chart = program.Open("GC", Periodicity.Daily, 1, 50);
+            var host = program.Documents.DocumentViewHost;
+            var close = (Action<int>)typeof(Nevron.UI.WinForm.Controls.NTabControl).GetField("CloseRequested", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(host);
+
+            program.Run(() => close(host.SelectedIndex));
+
+            Assert.True(program.Run(() => chart.IsDisposed && !chart.IsHandleCreated));
+        }
+
+        [Fact]
+        public void TicksMoveTheLastBarOfWeeklyAndMonthlyCharts()
+        {
+            foreach (var chart in new[] { program.Open("BRN", Periodicity.Weekly, 2, 30), program.Open("GC", Periodicity.Monthly, 1, 30) })
+            {
+                string close = chart.Context.source.Symbol + ".close";
+                int count = OnChart(chart, c => c.RecordCount);
+                double last = OnChart(chart, c => c.GetValue(close, c.RecordCount));
+                ProgramFixture.WaitFor(() => OnChart(chart, c => c.GetValue(close, c.RecordCount)) != last, "a tick on the " + chart.Context.period + " chart", 20);
+                // the feed's clock stays in the week and month of the last bar
+                Assert.Equal(count, OnChart(chart, c => c.RecordCount));
+            }
+        }
+
+        [Fact]
+        public void TicksAndBarsReachAChartBesideASeriesWithNoBars()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            var monitor = ProgramFixture.Field<MarketDataView>(program.Session, "monitor");
+            Func<double> lastClose = () => ProgramFixture.Chart(chart).GetValue("USDJPY.close", ProgramFixture.Chart(chart).RecordCount);
+            DateTime day = OnChart(chart, c => DateTime.Parse(c.FromJulianDate(c.GetJDate("USDJPY.close", c.RecordCount))));
+            program.Run(() => monitor.AddSeries("USDJPY", chart, Periodicity.Weekly, 1));
+            try
+            {
+                var tick = program.Run(() =>
+                {
+                    double price = Math.Round(lastClose() * 1.001, 3);
+                    monitor.AggregateTick("USDJPY", day, price, 0, false, true);
+                    return new[] { price, lastClose() };
+                });
+                Assert.Equal(tick[0], tick[1]);
+
+                var bar = program.Run(() =>
+                {
+                    double price = Math.Round(lastClose() * 0.999, 3);
+                    monitor.AggregateBar("USDJPY", new Bar { Date = day, Open = price, High = price, Low = price, Close = price });
+                    return new[] { price, lastClose() };
+                });
+                Assert.Equal(bar[0], bar[1]);
+            }
+            finally
+            {
+                program.Run(() => monitor.RemoveSeries("USDJPY", chart));
+            }
+        }
+
+        [Fact]
+        public void GaugeDrawsARangeAndACaptionSetThroughTheirIndex()
+        {
+            var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
+            var gauge = ProgramFixture.Field<OverlayChart>(chart, "resultGauge");
+
+            var image = program.Run(() =>
+            {
+                gauge.RangeIndex = 2;
+                gauge.RangeEnabled = true;
+                gauge.RangeColor = System.Drawing.Color.Blue;
+                gauge.RangeStartValue = 0f;
+                gauge.RangeEndValue = 100f;
+                gauge.RangeInnerRadius = 40;
+                gauge.RangeOuterRadius = 60;
+                gauge.CapIndex = 2;
+                gauge.CapText = "Signal";
+                gauge.CapPosition = new System.Drawing.Point(40, 20);
+                var bitmap = new System.Drawing.Bitmap(gauge.Width, gauge.Height);
+                gauge.DrawToBitmap(bitmap, new System.Drawing.Rectangle(System.Drawing.Point.Empty, gauge.Size));
+                return bitmap;
+            });
+
+            // the value 50 lies at 337.5 degrees, the middle of the range's band at a radius of 50
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), image.GetPixel(gauge.Center.X + 46, gauge.Center.Y - 19).ToArgb());
+            Assert.Contains(from x in Enumerable.Range(40, 60) from y in Enumerable.Range(20, 16) select image.GetPixel(x, y), pixel => pixel.GetBrightness() < 0.3f);
+        }
+
+        [Fact]
         public void TrendLineIsDrawnAndRemoved()
         {
             var chart = program.Open("USDJPY", Periodicity.Daily, 1, 50);
