@@ -40,6 +40,12 @@ namespace TeltaLio.Tests
             Assert.True(program.Run(() => chart.HasAdvisor(advisor.Name)));
             var slot = program.Run(() => chart.FindAdvisor(advisor.Name));
             Assert.Equal(ProgramFixture.Chart(chart).RecordCount, program.Run(() => slot.LongAlert.RecordCount));
+
+            program.Session.BeginInvoke((Action)(() => AlertTests.Raise(slot.LongAlert, advisor.Name)));
+            var popup = program.WaitForForm<Form>(form => form.GetType().Name == "NotifyWindow");
+            string text = program.Run(() => ProgramFixture.Field<NPopupNotify>(popup, "popup").Content.Text);
+            program.Run(() => popup.Close());
+            Assert.Contains(advisor.Name, text);
         }
 
         // The engine's alert on the buy script's last bar, as the run's first advisor is done.

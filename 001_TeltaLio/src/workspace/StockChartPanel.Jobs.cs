@@ -21,6 +21,8 @@ public sealed partial class StockChartPanel
         slot.Slot = Advisors.Count;
         slot.LongAlert = CreateAlert(advisor.Name, advisor.BuyScript);
         slot.ShortAlert = CreateAlert(advisor.Name, advisor.SellScript);
+        slot.LongAlert.Alert += OnEntryAlert;
+        slot.ShortAlert.Alert += OnExitAlert;
         Advisors.Add(slot);
         advisorButton.Visible = true;
     }

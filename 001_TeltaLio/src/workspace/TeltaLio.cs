@@ -2237,7 +2237,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             int pixelY = StockChart.GetYPixel(0, record.Signal.Width);
             bool isLong = (int)record.Signal.Size == 0;
             string markerName = (isLong ? StringTable.DecodeString(-1737394232) : StringTable.DecodeString(-1737394246)) + (index + 1).ToString();
-            StockChart.AddSymbolObject(0, record.Signal.Width, StockChart.RecordCount, (STOCKCHARTXLib.SymbolType)1, markerName, isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027) + record.Signal.Width);
+            StockChart.AddSymbolObject(0, record.Signal.Width, StockChart.RecordCount, (STOCKCHARTXLib.SymbolType)1, markerName, (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + record.Signal.Width);
             StockChart.set_ObjectSelectable(isLong ? (STOCKCHARTXLib.ObjectType)1 : (STOCKCHARTXLib.ObjectType)2, markerName, false);
             record.MarkerName = markerName;
             StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)23, record.LabelName);
