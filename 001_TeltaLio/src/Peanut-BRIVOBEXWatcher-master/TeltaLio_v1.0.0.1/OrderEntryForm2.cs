@@ -798,8 +798,9 @@ public sealed class OrderEntryForm2 : NForm
 			refreshThread = new System.Threading.Thread(new System.Threading.ThreadStart(RefreshLoop));
 			refreshThread.Start();
 		}
-		catch (Exception)
+		catch (Exception ex)
 		{
+			System.Windows.Forms.MessageBox.Show(ex.Message, "錯誤", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 		}
 	}
 
@@ -891,7 +892,7 @@ public sealed class OrderEntryForm2 : NForm
 			}
 			order.AcceptedAd = System.DateTime.Now;
 			selectedSymbol = order.Symbol;
-			refreshThread.Abort();
+			refreshThread?.Abort();
 			DialogResult = System.Windows.Forms.DialogResult.OK;
 		}
 		catch (Exception)
