@@ -83,7 +83,7 @@ namespace MOMS.Comm
                 byte[] buffer = new byte[digest.GetDigestSize()];
 
                 digest.BlockUpdate(identity, 0, identity.Length);
-                digest.Update((byte)(char)':');
+                digest.Update((byte)':');
                 digest.BlockUpdate(password, 0, password.Length);
                 digest.DoFinal(buffer, 0);
 
@@ -99,15 +99,15 @@ namespace MOMS.Comm
             /// <summary>   Calculates the client _s.  </summary>
             /// <param name="serverB">    The B. </param>
             /// <param name="clientX">    The x. </param>
-            /// <param name="clientA">    A. </param>
+            /// <param name="clientSecret">    a, the client's secret. </param>
             /// <param name="uScrambler">    The const u. </param>
             /// <returns>   The calculated client _s. </returns>
-            public static BigInteger CalculateClient_S(BigInteger serverB, BigInteger clientX, BigInteger clientA, BigInteger uScrambler)
+            public static BigInteger CalculateClient_S(BigInteger serverB, BigInteger clientX, BigInteger clientSecret, BigInteger uScrambler)
             {
                 BigInteger gx = Generator.ModPow(clientX, DefaultModulus);
 
                 BigInteger e = serverB.Add(DefaultModulus.Multiply(Multiplier)).Subtract(gx.Multiply(Multiplier)).Mod(DefaultModulus);
-                BigInteger S = e.ModPow(clientX.Multiply(uScrambler).Add(clientA), DefaultModulus);
+                BigInteger S = e.ModPow(clientX.Multiply(uScrambler).Add(clientSecret), DefaultModulus);
 
                 return S;
             }
@@ -116,11 +116,11 @@ namespace MOMS.Comm
             /// <param name="clientA">    A. </param>
             /// <param name="v">    The v. </param>
             /// <param name="uScrambler">    The const u. </param>
-            /// <param name="serverB">    The BigInteger to process. </param>
+            /// <param name="serverSecret">    b, the server's secret. </param>
             /// <returns>   The calculated server _s. </returns>
-            public static BigInteger CalculateServer_S(BigInteger clientA, BigInteger v, BigInteger uScrambler, BigInteger serverB)
+            public static BigInteger CalculateServer_S(BigInteger clientA, BigInteger v, BigInteger uScrambler, BigInteger serverSecret)
             {
-                BigInteger S = v.ModPow(uScrambler, DefaultModulus).Multiply(clientA).Mod(DefaultModulus).ModPow(serverB, DefaultModulus);
+                BigInteger S = v.ModPow(uScrambler, DefaultModulus).Multiply(clientA).Mod(DefaultModulus).ModPow(serverSecret, DefaultModulus);
                 return S;
             }
 
