@@ -1,5 +1,5 @@
 // Stand-in for the enums of the StockChartX ActiveX type library (STOCKCHARTXLib); compiled into
-// Interop.STOCKCHARTXLib (003), whose event interface uses them. Only the numbers the project casts
+// Interop.STOCKCHARTXLib, whose event interface uses them. Only the numbers the project casts
 // are fixed (DrawingType 2, 16..18, 23, 24; SeriesType 500, 501; ZOrder 1; ObjectType -1, 1, 2, 7;
 // SymbolType 1, 2, 7; PriceStyle 0..8); the rest are this stand-in's choice.
 namespace STOCKCHARTXLib
