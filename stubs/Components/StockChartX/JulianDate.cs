@@ -1,5 +1,5 @@
 // Part of the StockChartX and TradeScript stand-ins: the Julian dates both controls key their records by.
-// Same arithmetic as the project's own JulianDates (001 TeltaLio/JulianDayConversions.cs), so a date made by
+// Same arithmetic as the project's own JulianDates (TeltaLio/src/JulianDates.cs), so a date made by
 // the chart, by an alert or by the project converts back to the same time everywhere.
 using System;
 

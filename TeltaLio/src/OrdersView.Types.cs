@@ -1,5 +1,5 @@
 // The missing halves of OrdersView's nested order types (their other halves are in OrdersView.cs); OrdersView3
-// (UC_Trade.cs) uses the same ones. Texts are the enum names, as the grids show them and compare them.
+// (OrdersView3.cs) uses the same ones. Texts are the enum names, as the grids show them and compare them.
 using System;
 using MOMS.Comm.Common;
 
