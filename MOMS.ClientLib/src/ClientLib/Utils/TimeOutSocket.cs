@@ -62,7 +62,7 @@ namespace MOMS.ClientLib.Utils
             {
                 attempt = null;
                 tcpclient.Close();
-                throw new TimeoutException(Encryption.GetCrypto(3));
+                throw new TimeoutException(Messages.Get(3));
             }
 
         }

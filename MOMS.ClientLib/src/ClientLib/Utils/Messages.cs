@@ -5,16 +5,16 @@ namespace MOMS.ClientLib.Utils
     /// <summary>
     /// The client library's messages by number.
     /// </summary>
-    public static class Encryption
+    public static class Messages
     {
-        private static readonly Dictionary<int, string> Messages = new Dictionary<int, string>
+        private static readonly Dictionary<int, string> Texts = new Dictionary<int, string>
         {
             { 3, "The server did not answer in time." }
         };
 
-        public static string GetCrypto(int id)
+        public static string Get(int id)
         {
-            return Messages[id];
+            return Texts[id];
         }
     }
 }
