@@ -20,7 +20,7 @@ namespace MOMS.OMS.Presenters
 {
     public class OrdersPresenter
     {
-        private BigInteger _a, _r, _key, _s, _B, _mask;
+        private BigInteger _a, _r, _M, _s, _K, _A;
         private readonly IDigest _digest;
         private readonly byte[] _buffer = new byte[1024];
         private static IBlockCipher _cipher;
@@ -46,10 +46,10 @@ namespace MOMS.OMS.Presenters
             //Define order server messages.
             _protocol.RegisterDatastructures(new Dictionary<int, Type>
             {
-                {3,typeof (ClientInfoAnswer)},
-                {4,typeof (PlaceOrderAnswer)},
-                {5,typeof (GetOrdersAnswer)},
-                {6,typeof (OrderFilledNotification)},
+                {ServerCommCodes.ClientInfoAnswer, typeof (ClientInfoAnswer)},
+                {ServerCommCodes.PlaceOrderAnswer, typeof (PlaceOrderAnswer)},
+                {ServerCommCodes.GetOrdersAnswer, typeof (GetOrdersAnswer)},
+                {ServerCommCodes.OrderFilledNotification, typeof (OrderFilledNotification)},
             });
 
             //subscribe for events.
@@ -65,20 +65,20 @@ namespace MOMS.OMS.Presenters
         {
             switch (e.Code)
             {
-                case 3:
+                case ServerCommCodes.ClientInfoAnswer:
                     OnClientInfoAnswer((ClientInfoAnswer)e);
                     break;
 
 
                
-                case 4:
+                case ServerCommCodes.PlaceOrderAnswer:
                     OnPlaceOrderAnswer((PlaceOrderAnswer)e);
                     break;
-                case 5:
+                case ServerCommCodes.GetOrdersAnswer:
                     OnGetOrdersAnswer((GetOrdersAnswer)e);
                     break;
 
-                case 6:
+                case ServerCommCodes.OrderFilledNotification:
                     OnOrderFilledNotification((OrderFilledNotification)e);
                     break;
             }
@@ -133,7 +133,7 @@ namespace MOMS.OMS.Presenters
             }
 
             var bigResponse = new BigInteger(response.Proof);
-            var responseBack = Crypto.SRP_Auth.CalculateR(_digest, _mask, _key, _B);
+            var responseBack = Crypto.SRP_Auth.CalculateR(_digest, _A, _M, _K);
 
             if (responseBack.CompareTo(bigResponse) != 0)
             {
@@ -144,7 +144,7 @@ namespace MOMS.OMS.Presenters
 
             var request = new ClientInfoRequest {ClientId = _ownerId, RequestId = Guid.NewGuid().ToString()};
             WriteDataToSocket(request);
-            MainPresenter._cipherKey = Crypto.CreateCipherKey(_B, 24);
+            MainPresenter._cipherKey = Crypto.CreateCipherKey(_K, Crypto.CipherKeyLength);
         }
 
         private void AcceptReceivedData()
