@@ -268,7 +268,7 @@ namespace MOMS.SampleClient.Presenters
 
             var B = new BigInteger(answer.ServerB);
 
-            hasErrors = B.CompareTo(BigInteger.Zero) == 0 ? true : false;
+            hasErrors = B.CompareTo(BigInteger.Zero) == 0;
             if (hasErrors)
             {
                 _mainView.LogError("b mod N is 0. ABORT!");
@@ -281,7 +281,7 @@ namespace MOMS.SampleClient.Presenters
 
             _u = SRP_Auth.CalculateU(_digest, _A, B);
 
-            hasErrors = _u.CompareTo(BigInteger.Zero) == 0 ? true : false;
+            hasErrors = _u.CompareTo(BigInteger.Zero) == 0;
             if (hasErrors)
             {
                 _mainView.LogError("u mod N is 0. ABORT!");
@@ -306,7 +306,7 @@ namespace MOMS.SampleClient.Presenters
             var request2 = new ConnectRequest_Phase2();
             request2.ClientId = _clientId;
             request2.RequestId = Guid.NewGuid().ToString();
-            request2.ClientType = (byte)0x1; //Trader
+            request2.ClientType = 0x1; //Trader
             request2.SessionPayload = _M.ToByteArray();
 
             SendData(request2);
@@ -330,7 +330,7 @@ namespace MOMS.SampleClient.Presenters
             var R = new BigInteger(answer.Proof);
             var calc_R = SRP_Auth.CalculateR(_digest, _A, _M, _K);
 
-            hasErrors = calc_R.CompareTo(R) == 0 ? false : true;
+            hasErrors = calc_R.CompareTo(R) != 0;
             if (hasErrors)
             {
                 _mainView.LogError("R not valid, Ignoring...");
@@ -339,7 +339,7 @@ namespace MOMS.SampleClient.Presenters
                 return;
             }
 
-            _cipherKey = Crypto.CreateCipherKey(_K, 24);
+            _cipherKey = Crypto.CreateCipherKey(_K, Crypto.CipherKeyLength);
 
             _mainView.HandleAuthenticated();
 
@@ -448,7 +448,7 @@ namespace MOMS.SampleClient.Presenters
                 #region Phase 1 of Sequence Diagram
 
                 // Generate a random value 'a'
-                _a = new BigInteger(512, Crypto.RandomSource);
+                _a = new BigInteger(Crypto.KeyLength, Crypto.RandomSource);
 
                 // Compute A = |g|^a (mod N)
                 _A = SRP_Auth.Generator.ModPow(_a, SRP_Auth.DefaultModulus);
@@ -487,7 +487,7 @@ namespace MOMS.SampleClient.Presenters
                     #region Phase 1 of Sequence Diagram
 
                     // Generate a random value 'a'
-                    _a = new BigInteger(512, Crypto.RandomSource);
+                    _a = new BigInteger(Crypto.KeyLength, Crypto.RandomSource);
 
                     // Compute A = |g|^a (mod N)
                     _A = SRP_Auth.Generator.ModPow(_a, SRP_Auth.DefaultModulus);
