@@ -12,11 +12,11 @@ namespace MOMS.SampleClient.Utils
             Path = inipath;
         }
 
-        [DllImport("kernel32 ")]
+        [DllImport("kernel32")]
         private static extern long WritePrivateProfileString(string section, string key,
             string val, string filePath);
 
-        [DllImport("kernel32 ")]
+        [DllImport("kernel32")]
         private static extern int GetPrivateProfileString(string section, string key,
             string def, StringBuilder retVal, int size, string path);
 
@@ -29,8 +29,7 @@ namespace MOMS.SampleClient.Utils
         {
             var temp = new StringBuilder(255);
             GetPrivateProfileString(Section, Key, string.Empty, temp, 255, Path);
-            var i = temp.ToString();
-            return i;
+            return temp.ToString();
         }
     }
 }
