@@ -183,7 +183,7 @@ public sealed class ExpertDetailsForm : NForm
         ShowNotification(NameBox.Text, exp.ParseMessage(M4.ExpertAdvisor.OrderSide.Buy));
         try
         {
-            ShellLauncher.Launch(System.Windows.Forms.Application.StartupPath + "\\crosshairs-icon.ico", 0, 131073);
+            ShellLauncher.PlaySound(System.Windows.Forms.Application.StartupPath + "\\crosshairs-icon.ico", 0, 131073);
         }
         catch (Exception)
         {

@@ -1,4 +1,4 @@
-// The program's native helpers: Launch plays a sound file (its flags are PlaySound's:
+// The program's native helpers: PlaySound plays a sound file (its flags are winmm PlaySound's:
 // 0x20000 = SND_FILENAME, bit 0 = SND_ASYNC), and the window calls are P/Invoke into user32
 // (Windows only: off Windows they throw DllNotFoundException).
 using System;
@@ -9,7 +9,7 @@ public static class ShellLauncher
 {
     private const int SoundAsync = 0x0001;
 
-    public static void Launch(string file, int module, int flags)
+    public static void PlaySound(string file, int module, int flags)
     {
         SoundPlayer player = new SoundPlayer(file);
         if ((flags & SoundAsync) != 0)

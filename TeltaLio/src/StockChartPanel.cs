@@ -2291,7 +2291,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 ShowAdvisorPopup(slot.Advisor.Name, slot.Advisor.ParseMessage(ExpertAdvisor.OrderSide.Buy));
                 try
                 {
-                    ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737393957), 0, 131073);
+                    ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737393957), 0, 131073);
                 }
                 catch (Exception)
                 {
@@ -2315,7 +2315,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 ShowAdvisorPopup(slot.Advisor.Name, slot.Advisor.ParseMessage(ExpertAdvisor.OrderSide.Sell));
                 try
                 {
-                    ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737393930), 0, 131073);
+                    ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737393930), 0, 131073);
                 }
                 catch (Exception)
                 {

@@ -1758,19 +1758,19 @@ public sealed partial class TradingSession : NForm, IMainView
         item = item.Substring(1, item.Length - 2);
         if (item.Length > 1 && previous != StringTable.DecodeString(-1737392919) && previous != StringTable.DecodeString(-1737422023) && previous != StringTable.DecodeString(-1737422008))
         {
-          ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737421994), 0, 131072);
+          ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737421994), 0, 131072);
         }
         else
         {
           for (int j = 0; j < item.Length; j++)
           {
-            ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737421954) + item[j] + StringTable.DecodeString(-1737421966), 0, 131072);
+            ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737421954) + item[j] + StringTable.DecodeString(-1737421966), 0, 131072);
           }
         }
       }
       else
       {
-        ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737421954) + item + StringTable.DecodeString(-1737421966), 0, 131072);
+        ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737421954) + item + StringTable.DecodeString(-1737421966), 0, 131072);
       }
       previous = item;
     }
@@ -3385,7 +3385,7 @@ public sealed partial class TradingSession : NForm, IMainView
       {
         try
         {
-          ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737420158), 0, 131073);
+          ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737420158), 0, 131073);
         }
         catch (Exception)
         {
