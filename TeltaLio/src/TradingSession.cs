@@ -466,7 +466,7 @@ public sealed partial class TradingSession : NForm, IMainView
     // 
     // backgroundWorker1
     // 
-    this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.OnLauncherDoWork);
+    this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.OnPlaySoundsDoWork);
     // 
     // commandBarsManager
     // 
@@ -1731,7 +1731,7 @@ public sealed partial class TradingSession : NForm, IMainView
     return dialog.FileName;
   }
 
-  public void RunLauncher(string argument)
+  public void PlaySounds(string argument)
   {
     try
     {
@@ -1746,11 +1746,11 @@ public sealed partial class TradingSession : NForm, IMainView
     }
   }
 
-  private void OnLauncherDoWork(object sender, DoWorkEventArgs e)
+  private void OnPlaySoundsDoWork(object sender, DoWorkEventArgs e)
   {
-    string[] array = e.Argument.ToString().Split(new char[] { ',' });
+    string[] items = e.Argument.ToString().Split(new char[] { ',' });
     string previous = string.Empty;
-    foreach (string text in array)
+    foreach (string text in items)
     {
       string item = text;
       if (item.IndexOf(StringTable.DecodeString(-1737415015)) != -1)
