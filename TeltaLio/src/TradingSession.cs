@@ -1839,15 +1839,15 @@ public sealed partial class TradingSession : NForm, IMainView
       return;
     }
 
-    StockChartPanel currWindow = new StockChartPanel();
-    currWindow.Dock = System.Windows.Forms.DockStyle.Fill;
+    StockChartPanel chart = new StockChartPanel();
+    chart.Dock = System.Windows.Forms.DockStyle.Fill;
 
-    NUIDocument wDoc = new NUIDocument(StringTable.DecodeString(-1737403553), -1, currWindow);
+    NUIDocument document = new NUIDocument(StringTable.DecodeString(-1737403553), -1, chart);
 
-    this.dockManager.DocumentManager.AddDocument(wDoc);
+    this.dockManager.DocumentManager.AddDocument(document);
 
-    currWindow.LoadChartFile(fileName);
-    wDoc.Text = currWindow.StockChart.Symbol;
+    chart.LoadChartFile(fileName);
+    document.Text = chart.StockChart.Symbol;
   }
 
   private void OnSaveChartClick(object sender, CommandEventArgs e)
@@ -1887,9 +1887,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       return;
     }
-    bool flag = !this.CurrentChart.StockChart.XGrid;
-    this.commandXGrid.Checked = flag;
-    this.CurrentChart.StockChart.XGrid = flag;
+    bool shown = !this.CurrentChart.StockChart.XGrid;
+    this.commandXGrid.Checked = shown;
+    this.CurrentChart.StockChart.XGrid = shown;
   }
 
   private void OnYGridClick(object sender, CommandEventArgs e)
@@ -1898,9 +1898,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       return;
     }
-    bool flag = !this.CurrentChart.StockChart.YGrid;
-    this.commandYGrid.Checked = flag;
-    this.CurrentChart.StockChart.YGrid = flag;
+    bool shown = !this.CurrentChart.StockChart.YGrid;
+    this.commandYGrid.Checked = shown;
+    this.CurrentChart.StockChart.YGrid = shown;
   }
 
   private void OnSeparatorsClick(object sender, CommandEventArgs e)
@@ -1909,9 +1909,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       return;
     }
-    bool flag = !this.CurrentChart.StockChart.HorizontalSeparators;
-    this.commandSeparators.Checked = flag;
-    this.CurrentChart.StockChart.HorizontalSeparators = flag;
+    bool shown = !this.CurrentChart.StockChart.HorizontalSeparators;
+    this.commandSeparators.Checked = shown;
+    this.CurrentChart.StockChart.HorizontalSeparators = shown;
   }
 
   private void OnAddTextClick(object sender, CommandEventArgs e)
@@ -2166,9 +2166,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       return;
     }
-    bool flag = !this.CurrentChart.StockChart.ThreeDStyle;
-    this.commandThreeD.Checked = flag;
-    this.CurrentChart.StockChart.ThreeDStyle = flag;
+    bool threeD = !this.CurrentChart.StockChart.ThreeDStyle;
+    this.commandThreeD.Checked = threeD;
+    this.CurrentChart.StockChart.ThreeDStyle = threeD;
   }
 
   private void OnIndicatorComboClick(object sender, CommandEventArgs e)
@@ -2514,8 +2514,8 @@ public sealed partial class TradingSession : NForm, IMainView
 
     BrowserPanel page = new BrowserPanel(address, reference, this);
     page.Dock = System.Windows.Forms.DockStyle.Fill;
-    NUIDocument document2 = new NUIDocument(reference, -1, page);
-    this.dockManager.DocumentManager.AddDocument(document2);
+    NUIDocument pageDocument = new NUIDocument(reference, -1, page);
+    this.dockManager.DocumentManager.AddDocument(pageDocument);
   }
 
   public void ApplyStyle()
@@ -2685,12 +2685,12 @@ public sealed partial class TradingSession : NForm, IMainView
 
   private void OnActiveDocumentChanged(object sender, DocumentEventArgs e)
   {
-    bool value = true;
+    bool sameDocument = true;
     if (this.lastDocumentName != e.Document.Client.Name)
     {
-      value = false;
+      sameDocument = false;
     }
-    if (!value)
+    if (!sameDocument)
     {
       this.SetChartCommandsEnabled(false);
     }
