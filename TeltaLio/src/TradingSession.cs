@@ -2666,7 +2666,7 @@ public sealed partial class TradingSession : NForm, IMainView
 
   private void OnAdvisorListClick(object sender, CommandEventArgs e)
   {
-    new ExpertAdvisorListForm(Advisors, (AdvisorBase)CurrentChart).ShowDialog(this);
+    new ExpertAdvisorListForm(Advisors, CurrentChart).ShowDialog(this);
   }
 
   private void OnAdvisorDetailsClick(object sender, CommandEventArgs e)
@@ -2677,7 +2677,7 @@ public sealed partial class TradingSession : NForm, IMainView
 
   private void OnAdvisorSelectClick(object sender, CommandEventArgs e)
   {
-    ExpertAdvisorListForm form = new ExpertAdvisorListForm(Advisors, (AdvisorBase)CurrentChart);
+    ExpertAdvisorListForm form = new ExpertAdvisorListForm(Advisors, CurrentChart);
     form.SetCheckMode(true);
     form.ShowDialog(this);
     this.LoadAdvisors();
