@@ -466,7 +466,7 @@ public sealed partial class TradingSession : NForm, IMainView
     // 
     // backgroundWorker1
     // 
-    this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.OnLauncherDoWork);
+    this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.OnPlaySoundsDoWork);
     // 
     // commandBarsManager
     // 
@@ -1731,7 +1731,7 @@ public sealed partial class TradingSession : NForm, IMainView
     return dialog.FileName;
   }
 
-  public void RunLauncher(string argument)
+  public void PlaySounds(string argument)
   {
     try
     {
@@ -1746,11 +1746,11 @@ public sealed partial class TradingSession : NForm, IMainView
     }
   }
 
-  private void OnLauncherDoWork(object sender, DoWorkEventArgs e)
+  private void OnPlaySoundsDoWork(object sender, DoWorkEventArgs e)
   {
-    string[] array = e.Argument.ToString().Split(new char[] { ',' });
+    string[] items = e.Argument.ToString().Split(new char[] { ',' });
     string previous = string.Empty;
-    foreach (string text in array)
+    foreach (string text in items)
     {
       string item = text;
       if (item.IndexOf(StringTable.DecodeString(-1737415015)) != -1)
@@ -1758,19 +1758,19 @@ public sealed partial class TradingSession : NForm, IMainView
         item = item.Substring(1, item.Length - 2);
         if (item.Length > 1 && previous != StringTable.DecodeString(-1737392919) && previous != StringTable.DecodeString(-1737422023) && previous != StringTable.DecodeString(-1737422008))
         {
-          ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737421994), 0, 131072);
+          ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737421994), 0, 131072);
         }
         else
         {
           for (int j = 0; j < item.Length; j++)
           {
-            ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737421954) + item[j] + StringTable.DecodeString(-1737421966), 0, 131072);
+            ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737421954) + item[j] + StringTable.DecodeString(-1737421966), 0, 131072);
           }
         }
       }
       else
       {
-        ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737421954) + item + StringTable.DecodeString(-1737421966), 0, 131072);
+        ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737421954) + item + StringTable.DecodeString(-1737421966), 0, 131072);
       }
       previous = item;
     }
@@ -1839,15 +1839,15 @@ public sealed partial class TradingSession : NForm, IMainView
       return;
     }
 
-    StockChartPanel currWindow = new StockChartPanel();
-    currWindow.Dock = System.Windows.Forms.DockStyle.Fill;
+    StockChartPanel chart = new StockChartPanel();
+    chart.Dock = System.Windows.Forms.DockStyle.Fill;
 
-    NUIDocument wDoc = new NUIDocument(StringTable.DecodeString(-1737403553), -1, currWindow);
+    NUIDocument document = new NUIDocument(StringTable.DecodeString(-1737403553), -1, chart);
 
-    this.dockManager.DocumentManager.AddDocument(wDoc);
+    this.dockManager.DocumentManager.AddDocument(document);
 
-    currWindow.LoadChartFile(fileName);
-    wDoc.Text = currWindow.StockChart.Symbol;
+    chart.LoadChartFile(fileName);
+    document.Text = chart.StockChart.Symbol;
   }
 
   private void OnSaveChartClick(object sender, CommandEventArgs e)
@@ -1887,9 +1887,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       return;
     }
-    bool flag = !this.CurrentChart.StockChart.XGrid;
-    this.commandXGrid.Checked = flag;
-    this.CurrentChart.StockChart.XGrid = flag;
+    bool shown = !this.CurrentChart.StockChart.XGrid;
+    this.commandXGrid.Checked = shown;
+    this.CurrentChart.StockChart.XGrid = shown;
   }
 
   private void OnYGridClick(object sender, CommandEventArgs e)
@@ -1898,9 +1898,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       return;
     }
-    bool flag = !this.CurrentChart.StockChart.YGrid;
-    this.commandYGrid.Checked = flag;
-    this.CurrentChart.StockChart.YGrid = flag;
+    bool shown = !this.CurrentChart.StockChart.YGrid;
+    this.commandYGrid.Checked = shown;
+    this.CurrentChart.StockChart.YGrid = shown;
   }
 
   private void OnSeparatorsClick(object sender, CommandEventArgs e)
@@ -1909,9 +1909,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       return;
     }
-    bool flag = !this.CurrentChart.StockChart.HorizontalSeparators;
-    this.commandSeparators.Checked = flag;
-    this.CurrentChart.StockChart.HorizontalSeparators = flag;
+    bool shown = !this.CurrentChart.StockChart.HorizontalSeparators;
+    this.commandSeparators.Checked = shown;
+    this.CurrentChart.StockChart.HorizontalSeparators = shown;
   }
 
   private void OnAddTextClick(object sender, CommandEventArgs e)
@@ -2166,9 +2166,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       return;
     }
-    bool flag = !this.CurrentChart.StockChart.ThreeDStyle;
-    this.commandThreeD.Checked = flag;
-    this.CurrentChart.StockChart.ThreeDStyle = flag;
+    bool threeD = !this.CurrentChart.StockChart.ThreeDStyle;
+    this.commandThreeD.Checked = threeD;
+    this.CurrentChart.StockChart.ThreeDStyle = threeD;
   }
 
   private void OnIndicatorComboClick(object sender, CommandEventArgs e)
@@ -2514,8 +2514,8 @@ public sealed partial class TradingSession : NForm, IMainView
 
     BrowserPanel page = new BrowserPanel(address, reference, this);
     page.Dock = System.Windows.Forms.DockStyle.Fill;
-    NUIDocument document2 = new NUIDocument(reference, -1, page);
-    this.dockManager.DocumentManager.AddDocument(document2);
+    NUIDocument pageDocument = new NUIDocument(reference, -1, page);
+    this.dockManager.DocumentManager.AddDocument(pageDocument);
   }
 
   public void ApplyStyle()
@@ -2666,7 +2666,7 @@ public sealed partial class TradingSession : NForm, IMainView
 
   private void OnAdvisorListClick(object sender, CommandEventArgs e)
   {
-    new ExpertAdvisorListForm(Advisors, (AdvisorBase)CurrentChart).ShowDialog(this);
+    new ExpertAdvisorListForm(Advisors, CurrentChart).ShowDialog(this);
   }
 
   private void OnAdvisorDetailsClick(object sender, CommandEventArgs e)
@@ -2677,7 +2677,7 @@ public sealed partial class TradingSession : NForm, IMainView
 
   private void OnAdvisorSelectClick(object sender, CommandEventArgs e)
   {
-    ExpertAdvisorListForm form = new ExpertAdvisorListForm(Advisors, (AdvisorBase)CurrentChart);
+    ExpertAdvisorListForm form = new ExpertAdvisorListForm(Advisors, CurrentChart);
     form.SetCheckMode(true);
     form.ShowDialog(this);
     this.LoadAdvisors();
@@ -2685,12 +2685,12 @@ public sealed partial class TradingSession : NForm, IMainView
 
   private void OnActiveDocumentChanged(object sender, DocumentEventArgs e)
   {
-    bool value = true;
+    bool sameDocument = true;
     if (this.lastDocumentName != e.Document.Client.Name)
     {
-      value = false;
+      sameDocument = false;
     }
-    if (!value)
+    if (!sameDocument)
     {
       this.SetChartCommandsEnabled(false);
     }
@@ -3385,7 +3385,7 @@ public sealed partial class TradingSession : NForm, IMainView
       {
         try
         {
-          ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737420158), 0, 131073);
+          ShellLauncher.PlaySound(Application.StartupPath + StringTable.DecodeString(-1737420158), 0, 131073);
         }
         catch (Exception)
         {
