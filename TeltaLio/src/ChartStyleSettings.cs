@@ -224,7 +224,7 @@ public sealed partial class ChartStyleSettings
 
         public bool IsInPanel(DrawingSettings drawing)
         {
-            return drawing.Index == Index;
+            return drawing.Panel == Index;
         }
     }
 }

@@ -5,21 +5,21 @@ using STOCKCHARTXLib;
 
 public sealed class DrawingSettings
 {
-  public int Index;
+  public int Panel;
 
-  public string Label = String.Empty;
+  public string Name = String.Empty;
 
   public DrawingType DrawType = (DrawingType)23;
 
-  public int Offset = 0;
-  public double Scale = 0;
-  public int Precision = 0;
-  public double Weight = 0;
-  public bool Visible = true;
+  public int X1 = 0;
+  public double Y1 = 0;
+  public int X2 = 0;
+  public double Y2 = 0;
+  public bool Selectable = true;
 
-  public string Note = string.Empty;
+  public string Text = string.Empty;
   public int OleColor = ColorTranslator.ToOle(Color.Empty);
-  public int Margin = 0;
+  public int LineStyle = 0;
   public int LineWidth = 1;
   public ZOrder Layer = (ZOrder)1;
 

@@ -1160,7 +1160,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         try
         {
-            StockChart.CreateLineStudy(drawing.Label, drawing.Index, (int)drawing.DrawType, drawing.Offset, drawing.Scale, drawing.Precision, drawing.Weight, drawing.Visible, drawing.Note, drawing.OleColor, drawing.Margin, drawing.LineWidth, drawing.Layer);
+            StockChart.CreateLineStudy(drawing.Name, drawing.Panel, (int)drawing.DrawType, drawing.X1, drawing.Y1, drawing.X2, drawing.Y2, drawing.Selectable, drawing.Text, drawing.OleColor, drawing.LineStyle, drawing.LineWidth, drawing.Layer);
         }
         catch
         {
@@ -1171,7 +1171,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         foreach (DrawingSettings drawing in drawings.ToList<DrawingSettings>())
         {
-            StockChart.RemoveObject(drawing.DrawType, drawing.Label);
+            StockChart.RemoveObject(drawing.DrawType, drawing.Name);
         }
     }
 
@@ -1182,28 +1182,28 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnUserDrawingComplete(object sender, AxSTOCKCHARTXLib._DStockChartXEvents_UserDrawingCompleteEvent e)
     {
-        DrawingSettings drawing = drawings.FirstOrDefault(item => item.Label == e.name);
+        DrawingSettings drawing = drawings.FirstOrDefault(item => item.Name == e.name);
         if (drawing != null)
         {
-            drawing.Offset = e.x1;
-            drawing.Scale = e.y1;
-            drawing.Precision = e.x2;
-            drawing.Weight = e.y2;
+            drawing.X1 = e.x1;
+            drawing.Y1 = e.y1;
+            drawing.X2 = e.x2;
+            drawing.Y2 = e.y2;
         }
         else
         {
             drawing = new DrawingSettings();
-            drawing.Label = e.name;
-            drawing.Index = e.panel;
+            drawing.Name = e.name;
+            drawing.Panel = e.panel;
             drawing.DrawType = e.drawingType;
-            drawing.Offset = e.x1;
-            drawing.Scale = e.y1;
-            drawing.Precision = e.x2;
-            drawing.Weight = e.y2;
-            drawing.Visible = e.selectable;
-            drawing.Note = e.text;
+            drawing.X1 = e.x1;
+            drawing.Y1 = e.y1;
+            drawing.X2 = e.x2;
+            drawing.Y2 = e.y2;
+            drawing.Selectable = e.selectable;
+            drawing.Text = e.text;
             drawing.OleColor = e.color;
-            drawing.Margin = e.lineStyle;
+            drawing.LineStyle = e.lineStyle;
             drawing.LineWidth = e.lineWidth;
             drawing.Layer = e.zOrder;
             drawings.Add(drawing);
@@ -1449,7 +1449,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnRemoveDrawingClick(object sender, CommandEventArgs e)
     {
-        drawings.RemoveAll(drawing => drawing.Label == selectedItemName);
+        drawings.RemoveAll(drawing => drawing.Name == selectedItemName);
         StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)selectedItemType, selectedItemName);
     }
 
