@@ -90,7 +90,7 @@ public sealed partial class StockChartPanel
                 Owner.Context.start = Interval;
                 Owner.StockChart.RemoveAllSeries();
                 Owner.DisplayBars(result.axd, result.axd.Count);
-                ChartStyleSettings.ApplyToChart(Owner, DataSource);
+                ChartStyleSettings.ApplyToChart(Owner, Style);
                 Owner.UpdateRangeSlider();
                 foreach (NUIDocument document in TradingSession.Instance.dockManager.DocumentManager.Documents)
                 {
@@ -173,16 +173,16 @@ public sealed partial class StockChartPanel
 
     private sealed partial class PriceAnnotationState
     {
-        // Import Source: the bars of the file (Text, named Caption) drawn over the chart in Color as the
+        // Import Source: the bars of the file (FilePath, named Caption) drawn over the chart in Color as the
         // "Overlay" open and close lines, the last file bar on the last chart bar, scaled to the chart's last close.
         public void ShowContent(PopupContent content)
         {
             content.SetCaption(Caption);
-            content.SetMessage(Text);
+            content.SetMessage(FilePath);
             List<double[]> rows = new List<double[]>();
             try
             {
-                foreach (string line in File.ReadAllLines(Text))
+                foreach (string line in File.ReadAllLines(FilePath))
                 {
                     string[] fields = line.Split(',', ';', '\t');
                     double open;

@@ -25,12 +25,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     private const double EmptyValue = -9.87654321e+08;
 
     internal AxSTOCKCHARTXLib.AxStockChartX StockChart;
-    internal NContextMenu ChartContextMenu;
-    internal NCommand ChartMenuCommand;
+    internal NContextMenu DrawingContextMenu;
+    internal NCommand RemoveDrawingCommand;
     internal NContextMenu ItemContextMenu;
     internal NCommand IndicatorDialogCommand;
     internal NCommand RemoveSeriesCommand;
-    internal Timer TrendLineTimer;
+    internal Timer EditEndTimer;
     internal NContextMenu RightClickMenu;
     private Button advisorButton;
     private ImageList popupImages;
@@ -69,7 +69,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     private NCommand scrollToStartCommand;
     private NCommand scrollToEndCommand;
     private Panel resultPanel;
-    internal NButton saveImageButton;
+    internal NButton refreshResultButton;
     internal NButton closeResultButton;
     private OverlayChart resultGauge;
     private NRichTextBox resultTextBox;
@@ -153,12 +153,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         components = new System.ComponentModel.Container();
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(StockChartPanel));
-        ChartContextMenu = new NContextMenu();
-        ChartMenuCommand = new NCommand();
+        DrawingContextMenu = new NContextMenu();
+        RemoveDrawingCommand = new NCommand();
         ItemContextMenu = new NContextMenu();
         IndicatorDialogCommand = new NCommand();
         RemoveSeriesCommand = new NCommand();
-        TrendLineTimer = new Timer(components);
+        EditEndTimer = new Timer(components);
         RightClickMenu = new NContextMenu();
         indicatorsCommand = new NCommand();
         periodicityCommand = new NCommand();
@@ -198,7 +198,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         chartLayout = new TableLayoutPanel();
         rangeSlider = new NHRangeSlider();
         resultPanel = new Panel();
-        saveImageButton = new NButton();
+        refreshResultButton = new NButton();
         closeResultButton = new NButton();
         resultGauge = new OverlayChart();
         resultTextBox = new NRichTextBox();
@@ -212,12 +212,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         chartLayout.SuspendLayout();
         resultPanel.SuspendLayout();
         this.SuspendLayout();
-        ChartContextMenu.Commands.AddRange(new NCommand[] { ChartMenuCommand });
-        ChartMenuCommand.Properties.Text = StringTable.DecodeString(-1737394324);
+        DrawingContextMenu.Commands.AddRange(new NCommand[] { RemoveDrawingCommand });
+        RemoveDrawingCommand.Properties.Text = StringTable.DecodeString(-1737394324);
         ItemContextMenu.Commands.AddRange(new NCommand[] { IndicatorDialogCommand, RemoveSeriesCommand });
         IndicatorDialogCommand.Properties.Text = StringTable.DecodeString(-1737394312);
         RemoveSeriesCommand.Properties.Text = StringTable.DecodeString(-1737395066);
-        TrendLineTimer.Tick += new EventHandler(OnTrendLineTimerTick);
+        EditEndTimer.Tick += new EventHandler(OnEditEndTimerTick);
         RightClickMenu.Commands.AddRange(new NCommand[] { indicatorsCommand, periodicityCommand, scrollToStartCommand, scrollToEndCommand });
         indicatorsCommand.Properties.Text = StringTable.DecodeString(-1737395054);
         periodicityCommand.Commands.AddRange(new NCommand[] { oneMinuteCommand, fiveMinutesCommand, fifteenMinutesCommand, thirtyMinutesCommand, oneHourCommand, fourHoursCommand, oneDayCommand, oneWeekCommand, oneMonthCommand });
@@ -458,7 +458,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         rangeSlider.Value = 0.0;
         rangeSlider.ValueChanged += new RangeSliderEventHandler(OnRangeValueChanged);
         rangeSlider.RangeChanged += new RangeSliderEventHandler(OnRangeChanged);
-        resultPanel.Controls.Add(saveImageButton);
+        resultPanel.Controls.Add(refreshResultButton);
         resultPanel.Controls.Add(closeResultButton);
         resultPanel.Controls.Add(resultGauge);
         resultPanel.Controls.Add(resultTextBox);
@@ -467,15 +467,15 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         resultPanel.Size = new Size(376, 476);
         resultPanel.TabIndex = 71;
         resultPanel.Visible = false;
-        saveImageButton.Location = new Point(188, 249);
-        saveImageButton.Name = StringTable.DecodeString(-1737395416);
-        saveImageButton.Palette.Scheme = (ColorScheme)1;
-        saveImageButton.Size = new Size(66, 19);
-        saveImageButton.TabIndex = 2;
-        saveImageButton.Text = StringTable.DecodeString(-1737395712);
-        saveImageButton.UseVisualStyleBackColor = false;
-        saveImageButton.Visible = false;
-        saveImageButton.Click += new EventHandler(OnRefreshResultClick);
+        refreshResultButton.Location = new Point(188, 249);
+        refreshResultButton.Name = StringTable.DecodeString(-1737395416);
+        refreshResultButton.Palette.Scheme = (ColorScheme)1;
+        refreshResultButton.Size = new Size(66, 19);
+        refreshResultButton.TabIndex = 2;
+        refreshResultButton.Text = StringTable.DecodeString(-1737395712);
+        refreshResultButton.UseVisualStyleBackColor = false;
+        refreshResultButton.Visible = false;
+        refreshResultButton.Click += new EventHandler(OnRefreshResultClick);
         closeResultButton.Location = new Point(114, 249);
         closeResultButton.Name = StringTable.DecodeString(-1737395401);
         closeResultButton.Palette.Scheme = (ColorScheme)1;
@@ -605,7 +605,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     public void WireCommands()
     {
         IndicatorDialogCommand.Click += new CommandEventHandler(OnIndicatorDialogClick);
-        ChartMenuCommand.Click += new CommandEventHandler(OnRemoveDrawingClick);
+        RemoveDrawingCommand.Click += new CommandEventHandler(OnRemoveDrawingClick);
         RemoveSeriesCommand.Click += new CommandEventHandler(OnRemoveSeriesClick);
     }
 
@@ -1300,7 +1300,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 request.Interval = 1;
                 break;
         }
-        request.DataSource = ChartStyleSettings.ReadFromChart(this);
+        request.Style = ChartStyleSettings.ReadFromChart(this);
         SubscriptionRequest subscription = new SubscriptionRequest();
         subscription.source = Context.source;
         subscription.period = request.Periodicity;
@@ -1585,7 +1585,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         else if (drawingType >= 0 && drawingType <= 23 && drawingType != 16)
         {
             itemMenuShown = true;
-            ChartContextMenu.Show(this, position);
+            DrawingContextMenu.Show(this, position);
         }
     }
 
@@ -1611,7 +1611,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 Y = Cursor.Position.Y + this.Top
             };
             RightClickMenu.Show(this, position);
-            TrendLineTimer.Enabled = true;
+            EditEndTimer.Enabled = true;
         }
     }
 
@@ -1880,7 +1880,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             update.Symbol = symbol;
             update.Periodicity = periodicity;
             update.Bar = bar;
-            update.IsRealtime = isNewBar;
+            update.IsNewBar = isNewBar;
             pendingBars.Add(update);
             return;
         }
@@ -1893,7 +1893,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                     isFlushing = true;
                     foreach (QueuedBarUpdate update in pendingBars)
                     {
-                        OnBarReceived(update.Symbol, update.Periodicity, interval, update.Bar, update.IsRealtime);
+                        OnBarReceived(update.Symbol, update.Periodicity, interval, update.Bar, update.IsNewBar);
                         if (IsClosing)
                         {
                             isFlushing = false;
@@ -1978,7 +1978,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnLeftButtonUp(object sender, EventArgs e)
     {
-        TrendLineTimer.Enabled = true;
+        EditEndTimer.Enabled = true;
     }
 
     private void OnHideDialog(object sender, EventArgs e)
@@ -1993,7 +1993,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         dialogOpen = true;
     }
 
-    private void OnTrendLineTimerTick(object sender, EventArgs e)
+    private void OnEditEndTimerTick(object sender, EventArgs e)
     {
         if (IsChartLocked() && StockChart.GetObjectCount(unchecked((STOCKCHARTXLib.ObjectType)(-1))) != lockedObjectCount && !StockChart.UserEditing)
         {
@@ -2002,7 +2002,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         if (!dialogOpen)
         {
             IsUserEditing = false;
-            TrendLineTimer.Enabled = false;
+            EditEndTimer.Enabled = false;
         }
     }
 
@@ -2069,10 +2069,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         return ohlcvData.Count > 0;
     }
 
-    private void ShowPriceAnnotation(string text, string caption, Color color)
+    private void ShowPriceAnnotation(string filePath, string caption, Color color)
     {
         PriceAnnotationState state = new PriceAnnotationState();
-        state.Text = text;
+        state.FilePath = filePath;
         state.Caption = caption;
         state.Color = color;
         state.Owner = this;
@@ -2445,7 +2445,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         resultPanel.Visible = false;
         ((Control)closeResultButton).Visible = false;
-        ((Control)saveImageButton).Visible = false;
+        ((Control)refreshResultButton).Visible = false;
         resultGauge.Visible = false;
         chartLayout.Width = this.Width - 4;
     }
@@ -2789,7 +2789,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             AsyncOperationExtensions.SendAction(asyncOperation, () => tweetPanel.Visible = false);
             AsyncOperationExtensions.SendAction(asyncOperation, () => chartLayout.Left = 0);
             AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)closeResultButton).Visible = true);
-            AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)saveImageButton).Visible = true);
+            AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)refreshResultButton).Visible = true);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultGauge.Visible = true);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultGauge.Value = (float)(int)(summary.score * 100d));
         }
@@ -2809,7 +2809,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
         public int Interval;
 
-        public ChartStyleSettings DataSource;
+        public ChartStyleSettings Style;
 
         public StockChartPanel Owner;
 
@@ -2853,7 +2853,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         public StockChartPanel Owner;
 
-        public string Text;
+        public string FilePath;
 
         public string Caption;
 
@@ -2898,7 +2898,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
         public string Symbol;
 
-        public bool IsRealtime;
+        public bool IsNewBar;
     }
 
     private sealed class PenetrationRecord
