@@ -25,8 +25,7 @@ namespace M4
         public ChartSettingsDialog()
         {
             this.InitializeComponent();
-            bool flag = TradingSession.CurrentPalette != null;
-            if (flag)
+            if (TradingSession.CurrentPalette != null)
             {
                 base.Palette = TradingSession.CurrentPalette;
             }
@@ -36,16 +35,13 @@ namespace M4
             this.IntervalComboBox.Items.Clear();
             foreach (KeyValuePair<object, string> current in dictionary)
             {
-                NListBoxItemCollection items = this.IntervalComboBox.Items;
-                NListBoxItem value = new NListBoxItem
+                this.IntervalComboBox.Items.Add(new NListBoxItem
                 {
                     Tag = current.Key,
                     Text = current.Value
-                };
-                items.Add(value);
+                });
             }
-            flag = this.IntervalComboBox.Items.Count > 0;
-            if (flag)
+            if (this.IntervalComboBox.Items.Count > 0)
             {
                 this.IntervalComboBox.SelectedIndex = 0;
             }
@@ -55,13 +51,11 @@ namespace M4
         private void OkButton_Click(object sender, EventArgs e)
         {
             this.SymbolTextBox.Text = this.SymbolTextBox.Text.Trim();
-            bool flag = !CultureStrings.IsNumeric(this.BarsTextBox.Text);
-            if (flag)
+            if (!CultureStrings.IsNumeric(this.BarsTextBox.Text))
             {
                 this.BarsTextBox.Text = "2000";
             }
-            flag = Convert.ToInt32(this.BarsTextBox.Text) > 2000;
-            if (flag)
+            if (Convert.ToInt32(this.BarsTextBox.Text) > 2000)
             {
                 MessageBox.Show("Cannot load more than 2000 bars", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
@@ -71,15 +65,13 @@ namespace M4
                 alertData.Symbol = CodeTranslator.MapFromCode(this.SymbolTextBox.Text.Trim());
                 this.request.source = alertData;
                 this.request.length = int.Parse(this.BarsTextBox.Text);
-                flag = (this.IntervalComboBox.SelectedIndex != -1 && this.IntervalComboBox.Items[this.IntervalComboBox.SelectedIndex].Tag != null && this.IntervalComboBox.Items[this.IntervalComboBox.SelectedIndex].Tag is HistoryPeriodicity);
-                if (flag)
+                if (this.IntervalComboBox.SelectedIndex != -1 && this.IntervalComboBox.Items[this.IntervalComboBox.SelectedIndex].Tag != null && this.IntervalComboBox.Items[this.IntervalComboBox.SelectedIndex].Tag is HistoryPeriodicity)
                 {
                     HistoryPeriodicity hp = (HistoryPeriodicity)this.IntervalComboBox.Items[this.IntervalComboBox.SelectedIndex].Tag;
                     this.request.period = Placeholder.ToPeriod(hp);
                     this.request.start = Placeholder.ToInterval(hp);
                 }
-                flag = (this.request.length > 50000);
-                if (flag)
+                if (this.request.length > 50000)
                 {
                     this.request.length = 50000;
                 }
@@ -95,16 +87,13 @@ namespace M4
         {
             this.SymbolTextBox.Text = Properties.Settings.Default.Symbol;
             this.BarsTextBox.Text = Properties.Settings.Default.Bars.ToString();
-            bool flag = this.BarsTextBox.Text == "---";
-            if (flag)
+            if (this.BarsTextBox.Text == "---")
             {
                 this.BarsTextBox.Text = "2000";
             }
             this.IntervalComboBox.SelectedIndex = 0;
-            DialogResult dialogResult = base.ShowDialog();
-            bool flag2 = dialogResult == DialogResult.Cancel;
             SubscriptionRequest result;
-            if (flag2)
+            if (base.ShowDialog() == DialogResult.Cancel)
             {
                 result = null;
             }
@@ -132,8 +121,7 @@ namespace M4
 
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && this.components != null;
-            if (flag)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }
