@@ -25,8 +25,7 @@ public static class JulianDates
         double julianDateTime = JulianDayNumber(date);
         julianDateTime += ((((milliseconds + 0.5) / 1000 + date.Second) / 60 + date.Minute) / 60 + date.Hour) / 24.0;
         //subtract 0.5 to correct for time commencement at noon
-        double result = (julianDateTime - 0.5);
-        return result;
+        return julianDateTime - 0.5;
     }
 
     /// <summary>
@@ -113,8 +112,7 @@ public static class JulianDates
         //lastly add the number of days that have passed since the start of this month
         days += date.Day;
         //Result is the Julian date number.
-        int result = (int)(days + 2299238);
-        return result;
+        return days + 2299238;
     }
 
     /// <summary>

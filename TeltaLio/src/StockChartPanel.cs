@@ -794,8 +794,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         string text = string.Empty;
         try
         {
-            Excel.Range cell = (Excel.Range)(object)sheet.Cells[row + rowOffset - 1, column + columnOffset - 1];
-            text = ((object)cell.get_Value(Type.Missing)).ToString();
+            Excel.Range cell = (Excel.Range)sheet.Cells[row + rowOffset - 1, column + columnOffset - 1];
+            text = cell.get_Value(Type.Missing).ToString();
         }
         catch
         {
@@ -820,7 +820,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             MessageBox.Show(StringTable.DecodeString(-1737395719), StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             return;
         }
-        Excel.Worksheet sheet = (Excel.Worksheet)(object)excel.ActiveSheet;
+        Excel.Worksheet sheet = (Excel.Worksheet)excel.ActiveSheet;
         if (sheet == null)
         {
             MessageBox.Show(StringTable.DecodeString(-1737395895), StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -841,8 +841,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         }
         int firstRow = selection.get_Offset(Type.Missing, Type.Missing).Row;
         int firstColumn = selection.get_Offset(Type.Missing, Type.Missing).Column;
-        Excel.Range firstCell = (Excel.Range)(object)sheet.Cells[firstRow, firstColumn];
-        string cellText = ((object)firstCell.get_Value(Type.Missing)).ToString();
+        Excel.Range firstCell = (Excel.Range)sheet.Cells[firstRow, firstColumn];
+        string cellText = firstCell.get_Value(Type.Missing).ToString();
         if (!this.IsDateValue(cellText))
         {
             ((Control)StockChart).Visible = false;
@@ -1085,7 +1085,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             state.Indicator = StockChart.GetIndicatorType(e.indicatorID);
             state.Period = StockChart.GetPanelBySeriesName(e.indicatorID);
             int parameter = 0;
-            foreach (object parameterType in (Array)(object)e.parametersTypes)
+            foreach (object parameterType in (Array)e.parametersTypes)
             {
                 switch ((int)parameterType)
                 {
@@ -1134,7 +1134,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 }
                 parameter++;
             }
-            foreach (object seriesName in (Array)(object)e.seriesNames)
+            foreach (object seriesName in (Array)e.seriesNames)
             {
                 ResourceInfo series = new ResourceInfo();
                 series.Text = (string)seriesName;
@@ -1796,7 +1796,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             closes.Add(bars[index].Close);
             volumes.Add(bars[index].Volume);
         }
-        StockChart.AddOHLCV(Context.source.Symbol, (object)dates.ToArray(), (object)opens.ToArray(), (object)highs.ToArray(), (object)lows.ToArray(), (object)closes.ToArray(), (object)volumes.ToArray(), count);
+        StockChart.AddOHLCV(Context.source.Symbol, dates.ToArray(), opens.ToArray(), highs.ToArray(), lows.ToArray(), closes.ToArray(), volumes.ToArray(), count);
         StockChart.RealTimeXLabels = (int)Context.period < 4;
         SetScaleTick();
         if (StockChart.RecordCount > 100)
@@ -2014,7 +2014,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             if (document.Client.Name == StringTable.DecodeString(-1737396035))
             {
-                StockChartPanel panel = (StockChartPanel)(object)document.Client;
+                StockChartPanel panel = (StockChartPanel)document.Client;
                 panel.BackColor = ((Control)TradingSession.Instance).BackColor;
                 if (panel.Visible)
                 {
