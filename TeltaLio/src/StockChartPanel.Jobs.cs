@@ -145,7 +145,7 @@ public sealed partial class StockChartPanel
         public void OnRecordSelected(ProductRecord record)
         {
             AxSTOCKCHARTXLib.AxStockChartX chart = Owner.StockChart;
-            bool isLong = (int)record.Size == 0;
+            bool isLong = record.Size == ProductRecord.Dimensions.Buy;
             int number = Owner.penetrations.Count + 1;
             record.Width = Price;
             PenetrationRecord penetration = new PenetrationRecord();

@@ -588,7 +588,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         if (locked)
         {
             SetChartControlsEnabled(false);
-            lockedObjectCount = StockChart.GetObjectCount(unchecked((STOCKCHARTXLib.ObjectType)(-1)));
+            lockedObjectCount = StockChart.GetObjectCount(STOCKCHARTXLib.ObjectType.otAllObjects);
         }
         else
         {
@@ -1797,7 +1797,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             volumes.Add(bars[index].Volume);
         }
         StockChart.AddOHLCV(Context.source.Symbol, dates.ToArray(), opens.ToArray(), highs.ToArray(), lows.ToArray(), closes.ToArray(), volumes.ToArray(), count);
-        StockChart.RealTimeXLabels = (int)Context.period < 4;
+        StockChart.RealTimeXLabels = Context.period < M4.DataServer.Periodicity.Daily;
         SetScaleTick();
         if (StockChart.RecordCount > 100)
         {
@@ -1848,8 +1848,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             if (bars[index].Date.Day != bars[index - 1].Date.Day)
             {
-                StockChart.AddSymbolObject(0, 0D, index, (STOCKCHARTXLib.SymbolType)7, Convert.ToString(bars[index].Date.Day), StringTable.DecodeString(-1737393432));
-                StockChart.set_ObjectSelectable((STOCKCHARTXLib.ObjectType)7, Convert.ToString(bars[index].Date.Day), false);
+                StockChart.AddSymbolObject(0, 0D, index, STOCKCHARTXLib.SymbolType.soSignalSymbolObject, Convert.ToString(bars[index].Date.Day), StringTable.DecodeString(-1737393432));
+                StockChart.set_ObjectSelectable(STOCKCHARTXLib.ObjectType.otSignalSymbolObject, Convert.ToString(bars[index].Date.Day), false);
             }
         }
     }
@@ -1995,7 +1995,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnEditEndTimerTick(object sender, EventArgs e)
     {
-        if (IsChartLocked() && StockChart.GetObjectCount(unchecked((STOCKCHARTXLib.ObjectType)(-1))) != lockedObjectCount && !StockChart.UserEditing)
+        if (IsChartLocked() && StockChart.GetObjectCount(STOCKCHARTXLib.ObjectType.otAllObjects) != lockedObjectCount && !StockChart.UserEditing)
         {
             this.SetChartLocked(false);
         }
@@ -2209,10 +2209,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             foreach (PenetrationRecord record in penetrations)
             {
-                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)2, record.TrendLineName);
-                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)23, record.LabelName);
-                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)17, record.MarkerName);
-                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)18, record.MarkerName);
+                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtTrendLine, record.TrendLineName);
+                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtText, record.LabelName);
+                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtBuySymbol, record.MarkerName);
+                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtSellSymbol, record.MarkerName);
             }
             penetrations.Clear();
         }
@@ -2235,12 +2235,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             record.IsTriggered = true;
             int pixelX = StockChart.GetXPixel(record.BarIndex - StockChart.FirstVisibleRecord);
             int pixelY = StockChart.GetYPixel(0, record.Signal.Width);
-            bool isLong = (int)record.Signal.Size == 0;
+            bool isLong = record.Signal.Size == ProductRecord.Dimensions.Buy;
             string markerName = (isLong ? StringTable.DecodeString(-1737394232) : StringTable.DecodeString(-1737394246)) + (index + 1).ToString();
-            StockChart.AddSymbolObject(0, record.Signal.Width, StockChart.RecordCount, (STOCKCHARTXLib.SymbolType)1, markerName, (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + record.Signal.Width);
-            StockChart.set_ObjectSelectable(isLong ? (STOCKCHARTXLib.ObjectType)1 : (STOCKCHARTXLib.ObjectType)2, markerName, false);
+            StockChart.AddSymbolObject(0, record.Signal.Width, StockChart.RecordCount, STOCKCHARTXLib.SymbolType.soBuySymbolObject, markerName, (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + record.Signal.Width);
+            StockChart.set_ObjectSelectable(isLong ? STOCKCHARTXLib.ObjectType.otBuySymbolObject : STOCKCHARTXLib.ObjectType.otSellSymbolObject, markerName, false);
             record.MarkerName = markerName;
-            StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)23, record.LabelName);
+            StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtText, record.LabelName);
             string text;
             if (!isLong)
             {
