@@ -174,7 +174,7 @@ public sealed class AlertScriptPanel : UserControl
 		ResetAlerts();
 		if (chartPanel != null)
 		{
-			chartPanel.ChartIndex--;
+			chartPanel.ScriptPanelCount--;
 		}
 	}
 
@@ -590,7 +590,7 @@ public sealed class AlertScriptPanel : UserControl
 			ResetAlerts();
 			if (chartPanel != null)
 			{
-				chartPanel.ChartIndex--;
+				chartPanel.ScriptPanelCount--;
 			}
 		}
 	}
@@ -1152,7 +1152,7 @@ public sealed class AlertScriptPanel : UserControl
 			Bar[] bars = chartPanel.GetBars();
 			if (bars.Length >= 3)
 			{
-				chartPanel.ChartIndex++;
+				chartPanel.ScriptPanelCount++;
 				startButton.Enabled = true;
 				((IAlert)palert0).AlertScript = string.Empty;
 				((IAlert)palert1).AlertScript = string.Empty;

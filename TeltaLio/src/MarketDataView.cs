@@ -93,7 +93,7 @@ public partial class MarketDataView
         else
         {
             ShowChart(chart, request);
-            if (previous.ChartIndex == 0)
+            if (previous.ScriptPanelCount == 0)
             {
                 IsSubscribed(previous.Context.source, previous);
                 tradingPanel.dockManager.DocumentManager.RemoveDocument(active);

@@ -74,7 +74,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     private OverlayChart resultGauge;
     private NRichTextBox resultTextBox;
     private MarketDataView dataView;
-    public int ChartIndex;
+    public int ScriptPanelCount;
     private Color defaultBackColor;
     public bool IsUserEditing;
     private bool dialogOpen;

@@ -2732,7 +2732,7 @@ public sealed partial class TradingSession : NForm, IMainView
       {
         StockChartPanel chart = (StockChartPanel)e.Document.Client;
 
-        if (chart.ChartIndex > 0)
+        if (chart.ScriptPanelCount > 0)
         {
           MessageBox.Show(StringTable.DecodeString(-1737422507), StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
           e.Cancel = true;
