@@ -1572,8 +1572,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         Point position = new Point(Cursor.Position.X + this.Left, Cursor.Position.Y + this.Top);
         selectedItemName = e.name;
         selectedItemType = (int)e.drawingType;
-        int drawingType = (int)e.drawingType;
-        if (drawingType == 24)
+        STOCKCHARTXLib.DrawingType drawingType = e.drawingType;
+        if (drawingType == STOCKCHARTXLib.DrawingType.dtSeries)
         {
             if (selectedItemName.IndexOf(StockChart.Symbol + StringTable.DecodeString(-1737392478)) <= -1)
             {
@@ -1582,7 +1582,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 StockChart.Update();
             }
         }
-        else if (drawingType >= 0 && drawingType <= 23 && drawingType != 16)
+        else if (drawingType >= 0 && drawingType <= STOCKCHARTXLib.DrawingType.dtText && drawingType != STOCKCHARTXLib.DrawingType.dtSignalSymbol)
         {
             itemMenuShown = true;
             DrawingContextMenu.Show(this, position);
