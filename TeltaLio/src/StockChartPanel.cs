@@ -2069,7 +2069,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         return ohlcvData.Count > 0;
     }
 
-    private void ShowPriceAnnotation(string filePath, string caption, Color color)
+    private void ShowImportedSource(string filePath, string caption, Color color)
     {
         PriceAnnotationState state = new PriceAnnotationState();
         state.FilePath = filePath;
@@ -2148,7 +2148,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 }
                 else
                 {
-                    this.ShowPriceAnnotation(path, name, Color.Blue);
+                    this.ShowImportedSource(path, name, Color.Blue);
                 }
             }
         }
