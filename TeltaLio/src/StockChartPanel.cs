@@ -25,12 +25,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     private const double EmptyValue = -9.87654321e+08;
 
     internal AxSTOCKCHARTXLib.AxStockChartX StockChart;
-    internal NContextMenu ChartContextMenu;
-    internal NCommand ChartMenuCommand;
+    internal NContextMenu DrawingContextMenu;
+    internal NCommand RemoveDrawingCommand;
     internal NContextMenu ItemContextMenu;
     internal NCommand IndicatorDialogCommand;
     internal NCommand RemoveSeriesCommand;
-    internal Timer TrendLineTimer;
+    internal Timer EditEndTimer;
     internal NContextMenu RightClickMenu;
     private Button advisorButton;
     private ImageList popupImages;
@@ -69,12 +69,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     private NCommand scrollToStartCommand;
     private NCommand scrollToEndCommand;
     private Panel resultPanel;
-    internal NButton saveImageButton;
+    internal NButton refreshResultButton;
     internal NButton closeResultButton;
     private OverlayChart resultGauge;
     private NRichTextBox resultTextBox;
     private MarketDataView dataView;
-    public int ChartIndex;
+    public int ScriptPanelCount;
     private Color defaultBackColor;
     public bool IsUserEditing;
     private bool dialogOpen;
@@ -153,12 +153,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         components = new System.ComponentModel.Container();
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(StockChartPanel));
-        ChartContextMenu = new NContextMenu();
-        ChartMenuCommand = new NCommand();
+        DrawingContextMenu = new NContextMenu();
+        RemoveDrawingCommand = new NCommand();
         ItemContextMenu = new NContextMenu();
         IndicatorDialogCommand = new NCommand();
         RemoveSeriesCommand = new NCommand();
-        TrendLineTimer = new Timer(components);
+        EditEndTimer = new Timer(components);
         RightClickMenu = new NContextMenu();
         indicatorsCommand = new NCommand();
         periodicityCommand = new NCommand();
@@ -198,7 +198,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         chartLayout = new TableLayoutPanel();
         rangeSlider = new NHRangeSlider();
         resultPanel = new Panel();
-        saveImageButton = new NButton();
+        refreshResultButton = new NButton();
         closeResultButton = new NButton();
         resultGauge = new OverlayChart();
         resultTextBox = new NRichTextBox();
@@ -212,12 +212,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         chartLayout.SuspendLayout();
         resultPanel.SuspendLayout();
         this.SuspendLayout();
-        ChartContextMenu.Commands.AddRange(new NCommand[] { ChartMenuCommand });
-        ChartMenuCommand.Properties.Text = StringTable.DecodeString(-1737394324);
+        DrawingContextMenu.Commands.AddRange(new NCommand[] { RemoveDrawingCommand });
+        RemoveDrawingCommand.Properties.Text = StringTable.DecodeString(-1737394324);
         ItemContextMenu.Commands.AddRange(new NCommand[] { IndicatorDialogCommand, RemoveSeriesCommand });
         IndicatorDialogCommand.Properties.Text = StringTable.DecodeString(-1737394312);
         RemoveSeriesCommand.Properties.Text = StringTable.DecodeString(-1737395066);
-        TrendLineTimer.Tick += new EventHandler(OnTrendLineTimerTick);
+        EditEndTimer.Tick += new EventHandler(OnEditEndTimerTick);
         RightClickMenu.Commands.AddRange(new NCommand[] { indicatorsCommand, periodicityCommand, scrollToStartCommand, scrollToEndCommand });
         indicatorsCommand.Properties.Text = StringTable.DecodeString(-1737395054);
         periodicityCommand.Commands.AddRange(new NCommand[] { oneMinuteCommand, fiveMinutesCommand, fifteenMinutesCommand, thirtyMinutesCommand, oneHourCommand, fourHoursCommand, oneDayCommand, oneWeekCommand, oneMonthCommand });
@@ -458,7 +458,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         rangeSlider.Value = 0.0;
         rangeSlider.ValueChanged += new RangeSliderEventHandler(OnRangeValueChanged);
         rangeSlider.RangeChanged += new RangeSliderEventHandler(OnRangeChanged);
-        resultPanel.Controls.Add(saveImageButton);
+        resultPanel.Controls.Add(refreshResultButton);
         resultPanel.Controls.Add(closeResultButton);
         resultPanel.Controls.Add(resultGauge);
         resultPanel.Controls.Add(resultTextBox);
@@ -467,15 +467,15 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         resultPanel.Size = new Size(376, 476);
         resultPanel.TabIndex = 71;
         resultPanel.Visible = false;
-        saveImageButton.Location = new Point(188, 249);
-        saveImageButton.Name = StringTable.DecodeString(-1737395416);
-        saveImageButton.Palette.Scheme = (ColorScheme)1;
-        saveImageButton.Size = new Size(66, 19);
-        saveImageButton.TabIndex = 2;
-        saveImageButton.Text = StringTable.DecodeString(-1737395712);
-        saveImageButton.UseVisualStyleBackColor = false;
-        saveImageButton.Visible = false;
-        saveImageButton.Click += new EventHandler(OnRefreshResultClick);
+        refreshResultButton.Location = new Point(188, 249);
+        refreshResultButton.Name = StringTable.DecodeString(-1737395416);
+        refreshResultButton.Palette.Scheme = (ColorScheme)1;
+        refreshResultButton.Size = new Size(66, 19);
+        refreshResultButton.TabIndex = 2;
+        refreshResultButton.Text = StringTable.DecodeString(-1737395712);
+        refreshResultButton.UseVisualStyleBackColor = false;
+        refreshResultButton.Visible = false;
+        refreshResultButton.Click += new EventHandler(OnRefreshResultClick);
         closeResultButton.Location = new Point(114, 249);
         closeResultButton.Name = StringTable.DecodeString(-1737395401);
         closeResultButton.Palette.Scheme = (ColorScheme)1;
@@ -588,7 +588,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         if (locked)
         {
             SetChartControlsEnabled(false);
-            lockedObjectCount = StockChart.GetObjectCount(unchecked((STOCKCHARTXLib.ObjectType)(-1)));
+            lockedObjectCount = StockChart.GetObjectCount(STOCKCHARTXLib.ObjectType.otAllObjects);
         }
         else
         {
@@ -605,7 +605,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     public void WireCommands()
     {
         IndicatorDialogCommand.Click += new CommandEventHandler(OnIndicatorDialogClick);
-        ChartMenuCommand.Click += new CommandEventHandler(OnRemoveDrawingClick);
+        RemoveDrawingCommand.Click += new CommandEventHandler(OnRemoveDrawingClick);
         RemoveSeriesCommand.Click += new CommandEventHandler(OnRemoveSeriesClick);
     }
 
@@ -794,8 +794,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         string text = string.Empty;
         try
         {
-            Excel.Range cell = (Excel.Range)(object)sheet.Cells[row + rowOffset - 1, column + columnOffset - 1];
-            text = ((object)cell.get_Value(Type.Missing)).ToString();
+            Excel.Range cell = (Excel.Range)sheet.Cells[row + rowOffset - 1, column + columnOffset - 1];
+            text = cell.get_Value(Type.Missing).ToString();
         }
         catch
         {
@@ -820,7 +820,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             MessageBox.Show(StringTable.DecodeString(-1737395719), StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             return;
         }
-        Excel.Worksheet sheet = (Excel.Worksheet)(object)excel.ActiveSheet;
+        Excel.Worksheet sheet = (Excel.Worksheet)excel.ActiveSheet;
         if (sheet == null)
         {
             MessageBox.Show(StringTable.DecodeString(-1737395895), StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -841,8 +841,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         }
         int firstRow = selection.get_Offset(Type.Missing, Type.Missing).Row;
         int firstColumn = selection.get_Offset(Type.Missing, Type.Missing).Column;
-        Excel.Range firstCell = (Excel.Range)(object)sheet.Cells[firstRow, firstColumn];
-        string cellText = ((object)firstCell.get_Value(Type.Missing)).ToString();
+        Excel.Range firstCell = (Excel.Range)sheet.Cells[firstRow, firstColumn];
+        string cellText = firstCell.get_Value(Type.Missing).ToString();
         if (!this.IsDateValue(cellText))
         {
             ((Control)StockChart).Visible = false;
@@ -1085,7 +1085,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             state.Indicator = StockChart.GetIndicatorType(e.indicatorID);
             state.Period = StockChart.GetPanelBySeriesName(e.indicatorID);
             int parameter = 0;
-            foreach (object parameterType in (Array)(object)e.parametersTypes)
+            foreach (object parameterType in (Array)e.parametersTypes)
             {
                 switch ((int)parameterType)
                 {
@@ -1134,7 +1134,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 }
                 parameter++;
             }
-            foreach (object seriesName in (Array)(object)e.seriesNames)
+            foreach (object seriesName in (Array)e.seriesNames)
             {
                 ResourceInfo series = new ResourceInfo();
                 series.Text = (string)seriesName;
@@ -1160,7 +1160,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         try
         {
-            StockChart.CreateLineStudy(drawing.Label, drawing.Index, (int)drawing.DrawType, drawing.Offset, drawing.Scale, drawing.Precision, drawing.Weight, drawing.Visible, drawing.Note, drawing.OleColor, drawing.Margin, drawing.LineWidth, drawing.Layer);
+            StockChart.CreateLineStudy(drawing.Name, drawing.Panel, (int)drawing.DrawType, drawing.X1, drawing.Y1, drawing.X2, drawing.Y2, drawing.Selectable, drawing.Text, drawing.OleColor, drawing.LineStyle, drawing.LineWidth, drawing.Layer);
         }
         catch
         {
@@ -1171,7 +1171,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         foreach (DrawingSettings drawing in drawings.ToList<DrawingSettings>())
         {
-            StockChart.RemoveObject(drawing.DrawType, drawing.Label);
+            StockChart.RemoveObject(drawing.DrawType, drawing.Name);
         }
     }
 
@@ -1182,28 +1182,28 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnUserDrawingComplete(object sender, AxSTOCKCHARTXLib._DStockChartXEvents_UserDrawingCompleteEvent e)
     {
-        DrawingSettings drawing = drawings.FirstOrDefault(item => item.Label == e.name);
+        DrawingSettings drawing = drawings.FirstOrDefault(item => item.Name == e.name);
         if (drawing != null)
         {
-            drawing.Offset = e.x1;
-            drawing.Scale = e.y1;
-            drawing.Precision = e.x2;
-            drawing.Weight = e.y2;
+            drawing.X1 = e.x1;
+            drawing.Y1 = e.y1;
+            drawing.X2 = e.x2;
+            drawing.Y2 = e.y2;
         }
         else
         {
             drawing = new DrawingSettings();
-            drawing.Label = e.name;
-            drawing.Index = e.panel;
+            drawing.Name = e.name;
+            drawing.Panel = e.panel;
             drawing.DrawType = e.drawingType;
-            drawing.Offset = e.x1;
-            drawing.Scale = e.y1;
-            drawing.Precision = e.x2;
-            drawing.Weight = e.y2;
-            drawing.Visible = e.selectable;
-            drawing.Note = e.text;
+            drawing.X1 = e.x1;
+            drawing.Y1 = e.y1;
+            drawing.X2 = e.x2;
+            drawing.Y2 = e.y2;
+            drawing.Selectable = e.selectable;
+            drawing.Text = e.text;
             drawing.OleColor = e.color;
-            drawing.Margin = e.lineStyle;
+            drawing.LineStyle = e.lineStyle;
             drawing.LineWidth = e.lineWidth;
             drawing.Layer = e.zOrder;
             drawings.Add(drawing);
@@ -1300,7 +1300,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 request.Interval = 1;
                 break;
         }
-        request.DataSource = ChartStyleSettings.ReadFromChart(this);
+        request.Style = ChartStyleSettings.ReadFromChart(this);
         SubscriptionRequest subscription = new SubscriptionRequest();
         subscription.source = Context.source;
         subscription.period = request.Periodicity;
@@ -1449,7 +1449,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnRemoveDrawingClick(object sender, CommandEventArgs e)
     {
-        drawings.RemoveAll(drawing => drawing.Label == selectedItemName);
+        drawings.RemoveAll(drawing => drawing.Name == selectedItemName);
         StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)selectedItemType, selectedItemName);
     }
 
@@ -1572,8 +1572,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         Point position = new Point(Cursor.Position.X + this.Left, Cursor.Position.Y + this.Top);
         selectedItemName = e.name;
         selectedItemType = (int)e.drawingType;
-        int drawingType = (int)e.drawingType;
-        if (drawingType == 24)
+        STOCKCHARTXLib.DrawingType drawingType = e.drawingType;
+        if (drawingType == STOCKCHARTXLib.DrawingType.dtSeries)
         {
             if (selectedItemName.IndexOf(StockChart.Symbol + StringTable.DecodeString(-1737392478)) <= -1)
             {
@@ -1582,10 +1582,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 StockChart.Update();
             }
         }
-        else if (drawingType >= 0 && drawingType <= 23 && drawingType != 16)
+        else if (drawingType >= 0 && drawingType <= STOCKCHARTXLib.DrawingType.dtText && drawingType != STOCKCHARTXLib.DrawingType.dtSignalSymbol)
         {
             itemMenuShown = true;
-            ChartContextMenu.Show(this, position);
+            DrawingContextMenu.Show(this, position);
         }
     }
 
@@ -1611,7 +1611,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 Y = Cursor.Position.Y + this.Top
             };
             RightClickMenu.Show(this, position);
-            TrendLineTimer.Enabled = true;
+            EditEndTimer.Enabled = true;
         }
     }
 
@@ -1796,8 +1796,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             closes.Add(bars[index].Close);
             volumes.Add(bars[index].Volume);
         }
-        StockChart.AddOHLCV(Context.source.Symbol, (object)dates.ToArray(), (object)opens.ToArray(), (object)highs.ToArray(), (object)lows.ToArray(), (object)closes.ToArray(), (object)volumes.ToArray(), count);
-        StockChart.RealTimeXLabels = (int)Context.period < 4;
+        StockChart.AddOHLCV(Context.source.Symbol, dates.ToArray(), opens.ToArray(), highs.ToArray(), lows.ToArray(), closes.ToArray(), volumes.ToArray(), count);
+        StockChart.RealTimeXLabels = Context.period < M4.DataServer.Periodicity.Daily;
         SetScaleTick();
         if (StockChart.RecordCount > 100)
         {
@@ -1848,8 +1848,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             if (bars[index].Date.Day != bars[index - 1].Date.Day)
             {
-                StockChart.AddSymbolObject(0, 0D, index, (STOCKCHARTXLib.SymbolType)7, Convert.ToString(bars[index].Date.Day), StringTable.DecodeString(-1737393432));
-                StockChart.set_ObjectSelectable((STOCKCHARTXLib.ObjectType)7, Convert.ToString(bars[index].Date.Day), false);
+                StockChart.AddSymbolObject(0, 0D, index, STOCKCHARTXLib.SymbolType.soSignalSymbolObject, Convert.ToString(bars[index].Date.Day), StringTable.DecodeString(-1737393432));
+                StockChart.set_ObjectSelectable(STOCKCHARTXLib.ObjectType.otSignalSymbolObject, Convert.ToString(bars[index].Date.Day), false);
             }
         }
     }
@@ -1880,7 +1880,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             update.Symbol = symbol;
             update.Periodicity = periodicity;
             update.Bar = bar;
-            update.IsRealtime = isNewBar;
+            update.IsNewBar = isNewBar;
             pendingBars.Add(update);
             return;
         }
@@ -1893,7 +1893,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                     isFlushing = true;
                     foreach (QueuedBarUpdate update in pendingBars)
                     {
-                        OnBarReceived(update.Symbol, update.Periodicity, interval, update.Bar, update.IsRealtime);
+                        OnBarReceived(update.Symbol, update.Periodicity, interval, update.Bar, update.IsNewBar);
                         if (IsClosing)
                         {
                             isFlushing = false;
@@ -1978,7 +1978,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnLeftButtonUp(object sender, EventArgs e)
     {
-        TrendLineTimer.Enabled = true;
+        EditEndTimer.Enabled = true;
     }
 
     private void OnHideDialog(object sender, EventArgs e)
@@ -1993,16 +1993,16 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         dialogOpen = true;
     }
 
-    private void OnTrendLineTimerTick(object sender, EventArgs e)
+    private void OnEditEndTimerTick(object sender, EventArgs e)
     {
-        if (IsChartLocked() && StockChart.GetObjectCount(unchecked((STOCKCHARTXLib.ObjectType)(-1))) != lockedObjectCount && !StockChart.UserEditing)
+        if (IsChartLocked() && StockChart.GetObjectCount(STOCKCHARTXLib.ObjectType.otAllObjects) != lockedObjectCount && !StockChart.UserEditing)
         {
             this.SetChartLocked(false);
         }
         if (!dialogOpen)
         {
             IsUserEditing = false;
-            TrendLineTimer.Enabled = false;
+            EditEndTimer.Enabled = false;
         }
     }
 
@@ -2014,7 +2014,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             if (document.Client.Name == StringTable.DecodeString(-1737396035))
             {
-                StockChartPanel panel = (StockChartPanel)(object)document.Client;
+                StockChartPanel panel = (StockChartPanel)document.Client;
                 panel.BackColor = ((Control)TradingSession.Instance).BackColor;
                 if (panel.Visible)
                 {
@@ -2069,10 +2069,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         return ohlcvData.Count > 0;
     }
 
-    private void ShowPriceAnnotation(string text, string caption, Color color)
+    private void ShowImportedSource(string filePath, string caption, Color color)
     {
         PriceAnnotationState state = new PriceAnnotationState();
-        state.Text = text;
+        state.FilePath = filePath;
         state.Caption = caption;
         state.Color = color;
         state.Owner = this;
@@ -2148,7 +2148,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 }
                 else
                 {
-                    this.ShowPriceAnnotation(path, name, Color.Blue);
+                    this.ShowImportedSource(path, name, Color.Blue);
                 }
             }
         }
@@ -2209,10 +2209,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             foreach (PenetrationRecord record in penetrations)
             {
-                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)2, record.TrendLineName);
-                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)23, record.LabelName);
-                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)17, record.MarkerName);
-                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)18, record.MarkerName);
+                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtTrendLine, record.TrendLineName);
+                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtText, record.LabelName);
+                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtBuySymbol, record.MarkerName);
+                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtSellSymbol, record.MarkerName);
             }
             penetrations.Clear();
         }
@@ -2235,12 +2235,12 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             record.IsTriggered = true;
             int pixelX = StockChart.GetXPixel(record.BarIndex - StockChart.FirstVisibleRecord);
             int pixelY = StockChart.GetYPixel(0, record.Signal.Width);
-            bool isLong = (int)record.Signal.Size == 0;
+            bool isLong = record.Signal.Size == ProductRecord.Dimensions.Buy;
             string markerName = (isLong ? StringTable.DecodeString(-1737394232) : StringTable.DecodeString(-1737394246)) + (index + 1).ToString();
-            StockChart.AddSymbolObject(0, record.Signal.Width, StockChart.RecordCount, (STOCKCHARTXLib.SymbolType)1, markerName, (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + record.Signal.Width);
-            StockChart.set_ObjectSelectable(isLong ? (STOCKCHARTXLib.ObjectType)1 : (STOCKCHARTXLib.ObjectType)2, markerName, false);
+            StockChart.AddSymbolObject(0, record.Signal.Width, StockChart.RecordCount, STOCKCHARTXLib.SymbolType.soBuySymbolObject, markerName, (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + record.Signal.Width);
+            StockChart.set_ObjectSelectable(isLong ? STOCKCHARTXLib.ObjectType.otBuySymbolObject : STOCKCHARTXLib.ObjectType.otSellSymbolObject, markerName, false);
             record.MarkerName = markerName;
-            StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)23, record.LabelName);
+            StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtText, record.LabelName);
             string text;
             if (!isLong)
             {
@@ -2445,7 +2445,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         resultPanel.Visible = false;
         ((Control)closeResultButton).Visible = false;
-        ((Control)saveImageButton).Visible = false;
+        ((Control)refreshResultButton).Visible = false;
         resultGauge.Visible = false;
         chartLayout.Width = this.Width - 4;
     }
@@ -2789,7 +2789,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             AsyncOperationExtensions.SendAction(asyncOperation, () => tweetPanel.Visible = false);
             AsyncOperationExtensions.SendAction(asyncOperation, () => chartLayout.Left = 0);
             AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)closeResultButton).Visible = true);
-            AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)saveImageButton).Visible = true);
+            AsyncOperationExtensions.SendAction(asyncOperation, () => ((Control)refreshResultButton).Visible = true);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultGauge.Visible = true);
             AsyncOperationExtensions.SendAction(asyncOperation, () => resultGauge.Value = (float)(int)(summary.score * 100d));
         }
@@ -2809,7 +2809,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
         public int Interval;
 
-        public ChartStyleSettings DataSource;
+        public ChartStyleSettings Style;
 
         public StockChartPanel Owner;
 
@@ -2853,7 +2853,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         public StockChartPanel Owner;
 
-        public string Text;
+        public string FilePath;
 
         public string Caption;
 
@@ -2898,7 +2898,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
         public string Symbol;
 
-        public bool IsRealtime;
+        public bool IsNewBar;
     }
 
     private sealed class PenetrationRecord
