@@ -55,7 +55,7 @@ public partial class MarketDataView
     /// <summary>
     /// True while the connection to the feed is up.
     /// </summary>
-    public bool amy
+    public bool IsFeedConnected
     {
         get { return feed != null && feed.IsConnected; }
     }
@@ -126,7 +126,7 @@ public partial class MarketDataView
         }
         feed.RequestHistory(id, pending.Symbol, pending.Periodicity, pending.Interval, request.length);
         // The alert manager's scan (LoadAlerts) expects each symbol's history, and its row, before it goes on.
-        while (owner is AlertManagerControl && !pending.Completed && amy && !IsDisposed)
+        while (owner is AlertManagerControl && !pending.Completed && IsFeedConnected && !IsDisposed)
         {
             Application.DoEvents();
             System.Threading.Thread.Sleep(10);
@@ -309,7 +309,7 @@ public partial class MarketDataView
         {
             subscriptions.Remove(symbol);
         }
-        if (amy)
+        if (IsFeedConnected)
         {
             feed.Unsubscribe(symbol);
         }

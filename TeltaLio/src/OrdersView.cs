@@ -994,7 +994,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.configurationModule.IsFeedConnected && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
                     OrderEntryForm positionForm = new OrderEntryForm();
@@ -1037,7 +1037,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.configurationModule.IsFeedConnected && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
                     OrderEntryForm positionForm = new OrderEntryForm();
@@ -1118,7 +1118,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.configurationModule.IsFeedConnected && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
                     OrderEntryForm positionForm = new OrderEntryForm();
@@ -1159,7 +1159,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.configurationModule.IsFeedConnected && this.trader.IsConnected)
                 {
                     if (MessageBox.Show("Are you sure you want to \"Take Profit\"", "Confirm Pending Action", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                     {
@@ -1192,7 +1192,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if ((this.trader != null) && (this.configurationModule != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.configurationModule.IsFeedConnected && this.trader.IsConnected)
                 {
                     if (MessageBox.Show("Are you sure you want to \"Stop Loss\"", "Confirm Pending Action", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                     {
