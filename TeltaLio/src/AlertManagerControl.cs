@@ -1288,14 +1288,14 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     /// </summary>
     private void AddScanResult(string ticker, MarketDataView.HistoryResult result)
     {
-        if (IsCancelled || result.axe || result.axd is null || result.axd.Count == 0 || AlertsByName.ContainsKey(ticker))
+        if (IsCancelled || result.Failed || result.Bars is null || result.Bars.Count == 0 || AlertsByName.ContainsKey(ticker))
         {
             return;
         }
 
         Alert alert = new AlertClass();
         alert.License = StringTable.DecodeString(-1737398982);
-        foreach (M4.DataServer.Bar bar in result.axd)
+        foreach (M4.DataServer.Bar bar in result.Bars)
         {
             double date = alert.ToJulianDate(bar.Date.Year, bar.Date.Month, bar.Date.Day, bar.Date.Hour, bar.Date.Minute, bar.Date.Second, 0);
             alert.AppendHistoryRecord(date, bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
@@ -1304,7 +1304,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         alert.AlertScript = GetScriptName();
         AlertsByName[ticker] = alert;
 
-        M4.DataServer.Bar last = result.axd[result.axd.Count - 1];
+        M4.DataServer.Bar last = result.Bars[result.Bars.Count - 1];
         int index = ResultsGrid.Rows.Add();
         DataGridViewRow row = ResultsGrid.Rows[index];
         row.Cells["DateCol"].Value = last.Date;

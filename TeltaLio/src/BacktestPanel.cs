@@ -85,7 +85,7 @@ public sealed class BacktestPanel : UserControl, IChartOwner
     {
         runButton.Enabled = true;
         barList.Items.Clear();
-        if (result.axe || result.axd == null || result.axd.Count == 0)
+        if (result.Failed || result.Bars == null || result.Bars.Count == 0)
         {
             resultLabel.Text = "No history for " + symbol + ".";
             return;
@@ -94,15 +94,15 @@ public sealed class BacktestPanel : UserControl, IChartOwner
         // signal comes back from them and the result is the price change over the bars.
         Alert buyAlert = NewAlert("Buy", buyScriptBox.Text);
         Alert sellAlert = NewAlert("Sell", sellScriptBox.Text);
-        foreach (Bar bar in result.axd)
+        foreach (Bar bar in result.Bars)
         {
             double date = buyAlert.ToJulianDate(bar.Date.Year, bar.Date.Month, bar.Date.Day, bar.Date.Hour, bar.Date.Minute, bar.Date.Second, 0);
             buyAlert.AppendRecord(date, bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
             sellAlert.AppendRecord(date, bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
             barList.Items.Add(new ListViewItem(new[] { bar.Date.ToString("g", CultureInfo.CurrentCulture), bar.Open.ToString(CultureInfo.CurrentCulture), bar.High.ToString(CultureInfo.CurrentCulture), bar.Low.ToString(CultureInfo.CurrentCulture), bar.Close.ToString(CultureInfo.CurrentCulture), bar.Volume.ToString(CultureInfo.CurrentCulture) }));
         }
-        Bar first = result.axd[0];
-        Bar last = result.axd[result.axd.Count - 1];
+        Bar first = result.Bars[0];
+        Bar last = result.Bars[result.Bars.Count - 1];
         resultLabel.Text = string.Format(CultureInfo.CurrentCulture, "{0}: {1} bars from {2:g} to {3:g}, close {4} to {5} ({6:0.##}%)",
             symbol, buyAlert.RecordCount, first.Date, last.Date, first.Close, last.Close, first.Close == 0 ? 0 : (last.Close - first.Close) / first.Close * 100);
     }

@@ -115,7 +115,7 @@ public partial class MarketDataView
         };
         if (!Connect())
         {
-            CompleteHistory(pending, new HistoryResult { axd = new List<Bar>(), axe = true });
+            CompleteHistory(pending, new HistoryResult { Bars = new List<Bar>(), Failed = true });
             return;
         }
         string id;
@@ -396,14 +396,14 @@ public partial class MarketDataView
         }
         if (!IsDisposed)
         {
-            HistoryResult result = new HistoryResult { axd = new List<Bar>(bars), axe = bars.Length == 0 };
+            HistoryResult result = new HistoryResult { Bars = new List<Bar>(bars), Failed = bars.Length == 0 };
             BeginInvoke(new Action(() => CompleteHistory(pending, result)));
         }
     }
 
     private void CompleteHistory(PendingHistory pending, HistoryResult result)
     {
-        if (result.axe)
+        if (result.Failed)
         {
             statusLog.Log("Market data: no history for " + pending.Symbol + " " + pending.Interval + " " + pending.Periodicity, Logging.LogSeverity.Warning);
         }
@@ -416,11 +416,11 @@ public partial class MarketDataView
     // Starts the live bars of the owner from the last bar of its history.
     private void StartSeries(PendingHistory pending, HistoryResult result)
     {
-        if (!result.axe)
+        if (!result.Failed)
         {
             RemoveSeries(pending.Symbol, pending.Owner);
             AddSeries(pending.Symbol, pending.Owner, pending.Periodicity, pending.Interval);
-            AppendBar(new BarUpdate { symbol = pending.Symbol, periodicity = pending.Periodicity, bar = result.axd[result.axd.Count - 1] });
+            AppendBar(new BarUpdate { symbol = pending.Symbol, periodicity = pending.Periodicity, bar = result.Bars[result.Bars.Count - 1] });
             Subscribe(pending.Symbol);
         }
         StockChartPanel chart = pending.Owner as StockChartPanel;
@@ -481,12 +481,12 @@ public partial class MarketDataView
     }
 
     /// <summary>
-    /// The bars of a history request (axd), or axe when the feed has none.
+    /// The bars of a history request, or Failed when the feed has none.
     /// </summary>
     public sealed class HistoryResult
     {
-        public List<Bar> axd;
-        public bool axe;
+        public List<Bar> Bars;
+        public bool Failed;
     }
 
     /// <summary>

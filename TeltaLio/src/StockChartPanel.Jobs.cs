@@ -80,7 +80,7 @@ public sealed partial class StockChartPanel
         // The bars of the new period replace the old ones; style, indicators and drawings are put back.
         public void OnHistoryReceived(MarketDataView.HistoryResult result)
         {
-            if (result.axe || result.axd.Count < 2)
+            if (result.Failed || result.Bars.Count < 2)
             {
                 return;
             }
@@ -89,7 +89,7 @@ public sealed partial class StockChartPanel
                 Owner.Context.period = Periodicity;
                 Owner.Context.start = Interval;
                 Owner.StockChart.RemoveAllSeries();
-                Owner.DisplayBars(result.axd, result.axd.Count);
+                Owner.DisplayBars(result.Bars, result.Bars.Count);
                 ChartStyleSettings.ApplyToChart(Owner, DataSource);
                 Owner.UpdateRangeSlider();
                 foreach (NUIDocument document in TradingSession.Instance.dockManager.DocumentManager.Documents)
@@ -109,11 +109,11 @@ public sealed partial class StockChartPanel
         {
             Owner.BeginInvoke(new Action(() =>
             {
-                if (!result.axe && result.axd.Count >= 2)
+                if (!result.Failed && result.Bars.Count >= 2)
                 {
-                    Owner.DisplayBars(result.axd, result.axd.Count);
+                    Owner.DisplayBars(result.Bars, result.Bars.Count);
                 }
-                Callback(!result.axe);
+                Callback(!result.Failed);
             }));
         }
     }

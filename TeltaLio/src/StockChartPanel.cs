@@ -2741,11 +2741,11 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnHistoryLoaded(MarketDataView.HistoryResult result)
     {
-        if (!result.axe)
+        if (!result.Failed)
         {
             HistoryLoadState state = new HistoryLoadState();
             state.Owner = this;
-            state.Bars = result.axd;
+            state.Bars = result.Bars;
             if (state.Bars.Count >= 2)
             {
                 this.BeginInvoke(new Action(state.LoadBars));
