@@ -445,25 +445,25 @@ public partial class MarketDataView
         lastQuotes.TryGetValue(symbol, out last);
         QuoteUpdateArgs quote = new QuoteUpdateArgs
         {
-            ayc = last == null ? lastQuotes.Count + 1 : last.ayc,
-            ayd = symbol,
-            aye = CodeTranslator.MapToCode(symbol),
-            ayf = dataFeedName,
-            ayg = last == null || tick.Price == last.ayk ? "Unchanged" : tick.Price > last.ayk ? "Up" : "Down",
-            ayh = string.Empty,
-            ayi = string.Empty,
-            ayj = (int)tick.Volume,
-            ayk = tick.Price,
-            ayl = tick.Price * tick.Volume,
-            aym = tick.Time,
-            ayn = string.Empty
+            Id = last == null ? lastQuotes.Count + 1 : last.Id,
+            Symbol = symbol,
+            DisplayCode = CodeTranslator.MapToCode(symbol),
+            Feed = dataFeedName,
+            Direction = last == null || tick.Price == last.Price ? "Unchanged" : tick.Price > last.Price ? "Up" : "Down",
+            Category = string.Empty,
+            Description = string.Empty,
+            Volume = (int)tick.Volume,
+            Price = tick.Price,
+            Turnover = tick.Price * tick.Volume,
+            Time = tick.Time,
+            Note = string.Empty
         };
         lastQuotes[symbol] = quote;
         foreach (Action<QuoteUpdateArgs> handler in quoteHandlers.ToArray())
         {
             handler(quote);
         }
-        TickEventArgs args = new TickEventArgs { azc = quote.ayc, aza = tick.Buy, azd = tick.Sell, aze = quote.ayj, azb = quote.ayg };
+        TickEventArgs args = new TickEventArgs { Id = quote.Id, Bid = tick.Buy, Ask = tick.Sell, Volume = quote.Volume, Direction = quote.Direction };
         foreach (Action<TickEventArgs> handler in tickEventHandlers.ToArray())
         {
             handler(args);
@@ -503,23 +503,23 @@ public partial class MarketDataView
     }
 
     /// <summary>
-    /// A quote for a row of ResultsForm: id, symbol (code), name (title), feed (venue), direction (status),
+    /// A quote for a row of ResultsForm: id, symbol (code), display code (title), feed (venue), direction (status),
     /// category, description, cumulative volume (quantity), last price, turnover (total), time, note.
     /// </summary>
     public sealed class QuoteUpdateArgs : EventArgs
     {
-        public int ayc;
-        public string ayd;
-        public string aye;
-        public string ayf;
-        public string ayg;
-        public string ayh;
-        public string ayi;
-        public int ayj;
-        public double ayk;
-        public double ayl;
-        public DateTime aym;
-        public string ayn;
+        public int Id;
+        public string Symbol;
+        public string DisplayCode;
+        public string Feed;
+        public string Direction;
+        public string Category;
+        public string Description;
+        public int Volume;
+        public double Price;
+        public double Turnover;
+        public DateTime Time;
+        public string Note;
     }
 
     /// <summary>
@@ -527,10 +527,10 @@ public partial class MarketDataView
     /// </summary>
     public sealed class TickEventArgs : EventArgs
     {
-        public int azc;
-        public double aza;
-        public double azd;
-        public int aze;
-        public string azb;
+        public int Id;
+        public double Bid;
+        public double Ask;
+        public int Volume;
+        public string Direction;
     }
 }

@@ -98,7 +98,7 @@ public sealed class ResultsForm : FormBase
         {
             //Lets see if the entity is already in the current view
             var VirtualRow = (from P in MainList
-                              where P.Id == QuoteObj.ayc
+                              where P.Id == QuoteObj.Id
                               select P).FirstOrDefault();
             if (VirtualRow == null)
             {
@@ -107,16 +107,16 @@ public sealed class ResultsForm : FormBase
             }
             else //We just update the virtual row
             {
-                VirtualRow.Code = QuoteObj.ayd;
-                VirtualRow.Title = QuoteObj.aye;
-                VirtualRow.Venue = QuoteObj.ayf;
-                VirtualRow.Status = QuoteObj.ayg;
-                VirtualRow.Category = QuoteObj.ayh;
-                VirtualRow.Quantity = QuoteObj.ayj;
-                VirtualRow.Price = QuoteObj.ayk;
-                VirtualRow.Total = QuoteObj.ayl;
-                VirtualRow.Timestamp = QuoteObj.aym;
-                VirtualRow.Note = QuoteObj.ayn;
+                VirtualRow.Code = QuoteObj.Symbol;
+                VirtualRow.Title = QuoteObj.DisplayCode;
+                VirtualRow.Venue = QuoteObj.Feed;
+                VirtualRow.Status = QuoteObj.Direction;
+                VirtualRow.Category = QuoteObj.Category;
+                VirtualRow.Quantity = QuoteObj.Volume;
+                VirtualRow.Price = QuoteObj.Price;
+                VirtualRow.Total = QuoteObj.Turnover;
+                VirtualRow.Timestamp = QuoteObj.Time;
+                VirtualRow.Note = QuoteObj.Note;
             }
             MainGrid.Refresh();
         }
@@ -132,14 +132,14 @@ public sealed class ResultsForm : FormBase
         {
             //Lets see if the entity is already in the current view
             var VirtualRow = (from P in MainList
-                              where P.Id == TickObj.azc
+                              where P.Id == TickObj.Id
                               select P).FirstOrDefault();
             if (VirtualRow != null)
             {
-                VirtualRow.Bid = TickObj.aza;
-                VirtualRow.Ask = TickObj.azd;
-                VirtualRow.Count = TickObj.aze;
-                VirtualRow.Status = TickObj.azb;
+                VirtualRow.Bid = TickObj.Bid;
+                VirtualRow.Ask = TickObj.Ask;
+                VirtualRow.Count = TickObj.Volume;
+                VirtualRow.Status = TickObj.Direction;
                 MainGrid.Refresh();
             }
            
@@ -734,18 +734,18 @@ public sealed class ResultsForm : FormBase
 
         public MainRow(MarketDataView.QuoteUpdateArgs QuoteObj)
         {
-            this.Id = QuoteObj.ayc;
-            this.Code = QuoteObj.ayd;
-            this.Title = QuoteObj.aye;
-            this.Venue = QuoteObj.ayf;
-            this.Status = QuoteObj.ayg;
-            this.Category = QuoteObj.ayh;
-            this.Description = QuoteObj.ayi;
-            this.Quantity = QuoteObj.ayj;
-            this.Price = (double)QuoteObj.ayk;
-            this.Total = (double)QuoteObj.ayl;
-            this.Timestamp = QuoteObj.aym;
-            this.Note = QuoteObj.ayn;
+            this.Id = QuoteObj.Id;
+            this.Code = QuoteObj.Symbol;
+            this.Title = QuoteObj.DisplayCode;
+            this.Venue = QuoteObj.Feed;
+            this.Status = QuoteObj.Direction;
+            this.Category = QuoteObj.Category;
+            this.Description = QuoteObj.Description;
+            this.Quantity = QuoteObj.Volume;
+            this.Price = QuoteObj.Price;
+            this.Total = QuoteObj.Turnover;
+            this.Timestamp = QuoteObj.Time;
+            this.Note = QuoteObj.Note;
 
 
         }
