@@ -139,7 +139,7 @@ public sealed class AlertScriptPanel : UserControl
 			periodicityCombo.Items[index].Tag = periods[index];
 		}
 		periodicityCombo.SelectedIndex = 0;
-		tradeView = marketView.CreateQuoteFeed();
+		tradeView = marketView.CreateRecordEditForm();
 		if (tradeView != null)
 		{
 			tradeView.Dock = DockStyle.Fill;

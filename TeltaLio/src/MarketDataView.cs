@@ -95,7 +95,7 @@ public partial class MarketDataView
             ShowChart(chart, request);
             if (previous.ChartIndex == 0)
             {
-                IsSubscribed(previous.Context.source, previous);
+                ReleaseChart(previous.Context.source, previous);
                 tradingPanel.dockManager.DocumentManager.RemoveDocument(active);
                 previous.Close();
             }
@@ -183,7 +183,7 @@ public partial class MarketDataView
     /// <summary>
     /// Called when a chart closes: stops its bars, and the symbol's ticks when nothing else uses them.
     /// </summary>
-    public void IsSubscribed(AlertData source, StockChartPanel chart)
+    public void ReleaseChart(AlertData source, StockChartPanel chart)
     {
         RemoveSeries(source.Symbol, chart);
         if (!HasSeries(source.Symbol) && tickHandlers.Count == 0)
@@ -232,7 +232,7 @@ public partial class MarketDataView
         }
     }
 
-    public EditableView CreateQuoteFeed()
+    public EditableView CreateRecordEditForm()
     {
         return new RecordEditForm(this);
     }
@@ -242,7 +242,7 @@ public partial class MarketDataView
         return new M4.SymbolPickerForm(GetSymbolList());
     }
 
-    public ObservableControl CreateWatchlistSource()
+    public ObservableControl CreateSubmitDialog()
     {
         return new SubmitDialog(GetSymbolList());
     }
@@ -334,7 +334,7 @@ public partial class MarketDataView
         window.Controls.Add(chart);
         window.FormClosed += (sender, e) =>
         {
-            IsSubscribed(chart.Context.source, chart);
+            ReleaseChart(chart.Context.source, chart);
             chart.Close();
         };
         window.Show(tradingPanel);

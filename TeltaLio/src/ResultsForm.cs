@@ -20,7 +20,7 @@ public sealed class ResultsForm : FormBase
 
         this.ModelObj = ModelObj;
 
-        ControllerObj = this.ModelObj.CreateQuoteFeed();
+        ControllerObj = this.ModelObj.CreateRecordEditForm();
         ControllerObj.Dock = System.Windows.Forms.DockStyle.Fill;
         ControllerObj.Location = new System.Drawing.Point(0, 0);
 

@@ -2180,7 +2180,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             OverlayAlertState state = new OverlayAlertState();
             state.Owner = this;
             state.Price = mousePrice;
-            state.Panel = dataView.CreateWatchlistSource();
+            state.Panel = dataView.CreateSubmitDialog();
             if (state.Panel != null)
             {
                 state.Panel.OnDataReceived(Context.source, side);

@@ -2738,7 +2738,7 @@ public sealed partial class TradingSession : NForm, IMainView
           e.Cancel = true;
           return;
         }
-        monitor.IsSubscribed(chart.Context.source, chart);
+        monitor.ReleaseChart(chart.Context.source, chart);
         chart.Close();
       }
       else if (name == StringTable.DecodeString(-1737407725))
