@@ -90,7 +90,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                 bars[bars.Count - 1].Low = price;
                 bars[bars.Count - 1].Close = price;
                 bars[bars.Count - 1].Volume += volume;
-                seriesList[index].active = true;
+                seriesList[index].isNewBar = true;
                 seriesList[index].bars = bars;
             } else {
                 bars[bars.Count - 1].Close = price;
@@ -101,7 +101,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                     bars[bars.Count - 1].Low = price;
                 }
                 bars[bars.Count - 1].Volume += volume;
-                seriesList[index].active = false;
+                seriesList[index].isNewBar = false;
                 seriesList[index].bars = bars;
             }
         }
@@ -115,7 +115,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                     seriesList.RemoveAt(index--);
                 } else {
                     seriesList[index].source.SetLastBarTime(symbol, time, price, volume);
-                    seriesList[index].source.OnBarReceived(symbol, seriesList[index].periodicity, seriesList[index].count, seriesList[index].bars[seriesList[index].bars.Count - 1], seriesList[index].active);
+                    seriesList[index].source.OnBarReceived(symbol, seriesList[index].periodicity, seriesList[index].count, seriesList[index].bars[seriesList[index].bars.Count - 1], seriesList[index].isNewBar);
                 }
             }
         }
@@ -185,7 +185,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                 }
 
                 Bars[Bars.Count - 1].Volume += bar.Volume;
-                seriesList[index].active = false;
+                seriesList[index].isNewBar = false;
                 seriesList[index].bars = Bars;
             } else {
                 Debug.Assert(newDate != DateTime.MaxValue);
@@ -196,7 +196,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                 Bars[Bars.Count - 1].Low = bar.Low;
                 Bars[Bars.Count - 1].Close = bar.Close;
                 Bars[Bars.Count - 1].Volume = bar.Volume;
-                seriesList[index].active = true;
+                seriesList[index].isNewBar = true;
                 seriesList[index].bars = Bars;
             }
             #endregion
@@ -211,7 +211,7 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                     seriesList.RemoveAt(index--);
                 } else {
                     seriesList[index].source.SetLastBarTime(symbol, bar.Date, bar.Close, (long) bar.Volume);
-                    seriesList[index].source.OnBarReceived(symbol, seriesList[index].periodicity, seriesList[index].count, seriesList[index].bars[seriesList[index].bars.Count - 1], seriesList[index].active);
+                    seriesList[index].source.OnBarReceived(symbol, seriesList[index].periodicity, seriesList[index].count, seriesList[index].bars[seriesList[index].bars.Count - 1], seriesList[index].isNewBar);
                 }
             }
         }

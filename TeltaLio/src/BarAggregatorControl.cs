@@ -51,7 +51,7 @@ public partial class BarAggregatorControl : UserControl
                 if (time.Hour > 16 || time.Hour < 9) continue;
             }
 
-            AggregateTick(state.key, time, state.price, state.stamp, state.triggered, true);
+            AggregateTick(state.key, time, state.price, state.volume, state.triggered, true);
         }
     }
 
@@ -166,20 +166,20 @@ public partial class BarAggregatorControl : UserControl
         return 0L;
     }
 
-    private bool UpdateThreshold(string key, double price, long stamp, bool triggered)
+    private bool UpdateThreshold(string key, double price, long volume, bool triggered)
     {
         foreach (var state in thresholdStates)
         {
             if (state.key != key) continue;
 
             state.triggered = triggered;
-            var unchanged = state.price == price && state.stamp == stamp;
+            var unchanged = state.price == price && state.volume == volume;
             state.price = price;
-            state.stamp = stamp;
+            state.volume = volume;
             return unchanged;
         }
 
-        thresholdStates.Add(new ThresholdState(key, price, stamp, triggered));
+        thresholdStates.Add(new ThresholdState(key, price, volume, triggered));
         return false;
     }
 
@@ -212,14 +212,14 @@ public partial class BarAggregatorControl : UserControl
     {
         internal string key;
         internal double price;
-        internal long stamp;
+        internal long volume;
         internal bool triggered = false;
 
-        public ThresholdState(string _key, double _price, long _stamp, bool _triggered)
+        public ThresholdState(string _key, double _price, long _volume, bool _triggered)
         {
             key = _key;
             price = _price;
-            stamp = _stamp;
+            volume = _volume;
             triggered = _triggered;
         }
     }
@@ -231,7 +231,7 @@ public partial class BarAggregatorControl : UserControl
         public int count;
         public IChartOwner source;
         public List<Bar> bars;
-        public bool active;
+        public bool isNewBar;
     }
 
     private sealed class CounterState
