@@ -52,23 +52,23 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                 switch (seriesList[index].periodicity) {
                 case M4.DataServer.Periodicity.Secondly:
                     elapsed = span.TotalSeconds / seriesList[index].count;
-                    newDate = lastDate.AddSeconds((double) ((int) elapsed * seriesList[index].count));
+                    newDate = lastDate.AddSeconds((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Minutely:
                     elapsed = span.TotalMinutes / seriesList[index].count;
-                    newDate = lastDate.AddMinutes((double) ((int) elapsed * seriesList[index].count));
+                    newDate = lastDate.AddMinutes((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Hourly:
                     elapsed = span.TotalHours / seriesList[index].count;
-                    newDate = lastDate.AddHours((double) ((int) elapsed * seriesList[index].count));
+                    newDate = lastDate.AddHours((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Daily:
                     elapsed = span.TotalDays / seriesList[index].count;
-                    newDate = lastDate.AddDays((double) ((int) elapsed * seriesList[index].count));
+                    newDate = lastDate.AddDays((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Weekly:
                     elapsed = span.TotalDays / 7d / seriesList[index].count;
-                    newDate = lastDate.AddDays((double) ((int) elapsed * 7 * seriesList[index].count));
+                    newDate = lastDate.AddDays((int) elapsed * 7 * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Monthly:
                     elapsed = ((time.Year - lastDate.Year) * 12 + time.Month - lastDate.Month) / (double) seriesList[index].count;
@@ -143,23 +143,23 @@ public partial class BarAggregatorControl : System.Windows.Forms.UserControl {
                 switch (seriesList[index].periodicity) {
                 case M4.DataServer.Periodicity.Secondly:
                     elapsed = span.TotalSeconds / seriesList[index].count;
-                    newDate = lastDate.AddSeconds((double) ((int) elapsed * seriesList[index].count));
+                    newDate = lastDate.AddSeconds((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Minutely:
                     elapsed = span.TotalMinutes / seriesList[index].count;
-                    newDate = lastDate.AddMinutes((double) ((int) elapsed * seriesList[index].count));
+                    newDate = lastDate.AddMinutes((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Hourly:
                     elapsed = span.TotalHours / seriesList[index].count;
-                    newDate = lastDate.AddHours((double) ((int) elapsed * seriesList[index].count));
+                    newDate = lastDate.AddHours((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Daily:
                     elapsed = span.TotalDays / seriesList[index].count;
-                    newDate = lastDate.AddDays((double) ((int) elapsed * seriesList[index].count));
+                    newDate = lastDate.AddDays((int) elapsed * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Weekly:
                     elapsed = span.TotalDays / 7d / seriesList[index].count;
-                    newDate = lastDate.AddDays((double) ((int) elapsed * 7 * seriesList[index].count));
+                    newDate = lastDate.AddDays((int) elapsed * 7 * seriesList[index].count);
                     break;
                 case M4.DataServer.Periodicity.Monthly:
                     elapsed = ((bar.Date.Year - lastDate.Year) * 12 + bar.Date.Month - lastDate.Month) / (double) seriesList[index].count;
