@@ -8,10 +8,10 @@ public sealed class StatusMonitor : MarketDataView
     internal System.Windows.Forms.Timer pollTimer;
     private System.ComponentModel.IContainer components = null;
 
-    public StatusMonitor(TradingSession ILE)
+    public StatusMonitor(TradingSession session)
     {
         InitializeComponent();
-        tradingPanel = ILE;
+        tradingPanel = session;
         ApplyGridStyle(tradingPanel.CurrentStyle);
     }
     
