@@ -14,13 +14,13 @@ public sealed class AlertScriptPanel : UserControl
 {
 	private StockChartPanel chartPanel;
 
-	private readonly Alert palert0;
+	private readonly Alert buyAlert;
 
-	private readonly Alert palert1;
+	private readonly Alert sellAlert;
 
-	private readonly Alert palert2;
+	private readonly Alert buyToSellAlert;
 
-	private readonly Alert palert3;
+	private readonly Alert sellToBuyAlert;
 
 	private bool buySignaled;
 
@@ -129,10 +129,10 @@ public sealed class AlertScriptPanel : UserControl
 		InitializeComponent();
 		marketView = monitor;
 		service = new Service();
-		palert0 = CreateAlert(new AlertEventHandler(OnBuySignal));
-		palert1 = CreateAlert(new AlertEventHandler(OnSellSignal));
-		palert2 = CreateAlert(new AlertEventHandler(OnBuyToSellSignal));
-		palert3 = CreateAlert(new AlertEventHandler(OnSellToBuySignal));
+		buyAlert = CreateAlert(new AlertEventHandler(OnBuySignal));
+		sellAlert = CreateAlert(new AlertEventHandler(OnSellSignal));
+		buyToSellAlert = CreateAlert(new AlertEventHandler(OnBuyToSellSignal));
+		sellToBuyAlert = CreateAlert(new AlertEventHandler(OnSellToBuySignal));
 		HistoryPeriodicity[] periods = new HistoryPeriodicity[4] { HistoryPeriodicity.h1Minute, HistoryPeriodicity.h1Hour, HistoryPeriodicity.h1Day, HistoryPeriodicity.h1Week };
 		for (int index = 0; index < periods.Length && index < periodicityCombo.Items.Count; index++)
 		{
@@ -158,14 +158,14 @@ public sealed class AlertScriptPanel : UserControl
 
 	public void ResetAlerts()
 	{
-		((IAlert)palert0).ClearRecords();
-		((IAlert)palert1).ClearRecords();
-		((IAlert)palert2).ClearRecords();
-		((IAlert)palert3).ClearRecords();
-		((IAlert)palert0).AlertScript = string.Empty;
-		((IAlert)palert1).AlertScript = string.Empty;
-		((IAlert)palert2).AlertScript = string.Empty;
-		((IAlert)palert3).AlertScript = string.Empty;
+		buyAlert.ClearRecords();
+		sellAlert.ClearRecords();
+		buyToSellAlert.ClearRecords();
+		sellToBuyAlert.ClearRecords();
+		buyAlert.AlertScript = string.Empty;
+		sellAlert.AlertScript = string.Empty;
+		buyToSellAlert.AlertScript = string.Empty;
+		sellToBuyAlert.AlertScript = string.Empty;
 		pollTimer.Enabled = false;
 	}
 
@@ -668,18 +668,18 @@ public sealed class AlertScriptPanel : UserControl
 		long volume = (long)Math.Round(chartPanel.StockChart.GetValue(symbol + StringTable.DecodeString(-1737399949), (int)count));
 		if (count != lastRecordCount)
 		{
-			((IAlert)palert0).AppendRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert1).AppendRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert2).AppendRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert3).AppendRecord(jdate, open, high, low, close, (int)volume);
+			buyAlert.AppendRecord(jdate, open, high, low, close, (int)volume);
+			sellAlert.AppendRecord(jdate, open, high, low, close, (int)volume);
+			buyToSellAlert.AppendRecord(jdate, open, high, low, close, (int)volume);
+			sellToBuyAlert.AppendRecord(jdate, open, high, low, close, (int)volume);
 		}
 		else
 		{
-			jdate = ((IAlert)palert0).GetJDate(((IAlert)palert0).RecordCount);
-			((IAlert)palert0).EditRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert1).EditRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert2).EditRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert3).EditRecord(jdate, open, high, low, close, (int)volume);
+			jdate = buyAlert.GetJDate(buyAlert.RecordCount);
+			buyAlert.EditRecord(jdate, open, high, low, close, (int)volume);
+			sellAlert.EditRecord(jdate, open, high, low, close, (int)volume);
+			buyToSellAlert.EditRecord(jdate, open, high, low, close, (int)volume);
+			sellToBuyAlert.EditRecord(jdate, open, high, low, close, (int)volume);
 		}
 		lastRecordCount = (int)count;
 	}
@@ -1154,31 +1154,31 @@ public sealed class AlertScriptPanel : UserControl
 			{
 				chartPanel.ChartIndex++;
 				startButton.Enabled = true;
-				((IAlert)palert0).AlertScript = string.Empty;
-				((IAlert)palert1).AlertScript = string.Empty;
-				((IAlert)palert2).AlertScript = string.Empty;
-				((IAlert)palert3).AlertScript = string.Empty;
-				((IAlert)palert0).ClearRecords();
-				((IAlert)palert1).ClearRecords();
-				((IAlert)palert2).ClearRecords();
-				((IAlert)palert3).ClearRecords();
+				buyAlert.AlertScript = string.Empty;
+				sellAlert.AlertScript = string.Empty;
+				buyToSellAlert.AlertScript = string.Empty;
+				sellToBuyAlert.AlertScript = string.Empty;
+				buyAlert.ClearRecords();
+				sellAlert.ClearRecords();
+				buyToSellAlert.ClearRecords();
+				sellToBuyAlert.ClearRecords();
 				for (int index = 0; index <= bars.Length - 1; index++)
 				{
 					DateTime date = bars[index].Date;
-					double jdate = ((IAlert)palert0).ToJulianDate(date.Year, date.Month, date.Day, date.Hour, date.Minute, date.Second, 0);
-					((IAlert)palert0).AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
-					((IAlert)palert1).AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
-					((IAlert)palert2).AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
-					((IAlert)palert3).AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
+					double jdate = buyAlert.ToJulianDate(date.Year, date.Month, date.Day, date.Hour, date.Minute, date.Second, 0);
+					buyAlert.AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
+					sellAlert.AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
+					buyToSellAlert.AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
+					sellToBuyAlert.AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
 				}
-				((IAlert)palert0).AlertName = StringTable.DecodeString(-1737396634);
-				((IAlert)palert0).AlertScript = firstScriptBox.Text;
-				((IAlert)palert1).AlertName = StringTable.DecodeString(-1737396331);
-				((IAlert)palert1).AlertScript = secondScriptBox.Text;
-				((IAlert)palert2).AlertName = StringTable.DecodeString(-1737396690);
-				((IAlert)palert2).AlertScript = thirdScriptBox.Text;
-				((IAlert)palert3).AlertName = StringTable.DecodeString(-1737396532);
-				((IAlert)palert3).AlertScript = fourthScriptBox.Text;
+				buyAlert.AlertName = StringTable.DecodeString(-1737396634);
+				buyAlert.AlertScript = firstScriptBox.Text;
+				sellAlert.AlertName = StringTable.DecodeString(-1737396331);
+				sellAlert.AlertScript = secondScriptBox.Text;
+				buyToSellAlert.AlertName = StringTable.DecodeString(-1737396690);
+				buyToSellAlert.AlertScript = thirdScriptBox.Text;
+				sellToBuyAlert.AlertName = StringTable.DecodeString(-1737396532);
+				sellToBuyAlert.AlertScript = fourthScriptBox.Text;
 				lastRecordCount = bars.Length;
 				pollTimer.Enabled = true;
 				loaded = true;

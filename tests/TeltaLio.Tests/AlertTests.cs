@@ -84,7 +84,7 @@ namespace TeltaLio.Tests
             Press(loaded, "startButton");
             ProgramFixture.WaitFor(() => program.Run(() => ProgramFixture.Field<StockChartPanel>(loaded, "chartPanel")) != null, "the script's chart");
             var chart = program.Run(() => ProgramFixture.Field<StockChartPanel>(loaded, "chartPanel"));
-            var alert = ProgramFixture.Field<IAlert>(loaded, "palert0");
+            var alert = ProgramFixture.Field<IAlert>(loaded, "buyAlert");
             Assert.Equal("USDJPY", program.Run(() => ProgramFixture.Chart(chart).Symbol));
             ProgramFixture.WaitFor(() => program.Run(() => alert.RecordCount) >= ProgramFixture.Chart(chart).RecordCount, "the chart's bars in the alert");
             Assert.Equal("CLOSE > OPEN", program.Run(() => alert.AlertScript));
