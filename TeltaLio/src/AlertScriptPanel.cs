@@ -152,7 +152,7 @@ public sealed class AlertScriptPanel : UserControl
 	{
 		Alert alert = new AlertClass();
 		((IAlert)alert).License = StringTable.DecodeString(-1737398982);
-		((IAlert)alert).Alert += handler;
+		alert.Alert += handler;
 		return alert;
 	}
 
@@ -413,7 +413,7 @@ public sealed class AlertScriptPanel : UserControl
 			NUIDocument document = documents[index];
 			if (document.Client.Name == StringTable.DecodeString(-1737399391))
 			{
-				AlertScriptPanel panel = (AlertScriptPanel)(object)document.Client;
+				AlertScriptPanel panel = (AlertScriptPanel)document.Client;
 				if (panel.Handle == Handle)
 				{
 					document.Text = StringTable.DecodeString(-1737399374) + name;
@@ -430,18 +430,18 @@ public sealed class AlertScriptPanel : UserControl
 		int[] captions = new int[4] { -1737399356, -1737399483, -1737399432, -1737400154 };
 		for (int index = 0; index < scriptBoxes.Length; index++)
 		{
-			string error = ((IValidate)validator).Validate(scriptBoxes[index].Text);
+			string error = validator.Validate(scriptBoxes[index].Text);
 			if (string.IsNullOrEmpty(error))
 			{
 				continue;
 			}
 			scriptTabs.SelectedIndex = index;
 			string message = StringTable.DecodeString(captions[index]) + error.Replace(StringTable.DecodeString(-1737399304), string.Empty);
-			if (((IValidate)validator).ScriptHelp != string.Empty)
+			if (validator.ScriptHelp != string.Empty)
 			{
 				if (MessageBox.Show(message + StringTable.DecodeString(-1737399542), StringTable.DecodeString(-1737399556), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
 				{
-					MessageBox.Show(((IValidate)validator).ScriptHelp, StringTable.DecodeString(-1737399504), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(validator.ScriptHelp, StringTable.DecodeString(-1737399504), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 			}
 			else
