@@ -12,7 +12,7 @@ using TradeScriptLib;
 public sealed partial class AlertManagerControl : System.Windows.Forms.UserControl, IChartOwner
 {
     internal System.Windows.Forms.DataGridView ResultsGrid;
-    internal Nevron.UI.WinForm.Controls.NButton SaveButton;
+    internal Nevron.UI.WinForm.Controls.NButton DeleteButton;
     internal System.Windows.Forms.Panel ProgressPanel;
     internal System.Windows.Forms.Label ProgressStatusLabel;
     internal Nevron.UI.WinForm.Controls.NProgressBar LoadingProgressBar;
@@ -20,9 +20,9 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     internal Nevron.UI.WinForm.Controls.NComboBox SymbolCombo;
     internal System.Windows.Forms.Label SymbolLabel;
     internal System.Windows.Forms.ImageList IconList;
-    internal Nevron.UI.WinForm.Controls.NButton RunButton;
+    internal Nevron.UI.WinForm.Controls.NButton SettingsButton;
     internal System.Windows.Forms.Timer PollTimer;
-    internal Nevron.UI.WinForm.Controls.NButton AddButton;
+    internal Nevron.UI.WinForm.Controls.NButton SaveButton;
     internal Nevron.UI.WinForm.Controls.NGrouper ToolbarGroup;
     internal Nevron.UI.WinForm.Controls.NTextBox NameTextBox;
     internal System.Windows.Forms.Label NameLabel;
@@ -167,7 +167,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     {
         Components = new System.ComponentModel.Container();
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AlertManagerControl));
-        SaveButton = new Nevron.UI.WinForm.Controls.NButton();
+        DeleteButton = new Nevron.UI.WinForm.Controls.NButton();
         ProgressPanel = new Panel();
         ProgressStatusLabel = new System.Windows.Forms.Label();
         LoadingProgressBar = new Nevron.UI.WinForm.Controls.NProgressBar();
@@ -175,9 +175,9 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         SymbolCombo = new Nevron.UI.WinForm.Controls.NComboBox();
         SymbolLabel = new System.Windows.Forms.Label();
         IconList = new System.Windows.Forms.ImageList(Components);
-        RunButton = new Nevron.UI.WinForm.Controls.NButton();
+        SettingsButton = new Nevron.UI.WinForm.Controls.NButton();
         PollTimer = new System.Windows.Forms.Timer(Components);
-        AddButton = new Nevron.UI.WinForm.Controls.NButton();
+        SaveButton = new Nevron.UI.WinForm.Controls.NButton();
         ToolbarGroup = new Nevron.UI.WinForm.Controls.NGrouper();
         NameTextBox = new Nevron.UI.WinForm.Controls.NTextBox();
         NameLabel = new System.Windows.Forms.Label();
@@ -189,17 +189,17 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         ((System.ComponentModel.ISupportInitialize)ResultsGrid).BeginInit();
         SuspendLayout();
         // 
-        // SaveButton
+        // DeleteButton
         // 
-        ((System.Windows.Forms.Control)SaveButton).Enabled = false;
-        ((System.Windows.Forms.Control)SaveButton).Location = new System.Drawing.Point(272, 72);
-        ((System.Windows.Forms.Control)SaveButton).Name = "btnDeleteChart";
-        SaveButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
-        ((System.Windows.Forms.Control)SaveButton).Size = new System.Drawing.Size(61, 23);
-        ((System.Windows.Forms.Control)SaveButton).TabIndex = 3;
-        ((System.Windows.Forms.Control)SaveButton).Text = "Delete...";
-        SaveButton.UseVisualStyleBackColor = false;
-        ((System.Windows.Forms.Control)SaveButton).Click += new System.EventHandler(OnSaveClick);
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = false;
+        ((System.Windows.Forms.Control)DeleteButton).Location = new System.Drawing.Point(272, 72);
+        ((System.Windows.Forms.Control)DeleteButton).Name = "btnDeleteChart";
+        DeleteButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
+        ((System.Windows.Forms.Control)DeleteButton).Size = new System.Drawing.Size(61, 23);
+        ((System.Windows.Forms.Control)DeleteButton).TabIndex = 3;
+        ((System.Windows.Forms.Control)DeleteButton).Text = "Delete...";
+        DeleteButton.UseVisualStyleBackColor = false;
+        ((System.Windows.Forms.Control)DeleteButton).Click += new System.EventHandler(OnDeleteClick);
         // 
         // ProgressPanel
         // 
@@ -273,39 +273,39 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         IconList.Images.SetKeyName(2, "");
         IconList.Images.SetKeyName(3, "");
         // 
-        // RunButton
+        // SettingsButton
         // 
-        ((System.Windows.Forms.Control)RunButton).Enabled = false;
-        ((System.Windows.Forms.Control)RunButton).Location = new System.Drawing.Point(390, 76);
-        ((System.Windows.Forms.Control)RunButton).Name = "btnSettings";
-        RunButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
-        ((System.Windows.Forms.Control)RunButton).Size = new System.Drawing.Size(97, 23);
-        ((System.Windows.Forms.Control)RunButton).TabIndex = 157;
-        ((System.Windows.Forms.Control)RunButton).Text = "Chart Settings";
-        RunButton.UseVisualStyleBackColor = false;
-        ((System.Windows.Forms.Control)RunButton).Click += new System.EventHandler(OnEditScriptsClick);
+        ((System.Windows.Forms.Control)SettingsButton).Enabled = false;
+        ((System.Windows.Forms.Control)SettingsButton).Location = new System.Drawing.Point(390, 76);
+        ((System.Windows.Forms.Control)SettingsButton).Name = "btnSettings";
+        SettingsButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
+        ((System.Windows.Forms.Control)SettingsButton).Size = new System.Drawing.Size(97, 23);
+        ((System.Windows.Forms.Control)SettingsButton).TabIndex = 157;
+        ((System.Windows.Forms.Control)SettingsButton).Text = "Chart Settings";
+        SettingsButton.UseVisualStyleBackColor = false;
+        ((System.Windows.Forms.Control)SettingsButton).Click += new System.EventHandler(OnEditScriptsClick);
         // 
         // PollTimer
         // 
         PollTimer.Interval = 500;
         // 
-        // AddButton
+        // SaveButton
         // 
-        ((System.Windows.Forms.Control)AddButton).Location = new System.Drawing.Point(272, 38);
-        ((System.Windows.Forms.Control)AddButton).Name = "btnConnectToTradeScript";
-        AddButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
-        ((System.Windows.Forms.Control)AddButton).Size = new System.Drawing.Size(61, 23);
-        ((System.Windows.Forms.Control)AddButton).TabIndex = 1;
-        ((System.Windows.Forms.Control)AddButton).Text = "Connect";
-        AddButton.UseVisualStyleBackColor = false;
-        ((System.Windows.Forms.Control)AddButton).Click += new System.EventHandler(OnTimerTick);
+        ((System.Windows.Forms.Control)SaveButton).Location = new System.Drawing.Point(272, 38);
+        ((System.Windows.Forms.Control)SaveButton).Name = "btnConnectToTradeScript";
+        SaveButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
+        ((System.Windows.Forms.Control)SaveButton).Size = new System.Drawing.Size(61, 23);
+        ((System.Windows.Forms.Control)SaveButton).TabIndex = 1;
+        ((System.Windows.Forms.Control)SaveButton).Text = "Connect";
+        SaveButton.UseVisualStyleBackColor = false;
+        ((System.Windows.Forms.Control)SaveButton).Click += new System.EventHandler(OnSaveClick);
         // 
         // ToolbarGroup
         // 
-        ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)SaveButton);
+        ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)DeleteButton);
         ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)SymbolCombo);
         ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)SymbolLabel);
-        ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)AddButton);
+        ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)SaveButton);
         ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)NameTextBox);
         ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)NameLabel);
         ToolbarGroup.FooterItem.ContentAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -382,7 +382,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         AutoScaleMode = AutoScaleMode.Font;
         Controls.Add((System.Windows.Forms.Control)ResultsGrid);
         Controls.Add((System.Windows.Forms.Control)ProgressPanel);
-        Controls.Add((System.Windows.Forms.Control)RunButton);
+        Controls.Add((System.Windows.Forms.Control)SettingsButton);
         Controls.Add((System.Windows.Forms.Control)ToolbarGroup);
         Controls.Add((System.Windows.Forms.Control)ToggleButton);
         Name = "frmGoldenBars";
@@ -742,7 +742,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         return req;
     }
 
-    private void OnTimerTick(object sender, EventArgs e)
+    private void OnSaveClick(object sender, EventArgs e)
     {
         SaveToService(false);
     }
@@ -769,8 +769,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
             }
         }
 
-        ((System.Windows.Forms.Control)AddButton).Enabled = false;
         ((System.Windows.Forms.Control)SaveButton).Enabled = false;
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = false;
         ((System.Windows.Forms.Control)SymbolCombo).Enabled = false;
 
         char fieldSeparator = CultureStrings.IntToChar(134);
@@ -834,10 +834,10 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
         RefreshWindowTitles(((System.Windows.Forms.Control)NameTextBox).Text);
 
-        ((System.Windows.Forms.Control)AddButton).Enabled = true;
+        ((System.Windows.Forms.Control)SaveButton).Enabled = true;
         if (SymbolCombo.SelectedIndex != -1)
         {
-            ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+            ((System.Windows.Forms.Control)DeleteButton).Enabled = true;
         }
         ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
     }
@@ -851,8 +851,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         }
 
         IsLoading = true;
-        ((System.Windows.Forms.Control)AddButton).Enabled = false;
         ((System.Windows.Forms.Control)SaveButton).Enabled = false;
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = false;
         ((System.Windows.Forms.Control)SymbolCombo).Enabled = false;
         ((System.Windows.Forms.Control)NameTextBox).Text = name;
 
@@ -865,8 +865,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         {
             MessageBox.Show(StringTable.DecodeString(-1737400321), StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             IsLoading = false;
-            ((System.Windows.Forms.Control)AddButton).Enabled = true;
             ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+            ((System.Windows.Forms.Control)DeleteButton).Enabled = true;
             ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
             return;
         }
@@ -875,8 +875,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         if (parts.Length < 5)
         {
             IsLoading = false;
-            ((System.Windows.Forms.Control)AddButton).Enabled = true;
             ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+            ((System.Windows.Forms.Control)DeleteButton).Enabled = true;
             ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
             return;
         }
@@ -963,10 +963,10 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         IsModified = false;
         RefreshWindowTitles(((System.Windows.Forms.Control)NameTextBox).Text);
 
-        ((System.Windows.Forms.Control)AddButton).Enabled = true;
         ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = true;
         ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
-        ((System.Windows.Forms.Control)SaveButton).Enabled = SymbolCombo.SelectedIndex != -1;
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = SymbolCombo.SelectedIndex != -1;
     }
 
     public void RefreshWindowTitles(string name)
@@ -1012,13 +1012,13 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
             LoadAlerts();
             IsModified = true;
-            ((System.Windows.Forms.Control)RunButton).Enabled = true;
+            ((System.Windows.Forms.Control)SettingsButton).Enabled = true;
         }
         else if (MessageBox.Show(StringTable.DecodeString(-1737400483), StringTable.DecodeString(-1737394043), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
         {
             SetEditingEnabled(true);
             IsCancelled = true;
-            ((System.Windows.Forms.Control)RunButton).Enabled = false;
+            ((System.Windows.Forms.Control)SettingsButton).Enabled = false;
         }
     }
 
@@ -1248,7 +1248,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         }
     }
 
-    private void OnSaveClick(object sender, EventArgs e)
+    private void OnDeleteClick(object sender, EventArgs e)
     {
         if (string.IsNullOrEmpty(((System.Windows.Forms.Control)SymbolCombo).Text))
         {

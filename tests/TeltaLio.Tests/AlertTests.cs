@@ -174,7 +174,7 @@ namespace TeltaLio.Tests
             ProgramFixture.WaitFor(() => program.Run(() => list.FindStringExact(name)) >= 0, "the stored scan in the list");
             program.Run(() => list.SelectedIndex = list.FindStringExact(name));
 
-            Assert.True(program.Run(() => list.Enabled && ProgramFixture.Field<Control>(manager, "AddButton").Enabled && ProgramFixture.Field<Control>(manager, "SaveButton").Enabled));
+            Assert.True(program.Run(() => list.Enabled && ProgramFixture.Field<Control>(manager, "SaveButton").Enabled && ProgramFixture.Field<Control>(manager, "DeleteButton").Enabled));
         }
 
         private static ToggleImageButtonCell Master(AlertManagerControl manager, string ticker)
@@ -231,7 +231,7 @@ namespace TeltaLio.Tests
                 list.SelectedIndex = list.FindStringExact(name);
             });
 
-            Press(manager, "SaveButton");
+            Press(manager, "DeleteButton");
             var question = program.WaitForForm<Form>(form => form.GetType().Name == "MessageBoxForm");
             program.Run(() => question.DialogResult = DialogResult.OK);
             ProgramFixture.WaitFor(() => stored("AlertManager.Scan." + name) == string.Empty || stored("AlertScripts.Script." + name) == string.Empty, "a deletion");
