@@ -1022,19 +1022,19 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         }
     }
 
-    public void SetLastBarTime(string zone, DateTime date, double price, long tickVolume)
+    public void SetLastBarTime(string symbol, DateTime date, double price, long tickVolume)
     {
         LastBarTime = date;
     }
 
-    public void OnBarReceived(string zone, Periodicity periodicity, int interval, M4.DataServer.Bar bar, bool isNewBar)
+    public void OnBarReceived(string symbol, Periodicity periodicity, int interval, M4.DataServer.Bar bar, bool isNewBar)
     {
         if (IsCancelled)
         {
             return;
         }
 
-        var alert = FindAlert(zone);
+        var alert = FindAlert(symbol);
         if (alert is null)
         {
             return;
@@ -1062,7 +1062,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
             alert.EditRecord(recordID, bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
         }
 
-        var row = RowsByName[zone];
+        var row = RowsByName[symbol];
         if (row is object)
         {
             row.Cells["DateCol"].Value = LastBarTime;
@@ -1076,14 +1076,14 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         return IsHandleCreated ? Handle : IntPtr.Zero;
     }
 
-    public static Image CreateThumbnail(int height, int width)
+    public static Image CreateThumbnail(int width, int height)
     {
         var thisExe = System.Reflection.Assembly.GetExecutingAssembly();
         var file = thisExe.GetManifestResourceStream("BPExtender.sortarrows.png");
         if (file is null)
         {
             // no bar picture among the resources: a plain bar
-            var bar = new Bitmap(Math.Max(height, 1), Math.Max(width, 1));
+            var bar = new Bitmap(Math.Max(width, 1), Math.Max(height, 1));
             using (var g = Graphics.FromImage(bar))
             {
                 g.Clear(Color.SteelBlue);
@@ -1093,7 +1093,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
         var source = new Bitmap(file);
 
-        var resized = (Bitmap)ResizeImage(source, height, width);
+        var resized = (Bitmap)ResizeImage(source, width, height);
         var rImg = new Bitmap(resized.Width, resized.Height);
         var gi = Graphics.FromImage(rImg);
         gi.DrawImage(resized, 0, 0, resized.Width, resized.Height);
