@@ -42,7 +42,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     private Periodicity periodicityValue;
     private int intervalValue;
     private int quantityValue;
-    private string scriptNameValue;
+    private string masterScriptValue;
     private string scriptBodyValue;
     private System.ComponentModel.IContainer Components = null;
     private readonly M4.modulusfe.platform.Service DataService = new M4.modulusfe.platform.Service();
@@ -439,14 +439,14 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         quantityValue = quantity;
     }
 
-    public string GetScriptName()
+    public string GetMasterScript()
     {
-        return scriptNameValue;
+        return masterScriptValue;
     }
 
-    public void SetScriptName(string scriptName)
+    public void SetMasterScript(string script)
     {
-        scriptNameValue = scriptName;
+        masterScriptValue = script;
     }
 
     public string GetScriptBody()
@@ -703,9 +703,9 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         validator.License = StringTable.DecodeString(-1737398982);
 
         string errors = string.Empty;
-        if (!string.IsNullOrEmpty(GetScriptName()))
+        if (!string.IsNullOrEmpty(GetMasterScript()))
         {
-            errors = validator.Validate(GetScriptName());
+            errors = validator.Validate(GetMasterScript());
         }
 
         if (string.IsNullOrEmpty(errors))
@@ -809,7 +809,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         }
 
         var data = new StringBuilder();
-        data.Append(rows.ToString()).Append(fieldSeparator).Append(GetPeriodicity()).Append(fieldSeparator).Append(GetInterval()).Append(fieldSeparator).Append(GetQuantity()).Append(fieldSeparator).Append(GetScriptName());
+        data.Append(rows.ToString()).Append(fieldSeparator).Append(GetPeriodicity()).Append(fieldSeparator).Append(GetInterval()).Append(fieldSeparator).Append(GetQuantity()).Append(fieldSeparator).Append(GetMasterScript());
 
         try
         {
@@ -925,7 +925,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
         SetInterval(Convert.ToInt32(parts[2]));
         SetQuantity(Convert.ToInt32(parts[3]));
-        SetScriptName(parts[4]);
+        SetMasterScript(parts[4]);
 
         LoadAlerts();
 
@@ -1215,14 +1215,14 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     private void OnEditScriptsClick(object sender, EventArgs e)
     {
         var frm = new ScriptEditorForm(this);
-        SetScriptBody(GetScriptName());
+        SetScriptBody(GetMasterScript());
         frm.SetHeaderText("Master Chart Script");
 
         switch (frm.ShowDialog())
         {
             case DialogResult.OK:
                 {
-                    SetScriptName(GetScriptBody());
+                    SetMasterScript(GetScriptBody());
 
                     foreach (DataGridViewRow row in ResultsGrid.Rows)
                     {
@@ -1233,7 +1233,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
                         bool isScript = cmd.IsChecked();
                         if (AlertsByName.ContainsKey(tic) && !isScript)
                         {
-                            AlertsByName[tic].AlertScript = GetScriptName();
+                            AlertsByName[tic].AlertScript = GetMasterScript();
                         }
                     }
 
@@ -1301,7 +1301,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
             alert.AppendHistoryRecord(date, bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
         }
         alert.AlertName = string.Empty;
-        alert.AlertScript = GetScriptName();
+        alert.AlertScript = GetMasterScript();
         AlertsByName[ticker] = alert;
 
         M4.DataServer.Bar last = result.Bars[result.Bars.Count - 1];

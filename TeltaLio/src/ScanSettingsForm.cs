@@ -350,10 +350,10 @@ public sealed class ScanSettingsForm : NForm
         }
         parentForm.SetQuantity(Convert.ToInt32(BarsTextBox.Text));
         parentForm.SetInterval(Convert.ToInt32(IntervalTextBox.Text));
-        parentForm.SetScriptName(ScriptTextBox.Text);
+        parentForm.SetMasterScript(ScriptTextBox.Text);
         Settings.Default.Interval = parentForm.GetInterval();
         Settings.Default.Bars = parentForm.GetQuantity();
-        Settings.Default.Script = parentForm.GetScriptName();
+        Settings.Default.Script = parentForm.GetMasterScript();
         Settings.Default.Periodicity = PeriodicityComboBox.Text;
         return true;
     }
