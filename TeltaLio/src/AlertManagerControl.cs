@@ -459,22 +459,22 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         scriptBodyValue = scriptBody;
     }
 
-    public void ApplyTheme(string backColor)
+    public void ApplyTheme(string style)
     {
-        if (backColor == "Light")
+        if (style == "Light")
         {
             ResultsGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(208, 233, 251);
             ResultsGrid.DefaultCellStyle.SelectionBackColor = Color.FromArgb(241, 249, 254);
             ResultsGrid.DefaultCellStyle.SelectionForeColor = Color.Black;
             ResultsGrid.DefaultCellStyle.ForeColor = NameLabel.ForeColor;
         }
-        else if (backColor == "Gray")
+        else if (style == "Gray")
         {
             ResultsGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(223, 223, 233);
             ResultsGrid.DefaultCellStyle.SelectionBackColor = Color.FromArgb(233, 233, 243);
             ResultsGrid.DefaultCellStyle.SelectionForeColor = Color.Black;
         }
-        else if (backColor == "White")
+        else if (style == "White")
         {
             ResultsGrid.DefaultCellStyle.SelectionBackColor = Color.FromArgb(240, 240, 240);
             ResultsGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(158, 158, 158);
@@ -728,7 +728,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         return false;
     }
 
-    private SubscriptionRequest BuildRunRequest(string ticker)
+    private SubscriptionRequest BuildChartRequest(string ticker)
     {
         var req = new SubscriptionRequest();
         req.period = GetPeriodicity();
@@ -1150,7 +1150,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
                 ResultsGrid.Rows[e.RowIndex].Selected = true;
 
-                var req = BuildRunRequest(ticker);
+                var req = BuildChartRequest(ticker);
 
                 Host.OpenChart(req);
                 ResultsGrid.Cursor = Cursors.Arrow;
