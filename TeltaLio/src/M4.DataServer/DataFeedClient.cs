@@ -1,4 +1,4 @@
-// The connection to the M4 DataServer (a WCF duplex channel in the original), here a TCP client
+// The connection to the M4 DataServer (a WCF duplex channel in M4's own library), here a TCP client
 // of the feed in stubs/Server/MarketData. Wire format: UTF-8 lines, fields separated by tabs,
 // numbers and dates invariant ("yyyyMMddHHmmss").
 //   client: FEEDS | HISTORY id symbol periodicity interval count | SUBSCRIBE symbol | UNSUBSCRIBE symbol

@@ -1,5 +1,5 @@
 // The data types of the M4 DataServer client library (bars, ticks, periodicities and the
-// responses of the market-data feed), written from how the project uses them.
+// responses of the market-data feed), as the project uses them.
 using System;
 
 namespace M4.DataServer
