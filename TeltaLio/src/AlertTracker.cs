@@ -228,10 +228,10 @@ internal sealed partial class AlertTracker : AdvisorBase
         Advisors.Add(advisor);
     }
 
-    public bool HasAdvisor(string id)
+    public bool HasAdvisor(string name)
     {
         AdvisorIdFilter filter = new AdvisorIdFilter();
-        filter.id = id;
+        filter.name = name;
         return Advisors.Find(new Predicate<ExpertAdvisor>(filter.Matches)) != null;
     }
 
@@ -252,11 +252,11 @@ internal sealed partial class AlertTracker : AdvisorBase
 
     private sealed partial class AdvisorIdFilter
     {
-        public string id;
+        public string name;
 
         public bool Matches(ExpertAdvisor advisor)
         {
-            return advisor.Name == id;
+            return advisor.Name == name;
         }
     }
 
