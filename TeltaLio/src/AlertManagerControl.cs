@@ -12,7 +12,7 @@ using TradeScriptLib;
 public sealed partial class AlertManagerControl : System.Windows.Forms.UserControl, IChartOwner
 {
     internal System.Windows.Forms.DataGridView ResultsGrid;
-    internal Nevron.UI.WinForm.Controls.NButton SaveButton;
+    internal Nevron.UI.WinForm.Controls.NButton DeleteButton;
     internal System.Windows.Forms.Panel ProgressPanel;
     internal System.Windows.Forms.Label ProgressStatusLabel;
     internal Nevron.UI.WinForm.Controls.NProgressBar LoadingProgressBar;
@@ -20,9 +20,9 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     internal Nevron.UI.WinForm.Controls.NComboBox SymbolCombo;
     internal System.Windows.Forms.Label SymbolLabel;
     internal System.Windows.Forms.ImageList IconList;
-    internal Nevron.UI.WinForm.Controls.NButton RunButton;
+    internal Nevron.UI.WinForm.Controls.NButton SettingsButton;
     internal System.Windows.Forms.Timer PollTimer;
-    internal Nevron.UI.WinForm.Controls.NButton AddButton;
+    internal Nevron.UI.WinForm.Controls.NButton SaveButton;
     internal Nevron.UI.WinForm.Controls.NGrouper ToolbarGroup;
     internal Nevron.UI.WinForm.Controls.NTextBox NameTextBox;
     internal System.Windows.Forms.Label NameLabel;
@@ -42,7 +42,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     private Periodicity periodicityValue;
     private int intervalValue;
     private int quantityValue;
-    private string scriptNameValue;
+    private string masterScriptValue;
     private string scriptBodyValue;
     private System.ComponentModel.IContainer Components = null;
     private readonly M4.modulusfe.platform.Service DataService = new M4.modulusfe.platform.Service();
@@ -167,7 +167,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     {
         Components = new System.ComponentModel.Container();
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AlertManagerControl));
-        SaveButton = new Nevron.UI.WinForm.Controls.NButton();
+        DeleteButton = new Nevron.UI.WinForm.Controls.NButton();
         ProgressPanel = new Panel();
         ProgressStatusLabel = new System.Windows.Forms.Label();
         LoadingProgressBar = new Nevron.UI.WinForm.Controls.NProgressBar();
@@ -175,9 +175,9 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         SymbolCombo = new Nevron.UI.WinForm.Controls.NComboBox();
         SymbolLabel = new System.Windows.Forms.Label();
         IconList = new System.Windows.Forms.ImageList(Components);
-        RunButton = new Nevron.UI.WinForm.Controls.NButton();
+        SettingsButton = new Nevron.UI.WinForm.Controls.NButton();
         PollTimer = new System.Windows.Forms.Timer(Components);
-        AddButton = new Nevron.UI.WinForm.Controls.NButton();
+        SaveButton = new Nevron.UI.WinForm.Controls.NButton();
         ToolbarGroup = new Nevron.UI.WinForm.Controls.NGrouper();
         NameTextBox = new Nevron.UI.WinForm.Controls.NTextBox();
         NameLabel = new System.Windows.Forms.Label();
@@ -189,17 +189,17 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         ((System.ComponentModel.ISupportInitialize)ResultsGrid).BeginInit();
         SuspendLayout();
         // 
-        // SaveButton
+        // DeleteButton
         // 
-        ((System.Windows.Forms.Control)SaveButton).Enabled = false;
-        ((System.Windows.Forms.Control)SaveButton).Location = new System.Drawing.Point(272, 72);
-        ((System.Windows.Forms.Control)SaveButton).Name = "btnDeleteChart";
-        SaveButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
-        ((System.Windows.Forms.Control)SaveButton).Size = new System.Drawing.Size(61, 23);
-        ((System.Windows.Forms.Control)SaveButton).TabIndex = 3;
-        ((System.Windows.Forms.Control)SaveButton).Text = "Delete...";
-        SaveButton.UseVisualStyleBackColor = false;
-        ((System.Windows.Forms.Control)SaveButton).Click += new System.EventHandler(OnSaveClick);
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = false;
+        ((System.Windows.Forms.Control)DeleteButton).Location = new System.Drawing.Point(272, 72);
+        ((System.Windows.Forms.Control)DeleteButton).Name = "btnDeleteChart";
+        DeleteButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
+        ((System.Windows.Forms.Control)DeleteButton).Size = new System.Drawing.Size(61, 23);
+        ((System.Windows.Forms.Control)DeleteButton).TabIndex = 3;
+        ((System.Windows.Forms.Control)DeleteButton).Text = "Delete...";
+        DeleteButton.UseVisualStyleBackColor = false;
+        ((System.Windows.Forms.Control)DeleteButton).Click += new System.EventHandler(OnDeleteClick);
         // 
         // ProgressPanel
         // 
@@ -273,39 +273,39 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         IconList.Images.SetKeyName(2, "");
         IconList.Images.SetKeyName(3, "");
         // 
-        // RunButton
+        // SettingsButton
         // 
-        ((System.Windows.Forms.Control)RunButton).Enabled = false;
-        ((System.Windows.Forms.Control)RunButton).Location = new System.Drawing.Point(390, 76);
-        ((System.Windows.Forms.Control)RunButton).Name = "btnSettings";
-        RunButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
-        ((System.Windows.Forms.Control)RunButton).Size = new System.Drawing.Size(97, 23);
-        ((System.Windows.Forms.Control)RunButton).TabIndex = 157;
-        ((System.Windows.Forms.Control)RunButton).Text = "Chart Settings";
-        RunButton.UseVisualStyleBackColor = false;
-        ((System.Windows.Forms.Control)RunButton).Click += new System.EventHandler(OnEditScriptsClick);
+        ((System.Windows.Forms.Control)SettingsButton).Enabled = false;
+        ((System.Windows.Forms.Control)SettingsButton).Location = new System.Drawing.Point(390, 76);
+        ((System.Windows.Forms.Control)SettingsButton).Name = "btnSettings";
+        SettingsButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
+        ((System.Windows.Forms.Control)SettingsButton).Size = new System.Drawing.Size(97, 23);
+        ((System.Windows.Forms.Control)SettingsButton).TabIndex = 157;
+        ((System.Windows.Forms.Control)SettingsButton).Text = "Chart Settings";
+        SettingsButton.UseVisualStyleBackColor = false;
+        ((System.Windows.Forms.Control)SettingsButton).Click += new System.EventHandler(OnEditScriptsClick);
         // 
         // PollTimer
         // 
         PollTimer.Interval = 500;
         // 
-        // AddButton
+        // SaveButton
         // 
-        ((System.Windows.Forms.Control)AddButton).Location = new System.Drawing.Point(272, 38);
-        ((System.Windows.Forms.Control)AddButton).Name = "btnConnectToTradeScript";
-        AddButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
-        ((System.Windows.Forms.Control)AddButton).Size = new System.Drawing.Size(61, 23);
-        ((System.Windows.Forms.Control)AddButton).TabIndex = 1;
-        ((System.Windows.Forms.Control)AddButton).Text = "Connect";
-        AddButton.UseVisualStyleBackColor = false;
-        ((System.Windows.Forms.Control)AddButton).Click += new System.EventHandler(OnTimerTick);
+        ((System.Windows.Forms.Control)SaveButton).Location = new System.Drawing.Point(272, 38);
+        ((System.Windows.Forms.Control)SaveButton).Name = "btnConnectToTradeScript";
+        SaveButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Silver;
+        ((System.Windows.Forms.Control)SaveButton).Size = new System.Drawing.Size(61, 23);
+        ((System.Windows.Forms.Control)SaveButton).TabIndex = 1;
+        ((System.Windows.Forms.Control)SaveButton).Text = "Connect";
+        SaveButton.UseVisualStyleBackColor = false;
+        ((System.Windows.Forms.Control)SaveButton).Click += new System.EventHandler(OnSaveClick);
         // 
         // ToolbarGroup
         // 
-        ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)SaveButton);
+        ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)DeleteButton);
         ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)SymbolCombo);
         ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)SymbolLabel);
-        ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)AddButton);
+        ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)SaveButton);
         ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)NameTextBox);
         ((System.Windows.Forms.Control)ToolbarGroup).Controls.Add((System.Windows.Forms.Control)NameLabel);
         ToolbarGroup.FooterItem.ContentAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -382,7 +382,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         AutoScaleMode = AutoScaleMode.Font;
         Controls.Add((System.Windows.Forms.Control)ResultsGrid);
         Controls.Add((System.Windows.Forms.Control)ProgressPanel);
-        Controls.Add((System.Windows.Forms.Control)RunButton);
+        Controls.Add((System.Windows.Forms.Control)SettingsButton);
         Controls.Add((System.Windows.Forms.Control)ToolbarGroup);
         Controls.Add((System.Windows.Forms.Control)ToggleButton);
         Name = "frmGoldenBars";
@@ -439,14 +439,14 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         quantityValue = quantity;
     }
 
-    public string GetScriptName()
+    public string GetMasterScript()
     {
-        return scriptNameValue;
+        return masterScriptValue;
     }
 
-    public void SetScriptName(string scriptName)
+    public void SetMasterScript(string script)
     {
-        scriptNameValue = scriptName;
+        masterScriptValue = script;
     }
 
     public string GetScriptBody()
@@ -459,22 +459,22 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         scriptBodyValue = scriptBody;
     }
 
-    public void ApplyTheme(string backColor)
+    public void ApplyTheme(string style)
     {
-        if (backColor == "Light")
+        if (style == "Light")
         {
             ResultsGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(208, 233, 251);
             ResultsGrid.DefaultCellStyle.SelectionBackColor = Color.FromArgb(241, 249, 254);
             ResultsGrid.DefaultCellStyle.SelectionForeColor = Color.Black;
             ResultsGrid.DefaultCellStyle.ForeColor = NameLabel.ForeColor;
         }
-        else if (backColor == "Gray")
+        else if (style == "Gray")
         {
             ResultsGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(223, 223, 233);
             ResultsGrid.DefaultCellStyle.SelectionBackColor = Color.FromArgb(233, 233, 243);
             ResultsGrid.DefaultCellStyle.SelectionForeColor = Color.Black;
         }
-        else if (backColor == "White")
+        else if (style == "White")
         {
             ResultsGrid.DefaultCellStyle.SelectionBackColor = Color.FromArgb(240, 240, 240);
             ResultsGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(158, 158, 158);
@@ -703,9 +703,9 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         validator.License = StringTable.DecodeString(-1737398982);
 
         string errors = string.Empty;
-        if (!string.IsNullOrEmpty(GetScriptName()))
+        if (!string.IsNullOrEmpty(GetMasterScript()))
         {
-            errors = validator.Validate(GetScriptName());
+            errors = validator.Validate(GetMasterScript());
         }
 
         if (string.IsNullOrEmpty(errors))
@@ -728,7 +728,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         return false;
     }
 
-    private SubscriptionRequest BuildRunRequest(string ticker)
+    private SubscriptionRequest BuildChartRequest(string ticker)
     {
         var req = new SubscriptionRequest();
         req.period = GetPeriodicity();
@@ -742,7 +742,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         return req;
     }
 
-    private void OnTimerTick(object sender, EventArgs e)
+    private void OnSaveClick(object sender, EventArgs e)
     {
         SaveToService(false);
     }
@@ -769,8 +769,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
             }
         }
 
-        ((System.Windows.Forms.Control)AddButton).Enabled = false;
         ((System.Windows.Forms.Control)SaveButton).Enabled = false;
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = false;
         ((System.Windows.Forms.Control)SymbolCombo).Enabled = false;
 
         char fieldSeparator = CultureStrings.IntToChar(134);
@@ -809,7 +809,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         }
 
         var data = new StringBuilder();
-        data.Append(rows.ToString()).Append(fieldSeparator).Append(GetPeriodicity()).Append(fieldSeparator).Append(GetInterval()).Append(fieldSeparator).Append(GetQuantity()).Append(fieldSeparator).Append(GetScriptName());
+        data.Append(rows.ToString()).Append(fieldSeparator).Append(GetPeriodicity()).Append(fieldSeparator).Append(GetInterval()).Append(fieldSeparator).Append(GetQuantity()).Append(fieldSeparator).Append(GetMasterScript());
 
         try
         {
@@ -834,10 +834,10 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
         RefreshWindowTitles(((System.Windows.Forms.Control)NameTextBox).Text);
 
-        ((System.Windows.Forms.Control)AddButton).Enabled = true;
+        ((System.Windows.Forms.Control)SaveButton).Enabled = true;
         if (SymbolCombo.SelectedIndex != -1)
         {
-            ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+            ((System.Windows.Forms.Control)DeleteButton).Enabled = true;
         }
         ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
     }
@@ -851,8 +851,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         }
 
         IsLoading = true;
-        ((System.Windows.Forms.Control)AddButton).Enabled = false;
         ((System.Windows.Forms.Control)SaveButton).Enabled = false;
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = false;
         ((System.Windows.Forms.Control)SymbolCombo).Enabled = false;
         ((System.Windows.Forms.Control)NameTextBox).Text = name;
 
@@ -865,8 +865,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         {
             MessageBox.Show(StringTable.DecodeString(-1737400321), StringTable.DecodeString(-1737396207), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             IsLoading = false;
-            ((System.Windows.Forms.Control)AddButton).Enabled = true;
             ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+            ((System.Windows.Forms.Control)DeleteButton).Enabled = true;
             ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
             return;
         }
@@ -875,8 +875,8 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         if (parts.Length < 5)
         {
             IsLoading = false;
-            ((System.Windows.Forms.Control)AddButton).Enabled = true;
             ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+            ((System.Windows.Forms.Control)DeleteButton).Enabled = true;
             ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
             return;
         }
@@ -925,7 +925,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
         SetInterval(Convert.ToInt32(parts[2]));
         SetQuantity(Convert.ToInt32(parts[3]));
-        SetScriptName(parts[4]);
+        SetMasterScript(parts[4]);
 
         LoadAlerts();
 
@@ -963,10 +963,10 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         IsModified = false;
         RefreshWindowTitles(((System.Windows.Forms.Control)NameTextBox).Text);
 
-        ((System.Windows.Forms.Control)AddButton).Enabled = true;
         ((System.Windows.Forms.Control)SaveButton).Enabled = true;
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = true;
         ((System.Windows.Forms.Control)SymbolCombo).Enabled = true;
-        ((System.Windows.Forms.Control)SaveButton).Enabled = SymbolCombo.SelectedIndex != -1;
+        ((System.Windows.Forms.Control)DeleteButton).Enabled = SymbolCombo.SelectedIndex != -1;
     }
 
     public void RefreshWindowTitles(string name)
@@ -1012,29 +1012,29 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
             LoadAlerts();
             IsModified = true;
-            ((System.Windows.Forms.Control)RunButton).Enabled = true;
+            ((System.Windows.Forms.Control)SettingsButton).Enabled = true;
         }
         else if (MessageBox.Show(StringTable.DecodeString(-1737400483), StringTable.DecodeString(-1737394043), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
         {
             SetEditingEnabled(true);
             IsCancelled = true;
-            ((System.Windows.Forms.Control)RunButton).Enabled = false;
+            ((System.Windows.Forms.Control)SettingsButton).Enabled = false;
         }
     }
 
-    public void SetLastBarTime(string zone, DateTime date, double price, long tickVolume)
+    public void SetLastBarTime(string symbol, DateTime date, double price, long tickVolume)
     {
         LastBarTime = date;
     }
 
-    public void OnBarReceived(string zone, Periodicity periodicity, int interval, M4.DataServer.Bar bar, bool isNewBar)
+    public void OnBarReceived(string symbol, Periodicity periodicity, int interval, M4.DataServer.Bar bar, bool isNewBar)
     {
         if (IsCancelled)
         {
             return;
         }
 
-        var alert = FindAlert(zone);
+        var alert = FindAlert(symbol);
         if (alert is null)
         {
             return;
@@ -1062,7 +1062,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
             alert.EditRecord(recordID, bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
         }
 
-        var row = RowsByName[zone];
+        var row = RowsByName[symbol];
         if (row is object)
         {
             row.Cells["DateCol"].Value = LastBarTime;
@@ -1076,14 +1076,14 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         return IsHandleCreated ? Handle : IntPtr.Zero;
     }
 
-    public static Image CreateThumbnail(int height, int width)
+    public static Image CreateThumbnail(int width, int height)
     {
         var thisExe = System.Reflection.Assembly.GetExecutingAssembly();
         var file = thisExe.GetManifestResourceStream("BPExtender.sortarrows.png");
         if (file is null)
         {
             // no bar picture among the resources: a plain bar
-            var bar = new Bitmap(Math.Max(height, 1), Math.Max(width, 1));
+            var bar = new Bitmap(Math.Max(width, 1), Math.Max(height, 1));
             using (var g = Graphics.FromImage(bar))
             {
                 g.Clear(Color.SteelBlue);
@@ -1093,7 +1093,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
         var source = new Bitmap(file);
 
-        var resized = (Bitmap)ResizeImage(source, height, width);
+        var resized = (Bitmap)ResizeImage(source, width, height);
         var rImg = new Bitmap(resized.Width, resized.Height);
         var gi = Graphics.FromImage(rImg);
         gi.DrawImage(resized, 0, 0, resized.Width, resized.Height);
@@ -1150,7 +1150,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
                 ResultsGrid.Rows[e.RowIndex].Selected = true;
 
-                var req = BuildRunRequest(ticker);
+                var req = BuildChartRequest(ticker);
 
                 Host.OpenChart(req);
                 ResultsGrid.Cursor = Cursors.Arrow;
@@ -1215,14 +1215,14 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     private void OnEditScriptsClick(object sender, EventArgs e)
     {
         var frm = new ScriptEditorForm(this);
-        SetScriptBody(GetScriptName());
+        SetScriptBody(GetMasterScript());
         frm.SetHeaderText("Master Chart Script");
 
         switch (frm.ShowDialog())
         {
             case DialogResult.OK:
                 {
-                    SetScriptName(GetScriptBody());
+                    SetMasterScript(GetScriptBody());
 
                     foreach (DataGridViewRow row in ResultsGrid.Rows)
                     {
@@ -1233,7 +1233,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
                         bool isScript = cmd.IsChecked();
                         if (AlertsByName.ContainsKey(tic) && !isScript)
                         {
-                            AlertsByName[tic].AlertScript = GetScriptName();
+                            AlertsByName[tic].AlertScript = GetMasterScript();
                         }
                     }
 
@@ -1248,7 +1248,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
         }
     }
 
-    private void OnSaveClick(object sender, EventArgs e)
+    private void OnDeleteClick(object sender, EventArgs e)
     {
         if (string.IsNullOrEmpty(((System.Windows.Forms.Control)SymbolCombo).Text))
         {
@@ -1288,23 +1288,23 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     /// </summary>
     private void AddScanResult(string ticker, MarketDataView.HistoryResult result)
     {
-        if (IsCancelled || result.axe || result.axd is null || result.axd.Count == 0 || AlertsByName.ContainsKey(ticker))
+        if (IsCancelled || result.Failed || result.Bars is null || result.Bars.Count == 0 || AlertsByName.ContainsKey(ticker))
         {
             return;
         }
 
         Alert alert = new AlertClass();
         alert.License = StringTable.DecodeString(-1737398982);
-        foreach (M4.DataServer.Bar bar in result.axd)
+        foreach (M4.DataServer.Bar bar in result.Bars)
         {
             double date = alert.ToJulianDate(bar.Date.Year, bar.Date.Month, bar.Date.Day, bar.Date.Hour, bar.Date.Minute, bar.Date.Second, 0);
             alert.AppendHistoryRecord(date, bar.Open, bar.High, bar.Low, bar.Close, (int)bar.Volume);
         }
         alert.AlertName = string.Empty;
-        alert.AlertScript = GetScriptName();
+        alert.AlertScript = GetMasterScript();
         AlertsByName[ticker] = alert;
 
-        M4.DataServer.Bar last = result.axd[result.axd.Count - 1];
+        M4.DataServer.Bar last = result.Bars[result.Bars.Count - 1];
         int index = ResultsGrid.Rows.Add();
         DataGridViewRow row = ResultsGrid.Rows[index];
         row.Cells["DateCol"].Value = last.Date;

@@ -14,13 +14,13 @@ public sealed class AlertScriptPanel : UserControl
 {
 	private StockChartPanel chartPanel;
 
-	private readonly Alert palert0;
+	private readonly Alert buyAlert;
 
-	private readonly Alert palert1;
+	private readonly Alert sellAlert;
 
-	private readonly Alert palert2;
+	private readonly Alert buyToSellAlert;
 
-	private readonly Alert palert3;
+	private readonly Alert sellToBuyAlert;
 
 	private bool buySignaled;
 
@@ -129,17 +129,17 @@ public sealed class AlertScriptPanel : UserControl
 		InitializeComponent();
 		marketView = monitor;
 		service = new Service();
-		palert0 = CreateAlert(new AlertEventHandler(OnBuySignal));
-		palert1 = CreateAlert(new AlertEventHandler(OnSellSignal));
-		palert2 = CreateAlert(new AlertEventHandler(OnBuyToSellSignal));
-		palert3 = CreateAlert(new AlertEventHandler(OnSellToBuySignal));
+		buyAlert = CreateAlert(new AlertEventHandler(OnBuySignal));
+		sellAlert = CreateAlert(new AlertEventHandler(OnSellSignal));
+		buyToSellAlert = CreateAlert(new AlertEventHandler(OnBuyToSellSignal));
+		sellToBuyAlert = CreateAlert(new AlertEventHandler(OnSellToBuySignal));
 		HistoryPeriodicity[] periods = new HistoryPeriodicity[4] { HistoryPeriodicity.h1Minute, HistoryPeriodicity.h1Hour, HistoryPeriodicity.h1Day, HistoryPeriodicity.h1Week };
 		for (int index = 0; index < periods.Length && index < periodicityCombo.Items.Count; index++)
 		{
 			periodicityCombo.Items[index].Tag = periods[index];
 		}
 		periodicityCombo.SelectedIndex = 0;
-		tradeView = marketView.CreateQuoteFeed();
+		tradeView = marketView.CreateRecordEditForm();
 		if (tradeView != null)
 		{
 			tradeView.Dock = DockStyle.Fill;
@@ -152,20 +152,20 @@ public sealed class AlertScriptPanel : UserControl
 	{
 		Alert alert = new AlertClass();
 		((IAlert)alert).License = StringTable.DecodeString(-1737398982);
-		((IAlert)alert).Alert += handler;
+		alert.Alert += handler;
 		return alert;
 	}
 
 	public void ResetAlerts()
 	{
-		((IAlert)palert0).ClearRecords();
-		((IAlert)palert1).ClearRecords();
-		((IAlert)palert2).ClearRecords();
-		((IAlert)palert3).ClearRecords();
-		((IAlert)palert0).AlertScript = string.Empty;
-		((IAlert)palert1).AlertScript = string.Empty;
-		((IAlert)palert2).AlertScript = string.Empty;
-		((IAlert)palert3).AlertScript = string.Empty;
+		buyAlert.ClearRecords();
+		sellAlert.ClearRecords();
+		buyToSellAlert.ClearRecords();
+		sellToBuyAlert.ClearRecords();
+		buyAlert.AlertScript = string.Empty;
+		sellAlert.AlertScript = string.Empty;
+		buyToSellAlert.AlertScript = string.Empty;
+		sellToBuyAlert.AlertScript = string.Empty;
 		pollTimer.Enabled = false;
 	}
 
@@ -413,7 +413,7 @@ public sealed class AlertScriptPanel : UserControl
 			NUIDocument document = documents[index];
 			if (document.Client.Name == StringTable.DecodeString(-1737399391))
 			{
-				AlertScriptPanel panel = (AlertScriptPanel)(object)document.Client;
+				AlertScriptPanel panel = (AlertScriptPanel)document.Client;
 				if (panel.Handle == Handle)
 				{
 					document.Text = StringTable.DecodeString(-1737399374) + name;
@@ -430,18 +430,18 @@ public sealed class AlertScriptPanel : UserControl
 		int[] captions = new int[4] { -1737399356, -1737399483, -1737399432, -1737400154 };
 		for (int index = 0; index < scriptBoxes.Length; index++)
 		{
-			string error = ((IValidate)validator).Validate(scriptBoxes[index].Text);
+			string error = validator.Validate(scriptBoxes[index].Text);
 			if (string.IsNullOrEmpty(error))
 			{
 				continue;
 			}
 			scriptTabs.SelectedIndex = index;
 			string message = StringTable.DecodeString(captions[index]) + error.Replace(StringTable.DecodeString(-1737399304), string.Empty);
-			if (((IValidate)validator).ScriptHelp != string.Empty)
+			if (validator.ScriptHelp != string.Empty)
 			{
 				if (MessageBox.Show(message + StringTable.DecodeString(-1737399542), StringTable.DecodeString(-1737399556), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
 				{
-					MessageBox.Show(((IValidate)validator).ScriptHelp, StringTable.DecodeString(-1737399504), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(validator.ScriptHelp, StringTable.DecodeString(-1737399504), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 			}
 			else
@@ -668,18 +668,18 @@ public sealed class AlertScriptPanel : UserControl
 		long volume = (long)Math.Round(chartPanel.StockChart.GetValue(symbol + StringTable.DecodeString(-1737399949), (int)count));
 		if (count != lastRecordCount)
 		{
-			((IAlert)palert0).AppendRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert1).AppendRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert2).AppendRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert3).AppendRecord(jdate, open, high, low, close, (int)volume);
+			buyAlert.AppendRecord(jdate, open, high, low, close, (int)volume);
+			sellAlert.AppendRecord(jdate, open, high, low, close, (int)volume);
+			buyToSellAlert.AppendRecord(jdate, open, high, low, close, (int)volume);
+			sellToBuyAlert.AppendRecord(jdate, open, high, low, close, (int)volume);
 		}
 		else
 		{
-			jdate = ((IAlert)palert0).GetJDate(((IAlert)palert0).RecordCount);
-			((IAlert)palert0).EditRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert1).EditRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert2).EditRecord(jdate, open, high, low, close, (int)volume);
-			((IAlert)palert3).EditRecord(jdate, open, high, low, close, (int)volume);
+			jdate = buyAlert.GetJDate(buyAlert.RecordCount);
+			buyAlert.EditRecord(jdate, open, high, low, close, (int)volume);
+			sellAlert.EditRecord(jdate, open, high, low, close, (int)volume);
+			buyToSellAlert.EditRecord(jdate, open, high, low, close, (int)volume);
+			sellToBuyAlert.EditRecord(jdate, open, high, low, close, (int)volume);
 		}
 		lastRecordCount = (int)count;
 	}
@@ -1154,31 +1154,31 @@ public sealed class AlertScriptPanel : UserControl
 			{
 				chartPanel.ScriptPanelCount++;
 				startButton.Enabled = true;
-				((IAlert)palert0).AlertScript = string.Empty;
-				((IAlert)palert1).AlertScript = string.Empty;
-				((IAlert)palert2).AlertScript = string.Empty;
-				((IAlert)palert3).AlertScript = string.Empty;
-				((IAlert)palert0).ClearRecords();
-				((IAlert)palert1).ClearRecords();
-				((IAlert)palert2).ClearRecords();
-				((IAlert)palert3).ClearRecords();
+				buyAlert.AlertScript = string.Empty;
+				sellAlert.AlertScript = string.Empty;
+				buyToSellAlert.AlertScript = string.Empty;
+				sellToBuyAlert.AlertScript = string.Empty;
+				buyAlert.ClearRecords();
+				sellAlert.ClearRecords();
+				buyToSellAlert.ClearRecords();
+				sellToBuyAlert.ClearRecords();
 				for (int index = 0; index <= bars.Length - 1; index++)
 				{
 					DateTime date = bars[index].Date;
-					double jdate = ((IAlert)palert0).ToJulianDate(date.Year, date.Month, date.Day, date.Hour, date.Minute, date.Second, 0);
-					((IAlert)palert0).AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
-					((IAlert)palert1).AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
-					((IAlert)palert2).AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
-					((IAlert)palert3).AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
+					double jdate = buyAlert.ToJulianDate(date.Year, date.Month, date.Day, date.Hour, date.Minute, date.Second, 0);
+					buyAlert.AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
+					sellAlert.AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
+					buyToSellAlert.AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
+					sellToBuyAlert.AppendHistoryRecord(jdate, bars[index].Open, bars[index].High, bars[index].Low, bars[index].Close, (int)bars[index].Volume);
 				}
-				((IAlert)palert0).AlertName = StringTable.DecodeString(-1737396634);
-				((IAlert)palert0).AlertScript = firstScriptBox.Text;
-				((IAlert)palert1).AlertName = StringTable.DecodeString(-1737396331);
-				((IAlert)palert1).AlertScript = secondScriptBox.Text;
-				((IAlert)palert2).AlertName = StringTable.DecodeString(-1737396690);
-				((IAlert)palert2).AlertScript = thirdScriptBox.Text;
-				((IAlert)palert3).AlertName = StringTable.DecodeString(-1737396532);
-				((IAlert)palert3).AlertScript = fourthScriptBox.Text;
+				buyAlert.AlertName = StringTable.DecodeString(-1737396634);
+				buyAlert.AlertScript = firstScriptBox.Text;
+				sellAlert.AlertName = StringTable.DecodeString(-1737396331);
+				sellAlert.AlertScript = secondScriptBox.Text;
+				buyToSellAlert.AlertName = StringTable.DecodeString(-1737396690);
+				buyToSellAlert.AlertScript = thirdScriptBox.Text;
+				sellToBuyAlert.AlertName = StringTable.DecodeString(-1737396532);
+				sellToBuyAlert.AlertScript = fourthScriptBox.Text;
 				lastRecordCount = bars.Length;
 				pollTimer.Enabled = true;
 				loaded = true;

@@ -55,7 +55,7 @@ public partial class MarketDataView
     /// <summary>
     /// True while the connection to the feed is up.
     /// </summary>
-    public bool amy
+    public bool IsFeedConnected
     {
         get { return feed != null && feed.IsConnected; }
     }
@@ -95,7 +95,7 @@ public partial class MarketDataView
             ShowChart(chart, request);
             if (previous.ScriptPanelCount == 0)
             {
-                IsSubscribed(previous.Context.source, previous);
+                ReleaseChart(previous.Context.source, previous);
                 tradingPanel.dockManager.DocumentManager.RemoveDocument(active);
                 previous.Close();
             }
@@ -115,7 +115,7 @@ public partial class MarketDataView
         };
         if (!Connect())
         {
-            CompleteHistory(pending, new HistoryResult { axd = new List<Bar>(), axe = true });
+            CompleteHistory(pending, new HistoryResult { Bars = new List<Bar>(), Failed = true });
             return;
         }
         string id;
@@ -126,7 +126,7 @@ public partial class MarketDataView
         }
         feed.RequestHistory(id, pending.Symbol, pending.Periodicity, pending.Interval, request.length);
         // The alert manager's scan (LoadAlerts) expects each symbol's history, and its row, before it goes on.
-        while (owner is AlertManagerControl && !pending.Completed && amy && !IsDisposed)
+        while (owner is AlertManagerControl && !pending.Completed && IsFeedConnected && !IsDisposed)
         {
             Application.DoEvents();
             System.Threading.Thread.Sleep(10);
@@ -183,7 +183,7 @@ public partial class MarketDataView
     /// <summary>
     /// Called when a chart closes: stops its bars, and the symbol's ticks when nothing else uses them.
     /// </summary>
-    public void IsSubscribed(AlertData source, StockChartPanel chart)
+    public void ReleaseChart(AlertData source, StockChartPanel chart)
     {
         RemoveSeries(source.Symbol, chart);
         if (!HasSeries(source.Symbol) && tickHandlers.Count == 0)
@@ -232,7 +232,7 @@ public partial class MarketDataView
         }
     }
 
-    public EditableView CreateQuoteFeed()
+    public EditableView CreateRecordEditForm()
     {
         return new RecordEditForm(this);
     }
@@ -242,7 +242,7 @@ public partial class MarketDataView
         return new M4.SymbolPickerForm(GetSymbolList());
     }
 
-    public ObservableControl CreateWatchlistSource()
+    public ObservableControl CreateSubmitDialog()
     {
         return new SubmitDialog(GetSymbolList());
     }
@@ -309,7 +309,7 @@ public partial class MarketDataView
         {
             subscriptions.Remove(symbol);
         }
-        if (amy)
+        if (IsFeedConnected)
         {
             feed.Unsubscribe(symbol);
         }
@@ -334,7 +334,7 @@ public partial class MarketDataView
         window.Controls.Add(chart);
         window.FormClosed += (sender, e) =>
         {
-            IsSubscribed(chart.Context.source, chart);
+            ReleaseChart(chart.Context.source, chart);
             chart.Close();
         };
         window.Show(tradingPanel);
@@ -396,14 +396,14 @@ public partial class MarketDataView
         }
         if (!IsDisposed)
         {
-            HistoryResult result = new HistoryResult { axd = new List<Bar>(bars), axe = bars.Length == 0 };
+            HistoryResult result = new HistoryResult { Bars = new List<Bar>(bars), Failed = bars.Length == 0 };
             BeginInvoke(new Action(() => CompleteHistory(pending, result)));
         }
     }
 
     private void CompleteHistory(PendingHistory pending, HistoryResult result)
     {
-        if (result.axe)
+        if (result.Failed)
         {
             statusLog.Log("Market data: no history for " + pending.Symbol + " " + pending.Interval + " " + pending.Periodicity, Logging.LogSeverity.Warning);
         }
@@ -416,11 +416,11 @@ public partial class MarketDataView
     // Starts the live bars of the owner from the last bar of its history.
     private void StartSeries(PendingHistory pending, HistoryResult result)
     {
-        if (!result.axe)
+        if (!result.Failed)
         {
             RemoveSeries(pending.Symbol, pending.Owner);
             AddSeries(pending.Symbol, pending.Owner, pending.Periodicity, pending.Interval);
-            AppendBar(new BarUpdate { symbol = pending.Symbol, periodicity = pending.Periodicity, bar = result.axd[result.axd.Count - 1] });
+            AppendBar(new BarUpdate { symbol = pending.Symbol, periodicity = pending.Periodicity, bar = result.Bars[result.Bars.Count - 1] });
             Subscribe(pending.Symbol);
         }
         StockChartPanel chart = pending.Owner as StockChartPanel;
@@ -445,25 +445,25 @@ public partial class MarketDataView
         lastQuotes.TryGetValue(symbol, out last);
         QuoteUpdateArgs quote = new QuoteUpdateArgs
         {
-            ayc = last == null ? lastQuotes.Count + 1 : last.ayc,
-            ayd = symbol,
-            aye = CodeTranslator.MapToCode(symbol),
-            ayf = dataFeedName,
-            ayg = last == null || tick.Price == last.ayk ? "Unchanged" : tick.Price > last.ayk ? "Up" : "Down",
-            ayh = string.Empty,
-            ayi = string.Empty,
-            ayj = (int)tick.Volume,
-            ayk = tick.Price,
-            ayl = tick.Price * tick.Volume,
-            aym = tick.Time,
-            ayn = string.Empty
+            Id = last == null ? lastQuotes.Count + 1 : last.Id,
+            Symbol = symbol,
+            DisplayCode = CodeTranslator.MapToCode(symbol),
+            Feed = dataFeedName,
+            Direction = last == null || tick.Price == last.Price ? "Unchanged" : tick.Price > last.Price ? "Up" : "Down",
+            Category = string.Empty,
+            Description = string.Empty,
+            Volume = (int)tick.Volume,
+            Price = tick.Price,
+            Turnover = tick.Price * tick.Volume,
+            Time = tick.Time,
+            Note = string.Empty
         };
         lastQuotes[symbol] = quote;
         foreach (Action<QuoteUpdateArgs> handler in quoteHandlers.ToArray())
         {
             handler(quote);
         }
-        TickEventArgs args = new TickEventArgs { azc = quote.ayc, aza = tick.Buy, azd = tick.Sell, aze = quote.ayj, azb = quote.ayg };
+        TickEventArgs args = new TickEventArgs { Id = quote.Id, Bid = tick.Buy, Ask = tick.Sell, Volume = quote.Volume, Direction = quote.Direction };
         foreach (Action<TickEventArgs> handler in tickEventHandlers.ToArray())
         {
             handler(args);
@@ -481,12 +481,12 @@ public partial class MarketDataView
     }
 
     /// <summary>
-    /// The bars of a history request (axd), or axe when the feed has none.
+    /// The bars of a history request, or Failed when the feed has none.
     /// </summary>
     public sealed class HistoryResult
     {
-        public List<Bar> axd;
-        public bool axe;
+        public List<Bar> Bars;
+        public bool Failed;
     }
 
     /// <summary>
@@ -503,23 +503,23 @@ public partial class MarketDataView
     }
 
     /// <summary>
-    /// A quote for a row of ResultsForm: id, symbol (code), name (title), feed (venue), direction (status),
+    /// A quote for a row of ResultsForm: id, symbol (code), display code (title), feed (venue), direction (status),
     /// category, description, cumulative volume (quantity), last price, turnover (total), time, note.
     /// </summary>
     public sealed class QuoteUpdateArgs : EventArgs
     {
-        public int ayc;
-        public string ayd;
-        public string aye;
-        public string ayf;
-        public string ayg;
-        public string ayh;
-        public string ayi;
-        public int ayj;
-        public double ayk;
-        public double ayl;
-        public DateTime aym;
-        public string ayn;
+        public int Id;
+        public string Symbol;
+        public string DisplayCode;
+        public string Feed;
+        public string Direction;
+        public string Category;
+        public string Description;
+        public int Volume;
+        public double Price;
+        public double Turnover;
+        public DateTime Time;
+        public string Note;
     }
 
     /// <summary>
@@ -527,10 +527,10 @@ public partial class MarketDataView
     /// </summary>
     public sealed class TickEventArgs : EventArgs
     {
-        public int azc;
-        public double aza;
-        public double azd;
-        public int aze;
-        public string azb;
+        public int Id;
+        public double Bid;
+        public double Ask;
+        public int Volume;
+        public string Direction;
     }
 }

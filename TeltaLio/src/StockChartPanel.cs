@@ -2180,7 +2180,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             OverlayAlertState state = new OverlayAlertState();
             state.Owner = this;
             state.Price = mousePrice;
-            state.Panel = dataView.CreateWatchlistSource();
+            state.Panel = dataView.CreateSubmitDialog();
             if (state.Panel != null)
             {
                 state.Panel.OnDataReceived(Context.source, side);
@@ -2741,11 +2741,11 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnHistoryLoaded(MarketDataView.HistoryResult result)
     {
-        if (!result.axe)
+        if (!result.Failed)
         {
             HistoryLoadState state = new HistoryLoadState();
             state.Owner = this;
-            state.Bars = result.axd;
+            state.Bars = result.Bars;
             if (state.Bars.Count >= 2)
             {
                 this.BeginInvoke(new Action(state.LoadBars));

@@ -84,7 +84,7 @@ namespace TeltaLio.Tests
             Press(loaded, "startButton");
             ProgramFixture.WaitFor(() => program.Run(() => ProgramFixture.Field<StockChartPanel>(loaded, "chartPanel")) != null, "the script's chart");
             var chart = program.Run(() => ProgramFixture.Field<StockChartPanel>(loaded, "chartPanel"));
-            var alert = ProgramFixture.Field<IAlert>(loaded, "palert0");
+            var alert = ProgramFixture.Field<IAlert>(loaded, "buyAlert");
             Assert.Equal("USDJPY", program.Run(() => ProgramFixture.Chart(chart).Symbol));
             ProgramFixture.WaitFor(() => program.Run(() => alert.RecordCount) >= ProgramFixture.Chart(chart).RecordCount, "the chart's bars in the alert");
             Assert.Equal("CLOSE > OPEN", program.Run(() => alert.AlertScript));
@@ -174,7 +174,7 @@ namespace TeltaLio.Tests
             ProgramFixture.WaitFor(() => program.Run(() => list.FindStringExact(name)) >= 0, "the stored scan in the list");
             program.Run(() => list.SelectedIndex = list.FindStringExact(name));
 
-            Assert.True(program.Run(() => list.Enabled && ProgramFixture.Field<Control>(manager, "AddButton").Enabled && ProgramFixture.Field<Control>(manager, "SaveButton").Enabled));
+            Assert.True(program.Run(() => list.Enabled && ProgramFixture.Field<Control>(manager, "SaveButton").Enabled && ProgramFixture.Field<Control>(manager, "DeleteButton").Enabled));
         }
 
         private static ToggleImageButtonCell Master(AlertManagerControl manager, string ticker)
@@ -231,7 +231,7 @@ namespace TeltaLio.Tests
                 list.SelectedIndex = list.FindStringExact(name);
             });
 
-            Press(manager, "SaveButton");
+            Press(manager, "DeleteButton");
             var question = program.WaitForForm<Form>(form => form.GetType().Name == "MessageBoxForm");
             program.Run(() => question.DialogResult = DialogResult.OK);
             ProgramFixture.WaitFor(() => stored("AlertManager.Scan." + name) == string.Empty || stored("AlertScripts.Script." + name) == string.Empty, "a deletion");
