@@ -94,14 +94,12 @@ internal sealed class NeuralNetwork
         this.hidden2 = this.Sigmoid(this.input1 * this.weightInput1Hidden2 + this.input2 * this.weightInput2Hidden2 + this.biasHidden2);
         this.hidden3 = this.Sigmoid(this.input1 * this.weightInput1Hidden3 + this.input2 * this.weightInput2Hidden3 + this.biasHidden3);
         this.output = this.Sigmoid(this.hidden1 * this.weightHidden1Output + this.hidden2 * this.weightHidden2Output + this.hidden3 * this.weightHidden3Output + this.biasOutput);
-        double result = this.output;
-        return result;
+        return this.output;
     }
 
     private double Sigmoid(double value)
     {
-        double result = 1 / (1 + Math.Exp(value * -1));
-        return result;
+        return 1 / (1 + Math.Exp(value * -1));
     }
 
     public List<double> Train(List<double> values, int lag, double rate, int epochs, double trainRatio)
@@ -196,8 +194,7 @@ internal sealed class NeuralNetwork
             outputs[i] = this.Compute(inputs[i], targets[i]);
             i++;
         }
-        List<double> result = new List<double>(outputs);
-        return result;
+        return new List<double>(outputs);
     }
 
     private double Normalize(double max, double min, double value)

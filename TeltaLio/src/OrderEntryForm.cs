@@ -208,8 +208,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
 
     public string GetSymbol()
     {
-        string value = symbol;
-        return value;
+        return symbol;
     }
 
     public void SetSymbol(string value)
@@ -219,8 +218,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
 
     public decimal GetPrice()
     {
-        decimal value = price;
-        return value;
+        return price;
     }
 
     public void SetPrice(decimal value)
@@ -230,8 +228,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
 
     public decimal GetMaxQuantity()
     {
-        decimal value = maxQuantity;
-        return value;
+        return maxQuantity;
     }
 
     public void SetMaxQuantity(decimal value)
@@ -241,8 +238,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
 
     public bool GetIsBuy()
     {
-        bool value = isBuy;
-        return value;
+        return isBuy;
     }
 
     public void SetIsBuy(bool value)
@@ -252,8 +248,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
 
     public MOMS.Comm.Common.TradeType GetTradeType()
     {
-        MOMS.Comm.Common.TradeType value = tradeType;
-        return value;
+        return tradeType;
     }
 
     public void SetTradeType(MOMS.Comm.Common.TradeType value)
@@ -263,8 +258,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
 
     public int GetTicketId()
     {
-        int value = ticketId;
-        return value;
+        return ticketId;
     }
 
     public void SetTicketId(int value)
@@ -282,8 +276,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
         this.order.OrderType = buy ? MOMS.Comm.Common.BuySell.Buy : MOMS.Comm.Common.BuySell.Sell;
         this.order.OrderTypeReal = tradeType;
         this.order.TicketId = ticketId;
-        MOMS.Comm.Common.OrderInfo result = this.order;
-        return result;
+        return this.order;
     }
 
     private void OrderEntryForm_Load(object sender, EventArgs e)

@@ -403,7 +403,7 @@ public sealed class OrderEntryForm2 : NForm
 		// 
 		// sellButton
 		// 
-		this.sellButton.BackgroundImage = (System.Drawing.Image)ImageResources.GetAskImage();
+		this.sellButton.BackgroundImage = ImageResources.GetAskImage();
 		this.sellButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
 		this.sellButton.Location = new System.Drawing.Point(11, 240);
 		this.sellButton.Name = "wx";
@@ -685,8 +685,7 @@ public sealed class OrderEntryForm2 : NForm
 
 	public string GetSelectedSymbol()
 	{
-		string value = selectedSymbol;
-		return value;
+		return selectedSymbol;
 	}
 
 	public void SetSelectedSymbol(string value)
@@ -696,8 +695,7 @@ public sealed class OrderEntryForm2 : NForm
 
 	public decimal GetStoredPrice()
 	{
-		decimal value = storedPrice;
-		return value;
+		return storedPrice;
 	}
 
 	public void SetStoredPrice(decimal value)
@@ -707,8 +705,7 @@ public sealed class OrderEntryForm2 : NForm
 
 	public decimal GetStoredOffset()
 	{
-		decimal value = storedOffset;
-		return value;
+		return storedOffset;
 	}
 
 	public void SetStoredOffset(decimal value)
@@ -718,8 +715,7 @@ public sealed class OrderEntryForm2 : NForm
 
 	public bool GetStoredFlag()
 	{
-		bool value = storedFlag;
-		return value;
+		return storedFlag;
 	}
 
 	public void SetStoredFlag(bool value)
@@ -729,8 +725,7 @@ public sealed class OrderEntryForm2 : NForm
 
 	public TradeType GetStoredTradeType()
 	{
-		TradeType value = storedTradeType;
-		return value;
+		return storedTradeType;
 	}
 
 	public void SetStoredTradeType(TradeType value)
@@ -741,7 +736,6 @@ public sealed class OrderEntryForm2 : NForm
 	public OrderInfo BuildOrder()
 	{
 		bool flag = orderTabs.SelectedIndex == 0;
-		OrderInfo result;
 		if (flag)
 		{
 			order.Symbol = Helpers.MapSideToLabel(marketSymbolComboBox.Text);
@@ -764,8 +758,7 @@ public sealed class OrderEntryForm2 : NForm
 				order.TP = takeProfitUpDown.Value;
 			}
 		}
-		result = order;
-		return result;
+		return order;
 	}
 
 	private void OrderEntryForm2_Load(object sender, System.EventArgs e)

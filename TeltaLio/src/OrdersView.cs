@@ -259,7 +259,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         this.OrdersGrid.BorderStyle = BorderStyle.Fixed3D;
         columnHeadersStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
         columnHeadersStyle.BackColor = Color.Black;
-        columnHeadersStyle.Font = new Font("Microsoft Sans Serif", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte) 0x86);
+        columnHeadersStyle.Font = new Font("Microsoft Sans Serif", 9f, FontStyle.Regular, GraphicsUnit.Point, 0x86);
         columnHeadersStyle.ForeColor = Color.White;
         columnHeadersStyle.SelectionBackColor = SystemColors.Highlight;
         columnHeadersStyle.SelectionForeColor = SystemColors.HighlightText;
@@ -669,7 +669,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                 double pnl = 0.0;
                 ValueConverter.ToDouble(row.Cells["Pnico Margin ($)"].Value);
                 ValueConverter.ToDouble(row.Cells["Date"].Value);
-                Math.Round((double) ValueConverter.ToNumber(row.Cells["OrderType"].Value));
+                Math.Round(ValueConverter.ToNumber(row.Cells["OrderType"].Value));
                 if (pnl > 0.0)
                 {
                     row.Cells["PNL"].Style.ForeColor = Color.Green;
@@ -726,8 +726,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
 
     public double GetCurrentValue(string escaping)
     {
-        double num = 0.0;
-        return num;
+        return 0.0;
     }
 
     public double FetchPrice(string stringSymbols)
@@ -743,8 +742,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         catch (Exception)
         {
         }
-        double num = CultureStrings.IsNumeric(item) ? Convert.ToDouble(item, ci) : 0.0;
-        return num;
+        return CultureStrings.IsNumeric(item) ? Convert.ToDouble(item, ci) : 0.0;
     }
 
     private void OnRefreshTimerTick(object sender, EventArgs e)
@@ -764,8 +762,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         this.OrdersGrid.Rows[i].Cells["Position"].Value = table.Rows[j]["last"];
                         this.OrdersGrid.Rows[i].Cells["PNL"].Value = table.Rows[j]["Swap"];
                         this.OrdersGrid.Rows[i].Cells["Pnico Margin ($)"].Value = table.Rows[j]["PNL"];
-                        var commission = table.Rows[j]["Commission"];
-                        this.OrdersGrid.Rows[i].Cells["SwapCredit"].Value = commission;
+                        this.OrdersGrid.Rows[i].Cells["SwapCredit"].Value = table.Rows[j]["Commission"];
                     }
                 }
             }
@@ -798,8 +795,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         this.OrdersGrid.Rows[i].Cells["Position"].Value = table.Rows[j]["last"];
                         this.OrdersGrid.Rows[i].Cells["PNL"].Value = table.Rows[j]["Swap"];
                         this.OrdersGrid.Rows[i].Cells["Pnico Margin ($)"].Value = table.Rows[j]["PNL"];
-                        var commission = table.Rows[j]["Commission"];
-                        this.OrdersGrid.Rows[i].Cells["SwapCredit"].Value = commission;
+                        this.OrdersGrid.Rows[i].Cells["SwapCredit"].Value = table.Rows[j]["Commission"];
                     }
                 }
             }
@@ -872,18 +868,18 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         {
             if (this.rnd.NextDouble() > 0.5)
             {
-                for (str2 = Convert.ToString((char)((int)Math.Round((double)((this.rnd.NextDouble() * 25.0) + 65.0))));
+                for (str2 = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 25.0) + 65.0)));
                     "0123456789".IndexOf(str2) > -1;
-                    str2 = Convert.ToString((char)((int)Math.Round((double)((this.rnd.NextDouble() * 25.0) + 65.0))))
+                    str2 = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 25.0) + 65.0)))
                    )
                 { }
                 str = str + str2;
             }
             else
             {
-                for (str2 = Convert.ToString((char)((int)Math.Round((double)((this.rnd.NextDouble() * 9.0) + 48.0))));
+                for (str2 = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 9.0) + 48.0)));
                     "ABCDEFGHIJKLMNOPQRSTUVWXYZ".IndexOf(str2) > -1;
-                    str2 = Convert.ToString((char)((int)Math.Round((double)((this.rnd.NextDouble() * 9.0) + 48.0))))
+                    str2 = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 9.0) + 48.0)))
                     )
                 { }
                 str = str + str2;

@@ -222,7 +222,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
             double diff = 0d;
             double _Price = ValueConverter.ToDouble(row.Cells["CurrentPrice"].Value);
             double basePrice = ValueConverter.ToDouble(row.Cells["Price"].Value);
-            int _Multiply = (int)Math.Round((double)ValueConverter.ToNumber(row.Cells["Quantity"].Value));
+            int _Multiply = (int)Math.Round(ValueConverter.ToNumber(row.Cells["Quantity"].Value));
             if (row.Cells["Direction"].Value.ToString() == "Buy")
             {
                 if (_Price != 0d & basePrice != 0d)
@@ -293,8 +293,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     }
     public double GetPrice(string stockCode)
     {
-        double _value=0;
-        return _value;
+        return 0;
     }
 
     /// <summary>
@@ -314,8 +313,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
         catch (System.Exception)
         {
         }
-        double sss = CultureStrings.IsNumeric(result) ? Convert.ToDouble(result, enUS) : 0;
-        return sss;
+        return CultureStrings.IsNumeric(result) ? Convert.ToDouble(result, enUS) : 0;
     }
     private void refreshTimer_Tick(object sender, EventArgs e)
     {

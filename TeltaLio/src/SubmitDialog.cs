@@ -115,21 +115,18 @@ public sealed class SubmitDialog : ObservableControl
         // quantityUpDown
         // 
         resources.ApplyResources(this.quantityUpDown, "nudims");
-        Nevron.UI.WinForm.Controls.NNumericUpDown nNumericUpDown2 = this.quantityUpDown;
         int[] bits1 = new int[4];
         bits1[0] = -727379968;
         bits1[1] = 232;
-        nNumericUpDown2.Maximum = new decimal(bits1);
-        Nevron.UI.WinForm.Controls.NNumericUpDown nNumericUpDown3 = this.quantityUpDown;
+        this.quantityUpDown.Maximum = new decimal(bits1);
         int[] bits2 = new int[4];
         bits2[0] = 1;
-        nNumericUpDown3.Minimum = new decimal(bits2);
+        this.quantityUpDown.Minimum = new decimal(bits2);
         this.quantityUpDown.Name = "nudims";
         this.quantityUpDown.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Office2007Blue;
-        Nevron.UI.WinForm.Controls.NNumericUpDown nNumericUpDown4 = this.quantityUpDown;
         int[] bits3 = new int[4];
         bits3[0] = 10;
-        nNumericUpDown4.Value = new decimal(bits3);
+        this.quantityUpDown.Value = new decimal(bits3);
         // 
         // quantityLabel
         // 
