@@ -54,13 +54,13 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     private readonly OrdersPresenter ordersPresenter;
     private readonly AsyncOperation asyncOperation;
     private readonly TradingSession trader;
-    private readonly StatusMonitor configurationModule;
+    private readonly StatusMonitor statusMonitor;
     private int selectedRowIndex;
     string selectedSymbol;
     double plResult;
-    string jMessage;
+    string responseStatus;
 
-    public OrdersView(TradingSession LTrader, StatusMonitor LConfigurationModule)
+    public OrdersView(TradingSession LTrader, StatusMonitor LStatusMonitor)
     {
         this.InitializeComponent();
         this.OrdersGrid.BackgroundColor = Color.Black;
@@ -74,7 +74,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         ordersPresenter = new OrdersPresenter(this);
         asyncOperation = AsyncOperationManager.CreateOperation(null);
         trader = LTrader;
-        configurationModule = LConfigurationModule;
+        statusMonitor = LStatusMonitor;
         LoadOrders("", "");
         LoadAccountSettings();
         OrdersGrid.AllowUserToResizeColumns = true;
@@ -519,9 +519,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
             }
 
             string[] trades = allOrderstr.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
-            jMessage = trades[0];
+            responseStatus = trades[0];
 
-            if (jMessage == "false")
+            if (responseStatus == "false")
             {
                 if (trades.Length > 2)
                 {
@@ -534,18 +534,18 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         string login = singleOrder[1];
                         string ticket = singleOrder[2];
                         DateTime date = DateTime.Parse(singleOrder[4], ci);
-                        string orderType = CodeTranslator.MapToCode(singleOrder[5]);
-                        string position = OrderEnums.ToText((BuySell) int.Parse(singleOrder[6]));
-                        double openPrice = double.Parse(singleOrder[7], ci);
-                        double last = double.Parse(singleOrder[8], ci);
-                        double quantity = double.Parse(singleOrder[9], ci);
+                        string code = CodeTranslator.MapToCode(singleOrder[5]);
+                        string side = OrderEnums.ToText((BuySell) int.Parse(singleOrder[6]));
+                        double quantity = double.Parse(singleOrder[7], ci);
+                        double openPrice = double.Parse(singleOrder[8], ci);
+                        double stopLoss = double.Parse(singleOrder[9], ci);
                         double takeProfit = double.Parse(singleOrder[10], ci);
-                        double stopLoss = double.Parse(singleOrder[11], ci);
-                        double swapCredit = double.Parse(singleOrder[12], ci);
-                        double commission = double.Parse(singleOrder[13], ci);
-                        double stopExpiration = double.Parse(singleOrder[14], ci);
-                        double limitExpiration = double.Parse(singleOrder[15], ci);
-                        this.OrdersGrid.Rows.Add(new object[] { symbol, login, ticket, date, orderType, position, openPrice, last, quantity, takeProfit, stopLoss, swapCredit, commission, stopExpiration, limitExpiration });
+                        double swap = double.Parse(singleOrder[11], ci);
+                        double currentPrice = double.Parse(singleOrder[12], ci);
+                        double profit = double.Parse(singleOrder[13], ci);
+                        double commission = double.Parse(singleOrder[14], ci);
+                        double pending = double.Parse(singleOrder[15], ci);
+                        this.OrdersGrid.Rows.Add(new object[] { symbol, login, ticket, date, code, side, quantity, openPrice, stopLoss, takeProfit, swap, currentPrice, profit, commission, pending });
                     }
                     SetControlsEnabled(true);
                 }
@@ -600,9 +600,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
             }
 
             string[] trades = allOrderstr.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
-            jMessage = trades[0];
+            responseStatus = trades[0];
 
-            if (jMessage == "false")
+            if (responseStatus == "false")
             {
                 if (OrdersGrid.Rows.Count != trades.Length - 2)
                 {
@@ -625,21 +625,21 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                         OrderEnums.ToText((BuySell) int.Parse(singleOrder[6]));
                         double.Parse(singleOrder[7], ci);
                         double.Parse(singleOrder[8], ci);
-                        double OpenPrice = double.Parse(singleOrder[9], ci);
-                        double last = double.Parse(singleOrder[10], ci);
-                        double Swap = double.Parse(singleOrder[11], ci);
-                        double Pnl = double.Parse(singleOrder[12], ci);
-                        double Commission = double.Parse(singleOrder[13], ci);
+                        double stopLoss = double.Parse(singleOrder[9], ci);
+                        double takeProfit = double.Parse(singleOrder[10], ci);
+                        double swap = double.Parse(singleOrder[11], ci);
+                        double currentPrice = double.Parse(singleOrder[12], ci);
+                        double profit = double.Parse(singleOrder[13], ci);
                         double.Parse(singleOrder[14], ci);
                         double.Parse(singleOrder[15], ci);
 
                         DataRow row = orders.NewRow();
                         row["symbol"] = symbol;
-                        row["OpenPrice"] = OpenPrice;
-                        row["last"] = last;
-                        row["Swap"] = Swap;
-                        row["PNL"] = Pnl;
-                        row["Commission"] = Commission;
+                        row["OpenPrice"] = stopLoss;
+                        row["last"] = takeProfit;
+                        row["Swap"] = swap;
+                        row["PNL"] = currentPrice;
+                        row["Commission"] = profit;
                         row["CustormTicket"] = singleOrder[2];
                         orders.Rows.Add(row);
                     }
@@ -694,14 +694,14 @@ public sealed partial class OrdersView : UserControl, IOrdersView
         try
         {
             string totalQry = string.Format(Helpers.SecondaryCommandText, AppConfig.Locale, trader.TraderId);
-            string str = new HttpDataClient().FetchText(totalQry);
+            string response = new HttpDataClient().FetchText(totalQry);
 
-            if (!str.Equals(string.Empty))
+            if (!response.Equals(string.Empty))
             {
-                string[] params1 = str.Split('|');
-                if (params1.Length == 8)
+                string[] fields = response.Split('|');
+                if (fields.Length == 8)
                 {
-                    TradingSession.StatusText = string.Format("Liquidity|{1}|{2}|{3}|{4}|{5}|{6}|{7}", params1[0], params1[1], params1[2], params1[3], params1[4], params1[5], params1[6], params1[7]);
+                    TradingSession.StatusText = string.Format("Liquidity|{1}|{2}|{3}|{4}|{5}|{6}|{7}", fields[0], fields[1], fields[2], fields[3], fields[4], fields[5], fields[6], fields[7]);
                 }
             }
         }
@@ -714,12 +714,12 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         foreach (DataGridViewRow row in this.OrdersGrid.Rows)
         {
-            string sL1 = Convert.ToString(row.Cells["last"].Value);
-            BuySell sell = row.Cells["Quantity"].Value.ToString() == "Buy" ? BuySell.Asked : BuySell.Bid;
+            string symbol = Convert.ToString(row.Cells["last"].Value);
+            BuySell side = row.Cells["Quantity"].Value.ToString() == "Buy" ? BuySell.Asked : BuySell.Bid;
             OrderEnums.OrderStatus status = OrderEnums.ParseStatus(Convert.ToString(row.Cells["Notes"].Value));
             if (status != OrderEnums.OrderStatus.Pending && status != OrderEnums.OrderStatus.Active)
             {
-                row.Cells["Pnico Margin ($)"].Value = ValueConverter.ToDouble(Helpers.GetPriceFromRecord(sL1, sell));
+                row.Cells["Pnico Margin ($)"].Value = ValueConverter.ToDouble(Helpers.GetPriceFromRecord(symbol, side));
             }
         }
     }
@@ -731,18 +731,18 @@ public sealed partial class OrdersView : UserControl, IOrdersView
 
     public double FetchPrice(string stringSymbols)
     {
-        string item = string.Empty;
+        string lastPrice = string.Empty;
         try
         {
             string url = string.Format("http://trade-api.example/MT4/api/Last/{0}", stringSymbols);
-            string str2 = new HttpDataClient().FetchText(url).Replace('[', ' ').Replace(']', ' ');
-            RecordData quote = Helpers.DeserializeFromJson(str2);
-            item = quote.Slot2;
+            string response = new HttpDataClient().FetchText(url).Replace('[', ' ').Replace(']', ' ');
+            RecordData quote = Helpers.DeserializeFromJson(response);
+            lastPrice = quote.Slot2;
         }
         catch (Exception)
         {
         }
-        return CultureStrings.IsNumeric(item) ? Convert.ToDouble(item, ci) : 0.0;
+        return CultureStrings.IsNumeric(lastPrice) ? Convert.ToDouble(lastPrice, ci) : 0.0;
     }
 
     private void OnRefreshTimerTick(object sender, EventArgs e)
@@ -861,32 +861,32 @@ public sealed partial class OrdersView : UserControl, IOrdersView
 
     public string GenerateRandomId()
     {
-        string str2;
-        string str = string.Empty;
+        string ch;
+        string id = string.Empty;
         int num = 1;
         while (num <= 15)
         {
             if (this.rnd.NextDouble() > 0.5)
             {
-                for (str2 = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 25.0) + 65.0)));
-                    "0123456789".IndexOf(str2) > -1;
-                    str2 = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 25.0) + 65.0)))
+                for (ch = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 25.0) + 65.0)));
+                    "0123456789".IndexOf(ch) > -1;
+                    ch = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 25.0) + 65.0)))
                    )
                 { }
-                str = str + str2;
+                id = id + ch;
             }
             else
             {
-                for (str2 = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 9.0) + 48.0)));
-                    "ABCDEFGHIJKLMNOPQRSTUVWXYZ".IndexOf(str2) > -1;
-                    str2 = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 9.0) + 48.0)))
+                for (ch = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 9.0) + 48.0)));
+                    "ABCDEFGHIJKLMNOPQRSTUVWXYZ".IndexOf(ch) > -1;
+                    ch = Convert.ToString((char)((int)Math.Round((this.rnd.NextDouble() * 9.0) + 48.0)))
                     )
                 { }
-                str = str + str2;
+                id = id + ch;
             }
             num++;
         }
-        return str;
+        return id;
     }
 
     public void UpdateOrderRow(string positionId, OrderEnums.OrderStatus status, string login, DateTime date, OrderEnums.OrderCategory kind, int quantity, double price, OrderRecord.RecordKind action, OrderRecord.RecordSide category, double actionPrice)
@@ -929,8 +929,8 @@ public sealed partial class OrdersView : UserControl, IOrdersView
                     OrdersGrid.Rows[i].Cells["Date"].Value = price;
                 }
                 this.LogOrderUpdate(positionId, status, login, date, kind, quantity, price, action, category, actionPrice);
-                string str2 = OrderEnums.ToText(status);
-                this.trader.WriteLog("Order status is " + str2 + " in order for " + login + " for symbol ");
+                string statusText = OrderEnums.ToText(status);
+                this.trader.WriteLog("Order status is " + statusText + " in order for " + login + " for symbol ");
                 return;
             }
         }
@@ -988,9 +988,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         try
         {
-            if ((this.trader != null) && (this.configurationModule != null))
+            if ((this.trader != null) && (this.statusMonitor != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.statusMonitor.amy && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
                     OrderEntryForm positionForm = new OrderEntryForm();
@@ -1031,9 +1031,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         try
         {
-            if ((this.trader != null) && (this.configurationModule != null))
+            if ((this.trader != null) && (this.statusMonitor != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.statusMonitor.amy && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
                     OrderEntryForm positionForm = new OrderEntryForm();
@@ -1112,9 +1112,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         try
         {
-            if ((this.trader != null) && (this.configurationModule != null))
+            if ((this.trader != null) && (this.statusMonitor != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.statusMonitor.amy && this.trader.IsConnected)
                 {
                     string selectedRowSymbol = this.OrdersGrid.SelectedRows[0].Cells["symbol"].Value.ToString();
                     OrderEntryForm positionForm = new OrderEntryForm();
@@ -1153,9 +1153,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         try
         {
-            if ((this.trader != null) && (this.configurationModule != null))
+            if ((this.trader != null) && (this.statusMonitor != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.statusMonitor.amy && this.trader.IsConnected)
                 {
                     if (MessageBox.Show("Are you sure you want to \"Take Profit\"", "Confirm Pending Action", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                     {
@@ -1186,9 +1186,9 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         try
         {
-            if ((this.trader != null) && (this.configurationModule != null))
+            if ((this.trader != null) && (this.statusMonitor != null))
             {
-                if (this.configurationModule.amy && this.trader.IsConnected)
+                if (this.statusMonitor.amy && this.trader.IsConnected)
                 {
                     if (MessageBox.Show("Are you sure you want to \"Stop Loss\"", "Confirm Pending Action", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                     {
