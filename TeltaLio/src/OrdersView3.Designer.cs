@@ -38,10 +38,10 @@ partial class OrdersView3
         this.mainPanel = new Nevron.UI.WinForm.Controls.NUIPanel();
         this.headerGrouper = new Nevron.UI.WinForm.Controls.NGrouper();
         this.ordersGrid = new DoubleBufferedGrid();
-        this.debugButton = new Nevron.UI.WinForm.Controls.NButton();
-        this.sendButton = new Nevron.UI.WinForm.Controls.NButton();
-        this.closeButton = new Nevron.UI.WinForm.Controls.NButton();
-        this.clearButton = new Nevron.UI.WinForm.Controls.NButton();
+        this.modifyCancelButton = new Nevron.UI.WinForm.Controls.NButton();
+        this.deleteCancelButton = new Nevron.UI.WinForm.Controls.NButton();
+        this.orderHistoryButton = new Nevron.UI.WinForm.Controls.NButton();
+        this.confirmSendButton = new Nevron.UI.WinForm.Controls.NButton();
         this.rowContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
         this.cancelOrderMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.viewOrderMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -72,10 +72,10 @@ partial class OrdersView3
         // 
         this.mainPanel.Controls.Add(this.headerGrouper);
         this.mainPanel.Controls.Add(this.ordersGrid);
-        this.mainPanel.Controls.Add(this.debugButton);
-        this.mainPanel.Controls.Add(this.sendButton);
-        this.mainPanel.Controls.Add(this.closeButton);
-        this.mainPanel.Controls.Add(this.clearButton);
+        this.mainPanel.Controls.Add(this.modifyCancelButton);
+        this.mainPanel.Controls.Add(this.deleteCancelButton);
+        this.mainPanel.Controls.Add(this.orderHistoryButton);
+        this.mainPanel.Controls.Add(this.confirmSendButton);
         this.mainPanel.Dock = System.Windows.Forms.DockStyle.Fill;
         this.mainPanel.FillInfo.FillStyle = Nevron.UI.WinForm.Controls.FillStyle.HorizontalGradient;
         this.mainPanel.Location = new System.Drawing.Point(0, 0);
@@ -160,53 +160,53 @@ partial class OrdersView3
         this.ordersGrid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.ordersGrid_CellClick);
         this.ordersGrid.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ordersGrid_MouseUp);
         // 
-        // debugButton
+        // modifyCancelButton
         // 
-        this.debugButton.Location = new System.Drawing.Point(-1, 112);
-        this.debugButton.Name = "btnModifyCancelToDistributor";
-        this.debugButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Blue;
-        this.debugButton.Size = new System.Drawing.Size(80, 25);
-        this.debugButton.TabIndex = 65;
-        this.debugButton.Text = "訂正取消(&G)";
-        this.debugButton.UseVisualStyleBackColor = false;
-        this.debugButton.Visible = false;
-        this.debugButton.Click += new System.EventHandler(this.debugButton_Click);
+        this.modifyCancelButton.Location = new System.Drawing.Point(-1, 112);
+        this.modifyCancelButton.Name = "btnModifyCancelToDistributor";
+        this.modifyCancelButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Blue;
+        this.modifyCancelButton.Size = new System.Drawing.Size(80, 25);
+        this.modifyCancelButton.TabIndex = 65;
+        this.modifyCancelButton.Text = "訂正取消(&G)";
+        this.modifyCancelButton.UseVisualStyleBackColor = false;
+        this.modifyCancelButton.Visible = false;
+        this.modifyCancelButton.Click += new System.EventHandler(this.modifyCancelButton_Click);
         // 
-        // sendButton
+        // deleteCancelButton
         // 
-        this.sendButton.Location = new System.Drawing.Point(115, 139);
-        this.sendButton.Name = "btnDeleteCancelToDistributor";
-        this.sendButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Blue;
-        this.sendButton.Size = new System.Drawing.Size(80, 25);
-        this.sendButton.TabIndex = 66;
-        this.sendButton.Text = "取消(&H)";
-        this.sendButton.UseVisualStyleBackColor = false;
-        this.sendButton.Visible = false;
-        this.sendButton.Click += new System.EventHandler(this.sendButton_Click);
+        this.deleteCancelButton.Location = new System.Drawing.Point(115, 139);
+        this.deleteCancelButton.Name = "btnDeleteCancelToDistributor";
+        this.deleteCancelButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Blue;
+        this.deleteCancelButton.Size = new System.Drawing.Size(80, 25);
+        this.deleteCancelButton.TabIndex = 66;
+        this.deleteCancelButton.Text = "取消(&H)";
+        this.deleteCancelButton.UseVisualStyleBackColor = false;
+        this.deleteCancelButton.Visible = false;
+        this.deleteCancelButton.Click += new System.EventHandler(this.deleteCancelButton_Click);
         // 
-        // closeButton
+        // orderHistoryButton
         // 
-        this.closeButton.Location = new System.Drawing.Point(345, 149);
-        this.closeButton.Name = "btnOrderHistory";
-        this.closeButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Blue;
-        this.closeButton.Size = new System.Drawing.Size(80, 25);
-        this.closeButton.TabIndex = 69;
-        this.closeButton.Text = "注文履歴";
-        this.closeButton.UseVisualStyleBackColor = false;
-        this.closeButton.Visible = false;
-        this.closeButton.Click += new System.EventHandler(this.closeButton_Click);
+        this.orderHistoryButton.Location = new System.Drawing.Point(345, 149);
+        this.orderHistoryButton.Name = "btnOrderHistory";
+        this.orderHistoryButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Blue;
+        this.orderHistoryButton.Size = new System.Drawing.Size(80, 25);
+        this.orderHistoryButton.TabIndex = 69;
+        this.orderHistoryButton.Text = "注文履歴";
+        this.orderHistoryButton.UseVisualStyleBackColor = false;
+        this.orderHistoryButton.Visible = false;
+        this.orderHistoryButton.Click += new System.EventHandler(this.orderHistoryButton_Click);
         // 
-        // clearButton
+        // confirmSendButton
         // 
-        this.clearButton.Location = new System.Drawing.Point(235, 139);
-        this.clearButton.Name = "btnConfirmSendToEx";
-        this.clearButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Blue;
-        this.clearButton.Size = new System.Drawing.Size(80, 25);
-        this.clearButton.TabIndex = 67;
-        this.clearButton.Text = "送信待ち(&J)";
-        this.clearButton.UseVisualStyleBackColor = false;
-        this.clearButton.Visible = false;
-        this.clearButton.Click += new System.EventHandler(this.clearButton_Click);
+        this.confirmSendButton.Location = new System.Drawing.Point(235, 139);
+        this.confirmSendButton.Name = "btnConfirmSendToEx";
+        this.confirmSendButton.Palette.Scheme = Nevron.UI.WinForm.Controls.ColorScheme.Blue;
+        this.confirmSendButton.Size = new System.Drawing.Size(80, 25);
+        this.confirmSendButton.TabIndex = 67;
+        this.confirmSendButton.Text = "送信待ち(&J)";
+        this.confirmSendButton.UseVisualStyleBackColor = false;
+        this.confirmSendButton.Visible = false;
+        this.confirmSendButton.Click += new System.EventHandler(this.confirmSendButton_Click);
         // 
         // rowContextMenuStrip
         // 
@@ -385,10 +385,10 @@ partial class OrdersView3
     internal DoubleBufferedGrid ordersGrid;
     private System.Windows.Forms.ToolStripMenuItem deleteMenuItem;
     private System.Windows.Forms.ToolStripMenuItem historyMenuItem;
-    internal Nevron.UI.WinForm.Controls.NButton clearButton;
-    internal Nevron.UI.WinForm.Controls.NButton sendButton;
-    internal Nevron.UI.WinForm.Controls.NButton debugButton;
-    internal Nevron.UI.WinForm.Controls.NButton closeButton;
+    internal Nevron.UI.WinForm.Controls.NButton confirmSendButton;
+    internal Nevron.UI.WinForm.Controls.NButton deleteCancelButton;
+    internal Nevron.UI.WinForm.Controls.NButton modifyCancelButton;
+    internal Nevron.UI.WinForm.Controls.NButton orderHistoryButton;
     private System.Windows.Forms.DataGridViewTextBoxColumn txtOrderRef;
     private System.Windows.Forms.DataGridViewTextBoxColumn txtOrderIds;
     private System.Windows.Forms.DataGridViewTextBoxColumn txtOrderNo;

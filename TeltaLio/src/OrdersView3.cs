@@ -27,10 +27,9 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     String idType;
     #endregion
 
-    public void ApplyTheme(string str)
+    public void ApplyTheme(string style)
     {
-        string result = str;
-        switch (result)
+        switch (style)
         {
             default:
                 ordersGrid.ColumnHeadersDefaultCellStyle.BackColor = System.Drawing.SystemColors.ButtonFace;
@@ -220,23 +219,23 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
             if (_status == OrdersView.OrderEnums.OrderStatus.Cancelled || _status == OrdersView.OrderEnums.OrderStatus.Rejected || _status == OrdersView.OrderEnums.OrderStatus.Expired) { continue; }
             double perDiff = 0d;
             double diff = 0d;
-            double _Price = ValueConverter.ToDouble(row.Cells["CurrentPrice"].Value);
+            double currentPrice = ValueConverter.ToDouble(row.Cells["CurrentPrice"].Value);
             double basePrice = ValueConverter.ToDouble(row.Cells["Price"].Value);
-            int _Multiply = (int)Math.Round(ValueConverter.ToNumber(row.Cells["Quantity"].Value));
+            int quantity = (int)Math.Round(ValueConverter.ToNumber(row.Cells["Quantity"].Value));
             if (row.Cells["Direction"].Value.ToString() == "Buy")
             {
-                if (_Price != 0d & basePrice != 0d)
+                if (currentPrice != 0d & basePrice != 0d)
                 {
-                    diff = _Price - basePrice;
-                    perDiff = Math.Round(_Price / basePrice - 1d, 4) * 100d;
+                    diff = currentPrice - basePrice;
+                    perDiff = Math.Round(currentPrice / basePrice - 1d, 4) * 100d;
                 }
             }
             else if (row.Cells["Direction"].Value.ToString() == "Sell")
             {
-                if (_Price != 0d & basePrice != 0d)
+                if (currentPrice != 0d & basePrice != 0d)
                 {
-                    diff = basePrice - _Price;
-                    perDiff = Math.Round(basePrice / _Price - 1d, 4) * 100d;
+                    diff = basePrice - currentPrice;
+                    perDiff = Math.Round(basePrice / currentPrice - 1d, 4) * 100d;
                 }
             }
             else
@@ -255,7 +254,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
                 row.Cells["clsTotalPNL"].Style.ForeColor = Color.DarkBlue;
                 row.Cells["clsTotalPNLPer"].Style.ForeColor = Color.DarkBlue;
             }
-            row.Cells["clsTotalPNL"].Value = ValueConverter.ToDouble(diff * _Multiply);
+            row.Cells["clsTotalPNL"].Value = ValueConverter.ToDouble(diff * quantity);
             row.Cells["clsTotalPNLPer"].Value = Convert.ToString(Math.Round(perDiff, 2)) + "%";
         }
     }
@@ -399,11 +398,11 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     private void button1_Click(object sender, EventArgs e)
     {
     }
-    private void setVersionMsg(string message, params object[] args)
+    private void logInfoMessage(string message, params object[] args)
     {
     }
     void IOrdersView.LogInfo(string info, params object[] args) {
-        setVersionMsg(info, args);
+        logInfoMessage(info, args);
     }
     void IOrdersView.LogError(string message, params object[] args)
     {
@@ -419,16 +418,16 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     private void historyMenuItem_Click(object sender, EventArgs e)
     {
     }
-    private void debugButton_Click(object sender, EventArgs e)
+    private void modifyCancelButton_Click(object sender, EventArgs e)
     {
     }
-    private void sendButton_Click(object sender, EventArgs e)
+    private void deleteCancelButton_Click(object sender, EventArgs e)
     {
     }
-    private void clearButton_Click(object sender, EventArgs e)
+    private void confirmSendButton_Click(object sender, EventArgs e)
     {
     }
-    private void closeButton_Click(object sender, EventArgs e)
+    private void orderHistoryButton_Click(object sender, EventArgs e)
     {
     }
     private void miColumnButtons_Click(object sender, EventArgs e)
