@@ -6,7 +6,7 @@ public class ObservableControl : System.Windows.Forms.UserControl
     private Action<ProductRecord> _sendMessage;
     private Action _chartSendMessage;
 
-    private int pChartID = 0;
+    private int level = 0;
     public ObservableControl()
     {
 
@@ -62,15 +62,15 @@ public class ObservableControl : System.Windows.Forms.UserControl
 
     public int GetLevel()
     {
-        return pChartID;
+        return level;
     }
 
     protected void SetLevel(int value)
     {
-        pChartID = value;
+        level = value;
     }
 
-    public virtual void OnDataReceived(AlertData e, ProductRecord.Dimensions dimensions)
+    public virtual void OnDataReceived(AlertData alert, ProductRecord.Dimensions side)
     {
     }
 

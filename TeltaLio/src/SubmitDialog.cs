@@ -8,8 +8,8 @@ public sealed class SubmitDialog : ObservableControl
 {
     private readonly System.ComponentModel.IContainer components = null;
 
-    private AlertData m_ile;
-    private ProductRecord.Dimensions m_bs;
+    private AlertData m_alert;
+    private ProductRecord.Dimensions m_side;
     internal NComboBox nameComboBox;
     internal System.Windows.Forms.Label nameLabel;
     internal NButton cancelButton;
@@ -28,13 +28,13 @@ public sealed class SubmitDialog : ObservableControl
         }           
     }
 
-    public override void OnDataReceived(AlertData ile, ProductRecord.Dimensions bs)
+    public override void OnDataReceived(AlertData alert, ProductRecord.Dimensions side)
     {
-        m_ile = ile;
-        m_bs = bs;
+        m_alert = alert;
+        m_side = side;
 
-        submitButton.BackColor = m_bs == ProductRecord.Dimensions.Buy ? Color.Green : Color.Red;
-        submitButton.Text = m_bs == ProductRecord.Dimensions.Buy ? $"&Buy" : $"&Sell";
+        submitButton.BackColor = m_side == ProductRecord.Dimensions.Buy ? Color.Green : Color.Red;
+        submitButton.Text = m_side == ProductRecord.Dimensions.Buy ? $"&Buy" : $"&Sell";
     }
 
     private void OkClick(object sender, EventArgs e)
@@ -51,8 +51,8 @@ public sealed class SubmitDialog : ObservableControl
 
         var order = new ProductRecord();
 
-        order.Options = m_ile;
-        order.Size = m_bs;
+        order.Options = m_alert;
+        order.Size = m_side;
         order.Quantity = (int)quantityUpDown.Value; 
         order.Sku = "I";
         order.UpdatedAt = DateTime.Now;
