@@ -765,8 +765,8 @@ public sealed class OrderEntryForm2 : NForm
 	{
 		try
 		{
-			int num = 0;
-			int num2 = 0;
+			int selectedIndex = 0;
+			int index = 0;
 			Helpers.LoadPriceSeries();
 			foreach (KeyValuePair<string, PriceSeries> current in AppConfig.Indicators)
 			{
@@ -775,12 +775,12 @@ public sealed class OrderEntryForm2 : NForm
 				bool flag = CodeTranslator.MapToCode(current.Key) == selectedSymbol;
 				if (flag)
 				{
-					num = num2;
+					selectedIndex = index;
 				}
-				num2++;
+				index++;
 			}
-			marketSymbolComboBox.SelectedIndex = num;
-			limitSymbolComboBox.SelectedIndex = num;
+			marketSymbolComboBox.SelectedIndex = selectedIndex;
+			limitSymbolComboBox.SelectedIndex = selectedIndex;
 			marketInfoTextBox.ReadOnly = true;
 			limitInfoTextBox.ReadOnly = true;
 			limitAskUpDown.ReadOnly = true;
