@@ -1,4 +1,4 @@
-// The missing halves of OrdersView's nested order types (their other halves are in OrdersView.cs); OrdersView3
+// OrdersView's nested order types: their enums and texts (the record fields are in OrdersView.cs); OrdersView3
 // (OrdersView3.cs) uses the same ones. Texts are the enum names, as the grids show them and compare them.
 using System;
 using MOMS.Comm.Common;
