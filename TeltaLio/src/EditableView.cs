@@ -11,7 +11,7 @@ public abstract class EditableView : UserControl
 
     public abstract void ReadValues();
 
-    public abstract void BuildRecord(ProductRecord.Dimensions size);
+    public abstract void BuildRecord(ProductRecord.Dimensions side);
 
     public abstract void LoadFromData(AlertData data);
 

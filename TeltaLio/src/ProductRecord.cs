@@ -10,13 +10,13 @@ public sealed partial class ProductRecord
 
 	public AlertData Options = new AlertData();
 
-	public ProductRecord.Dimensions Size;
+	public ProductRecord.Dimensions Side;
 
 	public int Quantity;
 
 	public string Label;
 
-	public double Width;
+	public double Price;
 
 	public double Height;
 

@@ -500,14 +500,14 @@ public sealed class RecordEditForm : EditableView
 		return data;
 	}
 
-	private ProductRecord CreateRecord(ProductRecord.Dimensions size)
+	private ProductRecord CreateRecord(ProductRecord.Dimensions side)
 	{
 		ProductRecord record = new ProductRecord();
 		record.Options = ReadData();
-		record.Size = size;
+		record.Side = side;
 		record.Quantity = (int)CountUpDown.Value;
 		record.Sku = SelectedPeriodCode();
-		record.Width = (double)RateUpDown.Value;
+		record.Price = (double)RateUpDown.Value;
 		record.MinPrice = (double)WeightUpDown.Value;
 		record.UpdatedAt = DatePicker.Value;
 		record.Code = ItemCombo.Text;
@@ -562,12 +562,12 @@ public sealed class RecordEditForm : EditableView
 	}
 
 	/// <summary>
-	/// Builds a record from the view's values with the given size.
+	/// Builds a record from the view's values with the given side.
 	/// </summary>
-	/// <param name="e">The size of the record.</param>
-	public override void BuildRecord(ProductRecord.Dimensions e)
+	/// <param name="side">The side of the record.</param>
+	public override void BuildRecord(ProductRecord.Dimensions side)
 	{
-		CreateRecord(e);
+		CreateRecord(side);
 	}
 
 	/// <summary>

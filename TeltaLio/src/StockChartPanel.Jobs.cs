@@ -145,9 +145,9 @@ public sealed partial class StockChartPanel
         public void OnRecordSelected(ProductRecord record)
         {
             AxSTOCKCHARTXLib.AxStockChartX chart = Owner.StockChart;
-            bool isLong = (int)record.Size == 0;
+            bool isLong = (int)record.Side == 0;
             int number = Owner.penetrations.Count + 1;
-            record.Width = Price;
+            record.Price = Price;
             PenetrationRecord penetration = new PenetrationRecord();
             penetration.Signal = record;
             penetration.BarIndex = chart.RecordCount;

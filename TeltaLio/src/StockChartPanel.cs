@@ -2234,17 +2234,17 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             PenetrationRecord record = penetrations[index];
             record.IsTriggered = true;
             int pixelX = StockChart.GetXPixel(record.BarIndex - StockChart.FirstVisibleRecord);
-            int pixelY = StockChart.GetYPixel(0, record.Signal.Width);
-            bool isLong = (int)record.Signal.Size == 0;
+            int pixelY = StockChart.GetYPixel(0, record.Signal.Price);
+            bool isLong = (int)record.Signal.Side == 0;
             string markerName = (isLong ? StringTable.DecodeString(-1737394232) : StringTable.DecodeString(-1737394246)) + (index + 1).ToString();
-            StockChart.AddSymbolObject(0, record.Signal.Width, StockChart.RecordCount, (STOCKCHARTXLib.SymbolType)1, markerName, (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + record.Signal.Width);
+            StockChart.AddSymbolObject(0, record.Signal.Price, StockChart.RecordCount, (STOCKCHARTXLib.SymbolType)1, markerName, (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + record.Signal.Price);
             StockChart.set_ObjectSelectable(isLong ? (STOCKCHARTXLib.ObjectType)1 : (STOCKCHARTXLib.ObjectType)2, markerName, false);
             record.MarkerName = markerName;
             StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)23, record.LabelName);
             string text;
             if (!isLong)
             {
-                text = string.Concat(StringTable.DecodeString(-1737394217), record.Signal.Quantity, StringTable.DecodeString(-1737394000), Math.Round(record.Signal.Width, 4));
+                text = string.Concat(StringTable.DecodeString(-1737394217), record.Signal.Quantity, StringTable.DecodeString(-1737394000), Math.Round(record.Signal.Price, 4));
             }
             else
             {

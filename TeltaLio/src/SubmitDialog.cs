@@ -52,7 +52,7 @@ public sealed class SubmitDialog : ObservableControl
         var order = new ProductRecord();
 
         order.Options = m_ile;
-        order.Size = m_bs;
+        order.Side = m_bs;
         order.Quantity = (int)quantityUpDown.Value; 
         order.Sku = "I";
         order.UpdatedAt = DateTime.Now;
