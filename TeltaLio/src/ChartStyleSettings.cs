@@ -89,11 +89,11 @@ public sealed partial class ChartStyleSettings
         for (state.Index = 0; state.Index < chart.StockChart.PanelCount; state.Index++)
         {
             SparklineData panel = new SparklineData();
-            panel.Rank = state.Index;
-            panel.MinValue = (double)chart.StockChart.get_PanelY1(state.Index) / (double)(chart.StockChart.Height - 20);
-            panel.MaxValue = (double)chart.StockChart.get_PanelY2(state.Index) / (double)(chart.StockChart.Height - 20);
-            panel.Points = indicators.FindAll(indicatorFilter);
-            panel.Labels = drawings.FindAll(drawingFilter);
+            panel.Index = state.Index;
+            panel.Top = (double)chart.StockChart.get_PanelY1(state.Index) / (double)(chart.StockChart.Height - 20);
+            panel.Bottom = (double)chart.StockChart.get_PanelY2(state.Index) / (double)(chart.StockChart.Height - 20);
+            panel.Indicators = indicators.FindAll(indicatorFilter);
+            panel.Drawings = drawings.FindAll(drawingFilter);
             settings.Panels.Add(panel);
         }
 
@@ -191,20 +191,20 @@ public sealed partial class ChartStyleSettings
         chart.RemoveAllDrawings();
         foreach (SparklineData panel in settings.Panels)
         {
-            if (chart.StockChart.PanelCount < panel.Rank + 1)
+            if (chart.StockChart.PanelCount < panel.Index + 1)
             {
                 chart.StockChart.AddChartPanel();
             }
-            foreach (IndicatorState indicator in panel.Points)
+            foreach (IndicatorState indicator in panel.Indicators)
             {
                 chart.RestoreIndicator(indicator);
             }
-            foreach (DrawingSettings drawing in panel.Labels)
+            foreach (DrawingSettings drawing in panel.Drawings)
             {
                 chart.RestoreDrawing(drawing);
             }
-            chart.StockChart.set_PanelY1(panel.Rank, (int)(panel.MinValue * (chart.StockChart.Height - 20)));
-            chart.StockChart.set_PanelY2(panel.Rank, (int)(panel.MaxValue * (chart.StockChart.Height - 20)));
+            chart.StockChart.set_PanelY1(panel.Index, (int)(panel.Top * (chart.StockChart.Height - 20)));
+            chart.StockChart.set_PanelY2(panel.Index, (int)(panel.Bottom * (chart.StockChart.Height - 20)));
         }
         chart.StockChart.Update();
     }

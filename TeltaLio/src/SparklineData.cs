@@ -7,25 +7,25 @@ using System.Windows.Forms;
 public sealed class SparklineData
 {
 
-	public int Rank;
+	public int Index;
 
 	/// <summary>
-	/// Minimum data value (Y axis start of chart)
+	/// Top of the panel, as a share of the chart's height
 	/// </summary>
-	public double MinValue;
+	public double Top;
 
 	/// <summary>
-	/// Maximum data value
+	/// Bottom of the panel, as a share of the chart's height
 	/// </summary>
-	public double MaxValue;
+	public double Bottom;
 
 	/// <summary>
 	/// Chart data
 	/// </summary>
-	public List<IndicatorState> Points = new List<IndicatorState>();
+	public List<IndicatorState> Indicators = new List<IndicatorState>();
 
 	/// <summary>
-	/// Plot values
+	/// Drawings of the panel
 	/// </summary>
-	public List<DrawingSettings> Labels = new List<DrawingSettings>();
+	public List<DrawingSettings> Drawings = new List<DrawingSettings>();
 }
