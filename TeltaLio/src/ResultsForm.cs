@@ -33,16 +33,16 @@ public sealed class ResultsForm : FormBase
         this.ModelObj.AddQuoteUpdated(new Action<MarketDataView.TickEventArgs>(this.HandleTickUpdated));
     }
 
-    public override void SetMessage(string AV)
+    public override void SetMessage(string text)
     {
         AlertData Message = new AlertData();
-        Message.Symbol = AV;
+        Message.Symbol = text;
         ControllerObj.LoadFromData(Message);
     }
 
-    public override void ApplyTheme(string AV)
+    public override void ApplyTheme(string style)
     {
-        switch (AV)
+        switch (style)
         {
             case "Blue Mode":
                 MainGrid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(208, 233, 251);
@@ -742,8 +742,8 @@ public sealed class ResultsForm : FormBase
             this.Category = QuoteObj.ayh;
             this.Description = QuoteObj.ayi;
             this.Quantity = QuoteObj.ayj;
-            this.Price = (double)QuoteObj.ayk;
-            this.Total = (double)QuoteObj.ayl;
+            this.Price = QuoteObj.ayk;
+            this.Total = QuoteObj.ayl;
             this.Timestamp = QuoteObj.aym;
             this.Note = QuoteObj.ayn;
 
