@@ -72,8 +72,8 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 		// Retrieve news in a new thread
 		SetWaitCursor(true);
-		System.Threading.Thread y = new System.Threading.Thread(LoadNewsInBackground);
-		y.Start();
+		System.Threading.Thread thread = new System.Threading.Thread(LoadNewsInBackground);
+		thread.Start();
 
 		// Set splitter distance
 		if (M4.Properties.Settings.Default.Splitter != 0)
@@ -131,8 +131,8 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 	{
 		RetrieveAllFeeds();
 		SetWaitCursor(true);
-		System.Threading.Thread y = new System.Threading.Thread(RefreshNews);
-		y.Start();
+		System.Threading.Thread thread = new System.Threading.Thread(RefreshNews);
+		thread.Start();
 	}
 
 	/// <summary>
@@ -160,14 +160,14 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 		lock (newsListView)
 		{
-			var defaultParam = newsListView.ColumnSettings;
+			var columnSettings = newsListView.ColumnSettings;
 
-			defaultParam.Add(1, new M4.VirtualListViewEx.ColumnManagementInfo
+			columnSettings.Add(1, new M4.VirtualListViewEx.ColumnManagementInfo
 			{
 				Fill = true
 			});
 
-			defaultParam.Add(2, new M4.VirtualListViewEx.ColumnManagementInfo
+			columnSettings.Add(2, new M4.VirtualListViewEx.ColumnManagementInfo
 			{
 				AutoResize = ColumnHeaderAutoResizeStyle.ColumnContent
 				, MinWidth = 110
@@ -196,9 +196,9 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		, StringSplitOptions.RemoveEmptyEntries).ToList();
 	}
 
-	private void ApplyView(ViewMode e)
+	private void ApplyView(ViewMode mode)
 	{
-		this.currentView = e;
+		this.currentView = mode;
 
 		detailsLabel.ContextMenuStrip = null;
 		newsListView.ContextMenuStrip = null;
@@ -206,22 +206,22 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		var newsEventsFiltered = new List<M4.NewsEvent>();
 
 		lock (newsListView) {
-		if (e == ViewMode.Active)
+		if (mode == ViewMode.Active)
 			newsEventsFiltered = allNews.Where(x => x.Active).ToList();
 
-		else if (e == ViewMode.Deleted)
+		else if (mode == ViewMode.Deleted)
 			newsEventsFiltered = allNews.Where(x => !x.Active).ToList();
 
-		else if (e == ViewMode.Read)
+		else if (mode == ViewMode.Read)
 			newsEventsFiltered = allNews.Where(x => x.Read && x.Active).ToList();
 
-		else if (e == ViewMode.Unread)
+		else if (mode == ViewMode.Unread)
 			newsEventsFiltered = allNews.Where(x => !x.Read && x.Active).ToList();
 
-		else if (e == ViewMode.Flagged)
+		else if (mode == ViewMode.Flagged)
 			newsEventsFiltered = allNews.Where(x => x.Flagged && x.Active).ToList();
 
-		else if (e == ViewMode.Matches)
+		else if (mode == ViewMode.Matches)
 			newsEventsFiltered = allNews.Where(x => x.Match).ToList();
 		}
 
@@ -242,7 +242,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		newsListView.Invalidate();
 	}
 
-	private List<M4.NewsEvent> FetchFeed(string e)
+	private List<M4.NewsEvent> FetchFeed(string url)
 	{
 		// Downloads a syndication feed and converts its items into news events
 
@@ -250,7 +250,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 		try
 		{
-			var req = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(e);
+			var req = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
 			req.Timeout = 2000;
 			req.UserAgent = StringTable.DecodeString(-1737367182);
 
@@ -287,7 +287,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		}
 		catch
 		{
-			M4.Properties.Settings.Default.ErrorLog += stringResources.GetString(StringTable.DecodeString(-1737363768)) + StringTable.DecodeString(-1737394451) + e + StringTable.DecodeString(-1737397666);
+			M4.Properties.Settings.Default.ErrorLog += stringResources.GetString(StringTable.DecodeString(-1737363768)) + StringTable.DecodeString(-1737394451) + url + StringTable.DecodeString(-1737397666);
 			M4.Properties.Settings.Default.Save();
 		}
 
@@ -347,11 +347,11 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 			Instance.Invoke(new MethodInvoker(ClearDetailsText));
 	}
 
-	private void SaveCache(string e)
+	private void SaveCache(string path)
 	{
 		try {
 			var writer = new XmlSerializer(typeof(List<M4.NewsEvent>));
-			TextWriter file = new StreamWriter(e);
+			TextWriter file = new StreamWriter(path);
 
 			lock (newsListView)
 				writer.Serialize(file, this.allNews);
@@ -360,13 +360,13 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		}
 	}
 
-	private void LoadCache(string e)
+	private void LoadCache(string path)
 	{
 		lock (newsListView) {
 			try
 			{
 				var reader = new XmlSerializer(typeof(List<M4.NewsEvent>));
-				var file = new FileStream(e, FileMode.Open, FileAccess.Read, FileShare.Read);
+				var file = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
 				this.allNews = (List<M4.NewsEvent>)reader.Deserialize(file);
 				file.Close();
 			}
@@ -506,34 +506,34 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		}
 	}
 
-	public void SetChildrenEnabled(bool e)
+	public void SetChildrenEnabled(bool enabled)
 	{
 		foreach (Control x in this.Controls)
-			x.Enabled = e;
+			x.Enabled = enabled;
 	}
 
-	public void SetWaitCursor(bool e)
+	public void SetWaitCursor(bool wait)
 	{
-		Application.UseWaitCursor = e;
+		Application.UseWaitCursor = wait;
 	}
 
-	public static string StripMarkup(string e)
+	public static string StripMarkup(string text)
 	{
-		e = e.Replace(StringTable.DecodeString(-1737397666), string.Empty).Replace(StringTable.DecodeString(-1737414972), string.Empty);
-		e = e.Replace(StringTable.DecodeString(-1737363742), string.Empty);
-		e = e.Replace(StringTable.DecodeString(-1737363718), StringTable.DecodeString(-1737394451));
-		e = e.Replace(StringTable.DecodeString(-1737363955), StringTable.DecodeString(-1737417074));
-		e = e.Replace(StringTable.DecodeString(-1737363967), StringTable.DecodeString(-1737363948));
+		text = text.Replace(StringTable.DecodeString(-1737397666), string.Empty).Replace(StringTable.DecodeString(-1737414972), string.Empty);
+		text = text.Replace(StringTable.DecodeString(-1737363742), string.Empty);
+		text = text.Replace(StringTable.DecodeString(-1737363718), StringTable.DecodeString(-1737394451));
+		text = text.Replace(StringTable.DecodeString(-1737363955), StringTable.DecodeString(-1737417074));
+		text = text.Replace(StringTable.DecodeString(-1737363967), StringTable.DecodeString(-1737363948));
 
-		e = e.Trim();
+		text = text.Trim();
 
-		char[] array = new char[e.Length];
+		char[] array = new char[text.Length];
 
 		int arrayIdx = 0;
 		bool take = false;
 
-		for (int i = 0; i < e.Length; i++) {
-			char c = e[i];
+		for (int i = 0; i < text.Length; i++) {
+			char c = text[i];
 
 			if (c == '<')
 				take = true;
@@ -547,21 +547,21 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		return new string(array, 0, arrayIdx);
 	}
 
-	private void RemoveOlderThan(DateTime e)
+	private void RemoveOlderThan(DateTime cutoff)
 	{
 		for (int x = 0; x < allNews.Count; x++) {
-			if (allNews[x].Date < e) {
+			if (allNews[x].Date < cutoff) {
 				allNews.RemoveAt(x);
 				x--;
 			}
 		}
 	}
 
-	private M4.NewsEvent FindStored(M4.NewsEvent e)
+	private M4.NewsEvent FindStored(M4.NewsEvent news)
 	{
 		M4.NewsEvent y;
 		lock (newsListView)
-			y = allNews.First(x => x == e);
+			y = allNews.First(x => x == news);
 
 		return y;
 	}
@@ -645,8 +645,8 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 
 	private void FindButton_Click(object e, EventArgs x)
 	{
-		int Count = MarkMatches(this.findTextBox.Text);
-		detailsLabel.Text = Count + StringTable.DecodeString(-1737394451) + stringResources.GetString(StringTable.DecodeString(-1737363926));
+		int matches = MarkMatches(this.findTextBox.Text);
+		detailsLabel.Text = matches + StringTable.DecodeString(-1737394451) + stringResources.GetString(StringTable.DecodeString(-1737363926));
 	}
 
 	private void SettingsButton_Click(object e, EventArgs x)
@@ -664,8 +664,8 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		refreshButton.Enabled=true;
 
 		// Retrieve news in a new thread
-		System.Threading.Thread y = new System.Threading.Thread(RefreshNews);
-		y.Start();
+		System.Threading.Thread thread = new System.Threading.Thread(RefreshNews);
+		thread.Start();
 	}
 
 	private void CopyMenuItem_Click(object e, EventArgs x)
@@ -739,11 +739,11 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		DeleteSelected();
 	}
 
-	protected override void Dispose(bool e)
+	protected override void Dispose(bool disposing)
 	{
-		if (e && components != null)
+		if (disposing && components != null)
 			components.Dispose();
-		base.Dispose(e);
+		base.Dispose(disposing);
 	}
 
 	private System.ComponentModel.IContainer components = null;
