@@ -16,7 +16,7 @@ public sealed class RecordSearchForm : Form
     /// <summary>
     /// 行成员变量
     /// </summary>
-    private long m_row = 0;
+    private long m_recordCount = 0;
 
     /// <summary>
     /// 输入参数
@@ -552,7 +552,7 @@ public sealed class RecordSearchForm : Form
     private void ShowRecords(DataTable records)
     {
         SetRecordList(records);
-        m_row = records.Rows.Count;
+        m_recordCount = records.Rows.Count;
         ToolbarNumLabelCurrent.Text = StringTable.DecodeString(-1737393868);
         m_inputparams[ColumnNames.FirstIndex] = 1L;
         m_inputparams[ColumnNames.PageSize] = long.Parse(ToolbarComboxPageSize.Text.Trim());
@@ -644,16 +644,16 @@ public sealed class RecordSearchForm : Form
     /// </summary>
     private void LoadPageInfo()
     {
-        ToolbarNumLabelCount.Text = StringTable.DecodeString(-1737371104) + m_row.ToString() + StringTable.DecodeString(-1737371081);
+        ToolbarNumLabelCount.Text = StringTable.DecodeString(-1737371104) + m_recordCount.ToString() + StringTable.DecodeString(-1737371081);
         int wSize = System.Convert.ToInt32(ToolbarComboxPageSize.Text.Trim());
 
-        if (m_row % wSize > 0)
+        if (m_recordCount % wSize > 0)
         {
-            this.ToolbarNumLabelLastPage.Text = ((int)(m_row / wSize + 1)).ToString();
+            this.ToolbarNumLabelLastPage.Text = ((int)(m_recordCount / wSize + 1)).ToString();
         }
         else
         {
-            this.ToolbarNumLabelLastPage.Text = ((int)(m_row / wSize)).ToString();
+            this.ToolbarNumLabelLastPage.Text = ((int)(m_recordCount / wSize)).ToString();
         }
     }
 
