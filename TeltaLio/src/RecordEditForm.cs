@@ -595,8 +595,7 @@ public sealed class RecordEditForm : EditableView
 
 	public override string GetSettings()
 	{
-		string sValue;
-		sValue = TitleBox.Text + Environment.NewLine + 
+		return TitleBox.Text + Environment.NewLine + 
 				KindCombo.SelectedIndex.ToString() + Environment.NewLine + 
 				NoteBox.Text + Environment.NewLine + 
 				AmountUpDown.Value.ToString() + Environment.NewLine +
@@ -613,7 +612,6 @@ public sealed class RecordEditForm : EditableView
 				WeightUpDown.Value.ToString() + Environment.NewLine + 
 				DatePicker.Value.ToOADate().ToString() + Environment.NewLine + 
 				ItemCombo.Text + Environment.NewLine;
-		return sValue;
 	}
 
 	/// <summary>

@@ -429,8 +429,7 @@ public sealed class RecordSearchForm : Form
             string wURL = string.Format(Helpers.ErrorMessageText, AppConfig.Locale, pCode, pStartdate, pEnddate);
 
             wResult = new HttpDataClient().FetchText(wURL);
-            string[] result = wResult.Split(new string[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
-            return result;
+            return wResult.Split(new string[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
         }
         catch (Exception ex)
         {
@@ -456,8 +455,7 @@ public sealed class RecordSearchForm : Form
             string wURL = string.Format(Helpers.StatusMessageText, pCode, pStartdate, pEnddate, pStartdate2, pEnddate2);
 
             wResult = new HttpDataClient().FetchText(wURL);
-            string[] result = wResult.Split(new string[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
-            return result;
+            return wResult.Split(new string[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
         }
         catch (Exception ex)
         {

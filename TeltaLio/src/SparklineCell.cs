@@ -86,8 +86,7 @@ public sealed class SparklineCell : DataGridViewImageCell
 	/// </summary>
 	public int MaxSamples()
 	{
-		int result = maxSamples;
-		return result;
+		return maxSamples;
 	}
 	/// <summary>
 	/// Sets the max number of spark line values
@@ -109,8 +108,7 @@ public sealed class SparklineCell : DataGridViewImageCell
 	/// </summary>
 	public new SparklineStyle Style()
 	{
-		SparklineStyle result = style;
-		return result;
+		return style;
 	}
 	/// <summary>
 	/// Sets the type of sparkline
@@ -332,8 +330,7 @@ public sealed class SparklineCell : DataGridViewImageCell
 		Rectangle imageRectangle = new Rectangle(0, 0, width, height);
 		resizeGraphics.DrawImage(source, imageRectangle);
 		resizeGraphics.Dispose();
-		Image result = resized;
-		return result;
+		return resized;
 	}
 	//return 0 to 1 depending on value in source, floor and ceiling
 	private decimal Normalize(decimal source, decimal ceiling, decimal floor)
