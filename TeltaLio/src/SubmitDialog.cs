@@ -52,7 +52,7 @@ public sealed class SubmitDialog : ObservableControl
         var order = new ProductRecord();
 
         order.Options = m_alert;
-        order.Size = m_side;
+        order.Side = m_side;
         order.Quantity = (int)quantityUpDown.Value; 
         order.Sku = "I";
         order.UpdatedAt = DateTime.Now;
