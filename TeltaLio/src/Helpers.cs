@@ -642,9 +642,9 @@ public static partial class CultureStrings
     #region توابع ویندوز
 
     [DllImport("kernel32", EntryPoint = "LCMapString", CharSet = CharSet.Auto, SetLastError = true)]
-    internal static extern int LCMapString(int a_2, int a_3, [MarshalAs(UnmanagedType.VBByRefStr)] ref string a_4, int a_5, [MarshalAs(UnmanagedType.VBByRefStr)] ref string a_6, int a_7);
+    internal static extern int LCMapString(int Locale, int dwMapFlags, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpSrcStr, int cchSrc, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpDestStr, int cchDest);
     [DllImport("kernel32", EntryPoint = "LCMapStringA", CharSet = CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
-    internal static extern int LCMapStringA(int a_2, int a_3, [MarshalAs(UnmanagedType.LPArray)] byte[] a_4, int a_5, [MarshalAs(UnmanagedType.LPArray)] byte[] a_6, int a_7);
+    internal static extern int LCMapStringA(int Locale, int dwMapFlags, [MarshalAs(UnmanagedType.LPArray)] byte[] lpSrcStr, int cchSrc, [MarshalAs(UnmanagedType.LPArray)] byte[] lpDestStr, int cchDest);
 
     #endregion
 
@@ -799,9 +799,9 @@ public static partial class CultureStrings
 			}
 		}
 
-		string @lpSrcStr = new string(' ', size);
-		LCMapString(sourceCultureID, Conversion, ref Source, size, ref @lpSrcStr, size);
-		return @lpSrcStr;
+		string lpDestStr = new string(' ', size);
+		LCMapString(sourceCultureID, Conversion, ref Source, size, ref lpDestStr, size);
+		return lpDestStr;
     }
     /// <summary>
     /// این تابع فرهنگ فعال را به ما می دهد
