@@ -307,32 +307,32 @@ public static class Helpers
     /// <summary>
     /// این تابع برای بدست آوردن قیمت بالا یا پایین بکار می رود
     /// </summary>
-    /// <param name="item"></param>
-    /// <param name="session"></param>
+    /// <param name="symbol"></param>
+    /// <param name="side"></param>
     /// <returns></returns>
-    public static double GetPriceFromRecord(string item, MOMS.Comm.Common.BuySell session)
+    public static double GetPriceFromRecord(string symbol, MOMS.Comm.Common.BuySell side)
     {
         
-        String Dat = String.Empty;
+        String price = String.Empty;
         try
         {                       
 
-            String[] JsonArray = FetchSymbolLines(item);
+            String[] lines = FetchSymbolLines(symbol);
 
-            if (JsonArray.Length > 0)
+            if (lines.Length > 0)
             {
-                string itemvalue = JsonArray[0];
-                string[] array = itemvalue.Split('|');
-                string v2 = array[1];
-                string v3 = array[2];
+                string line = lines[0];
+                string[] array = line.Split('|');
+                string bid = array[1];
+                string ask = array[2];
 
-                if (session == MOMS.Comm.Common.BuySell.Buy)
+                if (side == MOMS.Comm.Common.BuySell.Buy)
                 {
-                    Dat = v3;
+                    price = ask;
                 }
-                if (session == MOMS.Comm.Common.BuySell.Sell)
+                if (side == MOMS.Comm.Common.BuySell.Sell)
                 {
-                    Dat = v2;
+                    price = bid;
                 }
             }
         }
@@ -341,31 +341,29 @@ public static class Helpers
             //درصورت عدم برقراری ارتباط با سرور برگه ها بروز می کند
             //امکان دارد این خطا به دلیل عدم پیدا شدن یک برگه رخ دهد
         }
-        double retdouble = CultureStrings.IsNumeric(Dat) ? Convert.ToDouble(Dat) : 0;
-        return retdouble;        
+        return CultureStrings.IsNumeric(price) ? Convert.ToDouble(price) : 0;
     }
     /// <summary>
     /// قیمت های بالا و پایین
     /// </summary>
-    /// <param name="item"></param>
+    /// <param name="symbol"></param>
     /// <returns></returns>
-    public static RecordData ParseRecordToModel(string item)
+    public static RecordData ParseRecordToModel(string symbol)
     {
-        String Dat = String.Empty;
         RecordData o = new RecordData();
         try
         {                       
 
-            String[] JsonArray = FetchSymbolLines(item);
+            String[] lines = FetchSymbolLines(symbol);
 
-            if (JsonArray.Length > 0)
+            if (lines.Length > 0)
             {
-                string itemvalue = JsonArray[0];
-                string[] array = itemvalue.Split('|');
-                string v2 = array[1];
-                string v3 = array[2];
-                o.Slot9 = v3;
-                o.Slot10 = v2;
+                string line = lines[0];
+                string[] array = line.Split('|');
+                string bid = array[1];
+                string ask = array[2];
+                o.Slot9 = ask;
+                o.Slot10 = bid;
             }
         }
         catch (Exception e)
@@ -421,14 +419,14 @@ public static class Helpers
     /// این تابع برای لیست قیمت ها و شاخص یک برگه مورد استفاده قرار می گیرد
     /// قیمت های شاخص
     /// </summary>
-    /// <param name="item"></param>
+    /// <param name="symbol"></param>
     /// <returns></returns>
-    static String[] FetchSymbolLines(string item)
+    static String[] FetchSymbolLines(string symbol)
     {
         try
         {
             String Dat = String.Empty;
-            String url = String.Format(Helpers.SymbolValueQueryFormat, AppConfig.Locale, item);
+            String url = String.Format(Helpers.SymbolValueQueryFormat, AppConfig.Locale, symbol);
             Dat = new HttpDataClient().FetchText(url);
             String[] JsonArray = Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);            
             return JsonArray;
