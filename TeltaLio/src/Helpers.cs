@@ -154,8 +154,7 @@ public static class Helpers
     /// <returns></returns>
     public static byte[] ToAsciiBytes(string m)
     {
-        Byte[] sendBytes = System.Text.Encoding.ASCII.GetBytes(m);
-        return sendBytes;
+        return System.Text.Encoding.ASCII.GetBytes(m);
     }
     /// <summary>
     /// این تابع بایت های موجود در بار پردازشی را به رشته تبدیل می کند
@@ -164,8 +163,7 @@ public static class Helpers
     /// <returns></returns>
     public static string BytesToString(byte[] b)
     {
-        string m = System.Text.Encoding.Default.GetString(b);
-        return m;
+        return System.Text.Encoding.Default.GetString(b);
     }
     /// <summary>
     /// این تابع زمان را به تایم استمپ یونیکس بر حسب ثانیه تبدیل می کند
@@ -174,12 +172,9 @@ public static class Helpers
     /// <returns></returns>
     public static Double ToUnixSeconds(DateTime time)
     {
-        TimeZone localZone = TimeZone.CurrentTimeZone;
         time = time.ToUniversalTime();
         DateTime date = new DateTime(1970, 1, 1, 0, 0, 0);
-        double timestamp = time.Subtract(date).TotalSeconds;
-
-        return timestamp;
+        return time.Subtract(date).TotalSeconds;
     }
     /// <summary>
     /// این تابع زمان فعلی را به صورت متن قالب بندی می کند
@@ -188,9 +183,7 @@ public static class Helpers
     public static string FormatNowTime()
     {
         DateTime date = DateTime.Now;
-        int nDate = date.Hour * 100 + date.Minute;
-        string sTime = date.ToString(StringTable.DecodeString(-1737360936));
-        return sTime;
+        return date.ToString(StringTable.DecodeString(-1737360936));
     }
 
     public static string FormatNumber(double price, string s, int fa)
@@ -211,8 +204,7 @@ public static class Helpers
                     break;
             }
         }
-        string str = price.ToString(format);
-        return str;
+        return price.ToString(format);
     }
 
     #endregion
@@ -234,7 +226,7 @@ public static class Helpers
         finally
         {
             if (sw != null)
-                ((IDisposable)sw).Dispose();
+                sw.Dispose();
         }
     }
     /// <summary>
@@ -253,7 +245,7 @@ public static class Helpers
         finally
         {
             if (sw != null)
-                ((IDisposable)sw).Dispose();
+                sw.Dispose();
         }
     }
     #endregion
@@ -300,8 +292,7 @@ public static class Helpers
             Dat = Dat + string.Format(StringTable.DecodeString(-1737361086), counter, mo[StringTable.DecodeString(-1737361097)].ToString());
         }
         Dat = Dat + string.Format(StringTable.DecodeString(-1737361031), sum / counter);
-        string m = Dat;
-        return m;
+        return Dat;
     }
 
     /// <summary>
@@ -385,8 +376,7 @@ public static class Helpers
             String Dat = String.Empty;
             String url = String.Format(Helpers.SymbolQueryFormat, AppConfig.Locale);
             Dat = new HttpDataClient().FetchText(url);           
-            String[] JsonArray = Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
-            return JsonArray;
+            return Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
         }
         catch (Exception e)
         {
@@ -428,8 +418,7 @@ public static class Helpers
             String Dat = String.Empty;
             String url = String.Format(Helpers.SymbolValueQueryFormat, AppConfig.Locale, symbol);
             Dat = new HttpDataClient().FetchText(url);
-            String[] JsonArray = Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);            
-            return JsonArray;
+            return Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
         }
         catch (Exception e)
         {
@@ -652,8 +641,7 @@ public static partial class CultureStrings
     /// <returns></returns>
     public static string CurrencySymbol()
     {
-        string symbol = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol;
-        return  symbol;
+        return System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol;
     }
 
     /// <summary>
@@ -807,8 +795,7 @@ public static partial class CultureStrings
     /// <returns></returns>
     internal static CultureInfo CurrentCultureInfo()
     {        
-        CultureInfo res = Thread.CurrentThread.CurrentCulture;
-        return res;
+        return Thread.CurrentThread.CurrentCulture;
     }
     /// <summary>
     /// این تابع کدهای ای ان سی آی فعال را به صورت یک عدد صحیح برگرداند
@@ -816,8 +803,7 @@ public static partial class CultureStrings
     /// <returns></returns>
     internal static int CurrentAnsiCodePage()
     {
-        int id = Thread.CurrentThread.CurrentCulture.TextInfo.ANSICodePage;
-        return id;
+        return Thread.CurrentThread.CurrentCulture.TextInfo.ANSICodePage;
     }
     /// <summary>
     /// این تابع یک اینتیجر را به پرینتبل تبدیل می کند
@@ -864,8 +850,7 @@ public static partial class CultureStrings
     /// <returns></returns>
     public static T IfEquals<T>(T v, T value, T defaultValue)
     {
-        T res = v.Equals(value) ? defaultValue : v;
-        return res;
+        return v.Equals(value) ? defaultValue : v;
     }
     /// <summary>
     /// این تابع تشخیص می دهد که یک آبجکت از نوع DBNull هست یا نه
