@@ -60,20 +60,20 @@ public sealed class QuoteTile : UserControl
     {
         this.InitializeComponent();
         this.SymbolLabel.Text = row.Symbol;
-        string text = row.AskPrice.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
-        string st = text.Substring(text.Length - 2);
-        string str = text.Substring(0, text.Length - 2);
-        this.AskWhole.Text = str.Replace('.', ' ');
-        this.AskFraction.Text = st.Replace('.', ' ');
+        string askText = row.AskPrice.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
+        string askFraction = askText.Substring(askText.Length - 2);
+        string askWhole = askText.Substring(0, askText.Length - 2);
+        this.AskWhole.Text = askWhole.Replace('.', ' ');
+        this.AskFraction.Text = askFraction.Replace('.', ' ');
         this.AskVolume.Text = row.Low.ToString();
 
-        string text2 = row.BidPrice.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
-        string st2 = text2.Substring(text2.Length - 2);
-        string str2 = text2.Substring(0, text2.Length - 2);
+        string bidText = row.BidPrice.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
+        string bidFraction = bidText.Substring(bidText.Length - 2);
+        string bidWhole = bidText.Substring(0, bidText.Length - 2);
 
 
-        this.BidWhole.Text = str2.Replace('.', ' ');
-        this.BidFraction.Text = st2.Replace('.', ' ');
+        this.BidWhole.Text = bidWhole.Replace('.', ' ');
+        this.BidFraction.Text = bidFraction.Replace('.', ' ');
 
         this.BidVolume.Text = row.High.ToString();
 
@@ -452,13 +452,13 @@ public sealed class QuoteTile : UserControl
         }
 
 
-        string symb = R.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
-        string left = symb.Substring(symb.Length - 2);
-        string text = symb.Substring(0, symb.Length - 2);
+        string priceText = R.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
+        string fraction = priceText.Substring(priceText.Length - 2);
+        string whole = priceText.Substring(0, priceText.Length - 2);
 
 
-        this.AskWhole.Text = text.Replace('.', ' ');
-        this.AskFraction.Text = left.Replace('.', ' ');
+        this.AskWhole.Text = whole.Replace('.', ' ');
+        this.AskFraction.Text = fraction.Replace('.', ' ');
 
         this.AskVolume.Text = vol.ToString();
 
@@ -501,12 +501,12 @@ public sealed class QuoteTile : UserControl
                 }
             }
         }
-        string symbol = R.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
-        string left = symbol.Substring(symbol.Length - 2);
-        string text = symbol.Substring(0, symbol.Length - 2);
+        string priceText = R.ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture);
+        string fraction = priceText.Substring(priceText.Length - 2);
+        string whole = priceText.Substring(0, priceText.Length - 2);
 
-        this.BidWhole.Text = text.Replace('.', ' ');
-        this.BidFraction.Text = left.Replace('.', ' ');
+        this.BidWhole.Text = whole.Replace('.', ' ');
+        this.BidFraction.Text = fraction.Replace('.', ' ');
 
         this.BidVolume.Text = vol.ToString();
     }
