@@ -106,8 +106,7 @@ public sealed class QuoteTile : UserControl
 
     protected override void Dispose(bool disposing)
     {
-        bool flag = disposing && this.components != null;
-        if (flag)
+        if (disposing && this.components != null)
         {
             this.components.Dispose();
         }
@@ -392,23 +391,19 @@ public sealed class QuoteTile : UserControl
     }
     public double GetLastAskPrice()
     {
-        double result = this.lastAskPrice;
-        return result;
+        return this.lastAskPrice;
     }
     public double GetLastBidPrice()
     {
-        double result = this.lastBidPrice;
-        return result;
+        return this.lastBidPrice;
     }
     public int GetAskVolume()
     {
-        int result = Convert.ToInt32(Convert.ToDouble(this.AskVolume.Text));
-        return result;
+        return Convert.ToInt32(Convert.ToDouble(this.AskVolume.Text));
     }
     public int GetBidVolume()
     {
-        int result = Convert.ToInt32(Convert.ToDouble(this.BidVolume.Text));
-        return result;
+        return Convert.ToInt32(Convert.ToDouble(this.BidVolume.Text));
     }
 
 

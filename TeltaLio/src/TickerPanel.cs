@@ -18,8 +18,7 @@ public sealed class TickerPanel : UserControl
     }
     protected override void Dispose(bool disposing)
     {
-        bool flag = disposing && this.components != null;
-        if (flag)
+        if (disposing && this.components != null)
         {
             this.components.Dispose();
         }
