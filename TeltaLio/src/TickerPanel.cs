@@ -101,21 +101,20 @@ public sealed class TickerPanel : UserControl
     }
     private void OnPanelResize(object sender, EventArgs e)
     {
-        int num = 0;
-        int num2 = 0;
-        short num3 = 0;
-        while ((int)num3 < this.Tiles.Count)
+        int left = 0;
+        int top = 0;
+        short index = 0;
+        while (index < this.Tiles.Count)
         {
-            bool flag = num + this.Tiles[(int)num3].Width > base.Width;
-            if (flag)
+            if (left + this.Tiles[index].Width > base.Width)
             {
-                num2 += this.Tiles[(int)num3].Height;
-                num = 0;
+                top += this.Tiles[index].Height;
+                left = 0;
             }
-            this.Tiles[(int)num3].Left = num;
-            this.Tiles[(int)num3].Top = num2;
-            num += this.Tiles[(int)num3].Width;
-            num3 += 1;
+            this.Tiles[index].Left = left;
+            this.Tiles[index].Top = top;
+            left += this.Tiles[index].Width;
+            index += 1;
         }
     }
     public QuoteTile FindTile(string Symbol)
@@ -132,7 +131,7 @@ public sealed class TickerPanel : UserControl
         return null;
 
     }
-    public void UpdateTick(string todo, M4.DataServer.Tick tick)
+    public void UpdateTick(string symbol, M4.DataServer.Tick tick)
     {
         string symbolToCompare;
         for (int i = 0; i < Tiles.Count; i++)
