@@ -19,11 +19,11 @@ public sealed class ScriptViewForm : NForm
         InitializeComponent();
     }
 
-    public ScriptViewForm(string text, string buy)
+    public ScriptViewForm(string buyScript, string sellScript)
     {
         InitializeComponent();
-        _portfolioNameTextBox.Text = text;
-        _textBox.Text = buy;
+        _portfolioNameTextBox.Text = buyScript;
+        _textBox.Text = sellScript;
     }
 
     protected override void Dispose(bool disposing)
