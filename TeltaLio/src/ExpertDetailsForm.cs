@@ -180,7 +180,7 @@ public sealed class ExpertDetailsForm : NForm
     {
         M4.ExpertAdvisor exp = new M4.ExpertAdvisor();
         exp.Message = MessageTextBox.Text;
-        ShowNotification(NameBox.Text, exp.ParseMessage(M4.ExpertAdvisor.OrderSide.Buy));
+        ShowNotification(NameBox.Text, exp.GetSignalMessage(M4.ExpertAdvisor.OrderSide.Buy));
         try
         {
             ShellLauncher.Launch(System.Windows.Forms.Application.StartupPath + "\\crosshairs-icon.ico", 0, 131073);

@@ -2288,7 +2288,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             if (DateTime.Now.Subtract(slot.LastEntryTime).TotalSeconds >= 5 || slot.LastEntryTime == DateTime.MinValue)
             {
                 slot.LastEntryTime = DateTime.Now;
-                ShowAdvisorPopup(slot.Advisor.Name, slot.Advisor.ParseMessage(ExpertAdvisor.OrderSide.Buy));
+                ShowAdvisorPopup(slot.Advisor.Name, slot.Advisor.GetSignalMessage(ExpertAdvisor.OrderSide.Buy));
                 try
                 {
                     ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737393957), 0, 131073);
@@ -2312,7 +2312,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             if (DateTime.Now.Subtract(slot.LastExitTime).TotalSeconds >= 5 || slot.LastExitTime == DateTime.MinValue)
             {
                 slot.LastExitTime = DateTime.Now;
-                ShowAdvisorPopup(slot.Advisor.Name, slot.Advisor.ParseMessage(ExpertAdvisor.OrderSide.Sell));
+                ShowAdvisorPopup(slot.Advisor.Name, slot.Advisor.GetSignalMessage(ExpertAdvisor.OrderSide.Sell));
                 try
                 {
                     ShellLauncher.Launch(Application.StartupPath + StringTable.DecodeString(-1737393930), 0, 131073);

@@ -52,7 +52,7 @@ namespace M4
         /// <summary>
         /// The message for a signal on the given side.
         /// </summary>
-        public string ParseMessage(OrderSide side)
+        public string GetSignalMessage(OrderSide side)
         {
             return (side == OrderSide.Buy ? "Buy: " : "Sell: ") + Message;
         }
