@@ -58,11 +58,11 @@ public sealed class ExpertDetailsForm : NForm
         SetupExpert(exp);
     }
 
-    void pictureLabel2_MouseEnter(object sender, EventArgs e)
+    void pictureBox2_MouseEnter(object sender, EventArgs e)
     {
         ShowPopupHelpMessage("The description of the expert adisor or auto-trading script.", "Enter a description that describes your expert advisor or auto-trading script in subtle details.");
     }
-    void pictureLabel3_MouseEnter(object sender, EventArgs e)
+    void pictureBox3_MouseEnter(object sender, EventArgs e)
     {
         ShowPopupHelpMessage("The text message(s) to display on BUY and SELL signals.", "Enter a nice and readable text message that shortly describes the expert advisor or auto-trading script." +
                                                                                     "<br>More than one signal can be displayed on a single message by separating signals by a comma.<font size=2" + ">" + "</font>" + "" +
@@ -70,12 +70,12 @@ public sealed class ExpertDetailsForm : NForm
                                                                                     "<br>Hover over another textbox to close this popup.");
     }
 
-    void pictureLabel4_MouseEnter(object sender, EventArgs e)
+    void pictureBox4_MouseEnter(object sender, EventArgs e)
     {
         ShowPopupHelpMessage("The scipting language for your expert advisor or auto-trading script.", "Enter a nice and readable text message that shortly describes the expert advisor or auto-trading script." +
                                                                                     "<br>More than one signal can be displayed on a single message by separating signals by a comma." );
     }
-    void pictureLabe5_MouseEnter(object sender, EventArgs e)
+    void pictureBox5_MouseEnter(object sender, EventArgs e)
     {
         ShowPopupHelpMessage("This property allows you to share your expert advisor or auto-trading script to all EasyMT Pro users.", "Check the check box to enable this property." +
                                                                                                                         "<br>Un-Check the check box to disable this property.");
@@ -354,7 +354,7 @@ public sealed class ExpertDetailsForm : NForm
         this.pictureBox4.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.pictureBox4.TabIndex = 14;
         this.pictureBox4.TabStop = false;
-        this.pictureBox4.MouseEnter += new System.EventHandler(pictureLabel4_MouseEnter);
+        this.pictureBox4.MouseEnter += new System.EventHandler(pictureBox4_MouseEnter);
         // 
         // pictureBox5
         // 
@@ -365,7 +365,7 @@ public sealed class ExpertDetailsForm : NForm
         this.pictureBox5.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.pictureBox5.TabIndex = 13;
         this.pictureBox5.TabStop = false;
-        this.pictureBox5.MouseEnter += new System.EventHandler(pictureLabe5_MouseEnter);
+        this.pictureBox5.MouseEnter += new System.EventHandler(pictureBox5_MouseEnter);
         // 
         // nEntryContainer1
         // 
@@ -443,7 +443,7 @@ public sealed class ExpertDetailsForm : NForm
         this.pictureBox2.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.pictureBox2.TabIndex = 16;
         this.pictureBox2.TabStop = false;
-        this.pictureBox2.MouseEnter += new System.EventHandler(pictureLabel2_MouseEnter);
+        this.pictureBox2.MouseEnter += new System.EventHandler(pictureBox2_MouseEnter);
         // 
         // pictureBox3
         // 
@@ -454,7 +454,7 @@ public sealed class ExpertDetailsForm : NForm
         this.pictureBox3.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.pictureBox3.TabIndex = 15;
         this.pictureBox3.TabStop = false;
-        this.pictureBox3.MouseEnter += new System.EventHandler(pictureLabel3_MouseEnter);
+        this.pictureBox3.MouseEnter += new System.EventHandler(pictureBox3_MouseEnter);
         // 
         // nEntryContainer4
         // 
