@@ -100,7 +100,7 @@ public sealed class ExpertAdvisorListForm : NForm
         this._previewRichTextLabel.Size = new System.Drawing.Size(492, 0xa2);
         this._previewRichTextLabel.TabIndex = 1;
         this._previewThumbnail.BackColor = System.Drawing.Color.White;
-        this._previewThumbnail.Image = (Image)ImageResources.GetPreviewImage();
+        this._previewThumbnail.Image = ImageResources.GetPreviewImage();
         this._previewThumbnail.Location = new System.Drawing.Point(434, 312);
         this._previewThumbnail.Name = "_previewThumbnail";
         this._previewThumbnail.Size = new System.Drawing.Size(58, 50);
@@ -159,8 +159,7 @@ public sealed class ExpertAdvisorListForm : NForm
 
     public AdvisorBase GetSelectionState()
     {
-        AdvisorBase selection = this._selection;
-        return selection;
+        return this._selection;
     }
 
     public void SetSelectionState(AdvisorBase selection)

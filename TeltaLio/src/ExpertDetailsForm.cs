@@ -86,7 +86,7 @@ public sealed class ExpertDetailsForm : NForm
         HelpMessage.Text = "<size=9>" + name + "</size><br>";
         HelpMessage.Item.TextMargins = new NPadding(7, 7, 7, 7);
         HelpMessage.Text += desc;
-        HelpMessage.Item.Image = (Image)ImageResources.HelpImage();
+        HelpMessage.Item.Image = ImageResources.HelpImage();
         HelpMessage.Item.ImageSize = new Nevron.GraphicsCore.NSize(57, 49);
         HelpMessage.SizeToContent = true;
         HelpMessage.Visible = true;
@@ -347,7 +347,7 @@ public sealed class ExpertDetailsForm : NForm
         // 
         // pictureBox4
         // 
-        this.pictureBox4.Image = (System.Drawing.Image)ImageResources.HelpIcon();
+        this.pictureBox4.Image = ImageResources.HelpIcon();
         this.pictureBox4.Location = new System.Drawing.Point(51, 76);
         this.pictureBox4.Name = "pictureBox4";
         this.pictureBox4.Size = new System.Drawing.Size(24, 24);
@@ -358,7 +358,7 @@ public sealed class ExpertDetailsForm : NForm
         // 
         // pictureBox5
         // 
-        this.pictureBox5.Image = (System.Drawing.Image)ImageResources.HelpIcon();
+        this.pictureBox5.Image = ImageResources.HelpIcon();
         this.pictureBox5.Location = new System.Drawing.Point(51, 167);
         this.pictureBox5.Name = "pictureBox5";
         this.pictureBox5.Size = new System.Drawing.Size(24, 24);
@@ -436,7 +436,7 @@ public sealed class ExpertDetailsForm : NForm
         // 
         // pictureBox2
         // 
-        this.pictureBox2.Image = (System.Drawing.Image)ImageResources.HelpIcon();
+        this.pictureBox2.Image = ImageResources.HelpIcon();
         this.pictureBox2.Location = new System.Drawing.Point(51, 105);
         this.pictureBox2.Name = "pictureBox2";
         this.pictureBox2.Size = new System.Drawing.Size(24, 24);
@@ -447,7 +447,7 @@ public sealed class ExpertDetailsForm : NForm
         // 
         // pictureBox3
         // 
-        this.pictureBox3.Image = (System.Drawing.Image)ImageResources.HelpIcon();
+        this.pictureBox3.Image = ImageResources.HelpIcon();
         this.pictureBox3.Location = new System.Drawing.Point(51, 183);
         this.pictureBox3.Name = "pictureBox3";
         this.pictureBox3.Size = new System.Drawing.Size(24, 24);
