@@ -85,7 +85,7 @@ public sealed class ExpertAdvisorListForm : NForm
         this._cancelButton.TabIndex = 2;
         this._cancelButton.Text = "OK";
         this._cancelButton.UseVisualStyleBackColor = false;
-        this._cancelButton.Click += new EventHandler(this.OnUpdatePortfolio);
+        this._cancelButton.Click += new EventHandler(this.OnOkClick);
         this._listBox.Location = new System.Drawing.Point(12, 14);
         this._listBox.Name = "_listBox";
         this._listBox.Size = new System.Drawing.Size(0x1e7, 0x11c);
@@ -228,7 +228,7 @@ public sealed class ExpertAdvisorListForm : NForm
         this._StepUpdate.Visible = true;
     }
 
-    private void OnUpdatePortfolio(object sender, EventArgs e)
+    private void OnOkClick(object sender, EventArgs e)
     {
         SaveSelection();
     }
