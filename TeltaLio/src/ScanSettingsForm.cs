@@ -284,7 +284,7 @@ public sealed class ScanSettingsForm : NForm
     }
     private void buttonOK_Click(object sender, EventArgs e)
     {
-        if (!this.ValidateChildren())
+        if (!this.ValidateAndApply())
         {
             return;
         }
@@ -293,7 +293,7 @@ public sealed class ScanSettingsForm : NForm
         this.Close();
     }
 
-    private bool ValidateChildren()
+    private bool ValidateAndApply()
     {
         uint val;
 
