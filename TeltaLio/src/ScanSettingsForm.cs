@@ -410,10 +410,10 @@ public sealed class ScanSettingsForm : NForm
 
     private void TxtScript_TextChanged(object sender, EventArgs e)
     {
-        int val = 0;
+        int maxNumber = 0;
         int leftCount = 0;
         int rightCount = 0;
-        int tag = 0;
+        int number = 0;
         StringBuilder strDigit = new StringBuilder();
         for (int i = 0; i < ScriptTextBox.Text.Length; i++)
         {
@@ -432,11 +432,11 @@ public sealed class ScanSettingsForm : NForm
             }
             else
             {
-                if (int.TryParse(strDigit.ToString(), out tag))
+                if (int.TryParse(strDigit.ToString(), out number))
                 {
-                    if (tag > val)
+                    if (number > maxNumber)
                     {
-                        val = tag;
+                        maxNumber = number;
                     }
                 }
 
@@ -444,7 +444,7 @@ public sealed class ScanSettingsForm : NForm
             }
         }
 
-        BarsTextBox.Text = val.ToString();
+        BarsTextBox.Text = maxNumber.ToString();
     }
 
     private void buttonSymbols_Click(object sender, EventArgs e)
