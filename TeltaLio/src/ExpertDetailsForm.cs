@@ -58,11 +58,11 @@ public sealed class ExpertDetailsForm : NForm
         SetupExpert(exp);
     }
 
-    void pictureLabel2_MouseEnter(object sender, EventArgs e)
+    void pictureBox2_MouseEnter(object sender, EventArgs e)
     {
         ShowPopupHelpMessage("The description of the expert adisor or auto-trading script.", "Enter a description that describes your expert advisor or auto-trading script in subtle details.");
     }
-    void pictureLabel3_MouseEnter(object sender, EventArgs e)
+    void pictureBox3_MouseEnter(object sender, EventArgs e)
     {
         ShowPopupHelpMessage("The text message(s) to display on BUY and SELL signals.", "Enter a nice and readable text message that shortly describes the expert advisor or auto-trading script." +
                                                                                     "<br>More than one signal can be displayed on a single message by separating signals by a comma.<font size=2" + ">" + "</font>" + "" +
@@ -70,12 +70,12 @@ public sealed class ExpertDetailsForm : NForm
                                                                                     "<br>Hover over another textbox to close this popup.");
     }
 
-    void pictureLabel4_MouseEnter(object sender, EventArgs e)
+    void pictureBox4_MouseEnter(object sender, EventArgs e)
     {
         ShowPopupHelpMessage("The scipting language for your expert advisor or auto-trading script.", "Enter a nice and readable text message that shortly describes the expert advisor or auto-trading script." +
                                                                                     "<br>More than one signal can be displayed on a single message by separating signals by a comma." );
     }
-    void pictureLabe5_MouseEnter(object sender, EventArgs e)
+    void pictureBox5_MouseEnter(object sender, EventArgs e)
     {
         ShowPopupHelpMessage("This property allows you to share your expert advisor or auto-trading script to all EasyMT Pro users.", "Check the check box to enable this property." +
                                                                                                                         "<br>Un-Check the check box to disable this property.");
@@ -86,7 +86,7 @@ public sealed class ExpertDetailsForm : NForm
         HelpMessage.Text = "<size=9>" + name + "</size><br>";
         HelpMessage.Item.TextMargins = new NPadding(7, 7, 7, 7);
         HelpMessage.Text += desc;
-        HelpMessage.Item.Image = (Image)ImageResources.HelpImage();
+        HelpMessage.Item.Image = ImageResources.HelpImage();
         HelpMessage.Item.ImageSize = new Nevron.GraphicsCore.NSize(57, 49);
         HelpMessage.SizeToContent = true;
         HelpMessage.Visible = true;
@@ -180,7 +180,7 @@ public sealed class ExpertDetailsForm : NForm
     {
         M4.ExpertAdvisor exp = new M4.ExpertAdvisor();
         exp.Message = MessageTextBox.Text;
-        ShowNotification(NameBox.Text, exp.ParseMessage(M4.ExpertAdvisor.OrderSide.Buy));
+        ShowNotification(NameBox.Text, exp.GetSignalMessage(M4.ExpertAdvisor.OrderSide.Buy));
         try
         {
             ShellLauncher.PlaySound(System.Windows.Forms.Application.StartupPath + "\\crosshairs-icon.ico", 0, 131073);
@@ -347,25 +347,25 @@ public sealed class ExpertDetailsForm : NForm
         // 
         // pictureBox4
         // 
-        this.pictureBox4.Image = (System.Drawing.Image)ImageResources.HelpIcon();
+        this.pictureBox4.Image = ImageResources.HelpIcon();
         this.pictureBox4.Location = new System.Drawing.Point(51, 76);
         this.pictureBox4.Name = "pictureBox4";
         this.pictureBox4.Size = new System.Drawing.Size(24, 24);
         this.pictureBox4.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.pictureBox4.TabIndex = 14;
         this.pictureBox4.TabStop = false;
-        this.pictureBox4.MouseEnter += new System.EventHandler(pictureLabel4_MouseEnter);
+        this.pictureBox4.MouseEnter += new System.EventHandler(pictureBox4_MouseEnter);
         // 
         // pictureBox5
         // 
-        this.pictureBox5.Image = (System.Drawing.Image)ImageResources.HelpIcon();
+        this.pictureBox5.Image = ImageResources.HelpIcon();
         this.pictureBox5.Location = new System.Drawing.Point(51, 167);
         this.pictureBox5.Name = "pictureBox5";
         this.pictureBox5.Size = new System.Drawing.Size(24, 24);
         this.pictureBox5.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.pictureBox5.TabIndex = 13;
         this.pictureBox5.TabStop = false;
-        this.pictureBox5.MouseEnter += new System.EventHandler(pictureLabe5_MouseEnter);
+        this.pictureBox5.MouseEnter += new System.EventHandler(pictureBox5_MouseEnter);
         // 
         // nEntryContainer1
         // 
@@ -436,25 +436,25 @@ public sealed class ExpertDetailsForm : NForm
         // 
         // pictureBox2
         // 
-        this.pictureBox2.Image = (System.Drawing.Image)ImageResources.HelpIcon();
+        this.pictureBox2.Image = ImageResources.HelpIcon();
         this.pictureBox2.Location = new System.Drawing.Point(51, 105);
         this.pictureBox2.Name = "pictureBox2";
         this.pictureBox2.Size = new System.Drawing.Size(24, 24);
         this.pictureBox2.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.pictureBox2.TabIndex = 16;
         this.pictureBox2.TabStop = false;
-        this.pictureBox2.MouseEnter += new System.EventHandler(pictureLabel2_MouseEnter);
+        this.pictureBox2.MouseEnter += new System.EventHandler(pictureBox2_MouseEnter);
         // 
         // pictureBox3
         // 
-        this.pictureBox3.Image = (System.Drawing.Image)ImageResources.HelpIcon();
+        this.pictureBox3.Image = ImageResources.HelpIcon();
         this.pictureBox3.Location = new System.Drawing.Point(51, 183);
         this.pictureBox3.Name = "pictureBox3";
         this.pictureBox3.Size = new System.Drawing.Size(24, 24);
         this.pictureBox3.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
         this.pictureBox3.TabIndex = 15;
         this.pictureBox3.TabStop = false;
-        this.pictureBox3.MouseEnter += new System.EventHandler(pictureLabel3_MouseEnter);
+        this.pictureBox3.MouseEnter += new System.EventHandler(pictureBox3_MouseEnter);
         // 
         // nEntryContainer4
         // 

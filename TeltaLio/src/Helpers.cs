@@ -154,8 +154,7 @@ public static class Helpers
     /// <returns></returns>
     public static byte[] ToAsciiBytes(string m)
     {
-        Byte[] sendBytes = System.Text.Encoding.ASCII.GetBytes(m);
-        return sendBytes;
+        return System.Text.Encoding.ASCII.GetBytes(m);
     }
     /// <summary>
     /// این تابع بایت های موجود در بار پردازشی را به رشته تبدیل می کند
@@ -164,8 +163,7 @@ public static class Helpers
     /// <returns></returns>
     public static string BytesToString(byte[] b)
     {
-        string m = System.Text.Encoding.Default.GetString(b);
-        return m;
+        return System.Text.Encoding.Default.GetString(b);
     }
     /// <summary>
     /// این تابع زمان را به تایم استمپ یونیکس بر حسب ثانیه تبدیل می کند
@@ -174,12 +172,9 @@ public static class Helpers
     /// <returns></returns>
     public static Double ToUnixSeconds(DateTime time)
     {
-        TimeZone localZone = TimeZone.CurrentTimeZone;
         time = time.ToUniversalTime();
         DateTime date = new DateTime(1970, 1, 1, 0, 0, 0);
-        double timestamp = time.Subtract(date).TotalSeconds;
-
-        return timestamp;
+        return time.Subtract(date).TotalSeconds;
     }
     /// <summary>
     /// این تابع زمان فعلی را به صورت متن قالب بندی می کند
@@ -188,9 +183,7 @@ public static class Helpers
     public static string FormatNowTime()
     {
         DateTime date = DateTime.Now;
-        int nDate = date.Hour * 100 + date.Minute;
-        string sTime = date.ToString(StringTable.DecodeString(-1737360936));
-        return sTime;
+        return date.ToString(StringTable.DecodeString(-1737360936));
     }
 
     public static string FormatNumber(double price, string s, int fa)
@@ -211,8 +204,7 @@ public static class Helpers
                     break;
             }
         }
-        string str = price.ToString(format);
-        return str;
+        return price.ToString(format);
     }
 
     #endregion
@@ -234,7 +226,7 @@ public static class Helpers
         finally
         {
             if (sw != null)
-                ((IDisposable)sw).Dispose();
+                sw.Dispose();
         }
     }
     /// <summary>
@@ -253,7 +245,7 @@ public static class Helpers
         finally
         {
             if (sw != null)
-                ((IDisposable)sw).Dispose();
+                sw.Dispose();
         }
     }
     #endregion
@@ -300,39 +292,38 @@ public static class Helpers
             Dat = Dat + string.Format(StringTable.DecodeString(-1737361086), counter, mo[StringTable.DecodeString(-1737361097)].ToString());
         }
         Dat = Dat + string.Format(StringTable.DecodeString(-1737361031), sum / counter);
-        string m = Dat;
-        return m;
+        return Dat;
     }
 
     /// <summary>
     /// این تابع برای بدست آوردن قیمت بالا یا پایین بکار می رود
     /// </summary>
-    /// <param name="item"></param>
-    /// <param name="session"></param>
+    /// <param name="symbol"></param>
+    /// <param name="side"></param>
     /// <returns></returns>
-    public static double GetPriceFromRecord(string item, MOMS.Comm.Common.BuySell session)
+    public static double GetPriceFromRecord(string symbol, MOMS.Comm.Common.BuySell side)
     {
         
-        String Dat = String.Empty;
+        String price = String.Empty;
         try
         {                       
 
-            String[] JsonArray = FetchSymbolLines(item);
+            String[] lines = FetchSymbolLines(symbol);
 
-            if (JsonArray.Length > 0)
+            if (lines.Length > 0)
             {
-                string itemvalue = JsonArray[0];
-                string[] array = itemvalue.Split('|');
-                string v2 = array[1];
-                string v3 = array[2];
+                string line = lines[0];
+                string[] array = line.Split('|');
+                string bid = array[1];
+                string ask = array[2];
 
-                if (session == MOMS.Comm.Common.BuySell.Buy)
+                if (side == MOMS.Comm.Common.BuySell.Buy)
                 {
-                    Dat = v3;
+                    price = ask;
                 }
-                if (session == MOMS.Comm.Common.BuySell.Sell)
+                if (side == MOMS.Comm.Common.BuySell.Sell)
                 {
-                    Dat = v2;
+                    price = bid;
                 }
             }
         }
@@ -341,31 +332,29 @@ public static class Helpers
             //درصورت عدم برقراری ارتباط با سرور برگه ها بروز می کند
             //امکان دارد این خطا به دلیل عدم پیدا شدن یک برگه رخ دهد
         }
-        double retdouble = CultureStrings.IsNumeric(Dat) ? Convert.ToDouble(Dat) : 0;
-        return retdouble;        
+        return CultureStrings.IsNumeric(price) ? Convert.ToDouble(price) : 0;
     }
     /// <summary>
     /// قیمت های بالا و پایین
     /// </summary>
-    /// <param name="item"></param>
+    /// <param name="symbol"></param>
     /// <returns></returns>
-    public static RecordData ParseRecordToModel(string item)
+    public static RecordData ParseRecordToModel(string symbol)
     {
-        String Dat = String.Empty;
         RecordData o = new RecordData();
         try
         {                       
 
-            String[] JsonArray = FetchSymbolLines(item);
+            String[] lines = FetchSymbolLines(symbol);
 
-            if (JsonArray.Length > 0)
+            if (lines.Length > 0)
             {
-                string itemvalue = JsonArray[0];
-                string[] array = itemvalue.Split('|');
-                string v2 = array[1];
-                string v3 = array[2];
-                o.Slot9 = v3;
-                o.Slot10 = v2;
+                string line = lines[0];
+                string[] array = line.Split('|');
+                string bid = array[1];
+                string ask = array[2];
+                o.Slot9 = ask;
+                o.Slot10 = bid;
             }
         }
         catch (Exception e)
@@ -387,8 +376,7 @@ public static class Helpers
             String Dat = String.Empty;
             String url = String.Format(Helpers.SymbolQueryFormat, AppConfig.Locale);
             Dat = new HttpDataClient().FetchText(url);           
-            String[] JsonArray = Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
-            return JsonArray;
+            return Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
         }
         catch (Exception e)
         {
@@ -421,17 +409,16 @@ public static class Helpers
     /// این تابع برای لیست قیمت ها و شاخص یک برگه مورد استفاده قرار می گیرد
     /// قیمت های شاخص
     /// </summary>
-    /// <param name="item"></param>
+    /// <param name="symbol"></param>
     /// <returns></returns>
-    static String[] FetchSymbolLines(string item)
+    static String[] FetchSymbolLines(string symbol)
     {
         try
         {
             String Dat = String.Empty;
-            String url = String.Format(Helpers.SymbolValueQueryFormat, AppConfig.Locale, item);
+            String url = String.Format(Helpers.SymbolValueQueryFormat, AppConfig.Locale, symbol);
             Dat = new HttpDataClient().FetchText(url);
-            String[] JsonArray = Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);            
-            return JsonArray;
+            return Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
         }
         catch (Exception e)
         {
@@ -642,9 +629,9 @@ public static partial class CultureStrings
     #region توابع ویندوز
 
     [DllImport("kernel32", EntryPoint = "LCMapString", CharSet = CharSet.Auto, SetLastError = true)]
-    internal static extern int LCMapString(int a_2, int a_3, [MarshalAs(UnmanagedType.VBByRefStr)] ref string a_4, int a_5, [MarshalAs(UnmanagedType.VBByRefStr)] ref string a_6, int a_7);
+    internal static extern int LCMapString(int Locale, int dwMapFlags, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpSrcStr, int cchSrc, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpDestStr, int cchDest);
     [DllImport("kernel32", EntryPoint = "LCMapStringA", CharSet = CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
-    internal static extern int LCMapStringA(int a_2, int a_3, [MarshalAs(UnmanagedType.LPArray)] byte[] a_4, int a_5, [MarshalAs(UnmanagedType.LPArray)] byte[] a_6, int a_7);
+    internal static extern int LCMapStringA(int Locale, int dwMapFlags, [MarshalAs(UnmanagedType.LPArray)] byte[] lpSrcStr, int cchSrc, [MarshalAs(UnmanagedType.LPArray)] byte[] lpDestStr, int cchDest);
 
     #endregion
 
@@ -654,8 +641,7 @@ public static partial class CultureStrings
     /// <returns></returns>
     public static string CurrencySymbol()
     {
-        string symbol = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol;
-        return  symbol;
+        return System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol;
     }
 
     /// <summary>
@@ -799,9 +785,9 @@ public static partial class CultureStrings
 			}
 		}
 
-		string @lpSrcStr = new string(' ', size);
-		LCMapString(sourceCultureID, Conversion, ref Source, size, ref @lpSrcStr, size);
-		return @lpSrcStr;
+		string lpDestStr = new string(' ', size);
+		LCMapString(sourceCultureID, Conversion, ref Source, size, ref lpDestStr, size);
+		return lpDestStr;
     }
     /// <summary>
     /// این تابع فرهنگ فعال را به ما می دهد
@@ -809,8 +795,7 @@ public static partial class CultureStrings
     /// <returns></returns>
     internal static CultureInfo CurrentCultureInfo()
     {        
-        CultureInfo res = Thread.CurrentThread.CurrentCulture;
-        return res;
+        return Thread.CurrentThread.CurrentCulture;
     }
     /// <summary>
     /// این تابع کدهای ای ان سی آی فعال را به صورت یک عدد صحیح برگرداند
@@ -818,8 +803,7 @@ public static partial class CultureStrings
     /// <returns></returns>
     internal static int CurrentAnsiCodePage()
     {
-        int id = Thread.CurrentThread.CurrentCulture.TextInfo.ANSICodePage;
-        return id;
+        return Thread.CurrentThread.CurrentCulture.TextInfo.ANSICodePage;
     }
     /// <summary>
     /// این تابع یک اینتیجر را به پرینتبل تبدیل می کند
@@ -866,8 +850,7 @@ public static partial class CultureStrings
     /// <returns></returns>
     public static T IfEquals<T>(T v, T value, T defaultValue)
     {
-        T res = v.Equals(value) ? defaultValue : v;
-        return res;
+        return v.Equals(value) ? defaultValue : v;
     }
     /// <summary>
     /// این تابع تشخیص می دهد که یک آبجکت از نوع DBNull هست یا نه
