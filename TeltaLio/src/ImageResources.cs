@@ -45,17 +45,17 @@ public static class ImageResources
     public static Image GetPreviewImage() { return Blank(64, 64, null); }
     public static Image HelpImage() { return Icon(); }
     public static Image HelpIcon() { return Icon(); }
-    public static Image arx() { return Icon(); }
-    public static Image ary() { return Icon(); }
-    public static Image arz() { return Icon(); }
-    public static Image asa() { return Icon(); }
-    public static Image asb() { return Icon(); }
-    public static Image asd() { return Icon(); }
-    public static Image ase() { return Icon(); }
-    public static Image aso() { return Icon(); }
-    public static Image asp() { return Icon(); }
-    public static Image asq() { return Icon(); }
-    public static Image ass() { return Icon(); }
-    public static Image ast() { return Icon(); }
-    public static Image asv() { return Icon(); }
+    public static Image CopyIcon() { return Icon(); }
+    public static Image DeleteIcon() { return Icon(); }
+    public static Image AdvisorButton() { return Icon(); }
+    public static Image FlagIcon() { return Icon(); }
+    public static Image ViewIcon() { return Icon(); }
+    public static Image ReadIcon() { return Icon(); }
+    public static Image UnreadIcon() { return Icon(); }
+    public static Image RefreshIcon() { return Icon(); }
+    public static Image FindIcon() { return Icon(); }
+    public static Image SettingsIcon() { return Icon(); }
+    public static Image TwitterLogo() { return Icon(); }
+    public static Image PinArrow() { return Icon(); }
+    public static Image OpenIcon() { return Icon(); }
 }

@@ -804,7 +804,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// copyMenuItem
 		//
-		copyMenuItem.Image = ImageResources.arx();
+		copyMenuItem.Image = ImageResources.CopyIcon();
 		copyMenuItem.Name = StringTable.DecodeString(-1737363571);
 		copyMenuItem.Size = new System.Drawing.Size(156, 22);
 		copyMenuItem.Text = StringTable.DecodeString(-1737363558);
@@ -817,7 +817,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// flagMenuItem
 		//
-		flagMenuItem.Image = ImageResources.asa();
+		flagMenuItem.Image = ImageResources.FlagIcon();
 		flagMenuItem.Name = StringTable.DecodeString(-1737363536);
 		flagMenuItem.Size = new System.Drawing.Size(156, 22);
 		flagMenuItem.Text = StringTable.DecodeString(-1737363496);
@@ -825,7 +825,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// markUnreadMenuItem
 		//
-		markUnreadMenuItem.Image = ImageResources.ase();
+		markUnreadMenuItem.Image = ImageResources.UnreadIcon();
 		markUnreadMenuItem.Name = StringTable.DecodeString(-1737363486);
 		markUnreadMenuItem.Size = new System.Drawing.Size(156, 22);
 		markUnreadMenuItem.Text = StringTable.DecodeString(-1737363698);
@@ -833,7 +833,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// indicateMenuItem
 		//
-		indicateMenuItem.Image = ImageResources.asd();
+		indicateMenuItem.Image = ImageResources.ReadIcon();
 		indicateMenuItem.Name = StringTable.DecodeString(-1737363687);
 		indicateMenuItem.Size = new System.Drawing.Size(156, 22);
 		indicateMenuItem.Text = StringTable.DecodeString(-1737363673);
@@ -846,7 +846,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// deleteMenuItem
 		//
-		deleteMenuItem.Image = ImageResources.ary();
+		deleteMenuItem.Image = ImageResources.DeleteIcon();
 		deleteMenuItem.Name = StringTable.DecodeString(-1737363621);
 		deleteMenuItem.Size = new System.Drawing.Size(156, 22);
 		deleteMenuItem.Text = StringTable.DecodeString(-1737363610);
@@ -859,7 +859,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// openMenuItem
 		//
-		openMenuItem.Image = ImageResources.asv();
+		openMenuItem.Image = ImageResources.OpenIcon();
 		openMenuItem.Name = StringTable.DecodeString(-1737364326);
 		openMenuItem.Size = new System.Drawing.Size(156, 22);
 		openMenuItem.Text = StringTable.DecodeString(-1737364317);
@@ -947,7 +947,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		// settingsButton
 		//
 		settingsButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-		settingsButton.Image = ImageResources.asq();
+		settingsButton.Image = ImageResources.SettingsIcon();
 		settingsButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		settingsButton.Name = StringTable.DecodeString(-1737364393);
 		settingsButton.Size = new System.Drawing.Size(23, 22);
@@ -973,7 +973,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		// findButton
 		//
 		findButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-		findButton.Image = ImageResources.asp();
+		findButton.Image = ImageResources.FindIcon();
 		findButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		findButton.Name = StringTable.DecodeString(-1737364069);
 		findButton.Size = new System.Drawing.Size(23, 22);
@@ -989,7 +989,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		viewDropDown.DisplayStyle = ToolStripItemDisplayStyle.Image;
 		viewDropDown.DropDownItems.AddRange(new ToolStripItem[] {matchesViewMenuItem, allViewMenuItem, unreadViewMenuItem, readViewMenuItem, flaggedViewMenuItem, deletedViewMenuItem});
-		viewDropDown.Image = ImageResources.asb();
+		viewDropDown.Image = ImageResources.ViewIcon();
 		viewDropDown.ImageTransparentColor = System.Drawing.Color.Magenta;
 		viewDropDown.Name = StringTable.DecodeString(-1737364047);
 		viewDropDown.Size = new System.Drawing.Size(29, 22);
@@ -1011,7 +1011,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// unreadViewMenuItem
 		//
-		unreadViewMenuItem.Image = ImageResources.ase();
+		unreadViewMenuItem.Image = ImageResources.UnreadIcon();
 		unreadViewMenuItem.Name = StringTable.DecodeString(-1737364185);
 		unreadViewMenuItem.Size = new System.Drawing.Size(152, 22);
 		unreadViewMenuItem.Text = StringTable.DecodeString(-1737367107);
@@ -1019,7 +1019,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// readViewMenuItem
 		//
-		readViewMenuItem.Image = ImageResources.asd();
+		readViewMenuItem.Image = ImageResources.ReadIcon();
 		readViewMenuItem.Name = StringTable.DecodeString(-1737364175);
 		readViewMenuItem.Size = new System.Drawing.Size(152, 22);
 		readViewMenuItem.Text = StringTable.DecodeString(-1737367120);
@@ -1027,7 +1027,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// flaggedViewMenuItem
 		//
-		flaggedViewMenuItem.Image = ImageResources.asa();
+		flaggedViewMenuItem.Image = ImageResources.FlagIcon();
 		flaggedViewMenuItem.Name = StringTable.DecodeString(-1737364131);
 		flaggedViewMenuItem.Size = new System.Drawing.Size(152, 22);
 		flaggedViewMenuItem.Text = StringTable.DecodeString(-1737367099);
@@ -1035,7 +1035,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		//
 		// deletedViewMenuItem
 		//
-		deletedViewMenuItem.Image = ImageResources.ary();
+		deletedViewMenuItem.Image = ImageResources.DeleteIcon();
 		deletedViewMenuItem.Name = StringTable.DecodeString(-1737364123);
 		deletedViewMenuItem.Size = new System.Drawing.Size(152, 22);
 		deletedViewMenuItem.Text = StringTable.DecodeString(-1737367082);
@@ -1049,7 +1049,7 @@ public sealed class NewsListForm : System.Windows.Forms.UserControl
 		// refreshButton
 		//
 		refreshButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-		refreshButton.Image = ImageResources.aso();
+		refreshButton.Image = ImageResources.RefreshIcon();
 		refreshButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 		refreshButton.Name = StringTable.DecodeString(-1737395416);
 		refreshButton.Size = new System.Drawing.Size(23, 22);

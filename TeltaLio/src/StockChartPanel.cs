@@ -333,7 +333,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         TweetCloseButton.UseVisualStyleBackColor = false;
         TweetCloseButton.Click += new EventHandler(OnTweetCloseClick);
         tweetLogo.Anchor = AnchorStyles.None;
-        tweetLogo.Image = ImageResources.ass();
+        tweetLogo.Image = ImageResources.TwitterLogo();
         tweetLogo.Location = new Point(9, 135);
         tweetLogo.Name = StringTable.DecodeString(-1737395478);
         tweetLogo.Size = new Size(100, 66);
@@ -380,7 +380,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         pinTextBox.Name = StringTable.DecodeString(-1737395631);
         pinTextBox.Size = new Size(103, 21);
         pinTextBox.TabIndex = 14;
-        pinArrow.Image = ImageResources.ast();
+        pinArrow.Image = ImageResources.PinArrow();
         pinArrow.Location = new Point(32, 6);
         pinArrow.Name = StringTable.DecodeString(-1737395612);
         pinArrow.Size = new Size(243, 42);
@@ -395,7 +395,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         authBrowser.TabIndex = 69;
         authBrowser.Visible = false;
         authBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(OnAuthDocumentCompleted);
-        advisorButton.BackgroundImage = ImageResources.arz();
+        advisorButton.BackgroundImage = ImageResources.AdvisorButton();
         advisorButton.BackgroundImageLayout = ImageLayout.Zoom;
         advisorButton.FlatAppearance.BorderSize = 2;
         advisorButton.ForeColor = Color.FromArgb(255, 255, 192);
