@@ -521,7 +521,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
 
             var req = new SubscriptionRequest();
             req.period = GetPeriodicity();
-            req.start = GetInterval();
+            req.interval = GetInterval();
             req.length = GetQuantity() * 3;
 
             if (req.length < 50)
@@ -732,7 +732,7 @@ public sealed partial class AlertManagerControl : System.Windows.Forms.UserContr
     {
         var req = new SubscriptionRequest();
         req.period = GetPeriodicity();
-        req.start = GetInterval();
+        req.interval = GetInterval();
         req.length = GetQuantity();
 
         var data = new AlertData();

@@ -576,7 +576,7 @@ public sealed class AlertScriptPanel : UserControl
 				}
 				request.period = periodicity;
 				request.source = configureButton.Tag as AlertData;
-				request.start = (int)periodNumeric.Value;
+				request.interval = (int)periodNumeric.Value;
 				request.length = (int)lengthNumeric.Value;
 				marketView.OpenChartAsync(request, new Action<StockChartPanel>(OnChartOpened));
 			}

@@ -74,7 +74,7 @@ public sealed class BacktestPanel : UserControl, IChartOwner
         SubscriptionRequest request = new SubscriptionRequest();
         request.source = new AlertData { Symbol = symbol, Name = symbol };
         request.period = Placeholder.ToPeriod(periodicity);
-        request.start = Placeholder.ToInterval(periodicity);
+        request.interval = Placeholder.ToInterval(periodicity);
         request.length = (int)barsBox.Value;
         runButton.Enabled = false;
         resultLabel.Text = "Loading " + symbol + "...";

@@ -110,7 +110,7 @@ public partial class MarketDataView
             Owner = owner,
             Symbol = request.source.Symbol,
             Periodicity = request.period,
-            Interval = Math.Max(request.start, 1),
+            Interval = Math.Max(request.interval, 1),
             Done = done
         };
         if (!Connect())
@@ -135,7 +135,7 @@ public partial class MarketDataView
 
     public string BuildChartTitle(SubscriptionRequest request)
     {
-        return CodeTranslator.MapToCode(request.source.Symbol) + " " + request.start + " " + request.period;
+        return CodeTranslator.MapToCode(request.source.Symbol) + " " + request.interval + " " + request.period;
     }
 
     public void ApplyGridStyle(string style)

@@ -47,7 +47,7 @@ public sealed partial class StockChartPanel
         request.source = new AlertData { Symbol = StockChart.Symbol };
         request.length = StockChart.RecordCount;
         request.period = M4.DataServer.Periodicity.Daily;
-        request.start = 1;
+        request.interval = 1;
         int count = StockChart.RecordCount;
         if (count >= 2)
         {
@@ -56,12 +56,12 @@ public sealed partial class StockChartPanel
             if (days < 1d / 24)
             {
                 request.period = M4.DataServer.Periodicity.Minutely;
-                request.start = Math.Max(1, (int)Math.Round(days * 1440));
+                request.interval = Math.Max(1, (int)Math.Round(days * 1440));
             }
             else if (days < 1)
             {
                 request.period = M4.DataServer.Periodicity.Hourly;
-                request.start = Math.Max(1, (int)Math.Round(days * 24));
+                request.interval = Math.Max(1, (int)Math.Round(days * 24));
             }
             else if (days >= 28)
             {
@@ -87,7 +87,7 @@ public sealed partial class StockChartPanel
             Owner.BeginInvoke(new Action(() =>
             {
                 Owner.Context.period = Periodicity;
-                Owner.Context.start = Interval;
+                Owner.Context.interval = Interval;
                 Owner.StockChart.RemoveAllSeries();
                 Owner.DisplayBars(result.axd, result.axd.Count);
                 ChartStyleSettings.ApplyToChart(Owner, DataSource);

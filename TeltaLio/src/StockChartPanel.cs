@@ -1304,7 +1304,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         SubscriptionRequest subscription = new SubscriptionRequest();
         subscription.source = Context.source;
         subscription.period = request.Periodicity;
-        subscription.start = request.Interval;
+        subscription.interval = request.Interval;
         subscription.length = Context.length;
         dataView.RequestHistory(this, subscription, new Action<MarketDataView.HistoryResult>(request.OnHistoryReceived));
     }
@@ -1626,7 +1626,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     public string GetChartTitle()
     {
-        return dataView != null ? dataView.BuildChartTitle(Context) : StockChart.Symbol + " " + Context.start + " " + Context.period;
+        return dataView != null ? dataView.BuildChartTitle(Context) : StockChart.Symbol + " " + Context.interval + " " + Context.period;
     }
 
     public bool ConfirmSaveChanges()
@@ -1859,7 +1859,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         SubscriptionRequest copy = new SubscriptionRequest();
         copy.source = Context.source;
         copy.period = Context.period;
-        copy.start = Context.start;
+        copy.interval = Context.interval;
         copy.length = Context.length;
         return copy;
     }
@@ -1870,7 +1870,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     public void OnBarReceived(string symbol, M4.DataServer.Periodicity periodicity, int interval, Bar bar, bool isNewBar)
     {
-        if (!RealtimeEnabled || IsClosing || periodicity != Context.period || interval != Context.start)
+        if (!RealtimeEnabled || IsClosing || periodicity != Context.period || interval != Context.interval)
         {
             return;
         }

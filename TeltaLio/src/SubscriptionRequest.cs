@@ -2,7 +2,7 @@ public sealed class SubscriptionRequest
 {
     public AlertData source;
     public M4.DataServer.Periodicity period;
-    public int start;
+    public int interval;
     public int length;
 
     public SubscriptionRequest()

@@ -2833,7 +2833,7 @@ public sealed partial class TradingSession : NForm, IMainView
             SubscriptionRequest request = new SubscriptionRequest();
             string[] pathParts = parts[0].Split(new char[] { '\\' });
             request.source = new AlertData { Symbol = pathParts[pathParts.Length - 1] };
-            request.start = System.Convert.ToInt32(parts[2]);
+            request.interval = System.Convert.ToInt32(parts[2]);
             parts[3] = parts[3].Replace(StringTable.DecodeString(-1737419082), string.Empty);
             request.length = System.Convert.ToInt32(parts[3]);
             string period = parts[1];
@@ -2893,7 +2893,7 @@ public sealed partial class TradingSession : NForm, IMainView
           StringTable.DecodeString(-1737419256),
           request.period,
           StringTable.DecodeString(-1737419256),
-          System.Convert.ToString(request.start),
+          System.Convert.ToString(request.interval),
           StringTable.DecodeString(-1737419256),
           System.Convert.ToString(request.length),
           StringTable.DecodeString(-1737419082)
@@ -3102,7 +3102,7 @@ public sealed partial class TradingSession : NForm, IMainView
       SubscriptionRequest request = new SubscriptionRequest();
       request.source = new AlertData { Symbol = AppConfig.BaseUrl };
       request.period = Periodicity.Minutely;
-      request.start = 5;
+      request.interval = 5;
       request.length = 200;
       this.OpenChartDocument(request);
       ordersView.Visible = true;
@@ -3484,7 +3484,7 @@ public sealed partial class TradingSession : NForm, IMainView
       SubscriptionRequest request = new SubscriptionRequest();
       request.source = new AlertData { Symbol = AppConfig.BaseUrl };
       request.period = Periodicity.Minutely;
-      request.start = 5;
+      request.interval = 5;
       request.length = 200;
       this.OpenChart(request);
     }
@@ -3503,7 +3503,7 @@ public sealed partial class TradingSession : NForm, IMainView
         SubscriptionRequest request = new SubscriptionRequest();
         request.source = ((StockChartPanel)ActiveChartDocument.Client).Context.source;
         request.period = period;
-        request.start = interval;
+        request.interval = interval;
         request.length = 200;
         this.OpenChartWindow(request);
       }

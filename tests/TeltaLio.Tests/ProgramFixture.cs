@@ -154,7 +154,7 @@ namespace TeltaLio.Tests
         {
             var monitor = Field<MarketDataView>(Session, "monitor");
             StockChartPanel chart = null;
-            var request = new SubscriptionRequest { source = new AlertData { Symbol = symbol }, period = period, start = interval, length = length };
+            var request = new SubscriptionRequest { source = new AlertData { Symbol = symbol }, period = period, interval = interval, length = length };
             Run(() => monitor.OpenChartAsync(request, panel => chart = panel));
             WaitFor(() => chart != null, "the chart's history");
             Run(() => Documents.ActiveDocument = Documents.Documents.First(document => document.Client == chart));

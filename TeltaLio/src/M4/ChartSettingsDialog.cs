@@ -76,7 +76,7 @@ namespace M4
                 {
                     HistoryPeriodicity hp = (HistoryPeriodicity)this.IntervalComboBox.Items[this.IntervalComboBox.SelectedIndex].Tag;
                     this.request.period = Placeholder.ToPeriod(hp);
-                    this.request.start = Placeholder.ToInterval(hp);
+                    this.request.interval = Placeholder.ToInterval(hp);
                 }
                 flag = (this.request.length > 50000);
                 if (flag)
@@ -84,7 +84,7 @@ namespace M4
                     this.request.length = 50000;
                 }
                 Properties.Settings.Default.Symbol = this.request.source.Symbol;
-                Properties.Settings.Default.Interval = this.request.start;
+                Properties.Settings.Default.Interval = this.request.interval;
                 Properties.Settings.Default.Bars = this.request.length;
                 base.DialogResult = DialogResult.OK;
                 base.Close();
