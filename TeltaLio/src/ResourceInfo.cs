@@ -1,9 +1,9 @@
 public sealed class ResourceInfo
 {
-    public string Text;
-    public int Offset;
-    public int Length;
-    public int Flags;
+    public string Name;
+    public int Color;
+    public int Weight;
+    public int Style;
 
     public ResourceInfo()
     {

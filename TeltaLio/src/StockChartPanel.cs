@@ -1033,9 +1033,9 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             StockChart.Update();
             foreach (ResourceInfo series in state.Series)
             {
-                StockChart.set_SeriesColor(series.Text, series.Offset);
-                StockChart.set_SeriesStyle(series.Text, series.Flags);
-                StockChart.set_SeriesWeight(series.Text, series.Length);
+                StockChart.set_SeriesColor(series.Name, series.Color);
+                StockChart.set_SeriesStyle(series.Name, series.Style);
+                StockChart.set_SeriesWeight(series.Name, series.Weight);
             }
         }
         catch
@@ -1073,9 +1073,9 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             }
             for (int index = 0; index < state.Series.Count; index++)
             {
-                state.Series[index].Offset = StockChart.get_SeriesColor(state.Series[index].Text);
-                state.Series[index].Flags = StockChart.get_SeriesStyle(state.Series[index].Text);
-                state.Series[index].Length = StockChart.get_SeriesWeight(state.Series[index].Text);
+                state.Series[index].Color = StockChart.get_SeriesColor(state.Series[index].Name);
+                state.Series[index].Style = StockChart.get_SeriesStyle(state.Series[index].Name);
+                state.Series[index].Weight = StockChart.get_SeriesWeight(state.Series[index].Name);
             }
         }
         else
@@ -1137,10 +1137,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             foreach (object seriesName in (Array)(object)e.seriesNames)
             {
                 ResourceInfo series = new ResourceInfo();
-                series.Text = (string)seriesName;
-                series.Offset = StockChart.get_SeriesColor((string)seriesName);
-                series.Flags = StockChart.get_SeriesStyle((string)seriesName);
-                series.Length = StockChart.get_SeriesWeight((string)seriesName);
+                series.Name = (string)seriesName;
+                series.Color = StockChart.get_SeriesColor((string)seriesName);
+                series.Style = StockChart.get_SeriesStyle((string)seriesName);
+                series.Weight = StockChart.get_SeriesWeight((string)seriesName);
                 state.Series.Add(series);
             }
             indicators.Add(state);
@@ -1458,7 +1458,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         DialogResult result = MessageBox.Show(StringTable.DecodeString(-1737392690), StringTable.DecodeString(-1737392679), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         if (result != DialogResult.No)
         {
-            indicators.RemoveAll(state => state.Title == selectedItemName || state.Series.Exists(series => series.Text == selectedItemName));
+            indicators.RemoveAll(state => state.Title == selectedItemName || state.Series.Exists(series => series.Name == selectedItemName));
             StockChart.RemoveSeries(selectedItemName);
         }
     }
