@@ -219,7 +219,7 @@ public sealed partial class ChartStyleSettings
 
         public bool IsInPanel(IndicatorState indicator)
         {
-            return indicator.Period == Index;
+            return indicator.Panel == Index;
         }
 
         public bool IsInPanel(DrawingSettings drawing)

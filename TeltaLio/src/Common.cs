@@ -76,8 +76,8 @@ public sealed class IndicatorState
 {
     public string Title;            // 分析的股票代碼
     public STOCKCHARTXLib.Indicator Indicator;     // 要繪製的指標
-    public int Period; //y軸刻度種類
-    public List<object> Items = new List<object>(); // Y軸刻度
+    public int Panel; //所在的子圖
+    public List<object> Parameters = new List<object>(); // 指標參數
     public List<ResourceInfo> Series = new List<ResourceInfo>();  // 編輯
 
 }

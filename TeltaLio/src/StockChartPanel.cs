@@ -1014,20 +1014,20 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         try
         {
-            StockChart.AddIndicatorSeries(state.Indicator, state.Title, state.Period, false);
-            for (int index = 0; index < state.Items.Count; index++)
+            StockChart.AddIndicatorSeries(state.Indicator, state.Title, state.Panel, false);
+            for (int index = 0; index < state.Parameters.Count; index++)
             {
-                if (state.Items[index] is string)
+                if (state.Parameters[index] is string)
                 {
-                    StockChart.set_IndPropStr(state.Title, (short)(index + 1), ((string)state.Items[index]).Replace(StringTable.DecodeString(-1737392919), StockChart.Symbol));
+                    StockChart.set_IndPropStr(state.Title, (short)(index + 1), ((string)state.Parameters[index]).Replace(StringTable.DecodeString(-1737392919), StockChart.Symbol));
                 }
-                else if (state.Items[index] is short)
+                else if (state.Parameters[index] is short)
                 {
-                    StockChart.set_IndPropInt(state.Title, (short)(index + 1), (short)state.Items[index]);
+                    StockChart.set_IndPropInt(state.Title, (short)(index + 1), (short)state.Parameters[index]);
                 }
-                else if (state.Items[index] is double)
+                else if (state.Parameters[index] is double)
                 {
-                    StockChart.set_IndPropDbl(state.Title, (short)(index + 1), (double)state.Items[index]);
+                    StockChart.set_IndPropDbl(state.Title, (short)(index + 1), (double)state.Parameters[index]);
                 }
             }
             StockChart.Update();
@@ -1056,19 +1056,19 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         IndicatorState state = indicators.FirstOrDefault(item => item.Title == e.indicatorID);
         if (state != null)
         {
-            for (int index = 0; index < state.Items.Count; index++)
+            for (int index = 0; index < state.Parameters.Count; index++)
             {
-                if (state.Items[index] is string)
+                if (state.Parameters[index] is string)
                 {
-                    state.Items[index] = StockChart.get_IndPropStr(e.indicatorID, (short)(index + 1));
+                    state.Parameters[index] = StockChart.get_IndPropStr(e.indicatorID, (short)(index + 1));
                 }
-                else if (state.Items[index] is short)
+                else if (state.Parameters[index] is short)
                 {
-                    state.Items[index] = StockChart.get_IndPropInt(e.indicatorID, (short)(index + 1));
+                    state.Parameters[index] = StockChart.get_IndPropInt(e.indicatorID, (short)(index + 1));
                 }
-                else if (state.Items[index] is double)
+                else if (state.Parameters[index] is double)
                 {
-                    state.Items[index] = StockChart.get_IndPropDbl(e.indicatorID, (short)(index + 1));
+                    state.Parameters[index] = StockChart.get_IndPropDbl(e.indicatorID, (short)(index + 1));
                 }
             }
             for (int index = 0; index < state.Series.Count; index++)
@@ -1083,7 +1083,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             state = new IndicatorState();
             state.Title = e.indicatorID;
             state.Indicator = StockChart.GetIndicatorType(e.indicatorID);
-            state.Period = StockChart.GetPanelBySeriesName(e.indicatorID);
+            state.Panel = StockChart.GetPanelBySeriesName(e.indicatorID);
             int parameter = 0;
             foreach (object parameterType in (Array)(object)e.parametersTypes)
             {
@@ -1095,7 +1095,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                     case 5:
                     case 6:
                     case 7:
-                        state.Items.Add(StockChart.get_IndPropStr(e.indicatorID, (short)(parameter + 1)));
+                        state.Parameters.Add(StockChart.get_IndPropStr(e.indicatorID, (short)(parameter + 1)));
                         break;
                     case 0:
                     case 1:
@@ -1119,7 +1119,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                     case 31:
                     case 34:
                     case 35:
-                        state.Items.Add(StockChart.get_IndPropInt(e.indicatorID, (short)(parameter + 1)));
+                        state.Parameters.Add(StockChart.get_IndPropInt(e.indicatorID, (short)(parameter + 1)));
                         break;
                     case 25:
                     case 26:
@@ -1129,7 +1129,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                     case 30:
                     case 32:
                     case 33:
-                        state.Items.Add(StockChart.get_IndPropDbl(e.indicatorID, (short)(parameter + 1)));
+                        state.Parameters.Add(StockChart.get_IndPropDbl(e.indicatorID, (short)(parameter + 1)));
                         break;
                 }
                 parameter++;
@@ -1152,7 +1152,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         IndicatorState state = indicators.FirstOrDefault(item => item.Title == e.name);
         if (state != null)
         {
-            state.Period = e.toPanel;
+            state.Panel = e.toPanel;
         }
     }
 

@@ -146,7 +146,7 @@ namespace TeltaLio.Tests
             program.AnswerFileDialog(path);
 
             ProgramFixture.WaitFor(() => OnChart(other, c => c.ChartBackColor.ToArgb()) == System.Drawing.Color.Navy.ToArgb(), "the template's style");
-            Assert.Equal("GC.close", program.Run(() => other.GetIndicatorRecords().Single(state => state.Title == "Bollinger Bands").Items[0]));
+            Assert.Equal("GC.close", program.Run(() => other.GetIndicatorRecords().Single(state => state.Title == "Bollinger Bands").Parameters[0]));
             var middle = OnChart(other, c => new[] { c.GetValue("Bollinger Bands", c.RecordCount), Enumerable.Range(c.RecordCount - 19, 20).Average(i => c.GetValue("GC.close", i)) });
             Assert.Equal(middle[1], middle[0], 6);
         }
