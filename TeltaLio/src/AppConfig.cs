@@ -17,9 +17,9 @@ using System.Net;
 public sealed class AppConfig
 {
     public static string BaseUrl = StringTable.DecodeString(-1737418492);
-    public static string UserToken = string.Empty;
-    public static string SessionId = string.Empty;
-    public static string Locale = string.Empty;
+    public static string ServerAddress = string.Empty;
+    public static string ServerPort = string.Empty;
+    public static string ApiUrl = string.Empty;
     public static Dictionary<string, PriceSeries> Indicators = new Dictionary<string, PriceSeries>();
     public static bool Enabled = true;
     public static byte[] Payload = new byte[0];

@@ -385,7 +385,7 @@ public static class Helpers
         try
         {
             String Dat = String.Empty;
-            String url = String.Format(Helpers.SymbolQueryFormat, AppConfig.Locale);
+            String url = String.Format(Helpers.SymbolQueryFormat, AppConfig.ApiUrl);
             Dat = new HttpDataClient().FetchText(url);           
             String[] JsonArray = Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
             return JsonArray;
@@ -428,7 +428,7 @@ public static class Helpers
         try
         {
             String Dat = String.Empty;
-            String url = String.Format(Helpers.SymbolValueQueryFormat, AppConfig.Locale, item);
+            String url = String.Format(Helpers.SymbolValueQueryFormat, AppConfig.ApiUrl, item);
             Dat = new HttpDataClient().FetchText(url);
             String[] JsonArray = Dat.Split(new[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);            
             return JsonArray;

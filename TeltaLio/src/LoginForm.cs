@@ -95,8 +95,8 @@ public sealed class LoginForm : Nevron.UI.WinForm.Controls.NForm
         {
             if (usernameBox.Text != System.String.Empty && passwordBox.Text != System.String.Empty)
             {
-                ServerAddress = AppConfig.UserToken;
-                ServerPort = AppConfig.SessionId;
+                ServerAddress = AppConfig.ServerAddress;
+                ServerPort = AppConfig.ServerPort;
 
                 if (ServerAddress != System.String.Empty && ServerPort != System.String.Empty)
                 {

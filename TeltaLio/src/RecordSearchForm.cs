@@ -426,7 +426,7 @@ public sealed class RecordSearchForm : Form
         try
         {
             string wResult = string.Empty;
-            string wURL = string.Format(Helpers.ErrorMessageText, AppConfig.Locale, pCode, pStartdate, pEnddate);
+            string wURL = string.Format(Helpers.ErrorMessageText, AppConfig.ApiUrl, pCode, pStartdate, pEnddate);
 
             wResult = new HttpDataClient().FetchText(wURL);
             string[] result = wResult.Split(new string[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);

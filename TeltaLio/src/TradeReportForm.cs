@@ -39,7 +39,7 @@ public sealed class TradeReportForm : Form
     public void LoadOrders()
     {
         ordersGrid.Rows.Clear();
-        string answer = new HttpDataClient().FetchText(string.Format(Helpers.PrimaryCommandText, AppConfig.Locale, session.TraderId, string.Empty, string.Empty));
+        string answer = new HttpDataClient().FetchText(string.Format(Helpers.PrimaryCommandText, AppConfig.ApiUrl, session.TraderId, string.Empty, string.Empty));
         string[] parts = (answer ?? string.Empty).Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
         double quantity = 0;
         double profit = 0;

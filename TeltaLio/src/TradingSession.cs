@@ -2940,10 +2940,10 @@ public sealed partial class TradingSession : NForm, IMainView
       ErrorReporter.Install();
       try
       {
-        AppConfig.UserToken = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419264)];
-        AppConfig.SessionId = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419245)];
-        AppConfig.Locale = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419224)];
-        string locale = AppConfig.Locale;
+        AppConfig.ServerAddress = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419264)];
+        AppConfig.ServerPort = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419245)];
+        AppConfig.ApiUrl = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419224)];
+        string locale = AppConfig.ApiUrl;
         if (locale != string.Empty)
         {
           string updateUrl = string.Format(StringTable.DecodeString(-1737419202), locale);

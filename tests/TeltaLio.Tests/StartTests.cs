@@ -29,7 +29,7 @@ namespace TeltaLio.Tests
             var settings = (System.Configuration.ApplicationSettingsBase)typeof(TradingSession).Assembly.GetType("M4.Properties.Settings").GetProperty("Default").GetValue(null);
             Assert.NotEqual(program.Session.TraderPassword, settings["Password"]);
 
-            string address = AppConfig.UserToken;
+            string address = AppConfig.ServerAddress;
             var login = program.Run(() =>
             {
                 var form = new LoginForm(false, program.Session);
@@ -39,14 +39,14 @@ namespace TeltaLio.Tests
             try
             {
                 Assert.Equal(program.Session.TraderPassword, program.Run(() => ProgramFixture.Field<TextBox>(login, "passwordBox").Text));
-                AppConfig.UserToken = "trade-server.example";
+                AppConfig.ServerAddress = "trade-server.example";
                 program.Session.BeginInvoke((Action)(() => ProgramFixture.Field<Button>(login, "loginButton").PerformClick()));
                 var error = program.WaitForForm<Form>(f => f.Text == "Error");
                 program.Run(() => error.Close());
             }
             finally
             {
-                AppConfig.UserToken = address;
+                AppConfig.ServerAddress = address;
                 program.Run(() => login.Dispose());
             }
         }
