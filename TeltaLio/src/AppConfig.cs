@@ -16,7 +16,7 @@ using System.Net;
 /// </summary>
 public sealed class AppConfig
 {
-    public static string BaseUrl = StringTable.DecodeString(-1737418492);
+    public static string DefaultSymbol = StringTable.DecodeString(-1737418492);
     public static string ServerAddress = string.Empty;
     public static string ServerPort = string.Empty;
     public static string ApiUrl = string.Empty;

@@ -2412,7 +2412,7 @@ public sealed partial class TradingSession : NForm, IMainView
   {
     if (request == null)
     {
-      M4.Properties.Settings.Default.Symbol = AppConfig.BaseUrl;
+      M4.Properties.Settings.Default.Symbol = AppConfig.DefaultSymbol;
       ShowChartSettings();
       return;
     }
@@ -3100,7 +3100,7 @@ public sealed partial class TradingSession : NForm, IMainView
       new CodeTranslator();
       ErrorReporter.GetProgress().Update(StringTable.DecodeString(-1737419658));
       SubscriptionRequest request = new SubscriptionRequest();
-      request.source = new AlertData { Symbol = AppConfig.BaseUrl };
+      request.source = new AlertData { Symbol = AppConfig.DefaultSymbol };
       request.period = Periodicity.Minutely;
       request.interval = 5;
       request.length = 200;
@@ -3415,7 +3415,7 @@ public sealed partial class TradingSession : NForm, IMainView
   {
     using (OrderEntryForm2 form = new OrderEntryForm2(monitor))
     {
-      form.SetSelectedSymbol(AppConfig.BaseUrl);
+      form.SetSelectedSymbol(AppConfig.DefaultSymbol);
       if (form.ShowDialog() == DialogResult.Cancel)
       {
         return;
@@ -3482,7 +3482,7 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       layoutState.Load(layoutFile);
       SubscriptionRequest request = new SubscriptionRequest();
-      request.source = new AlertData { Symbol = AppConfig.BaseUrl };
+      request.source = new AlertData { Symbol = AppConfig.DefaultSymbol };
       request.period = Periodicity.Minutely;
       request.interval = 5;
       request.length = 200;
