@@ -20,7 +20,7 @@ public sealed class AppConfig
     public static string ServerAddress = string.Empty;
     public static string ServerPort = string.Empty;
     public static string ApiUrl = string.Empty;
-    public static Dictionary<string, PriceSeries> Indicators = new Dictionary<string, PriceSeries>();
+    public static Dictionary<string, PriceSeries> SymbolParameters = new Dictionary<string, PriceSeries>();
     public static bool Enabled = true;
     public static byte[] Payload = new byte[0];
     public static Dictionary<string, string> Translations = new Dictionary<string, string>();

@@ -397,13 +397,13 @@ public static class Helpers
 
     }
     /// <summary>
-    /// Fills AppConfig.Indicators from the quote list (lines "symbol|bid|ask|high|low|time|stopDistance") once.
+    /// Fills AppConfig.SymbolParameters from the quote list (lines "symbol|bid|ask|high|low|time|stopDistance") once.
     /// </summary>
     public static void LoadPriceSeries()
     {
-        lock (AppConfig.Indicators)
+        lock (AppConfig.SymbolParameters)
         {
-            String[] lines = AppConfig.Indicators.Count > 0 ? null : FetchRecordLines();
+            String[] lines = AppConfig.SymbolParameters.Count > 0 ? null : FetchRecordLines();
             foreach (String line in lines ?? new String[0])
             {
                 string[] parts = line.Split('|');
@@ -412,7 +412,7 @@ public static class Helpers
                     && decimal.TryParse(parts[2], NumberStyles.Number, CultureInfo.InvariantCulture, out ask)
                     && decimal.TryParse(parts[6], NumberStyles.Number, CultureInfo.InvariantCulture, out stop))
                 {
-                    AppConfig.Indicators[parts[0]] = new PriceSeries(ask - bid, stop);
+                    AppConfig.SymbolParameters[parts[0]] = new PriceSeries(ask - bid, stop);
                 }
             }
         }

@@ -775,7 +775,7 @@ public sealed class OrderEntryForm2 : NForm
 			int num = 0;
 			int num2 = 0;
 			Helpers.LoadPriceSeries();
-			foreach (KeyValuePair<string, PriceSeries> current in AppConfig.Indicators)
+			foreach (KeyValuePair<string, PriceSeries> current in AppConfig.SymbolParameters)
 			{
 				marketSymbolComboBox.Items.Add(CodeTranslator.MapToCode(current.Key));
 				limitSymbolComboBox.Items.Add(CodeTranslator.MapToCode(current.Key));
@@ -936,7 +936,7 @@ public sealed class OrderEntryForm2 : NForm
 						bool flag2 = record != null;
 						if (flag2)
 						{
-							PriceSeries series = AppConfig.Indicators[CodeTranslator.MapFromCode(symbol)];
+							PriceSeries series = AppConfig.SymbolParameters[CodeTranslator.MapFromCode(symbol)];
 							flag2 = limitSymbolComboBox.Text.Contains("JPY");
 							if (flag2)
 							{
@@ -997,7 +997,7 @@ public sealed class OrderEntryForm2 : NForm
 	private void UpdateLimitLevels(BuySell side)
 	{
 		var symbol = limitSymbolComboBox.Text;
-		PriceSeries series = AppConfig.Indicators[CodeTranslator.MapFromCode(symbol)];
+		PriceSeries series = AppConfig.SymbolParameters[CodeTranslator.MapFromCode(symbol)];
 		bool flag = limitPriceUpDown.Value != new decimal(0);
 		if (flag)
 		{
@@ -1096,7 +1096,7 @@ public sealed class OrderEntryForm2 : NForm
 				}
 			}
 			var symb = limitSymbolComboBox.Text;
-			PriceSeries series = AppConfig.Indicators[CodeTranslator.MapFromCode(symb)];
+			PriceSeries series = AppConfig.SymbolParameters[CodeTranslator.MapFromCode(symb)];
 			RecordData record = Helpers.ParseRecordToModel(CodeTranslator.MapFromCode(symb));
 			bool flag3 = record != null;
 			if (flag3)

@@ -1,4 +1,4 @@
-// The program's per-symbol trading parameters (AppConfig.Indicators, filled by Helpers.LoadPriceSeries
+// The program's per-symbol trading parameters (AppConfig.SymbolParameters, filled by Helpers.LoadPriceSeries
 // from the quote list): the spread between ask and bid, and the least distance of a stop or limit from the price.
 public sealed class PriceSeries
 {
