@@ -5,7 +5,7 @@ public sealed class ChartServiceHost : LockGui
     public ChartServiceHost()
         : base()
     {
-        RunOnUiThread(new_Object);
+        RunOnUiThread(CreatePositioner);
     }
 
     public PopupContent ResolvePage(PopupOptions options)
@@ -15,7 +15,7 @@ public sealed class ChartServiceHost : LockGui
         return content;
     }
 
-    private void new_Object()
+    private void CreatePositioner()
     {
         positioner = new PopupPositioner();
     }

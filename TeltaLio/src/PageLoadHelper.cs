@@ -17,7 +17,7 @@ public static class PageLoadHelper
         if (onLoaded == null)
             throw new ArgumentNullException(StringTable.DecodeString(-1737398559));
         PopupContent result = null;
-        AsyncOperationExtensions.RunAsyncWithCompletion(delegate(AsyncOperation ao1)
+        AsyncOperationExtensions.RunAsyncWithCompletion(delegate(AsyncOperation ao)
         {
             result = new ChartServiceHost().ResolvePage(p);
         }, delegate
@@ -43,7 +43,7 @@ public static class PageLoadHelper
         if (onLoaded == null)
             throw new ArgumentNullException(StringTable.DecodeString(-1737398538));
         PopupContent result = null;
-        AsyncOperationExtensions.RunOnStaThread(delegate(AsyncOperation ao1)
+        AsyncOperationExtensions.RunOnStaThread(delegate(AsyncOperation ao)
         {
             result = new ChartServiceHost().ResolvePage(p);
         }, delegate
