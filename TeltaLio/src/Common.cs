@@ -107,9 +107,7 @@ public static class AsyncOperationExtensions
     /// </example>
     public static AsyncOperation CreateOperation()
     {
-        AsyncOperation ao = AsyncOperationManager.CreateOperation(null); ;
-
-        return ao;
+        return AsyncOperationManager.CreateOperation(null);
     }
 
     public static void PostAction(this AsyncOperation ao, Action action)
