@@ -213,7 +213,7 @@ public static class AsyncOperationExtensions
 internal sealed class ChartSeriesLoader
 {
     // 給界面用來顯示進度
-    public delegate void ProgressCallback(object sender, int currentgroup, int tmpcounter, ref bool isStop);
+    public delegate void ProgressCallback(object sender, int total, int current, ref bool isStop);
     public ProgressCallback Progress;
 
     
@@ -297,23 +297,23 @@ internal sealed class ChartSeriesLoader
     /// <returns></returns>
     private List<double> GetIndexReturn(string symbol)
     {
-        int symbolListCount = 0;
+        int recordCount = 0;
         List<double> returnList = new List<double>();
         StockChartPanel chart = TradingSession.Instance.CurrentChart;
         if (chart == null)
             return returnList;
-        symbolListCount = chart.StockChart.RecordCount;
+        recordCount = chart.StockChart.RecordCount;
         // 計算股票指數
 
-                NeuralNetwork arrayExamine = new NeuralNetwork();
-                List<double> osclist = new List<double>(symbolListCount);
+                NeuralNetwork network = new NeuralNetwork();
+                List<double> osclist = new List<double>(recordCount);
                 // 取得此股票的每日delegate值
-                for (int i = 1; i < symbolListCount + 1; i++)
+                for (int i = 1; i < recordCount + 1; i++)
                 {
                     osclist.Add(chart.StockChart.GetValue(symbol, i));
                 }
                 // 計算平均值
-                returnList = arrayExamine.Train(osclist, 8, 1.5, 5000, 0.5);                  
+                returnList = network.Train(osclist, 8, 1.5, 5000, 0.5);                  
         return returnList;
         
     }
