@@ -50,8 +50,7 @@ public sealed class AppConfig
     /// <returns>GUID</returns>
     public static string NewGuidString()
     {
-        string result = Guid.NewGuid().ToString();          
-        return result;
+        return Guid.NewGuid().ToString();
     }
 
     
@@ -67,8 +66,8 @@ public sealed class AppConfig
         string dtDateTime = string.Empty;
         try
         {
-            double ticks = double.Parse(timeStamp) / 1000;
-            DateTime dtStart = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(ticks);
+            double seconds = double.Parse(timeStamp) / 1000;
+            DateTime dtStart = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(seconds);
             dtStart = dtStart.AddHours(8);
             dtDateTime = dtStart.ToString("yyyy/MM/dd HH:mm:ss");
         }
@@ -90,7 +89,7 @@ public sealed class AppConfig
         try
         {
             //取得時間戳
-            intResult = Convert.ToInt64((time.Ticks - 621355968000000000)/10000);
+            intResult = (time.Ticks - 621355968000000000) / TimeSpan.TicksPerMillisecond;
         }
         catch
         {
