@@ -24,8 +24,7 @@ public sealed partial class PopupPositioner : NForm, PopupContent
                 rectangle = Screen.PrimaryScreen.WorkingArea;
             }
 
-            ContentAlignment alignment = options.Alignment;
-            switch (alignment) {
+            switch (options.Alignment) {
                 case ContentAlignment.BottomCenter:
                     point = new Point(rectangle.Left + rectangle.Width / 2 - Width / 2, rectangle.Bottom - Height);
                     break;

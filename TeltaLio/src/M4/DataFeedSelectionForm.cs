@@ -21,8 +21,7 @@ namespace M4
         {
             this.InitializeComponent();
             this.FeedComboBox.Items.AddRange(response.DataFeeds.Select(feed => feed.Name).ToArray<string>());
-            bool flag = this.FeedComboBox.Items.Count > 0;
-            if (flag)
+            if (this.FeedComboBox.Items.Count > 0)
             {
                 this.FeedComboBox.SelectedIndex = 0;
             }
@@ -35,8 +34,7 @@ namespace M4
 
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && this.components != null;
-            if (flag)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }
