@@ -19,8 +19,7 @@ namespace M4
             HttpWebRequest webRequest = null;
             Stream POSTstream;
             Stream responseStream = null;
-            webRequest = null;
-            DataSet dsPut = new DataSet();
+            DataSet dataSet = new DataSet();
 
             Encoding encoding = Encoding.Default;
             byte[] post_data = encoding.GetBytes(strPostValues);
@@ -41,8 +40,8 @@ namespace M4
                 using (HttpWebResponse webResponse = webRequest.GetResponse() as HttpWebResponse)
                 using (responseStream = webResponse.GetResponseStream())
                 {
-                    dsPut.ReadXml(responseStream);
-                    return dsPut;
+                    dataSet.ReadXml(responseStream);
+                    return dataSet;
                 }
             }
             catch (System.Exception ex)
@@ -69,10 +68,9 @@ namespace M4
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
                 Stream readFrom = webResponse.GetResponseStream();
                 readStream = new StreamReader(readFrom, Encoding.UTF8);
-                string rets = readStream.ReadToEnd().ToString();
+                ret = readStream.ReadToEnd();
                 readStream.Close();
                 
-                ret = rets;
             }
             catch (Exception ex)
             {
