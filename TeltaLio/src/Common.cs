@@ -76,8 +76,8 @@ public sealed class IndicatorState
 {
     public string Title;            // 分析的股票代碼
     public STOCKCHARTXLib.Indicator Indicator;     // 要繪製的指標
-    public int Period; //y軸刻度種類
-    public List<object> Items = new List<object>(); // Y軸刻度
+    public int Panel; //所在的子圖
+    public List<object> Parameters = new List<object>(); // 指標參數
     public List<ResourceInfo> Series = new List<ResourceInfo>();  // 編輯
 
 }
@@ -107,9 +107,7 @@ public static class AsyncOperationExtensions
     /// </example>
     public static AsyncOperation CreateOperation()
     {
-        AsyncOperation ao = AsyncOperationManager.CreateOperation(null); ;
-
-        return ao;
+        return AsyncOperationManager.CreateOperation(null);
     }
 
     public static void PostAction(this AsyncOperation ao, Action action)
@@ -215,7 +213,7 @@ public static class AsyncOperationExtensions
 internal sealed class ChartSeriesLoader
 {
     // 給界面用來顯示進度
-    public delegate void ProgressCallback(object sender, int currentgroup, int tmpcounter, ref bool isStop);
+    public delegate void ProgressCallback(object sender, int total, int current, ref bool isStop);
     public ProgressCallback Progress;
 
     
@@ -299,23 +297,23 @@ internal sealed class ChartSeriesLoader
     /// <returns></returns>
     private List<double> GetIndexReturn(string symbol)
     {
-        int symbolListCount = 0;
+        int recordCount = 0;
         List<double> returnList = new List<double>();
         StockChartPanel chart = TradingSession.Instance.CurrentChart;
         if (chart == null)
             return returnList;
-        symbolListCount = chart.StockChart.RecordCount;
+        recordCount = chart.StockChart.RecordCount;
         // 計算股票指數
 
-                NeuralNetwork arrayExamine = new NeuralNetwork();
-                List<double> osclist = new List<double>(symbolListCount);
+                NeuralNetwork network = new NeuralNetwork();
+                List<double> osclist = new List<double>(recordCount);
                 // 取得此股票的每日delegate值
-                for (int i = 1; i < symbolListCount + 1; i++)
+                for (int i = 1; i < recordCount + 1; i++)
                 {
                     osclist.Add(chart.StockChart.GetValue(symbol, i));
                 }
                 // 計算平均值
-                returnList = arrayExamine.Train(osclist, 8, 1.5, 5000, 0.5);                  
+                returnList = network.Train(osclist, 8, 1.5, 5000, 0.5);                  
         return returnList;
         
     }

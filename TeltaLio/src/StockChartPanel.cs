@@ -333,7 +333,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         TweetCloseButton.UseVisualStyleBackColor = false;
         TweetCloseButton.Click += new EventHandler(OnTweetCloseClick);
         tweetLogo.Anchor = AnchorStyles.None;
-        tweetLogo.Image = ImageResources.ass();
+        tweetLogo.Image = ImageResources.TwitterLogo();
         tweetLogo.Location = new Point(9, 135);
         tweetLogo.Name = StringTable.DecodeString(-1737395478);
         tweetLogo.Size = new Size(100, 66);
@@ -380,7 +380,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         pinTextBox.Name = StringTable.DecodeString(-1737395631);
         pinTextBox.Size = new Size(103, 21);
         pinTextBox.TabIndex = 14;
-        pinArrow.Image = ImageResources.ast();
+        pinArrow.Image = ImageResources.PinArrow();
         pinArrow.Location = new Point(32, 6);
         pinArrow.Name = StringTable.DecodeString(-1737395612);
         pinArrow.Size = new Size(243, 42);
@@ -395,7 +395,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         authBrowser.TabIndex = 69;
         authBrowser.Visible = false;
         authBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(OnAuthDocumentCompleted);
-        advisorButton.BackgroundImage = ImageResources.arz();
+        advisorButton.BackgroundImage = ImageResources.AdvisorButton();
         advisorButton.BackgroundImageLayout = ImageLayout.Zoom;
         advisorButton.FlatAppearance.BorderSize = 2;
         advisorButton.ForeColor = Color.FromArgb(255, 255, 192);
@@ -1014,28 +1014,28 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
     {
         try
         {
-            StockChart.AddIndicatorSeries(state.Indicator, state.Title, state.Period, false);
-            for (int index = 0; index < state.Items.Count; index++)
+            StockChart.AddIndicatorSeries(state.Indicator, state.Title, state.Panel, false);
+            for (int index = 0; index < state.Parameters.Count; index++)
             {
-                if (state.Items[index] is string)
+                if (state.Parameters[index] is string)
                 {
-                    StockChart.set_IndPropStr(state.Title, (short)(index + 1), ((string)state.Items[index]).Replace(StringTable.DecodeString(-1737392919), StockChart.Symbol));
+                    StockChart.set_IndPropStr(state.Title, (short)(index + 1), ((string)state.Parameters[index]).Replace(StringTable.DecodeString(-1737392919), StockChart.Symbol));
                 }
-                else if (state.Items[index] is short)
+                else if (state.Parameters[index] is short)
                 {
-                    StockChart.set_IndPropInt(state.Title, (short)(index + 1), (short)state.Items[index]);
+                    StockChart.set_IndPropInt(state.Title, (short)(index + 1), (short)state.Parameters[index]);
                 }
-                else if (state.Items[index] is double)
+                else if (state.Parameters[index] is double)
                 {
-                    StockChart.set_IndPropDbl(state.Title, (short)(index + 1), (double)state.Items[index]);
+                    StockChart.set_IndPropDbl(state.Title, (short)(index + 1), (double)state.Parameters[index]);
                 }
             }
             StockChart.Update();
             foreach (ResourceInfo series in state.Series)
             {
-                StockChart.set_SeriesColor(series.Text, series.Offset);
-                StockChart.set_SeriesStyle(series.Text, series.Flags);
-                StockChart.set_SeriesWeight(series.Text, series.Length);
+                StockChart.set_SeriesColor(series.Name, series.Color);
+                StockChart.set_SeriesStyle(series.Name, series.Style);
+                StockChart.set_SeriesWeight(series.Name, series.Weight);
             }
         }
         catch
@@ -1056,26 +1056,26 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         IndicatorState state = indicators.FirstOrDefault(item => item.Title == e.indicatorID);
         if (state != null)
         {
-            for (int index = 0; index < state.Items.Count; index++)
+            for (int index = 0; index < state.Parameters.Count; index++)
             {
-                if (state.Items[index] is string)
+                if (state.Parameters[index] is string)
                 {
-                    state.Items[index] = StockChart.get_IndPropStr(e.indicatorID, (short)(index + 1));
+                    state.Parameters[index] = StockChart.get_IndPropStr(e.indicatorID, (short)(index + 1));
                 }
-                else if (state.Items[index] is short)
+                else if (state.Parameters[index] is short)
                 {
-                    state.Items[index] = StockChart.get_IndPropInt(e.indicatorID, (short)(index + 1));
+                    state.Parameters[index] = StockChart.get_IndPropInt(e.indicatorID, (short)(index + 1));
                 }
-                else if (state.Items[index] is double)
+                else if (state.Parameters[index] is double)
                 {
-                    state.Items[index] = StockChart.get_IndPropDbl(e.indicatorID, (short)(index + 1));
+                    state.Parameters[index] = StockChart.get_IndPropDbl(e.indicatorID, (short)(index + 1));
                 }
             }
             for (int index = 0; index < state.Series.Count; index++)
             {
-                state.Series[index].Offset = StockChart.get_SeriesColor(state.Series[index].Text);
-                state.Series[index].Flags = StockChart.get_SeriesStyle(state.Series[index].Text);
-                state.Series[index].Length = StockChart.get_SeriesWeight(state.Series[index].Text);
+                state.Series[index].Color = StockChart.get_SeriesColor(state.Series[index].Name);
+                state.Series[index].Style = StockChart.get_SeriesStyle(state.Series[index].Name);
+                state.Series[index].Weight = StockChart.get_SeriesWeight(state.Series[index].Name);
             }
         }
         else
@@ -1083,7 +1083,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             state = new IndicatorState();
             state.Title = e.indicatorID;
             state.Indicator = StockChart.GetIndicatorType(e.indicatorID);
-            state.Period = StockChart.GetPanelBySeriesName(e.indicatorID);
+            state.Panel = StockChart.GetPanelBySeriesName(e.indicatorID);
             int parameter = 0;
             foreach (object parameterType in (Array)e.parametersTypes)
             {
@@ -1095,7 +1095,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                     case 5:
                     case 6:
                     case 7:
-                        state.Items.Add(StockChart.get_IndPropStr(e.indicatorID, (short)(parameter + 1)));
+                        state.Parameters.Add(StockChart.get_IndPropStr(e.indicatorID, (short)(parameter + 1)));
                         break;
                     case 0:
                     case 1:
@@ -1119,7 +1119,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                     case 31:
                     case 34:
                     case 35:
-                        state.Items.Add(StockChart.get_IndPropInt(e.indicatorID, (short)(parameter + 1)));
+                        state.Parameters.Add(StockChart.get_IndPropInt(e.indicatorID, (short)(parameter + 1)));
                         break;
                     case 25:
                     case 26:
@@ -1129,7 +1129,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                     case 30:
                     case 32:
                     case 33:
-                        state.Items.Add(StockChart.get_IndPropDbl(e.indicatorID, (short)(parameter + 1)));
+                        state.Parameters.Add(StockChart.get_IndPropDbl(e.indicatorID, (short)(parameter + 1)));
                         break;
                 }
                 parameter++;
@@ -1137,10 +1137,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             foreach (object seriesName in (Array)e.seriesNames)
             {
                 ResourceInfo series = new ResourceInfo();
-                series.Text = (string)seriesName;
-                series.Offset = StockChart.get_SeriesColor((string)seriesName);
-                series.Flags = StockChart.get_SeriesStyle((string)seriesName);
-                series.Length = StockChart.get_SeriesWeight((string)seriesName);
+                series.Name = (string)seriesName;
+                series.Color = StockChart.get_SeriesColor((string)seriesName);
+                series.Style = StockChart.get_SeriesStyle((string)seriesName);
+                series.Weight = StockChart.get_SeriesWeight((string)seriesName);
                 state.Series.Add(series);
             }
             indicators.Add(state);
@@ -1152,7 +1152,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         IndicatorState state = indicators.FirstOrDefault(item => item.Title == e.name);
         if (state != null)
         {
-            state.Period = e.toPanel;
+            state.Panel = e.toPanel;
         }
     }
 
@@ -1304,7 +1304,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         SubscriptionRequest subscription = new SubscriptionRequest();
         subscription.source = Context.source;
         subscription.period = request.Periodicity;
-        subscription.start = request.Interval;
+        subscription.interval = request.Interval;
         subscription.length = Context.length;
         dataView.RequestHistory(this, subscription, new Action<MarketDataView.HistoryResult>(request.OnHistoryReceived));
     }
@@ -1458,7 +1458,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         DialogResult result = MessageBox.Show(StringTable.DecodeString(-1737392690), StringTable.DecodeString(-1737392679), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         if (result != DialogResult.No)
         {
-            indicators.RemoveAll(state => state.Title == selectedItemName || state.Series.Exists(series => series.Text == selectedItemName));
+            indicators.RemoveAll(state => state.Title == selectedItemName || state.Series.Exists(series => series.Name == selectedItemName));
             StockChart.RemoveSeries(selectedItemName);
         }
     }
@@ -1626,7 +1626,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     public string GetChartTitle()
     {
-        return dataView != null ? dataView.BuildChartTitle(Context) : StockChart.Symbol + " " + Context.start + " " + Context.period;
+        return dataView != null ? dataView.BuildChartTitle(Context) : StockChart.Symbol + " " + Context.interval + " " + Context.period;
     }
 
     public bool ConfirmSaveChanges()
@@ -1859,7 +1859,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         SubscriptionRequest copy = new SubscriptionRequest();
         copy.source = Context.source;
         copy.period = Context.period;
-        copy.start = Context.start;
+        copy.interval = Context.interval;
         copy.length = Context.length;
         return copy;
     }
@@ -1870,7 +1870,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     public void OnBarReceived(string symbol, M4.DataServer.Periodicity periodicity, int interval, Bar bar, bool isNewBar)
     {
-        if (!RealtimeEnabled || IsClosing || periodicity != Context.period || interval != Context.start)
+        if (!RealtimeEnabled || IsClosing || periodicity != Context.period || interval != Context.interval)
         {
             return;
         }

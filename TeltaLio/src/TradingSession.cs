@@ -2412,7 +2412,7 @@ public sealed partial class TradingSession : NForm, IMainView
   {
     if (request == null)
     {
-      M4.Properties.Settings.Default.Symbol = AppConfig.BaseUrl;
+      M4.Properties.Settings.Default.Symbol = AppConfig.DefaultSymbol;
       ShowChartSettings();
       return;
     }
@@ -2833,7 +2833,7 @@ public sealed partial class TradingSession : NForm, IMainView
             SubscriptionRequest request = new SubscriptionRequest();
             string[] pathParts = parts[0].Split(new char[] { '\\' });
             request.source = new AlertData { Symbol = pathParts[pathParts.Length - 1] };
-            request.start = System.Convert.ToInt32(parts[2]);
+            request.interval = System.Convert.ToInt32(parts[2]);
             parts[3] = parts[3].Replace(StringTable.DecodeString(-1737419082), string.Empty);
             request.length = System.Convert.ToInt32(parts[3]);
             string period = parts[1];
@@ -2893,7 +2893,7 @@ public sealed partial class TradingSession : NForm, IMainView
           StringTable.DecodeString(-1737419256),
           request.period,
           StringTable.DecodeString(-1737419256),
-          System.Convert.ToString(request.start),
+          System.Convert.ToString(request.interval),
           StringTable.DecodeString(-1737419256),
           System.Convert.ToString(request.length),
           StringTable.DecodeString(-1737419082)
@@ -2940,10 +2940,10 @@ public sealed partial class TradingSession : NForm, IMainView
       ErrorReporter.Install();
       try
       {
-        AppConfig.UserToken = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419264)];
-        AppConfig.SessionId = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419245)];
-        AppConfig.Locale = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419224)];
-        string locale = AppConfig.Locale;
+        AppConfig.ServerAddress = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419264)];
+        AppConfig.ServerPort = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419245)];
+        AppConfig.ApiUrl = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419224)];
+        string locale = AppConfig.ApiUrl;
         if (locale != string.Empty)
         {
           string updateUrl = string.Format(StringTable.DecodeString(-1737419202), locale);
@@ -3100,9 +3100,9 @@ public sealed partial class TradingSession : NForm, IMainView
       new CodeTranslator();
       ErrorReporter.GetProgress().Update(StringTable.DecodeString(-1737419658));
       SubscriptionRequest request = new SubscriptionRequest();
-      request.source = new AlertData { Symbol = AppConfig.BaseUrl };
+      request.source = new AlertData { Symbol = AppConfig.DefaultSymbol };
       request.period = Periodicity.Minutely;
-      request.start = 5;
+      request.interval = 5;
       request.length = 200;
       this.OpenChartDocument(request);
       ordersView.Visible = true;
@@ -3415,7 +3415,7 @@ public sealed partial class TradingSession : NForm, IMainView
   {
     using (OrderEntryForm2 form = new OrderEntryForm2(monitor))
     {
-      form.SetSelectedSymbol(AppConfig.BaseUrl);
+      form.SetSelectedSymbol(AppConfig.DefaultSymbol);
       if (form.ShowDialog() == DialogResult.Cancel)
       {
         return;
@@ -3482,9 +3482,9 @@ public sealed partial class TradingSession : NForm, IMainView
     {
       layoutState.Load(layoutFile);
       SubscriptionRequest request = new SubscriptionRequest();
-      request.source = new AlertData { Symbol = AppConfig.BaseUrl };
+      request.source = new AlertData { Symbol = AppConfig.DefaultSymbol };
       request.period = Periodicity.Minutely;
-      request.start = 5;
+      request.interval = 5;
       request.length = 200;
       this.OpenChart(request);
     }
@@ -3503,7 +3503,7 @@ public sealed partial class TradingSession : NForm, IMainView
         SubscriptionRequest request = new SubscriptionRequest();
         request.source = ((StockChartPanel)ActiveChartDocument.Client).Context.source;
         request.period = period;
-        request.start = interval;
+        request.interval = interval;
         request.length = 200;
         this.OpenChartWindow(request);
       }
