@@ -5,8 +5,8 @@ using STOCKCHARTXLib;
 
 public sealed partial class ChartStyleSettings
 {
-    private const SeriesType DefaultSeriesType = SeriesType.stStockBarChart;
-    private const SeriesType AltSeriesType = SeriesType.stCandleChart;
+    private const SeriesType DefaultSeriesType = (SeriesType)500;
+    private const SeriesType AltSeriesType = (SeriesType)501;
 
     public PriceStyle ChartPriceStyle;
     public Color ForeColor = Color.White;

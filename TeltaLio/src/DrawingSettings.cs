@@ -9,7 +9,7 @@ public sealed class DrawingSettings
 
   public string Name = String.Empty;
 
-  public DrawingType DrawType = DrawingType.dtText;
+  public DrawingType DrawType = (DrawingType)23;
 
   public int X1 = 0;
   public double Y1 = 0;
@@ -21,7 +21,7 @@ public sealed class DrawingSettings
   public int OleColor = ColorTranslator.ToOle(Color.Empty);
   public int LineStyle = 0;
   public int LineWidth = 1;
-  public ZOrder Layer = ZOrder.zoInFrontOfSeries;
+  public ZOrder Layer = (ZOrder)1;
 
   public DrawingSettings() { }
 }

@@ -588,7 +588,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         if (locked)
         {
             SetChartControlsEnabled(false);
-            lockedObjectCount = StockChart.GetObjectCount(STOCKCHARTXLib.ObjectType.otAllObjects);
+            lockedObjectCount = StockChart.GetObjectCount(unchecked((STOCKCHARTXLib.ObjectType)(-1)));
         }
         else
         {
@@ -1572,8 +1572,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         Point position = new Point(Cursor.Position.X + this.Left, Cursor.Position.Y + this.Top);
         selectedItemName = e.name;
         selectedItemType = (int)e.drawingType;
-        STOCKCHARTXLib.DrawingType drawingType = e.drawingType;
-        if (drawingType == STOCKCHARTXLib.DrawingType.dtSeries)
+        int drawingType = (int)e.drawingType;
+        if (drawingType == 24)
         {
             if (selectedItemName.IndexOf(StockChart.Symbol + StringTable.DecodeString(-1737392478)) <= -1)
             {
@@ -1582,7 +1582,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
                 StockChart.Update();
             }
         }
-        else if (drawingType >= 0 && drawingType <= STOCKCHARTXLib.DrawingType.dtText && drawingType != STOCKCHARTXLib.DrawingType.dtSignalSymbol)
+        else if (drawingType >= 0 && drawingType <= 23 && drawingType != 16)
         {
             itemMenuShown = true;
             DrawingContextMenu.Show(this, position);
@@ -1848,8 +1848,8 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             if (bars[index].Date.Day != bars[index - 1].Date.Day)
             {
-                StockChart.AddSymbolObject(0, 0D, index, STOCKCHARTXLib.SymbolType.soSignalSymbolObject, Convert.ToString(bars[index].Date.Day), StringTable.DecodeString(-1737393432));
-                StockChart.set_ObjectSelectable(STOCKCHARTXLib.ObjectType.otSignalSymbolObject, Convert.ToString(bars[index].Date.Day), false);
+                StockChart.AddSymbolObject(0, 0D, index, (STOCKCHARTXLib.SymbolType)7, Convert.ToString(bars[index].Date.Day), StringTable.DecodeString(-1737393432));
+                StockChart.set_ObjectSelectable((STOCKCHARTXLib.ObjectType)7, Convert.ToString(bars[index].Date.Day), false);
             }
         }
     }
@@ -1995,7 +1995,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
 
     private void OnEditEndTimerTick(object sender, EventArgs e)
     {
-        if (IsChartLocked() && StockChart.GetObjectCount(STOCKCHARTXLib.ObjectType.otAllObjects) != lockedObjectCount && !StockChart.UserEditing)
+        if (IsChartLocked() && StockChart.GetObjectCount(unchecked((STOCKCHARTXLib.ObjectType)(-1))) != lockedObjectCount && !StockChart.UserEditing)
         {
             this.SetChartLocked(false);
         }
@@ -2209,10 +2209,10 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
         {
             foreach (PenetrationRecord record in penetrations)
             {
-                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtTrendLine, record.TrendLineName);
-                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtText, record.LabelName);
-                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtBuySymbol, record.MarkerName);
-                StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtSellSymbol, record.MarkerName);
+                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)2, record.TrendLineName);
+                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)23, record.LabelName);
+                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)17, record.MarkerName);
+                StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)18, record.MarkerName);
             }
             penetrations.Clear();
         }
@@ -2240,7 +2240,7 @@ public sealed partial class StockChartPanel : UserControl, IChartOwner, AdvisorB
             StockChart.AddSymbolObject(0, record.Signal.Price, StockChart.RecordCount, (STOCKCHARTXLib.SymbolType)1, markerName, (isLong ? StringTable.DecodeString(-1737394014) : StringTable.DecodeString(-1737394027)) + record.Signal.Price);
             StockChart.set_ObjectSelectable(isLong ? (STOCKCHARTXLib.ObjectType)1 : (STOCKCHARTXLib.ObjectType)2, markerName, false);
             record.MarkerName = markerName;
-            StockChart.RemoveObject(STOCKCHARTXLib.DrawingType.dtText, record.LabelName);
+            StockChart.RemoveObject((STOCKCHARTXLib.DrawingType)23, record.LabelName);
             string text;
             if (!isLong)
             {
