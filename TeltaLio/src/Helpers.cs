@@ -26,15 +26,15 @@ public static class Helpers
 
     #region متغیر
 
-    public static readonly string PrimaryCommandText = StringTable.DecodeString(-1737360779);
-    public static readonly string SecondaryCommandText = StringTable.DecodeString(-1737360459);
-    public static readonly string TertiaryCommandText = StringTable.DecodeString(-1737360408);
-    public static readonly string QuaternaryCommandText = StringTable.DecodeString(-1737360577);
-    public static readonly string QuinaryCommandText = StringTable.DecodeString(-1737360517);
+    public static readonly string OrdersQueryFormat = StringTable.DecodeString(-1737360779);
+    public static readonly string AccountQueryFormat = StringTable.DecodeString(-1737360459);
+    public static readonly string TradesQueryFormat = StringTable.DecodeString(-1737360408);
+    public static readonly string HistoryQueryFormat = StringTable.DecodeString(-1737360577);
+    public static readonly string PositionsQueryFormat = StringTable.DecodeString(-1737360517);
     public static readonly string SymbolValueQueryFormat = StringTable.DecodeString(-1737361220);
     public static readonly string SymbolQueryFormat = StringTable.DecodeString(-1737361169);
-    public static readonly string ErrorMessageText = StringTable.DecodeString(-1737361398);
-    public static readonly string StatusMessageText = StringTable.DecodeString(-1737361342);
+    public static readonly string SignalsQueryFormat = StringTable.DecodeString(-1737361398);
+    public static readonly string SignalChangesQueryFormat = StringTable.DecodeString(-1737361342);
     public static readonly string LogFileFragment = StringTable.DecodeString(-1737360989);
 
     #endregion

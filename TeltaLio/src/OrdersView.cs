@@ -509,7 +509,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
             string allOrderstr;
             try
             {
-                string totalQry = string.Format(Helpers.PrimaryCommandText, AppConfig.ApiUrl, trader.TraderId, TimeStamp, escaping);
+                string totalQry = string.Format(Helpers.OrdersQueryFormat, AppConfig.ApiUrl, trader.TraderId, TimeStamp, escaping);
                 allOrderstr = new HttpDataClient().FetchText(totalQry);
             }
             catch (Exception)
@@ -591,7 +591,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
             string allOrderstr = string.Empty;
             try
             {
-                string totalQry = string.Format(Helpers.PrimaryCommandText, AppConfig.ApiUrl, trader.TraderId, LTimeStamp, LEscaping);
+                string totalQry = string.Format(Helpers.OrdersQueryFormat, AppConfig.ApiUrl, trader.TraderId, LTimeStamp, LEscaping);
                 allOrderstr = new HttpDataClient().FetchText(totalQry);
             }
             catch (Exception)
@@ -693,7 +693,7 @@ public sealed partial class OrdersView : UserControl, IOrdersView
     {
         try
         {
-            string totalQry = string.Format(Helpers.SecondaryCommandText, AppConfig.ApiUrl, trader.TraderId);
+            string totalQry = string.Format(Helpers.AccountQueryFormat, AppConfig.ApiUrl, trader.TraderId);
             string response = new HttpDataClient().FetchText(totalQry);
 
             if (!response.Equals(string.Empty))

@@ -156,7 +156,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
             string response;
             try
             {
-                string url = string.Format(Helpers.TertiaryCommandText, AppConfig.ApiUrl, _session.TraderId, from, to);
+                string url = string.Format(Helpers.TradesQueryFormat, AppConfig.ApiUrl, _session.TraderId, from, to);
                 response = new HttpDataClient().FetchText(url);
             }
             catch (Exception)
@@ -262,7 +262,7 @@ public sealed partial class OrdersView3 : UserControl, IOrdersView
     {
         try
         {
-            string url = string.Format(Helpers.SecondaryCommandText, AppConfig.ApiUrl, _session.TraderId);
+            string url = string.Format(Helpers.AccountQueryFormat, AppConfig.ApiUrl, _session.TraderId);
             string response = new HttpDataClient().FetchText(url);
             if (response != string.Empty)
             {

@@ -426,7 +426,7 @@ public sealed class RecordSearchForm : Form
         try
         {
             string wResult = string.Empty;
-            string wURL = string.Format(Helpers.ErrorMessageText, AppConfig.ApiUrl, pCode, pStartdate, pEnddate);
+            string wURL = string.Format(Helpers.SignalsQueryFormat, AppConfig.ApiUrl, pCode, pStartdate, pEnddate);
 
             wResult = new HttpDataClient().FetchText(wURL);
             return wResult.Split(new string[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);
@@ -452,7 +452,7 @@ public sealed class RecordSearchForm : Form
         try
         {
             string wResult = string.Empty;
-            string wURL = string.Format(Helpers.StatusMessageText, pCode, pStartdate, pEnddate, pStartdate2, pEnddate2);
+            string wURL = string.Format(Helpers.SignalChangesQueryFormat, pCode, pStartdate, pEnddate, pStartdate2, pEnddate2);
 
             wResult = new HttpDataClient().FetchText(wURL);
             return wResult.Split(new string[] { StringTable.DecodeString(-1737397666) }, StringSplitOptions.RemoveEmptyEntries);

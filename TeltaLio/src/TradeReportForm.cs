@@ -5,7 +5,7 @@ using M4;
 using MOMS.Comm.Common;
 
 /// <summary>
-/// Reports ▸ Trade Report: the user's open and pending orders from the order list API (Helpers.PrimaryCommandText, as
+/// Reports ▸ Trade Report: the user's open and pending orders from the order list API (Helpers.OrdersQueryFormat, as
 /// OrdersView reads it: "false;count;" then one order a ';', fields separated by '|'), with their totals.
 /// </summary>
 public sealed class TradeReportForm : Form
@@ -39,7 +39,7 @@ public sealed class TradeReportForm : Form
     public void LoadOrders()
     {
         ordersGrid.Rows.Clear();
-        string answer = new HttpDataClient().FetchText(string.Format(Helpers.PrimaryCommandText, AppConfig.ApiUrl, session.TraderId, string.Empty, string.Empty));
+        string answer = new HttpDataClient().FetchText(string.Format(Helpers.OrdersQueryFormat, AppConfig.ApiUrl, session.TraderId, string.Empty, string.Empty));
         string[] parts = (answer ?? string.Empty).Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
         double quantity = 0;
         double profit = 0;
