@@ -511,12 +511,12 @@ public static class Helpers
     /// <summary>
     /// این تابع کد سمت معامله را به حروف بزرگ یکسان می کند
     /// </summary>
-    /// <param name="side"></param>
+    /// <param name="symbol"></param>
     /// <returns></returns>
-    public static string NormalizeSideCode(string side)
+    public static string NormalizeSymbol(string symbol)
     {
         string ret = string.Empty;
-        string upper = side.ToUpper();
+        string upper = symbol.ToUpper();
         if (upper == StringTable.DecodeString(-1737418456))
             ret = StringTable.DecodeString(-1737418456);
         else if (upper == StringTable.DecodeString(-1737418435))
@@ -528,16 +528,16 @@ public static class Helpers
     /// <summary>
     /// این تابع کد سمت معامله را به عنوان نمایشی آن تبدیل می کند
     /// </summary>
-    /// <param name="side"></param>
+    /// <param name="symbol"></param>
     /// <returns></returns>
-    public static string MapSideToLabel(string side)
+    public static string MapSymbolToCode(string symbol)
     {
-        string ret = side;
-        if (side == StringTable.DecodeString(-1737418456))
+        string ret = symbol;
+        if (symbol == StringTable.DecodeString(-1737418456))
             ret = StringTable.DecodeString(-1737418492);
-        else if (side == StringTable.DecodeString(-1737418435))
+        else if (symbol == StringTable.DecodeString(-1737418435))
             ret = StringTable.DecodeString(-1737418469);
-        else if (side == StringTable.DecodeString(-1737418444))
+        else if (symbol == StringTable.DecodeString(-1737418444))
             ret = StringTable.DecodeString(-1737418478);
         return ret;
     }

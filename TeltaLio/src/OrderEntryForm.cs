@@ -268,7 +268,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
 
     public MOMS.Comm.Common.OrderInfo BuildOrder()
     {
-        this.order.Symbol = Helpers.MapSideToLabel(this.symbolTextBox.Text);
+        this.order.Symbol = Helpers.MapSymbolToCode(this.symbolTextBox.Text);
         this.order.Price = this.priceNumeric.Value;
         this.order.Quantity = (int)this.quantityNumeric.Value;
         // the form shows the position's side; a closing order takes the other side

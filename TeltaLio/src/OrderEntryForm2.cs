@@ -738,7 +738,7 @@ public sealed class OrderEntryForm2 : NForm
 		bool flag = orderTabs.SelectedIndex == 0;
 		if (flag)
 		{
-			order.Symbol = Helpers.MapSideToLabel(marketSymbolComboBox.Text);
+			order.Symbol = Helpers.MapSymbolToCode(marketSymbolComboBox.Text);
 			order.Quantity = (int)marketQuantityUpDown.Value;
 			order.OrderTypeReal = TradeType.Market;
 			order.SL = new decimal(0);
@@ -749,7 +749,7 @@ public sealed class OrderEntryForm2 : NForm
 			flag = orderTabs.SelectedIndex == 1;
 			if (flag)
 			{
-				order.Symbol = Helpers.MapSideToLabel(limitSymbolComboBox.Text);
+				order.Symbol = Helpers.MapSymbolToCode(limitSymbolComboBox.Text);
 				order.Price = limitPriceUpDown.Value;
 				order.Quantity = (int)limitQuantityUpDown.Value;
 				order.OrderType = (buyRadioButton.Checked ? BuySell.Buy : BuySell.Sell);
