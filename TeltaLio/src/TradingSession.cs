@@ -2943,10 +2943,10 @@ public sealed partial class TradingSession : NForm, IMainView
         AppConfig.ServerAddress = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419264)];
         AppConfig.ServerPort = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419245)];
         AppConfig.ApiUrl = ConfigurationManager.AppSettings[StringTable.DecodeString(-1737419224)];
-        string locale = AppConfig.ApiUrl;
-        if (locale != string.Empty)
+        string apiUrl = AppConfig.ApiUrl;
+        if (apiUrl != string.Empty)
         {
-          string updateUrl = string.Format(StringTable.DecodeString(-1737419202), locale);
+          string updateUrl = string.Format(StringTable.DecodeString(-1737419202), apiUrl);
           AutoUpdater.Start(updateUrl);
         }
       }
