@@ -1,6 +1,5 @@
-// The connection to the M4 DataServer (a WCF duplex channel in M4's own library), here a TCP client
-// of the feed in stubs/Server/MarketData. Wire format: UTF-8 lines, fields separated by tabs,
-// numbers and dates invariant ("yyyyMMddHHmmss").
+// The connection to the M4 DataServer: a TCP client of the feed in stubs/Server/MarketData.
+// Wire format: UTF-8 lines, fields separated by tabs, numbers and dates invariant ("yyyyMMddHHmmss").
 //   client: FEEDS | HISTORY id symbol periodicity interval count | SUBSCRIBE symbol | UNSUBSCRIBE symbol
 //   server: FEEDS (name symbol,symbol,...)* | HISTORY id (date,open,high,low,close,volume)* |
 //           TICK symbol date price volume bid ask high low
