@@ -286,7 +286,7 @@ public sealed class OrderEntryForm : Nevron.UI.WinForm.Controls.NForm
             this.buyRadioButton.Checked = isBuy;
             this.symbolTextBox.Text = symbol;
             this.priceNumeric.Value = price;
-            this.quantityNumeric.Maximum = maxQuantity;
+            this.quantityNumeric.Maximum = Math.Max(this.quantityNumeric.Maximum, maxQuantity);
             this.quantityNumeric.Value = maxQuantity;
             
             bool flag = this.buyRadioButton.Checked;

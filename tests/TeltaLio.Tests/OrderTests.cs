@@ -260,6 +260,15 @@ namespace TeltaLio.Tests
             {
                 GridCommand(ticket, "closePositionMenuItem");
                 var close = program.WaitForForm<OrderEntryForm>();
+                // a quantity typed above the position's gets the form's own message, and no order is sent
+                program.Session.BeginInvoke((Action)(() =>
+                {
+                    ProgramFixture.Field<NumericUpDown>(close, "quantityNumeric").Text = "3";
+                    ProgramFixture.Field<Button>(close, "okButton").PerformClick();
+                }));
+                var message = program.WaitForForm<Form>(f => f.Text == "Order");
+                Assert.Contains("between 1 and the quantity of the position", program.Run(() => ProgramFixture.MessageText(message)));
+                program.Run(() => message.Close());
                 program.Run(() =>
                 {
                     ProgramFixture.Field<NumericUpDown>(close, "quantityNumeric").Value = 1;
